@@ -1,0 +1,10 @@
+using MessagePack;
+
+namespace Common
+{
+    [System.Serializable]
+    public class GameCharacterComponentInfo:EcComponentInfo
+    {
+        public bool DestroyOnDie;
+    }
+}

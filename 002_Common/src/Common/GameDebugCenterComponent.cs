@@ -1,0 +1,31 @@
+using GFrameCore;
+using MessagePack;
+
+namespace Common
+{
+    /// <summary>
+    /// Debug switches serialized with the debug center.
+    /// </summary>
+    [MessagePackObject(false)]
+    public class GameDebugSetting
+    {
+        [Key((int)0)]
+        public bool AiOn;
+    }
+
+    /// <summary>
+    /// Server-only; its presence on the game entity marks a debug game.
+    /// </summary>
+    [MessagePackObject(false)]
+    [ServerOnly]
+    public class GameDebugCenterComponent : GameLogicComponent
+    {
+        [Key((int)0)]
+        public GameDebugSetting Settings = new GameDebugSetting();
+
+        public override ushort GetOpCode()
+        {
+            return 35859;
+        }
+    }
+}

@@ -1,0 +1,63 @@
+namespace Common
+{
+	/// <summary>
+	/// Realms are numbered 1 to 53 with no gaps, so a higher number is a later realm and
+	/// comparisons can rely on that; 0 is not a member.
+	/// </summary>
+	public enum Jingjie
+	{
+		Duanti = 1,
+		Lianqi1 = 2,
+		Lianqi2 = 3,
+		Lianqi3 = 4,
+		Zhuji1 = 5,
+		Zhuji2 = 6,
+		Zhuji3 = 7,
+		Jindan1 = 8,
+		Jindan2 = 9,
+		Jindan3 = 10,
+		Yuanying1 = 11,
+		Yuanying2 = 12,
+		Yuanying3 = 13,
+		Huashen1 = 14,
+		Huashen2 = 15,
+		Huashen3 = 16,
+		Dixian1 = 17,
+		Dixian2 = 18,
+		Dixian3 = 19,
+		Dixian4 = 20,
+		Dixian5 = 21,
+		Dixian6 = 22,
+		Tianxian1 = 23,
+		Tianxian2 = 24,
+		Tianxian3 = 25,
+		Tianxian4 = 26,
+		Tianxian5 = 27,
+		Tianxian6 = 28,
+		Jinxian1 = 29,
+		Jinxian2 = 30,
+		Jinxian3 = 31,
+		Jinxian4 = 32,
+		Jinxian5 = 33,
+		Jinxian6 = 34,
+		Yasheng1 = 35,
+		Yasheng2 = 36,
+		Yasheng3 = 37,
+		Yasheng4 = 38,
+		Yasheng5 = 39,
+		Yasheng6 = 40,
+		Yasheng7 = 41,
+		Yasheng8 = 42,
+		Yasheng9 = 43,
+		Shengren1 = 44,
+		Shengren2 = 45,
+		Shengren3 = 46,
+		Shengren4 = 47,
+		Shengren5 = 48,
+		Shengren6 = 49,
+		Shengren7 = 50,
+		Shengren8 = 51,
+		Shengren9 = 52,
+		Daozhu = 53
+	}
+}

@@ -1,0 +1,16 @@
+/// <summary>
+/// This enum is declared outside the Common namespace.
+/// </summary>
+public enum ConnectStatus
+{
+    NoneLink,
+    LinkAAA,
+    AAALinked,
+    Login,
+    LoginComplete,
+    LinkPlayer,
+    PlayerLinked,
+    ConnectPlayer,
+    ReConnectPlayer,
+    Success,
+}

@@ -1,0 +1,17 @@
+using System.Net.WebSockets;
+using Common;
+using GodNetClient;
+using GodNetClient.NetCore;
+using UnityEngine.UIElements;
+using WebSocketSharp;
+
+public class MsgGamePack
+{
+    public static void OnMessage(NetMessage data)
+    {
+        LogUtils.Info("MsgGamePack");
+        GamePackMsg msg = (GamePackMsg)data.data;
+        // Assumes a game is active; there is no null check here.
+        MeManager.MainGame.HandlePackMsg(msg);
+    }
+}

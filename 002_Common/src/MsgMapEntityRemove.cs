@@ -1,0 +1,22 @@
+using System.Net.WebSockets;
+using Common;
+using GodNetClient;
+using GodNetClient.NetCore;
+using UnityEngine.UIElements;
+using WebSocketSharp;
+
+public class MsgMapEntityRemove
+{
+    public static void OnMessage(NetMessage data)
+    {
+        MapEntityRemoveMsg msg = (MapEntityRemoveMsg)data.data;
+
+        MapComponent map = MeManager.Instance.GetMap(msg.ContainerId);
+        // Messages for maps this client does not hold are silently ignored.
+        if (map == null)
+        {
+            return;
+        }
+        map.Container.RemoveEntityImmediate(msg.EntityId, msg.UserData);
+    }
+}

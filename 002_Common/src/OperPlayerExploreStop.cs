@@ -1,0 +1,13 @@
+using Common;
+using Newtonsoft.Json.Linq;
+public class OperPlayerExploreStop
+{
+    public static void DoOperation(long mapId)
+    {
+        // Fire-and-forget request; the reply is ignored.
+        MyNetwork.Instance.PlayerRPC(PacketId_Player.ExploreStop, new LongData() { Val = mapId }, (data, ec) =>
+        {
+            
+        });
+    }
+}

@@ -1,0 +1,9 @@
+using Config;
+using Config.Type;
+using Config.Parser;
+using Config.ParserManager;
+
+// ReSharper disable once CheckNamespace
+public class ProfessionInfoParser : KeyCsvParser<ProfessionInfo, Profession,ProfessionInfoDeserializer>
+{
+}

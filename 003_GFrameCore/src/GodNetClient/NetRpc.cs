@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using static GodNetClient.NetCore;
+
+namespace GodNetClient {
+	public class NetRpc {
+		private IGodNetClient myNetClient;
+
+		public NetRpc(IGodNetClient netClient)  {
+			myNetClient = netClient;
+		}
+
+		/// <summary>
+		/// Incremented before use, so the first id is 2. Ids keep bit 0x800000 set and stay in
+		/// 0x800000..0xFFFFFF, repeating every 2^23 calls.
+		/// </summary>
+		private static int QueryTemp() {
+			sTempType++;
+			// 24-bit types with the top bit set
+			return (sTempType & 0x00ffffff) | 0x00800000;
+		}
+
+		private static int sTempType = 1;
+		private Dictionary<int, RpcCall> myRpcCBs = new Dictionary<int, RpcCall>();
+
+		private class RpcCall {
+			public int msgType;
+			public NetCallBack callBack;
+		}
+
+		// ------------------------------------------        
+		// destroy all rpc object
+		public void Destroy() {
+			foreach (var opItem in myRpcCBs) {
+				NetCallBack cb = opItem.Value.callBack;
+				if (cb != null) {
+					cb(null, 12);
+				}
+			}
+		}
+
+		// ------------------------------------------        
+		// handle client msg
+
+		public void RPC(int handle, int msgType, object dataObj, NetCallBack cb) {
+			RpcCall ore = new RpcCall();
+			ore.msgType = QueryTemp();
+			ore.callBack = cb;
+			// The indexer overwrites, so a repeated id replaces a still-pending call. The entry is
+			// registered before sending so it exists when the reply is processed.
+			myRpcCBs[ore.msgType] = ore;
+
+			int tagType = Tag(msgType, TAG_SOURCE.CONNECTION, TAG_SIGN.REQUEST);
+			// The temporary id travels in the session field, and the caller's msgType goes into
+			// the tag.
+			myNetClient.Send(handle, tagType, ore.msgType, dataObj);
+		}
+
+		public void ProcessMsg(NetMessage msg) {
+			RpcCall ore;
+			if (myRpcCBs.TryGetValue(msg.type, out ore)) {
+				NetCallBack cb = ore.callBack;
+				// The entry is removed before invoking, so a callback that throws or starts a new
+				// RPC leaves no stale entry.
+				myRpcCBs.Remove(msg.type);
+				cb?.Invoke(msg.data, msg.session);
+			} else {
+				LogError("rpc session cannot find RpcCall!!!!");
+			}
+		}
+	}
+
+
+}

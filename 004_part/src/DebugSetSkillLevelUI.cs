@@ -1,0 +1,32 @@
+using Common;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DebugSetSkillLevelUI : MonoBehaviour
+{
+    public InputField myInput;
+    public Button myBtn;
+    
+    void Reset()
+    {
+        // Fills myBtn only when a Button sits on this same object.
+        myBtn = GetComponent<Button>();
+    }
+    
+    void Awake()
+    {
+        myBtn.onClick.AddListener(HandleOnClick);
+    }
+
+    void HandleOnClick()
+    {
+        int skillLevel;
+        // Non-numeric input is ignored. Every parsed value, zero or negative included, is sent.
+        if (!int.TryParse(myInput.text, out skillLevel))
+        {
+            return;
+        }
+        OperPlayerDebugSetSkillLevel.DoOperation(skillLevel);
+    }
+
+}

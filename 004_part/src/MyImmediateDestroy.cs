@@ -1,0 +1,6 @@
+using Common;
+
+public class MyImmediateDestroy : MyComponent<ImmediateDestroyComponent>
+{
+
+}

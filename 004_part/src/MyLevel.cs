@@ -1,0 +1,9 @@
+using Common;
+using Config;
+
+/// <summary>
+/// Component with no added client behaviour.
+/// </summary>
+public class MyLevel : MyComponent<LevelComponent>
+{
+}

@@ -1,0 +1,9 @@
+using Common;
+
+/// <summary>
+/// Component with no added client behaviour.
+/// </summary>
+public class MyProp : MyComponent<PropComponent, PropComponentInfo>
+{
+
+}

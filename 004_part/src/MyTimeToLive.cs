@@ -1,0 +1,6 @@
+using Common;
+
+public class MyTimeToLive : MyComponent<TimeToLiveComponent>
+{
+
+}
