@@ -4,10 +4,12 @@ namespace Config {
     /// </summary>
     public enum ConfigManagerStatus {
         BeforeParsingLaunch = 0,
+        Waiting = BeforeParsingLaunch,
         ParsingLaunch = 1,
         BeforeParsingGame = 2,
         ParsingGame = 3,
         ParsePhaseFinished = 4,
+        Parsed = ParsePhaseFinished,
     }
 
     public enum ParseStatus {

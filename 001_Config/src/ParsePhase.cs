@@ -7,6 +7,17 @@ namespace Config {
         /// </summary>
         None = 1 << 0,
         Launch = 1 << 1,
-        Game = 1 << 2,
+        // Game also takes the tables that name no phase.
+        Game = 1 << 2 | None,
+        Config = Game,
+        PostParse = Game,
+        PlayerInitialize = Game,
+        LANGUAGE = Game,
+        /// <summary>
+        /// Reached only through a catalog parser's ParseSingle, never by Parse(Launch) or
+        /// Parse(Game).
+        /// </summary>
+        FILE = 1 << 3,
+        PlayerPreInitialize = 1 << 4,
     }
 }

@@ -3,8 +3,8 @@ using Config.Helper;
 
 namespace Config.Parser {
     /// <summary>
-    /// Marks a RawCsvParser subclass with its file path and load phases; the default None means it
-    /// is never picked by Parse.
+    /// Marks a RawCsvParser subclass with its file path and load phases; the default None is
+    /// picked by Parse(Game).
     /// </summary>
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
     public class RawCsvConfigAttribute : Attribute {

@@ -1,0 +1,91 @@
+// Stand-in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds,
+// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile,
+// CustomYieldInstruction, AsyncOperation.
+using System;
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour myOwner;
+		internal IEnumerator myRoutine;
+		internal object myWait;
+		internal float myResumeTime;
+		internal bool myDone;
+		internal string myInvokeName;
+
+		internal void Stop()
+		{
+			myDone = true;
+			(myWait as Coroutine)?.Stop();
+		}
+	}
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal readonly float mySeconds;
+		public WaitForSeconds(float seconds) => mySeconds = seconds;
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+		public object Current => null;
+		public bool MoveNext() => keepWaiting;
+		public virtual void Reset() { }
+	}
+
+	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
+	{
+		private float myWaitUntil;
+		public WaitForSecondsRealtime(float time)
+		{
+			waitTime = time;
+			myWaitUntil = Time.realtimeSinceStartup + time;
+		}
+		public float waitTime { get; set; }
+		public override bool keepWaiting => Time.realtimeSinceStartup < myWaitUntil;
+	}
+
+	public sealed class WaitUntil : CustomYieldInstruction
+	{
+		private readonly Func<bool> myPredicate;
+		public WaitUntil(Func<bool> predicate) => myPredicate = predicate;
+		public override bool keepWaiting => !myPredicate();
+	}
+
+	public sealed class WaitWhile : CustomYieldInstruction
+	{
+		private readonly Func<bool> myPredicate;
+		public WaitWhile(Func<bool> predicate) => myPredicate = predicate;
+		public override bool keepWaiting => myPredicate();
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		private bool myDone;
+		public bool isDone
+		{
+			get => myDone;
+			internal set
+			{
+				myDone = value;
+				if (value)
+				{
+					completed?.Invoke(this);
+				}
+			}
+		}
+		public float progress => myDone ? 1f : 0f;
+		public bool allowSceneActivation { get; set; } = true;
+		public int priority { get; set; }
+		public event Action<AsyncOperation> completed;
+	}
+}

@@ -1,0 +1,515 @@
+// Stand-in for UnityEngine.GameObject, Component and Transform's hierarchy: components, activation
+// (driving Awake/OnEnable/OnDisable of the behaviours below), look-ups and destruction.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public partial class GameObject : Object
+	{
+		internal static readonly List<GameObject> ourAll = new List<GameObject>();
+		internal readonly List<Component> myComponents = new List<Component>();
+		internal bool myDontDestroyOnLoad;
+		private bool myActiveSelf = true;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string name, params Type[] components)
+		{
+			this.name = name;
+			ourAll.Add(this);
+			AddComponentInternal(typeof(Transform));
+			foreach (var type in components)
+			{
+				AddComponent(type);
+			}
+		}
+
+		/// <summary>Creates the object without running any component message yet (used by copies and views).</summary>
+		internal GameObject(string name, bool inactive) : this(name)
+		{
+			myActiveSelf = !inactive;
+		}
+
+		public Transform transform => (Transform)myComponents[0];
+		public GameObject gameObject => this;
+		public string tag { get; set; } = "Untagged";
+		public int layer { get; set; }
+		public bool activeSelf => myActiveSelf;
+		public bool isStatic { get; set; }
+
+		public bool activeInHierarchy
+		{
+			get
+			{
+				if (myDestroyed || !myActiveSelf)
+				{
+					return false;
+				}
+				var parent = transform.parent;
+				return parent == null || parent.gameObject.activeInHierarchy;
+			}
+		}
+
+		public bool CompareTag(string value) => tag == value;
+
+		public void SetActive(bool value)
+		{
+			if (myActiveSelf == value || myDestroyed)
+			{
+				return;
+			}
+			var wasActive = activeInHierarchy;
+			myActiveSelf = value;
+			var isActive = activeInHierarchy;
+			if (wasActive != isActive)
+			{
+				transform.PropagateActive(isActive);
+			}
+		}
+
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
+
+		public Component AddComponent(Type componentType)
+		{
+			if (componentType == typeof(Transform) || (componentType.IsSubclassOf(typeof(Transform)) && transform.GetType() == componentType))
+			{
+				return transform;
+			}
+			var component = AddComponentInternal(componentType);
+			if (activeInHierarchy && component is MonoBehaviour behaviour)
+			{
+				behaviour.Activate();
+			}
+			return component;
+		}
+
+		internal Component AddComponentInternal(Type componentType)
+		{
+			if (componentType.IsSubclassOf(typeof(Transform)) && myComponents.Count > 0 && myComponents[0].GetType() == typeof(Transform))
+			{
+				// A RectTransform replaces the plain Transform, keeping its place in the hierarchy.
+				var old = (Transform)myComponents[0];
+				var replacement = (Transform)Activator.CreateInstance(componentType, true);
+				replacement.myGameObject = this;
+				replacement.TakeHierarchyFrom(old);
+				myComponents[0] = replacement;
+				return replacement;
+			}
+			var component = (Component)Activator.CreateInstance(componentType, true);
+			component.myGameObject = this;
+			myComponents.Add(component);
+			if (component is MonoBehaviour mb)
+			{
+				EngineLoop.Register(mb);
+			}
+			return component;
+		}
+
+		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
+
+		public Component GetComponent(Type type) => myComponents.FirstOrDefault(c => !c.myDestroyed && type.IsInstanceOfType(c));
+
+		public Component GetComponent(string type) => myComponents.FirstOrDefault(c => !c.myDestroyed && c.GetType().Name == type);
+
+		public bool TryGetComponent<T>(out T component)
+		{
+			component = GetComponent<T>();
+			return component != null;
+		}
+
+		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
+
+		public Component[] GetComponents(Type type) => myComponents.Where(c => !c.myDestroyed && type.IsInstanceOfType(c)).ToArray();
+
+		public void GetComponents<T>(List<T> results)
+		{
+			results.Clear();
+			results.AddRange(GetComponents<T>());
+		}
+
+		public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
+
+		public Component GetComponentInChildren(Type type, bool includeInactive = false)
+		{
+			return GetComponentsInChildren(type, includeInactive).FirstOrDefault();
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
+
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+		{
+			results.Clear();
+			results.AddRange(GetComponentsInChildren<T>(includeInactive));
+		}
+
+		public void GetComponentsInChildren<T>(List<T> results) => GetComponentsInChildren(false, results);
+
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		{
+			var result = new List<Component>();
+			CollectInChildren(type, includeInactive, result);
+			return result.ToArray();
+		}
+
+		private void CollectInChildren(Type type, bool includeInactive, List<Component> result)
+		{
+			if (!includeInactive && !activeInHierarchy)
+			{
+				return;
+			}
+			result.AddRange(GetComponents(type));
+			foreach (var child in transform.myChildren)
+			{
+				child.gameObject.CollectInChildren(type, includeInactive, result);
+			}
+		}
+
+		public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
+
+		public Component GetComponentInParent(Type type, bool includeInactive = false) => GetComponentsInParent(type, includeInactive).FirstOrDefault();
+
+		public T[] GetComponentsInParent<T>(bool includeInactive = false) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
+
+		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
+		{
+			var result = new List<Component>();
+			for (var t = transform; t != null; t = t.parent)
+			{
+				if (includeInactive || t.gameObject.activeInHierarchy)
+				{
+					result.AddRange(t.gameObject.GetComponents(type));
+				}
+			}
+			return result.ToArray();
+		}
+
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			var found = false;
+			foreach (var component in myComponents.ToArray())
+			{
+				if (component is MonoBehaviour mb && !mb.myDestroyed)
+				{
+					found |= EngineLoop.Invoke(mb, methodName, value);
+				}
+			}
+			if (!found && options == SendMessageOptions.RequireReceiver)
+			{
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+			}
+		}
+
+		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
+
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		{
+			foreach (var t in transform.myChildren.ToArray())
+			{
+				t.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
+			}
+			SendMessage(methodName, parameter, options);
+		}
+
+		/// <summary>Finds an active object by name, or by a path of names from a root.</summary>
+		public static GameObject Find(string name)
+		{
+			var parts = name.Trim('/').Split('/');
+			foreach (var go in ourAll.ToArray())
+			{
+				if (!go.myDestroyed && go.activeInHierarchy && go.name == parts[parts.Length - 1])
+				{
+					var t = go.transform;
+					var match = true;
+					for (var i = parts.Length - 2; i >= 0 && match; i--)
+					{
+						t = t.parent;
+						match = t != null && t.name == parts[i];
+					}
+					if (match && (!name.StartsWith("/") || t.parent == null))
+					{
+						return go;
+					}
+				}
+			}
+			return null;
+		}
+
+		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
+
+		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
+
+		public static GameObject[] FindGameObjectsWithTag(string tag) => ourAll.Where(g => !g.myDestroyed && g.activeInHierarchy && g.tag == tag).ToArray();
+
+		internal override void DestroyNow()
+		{
+			if (myDestroyed)
+			{
+				return;
+			}
+			foreach (var child in transform.myChildren.ToArray())
+			{
+				child.gameObject.DestroyNow();
+			}
+			if (activeInHierarchy)
+			{
+				foreach (var component in myComponents.ToArray())
+				{
+					(component as MonoBehaviour)?.Deactivate();
+				}
+			}
+			foreach (var component in myComponents.ToArray())
+			{
+				component.DestroyComponent();
+			}
+			transform.SetParentInternal(null);
+			ourAll.Remove(this);
+			base.DestroyNow();
+		}
+	}
+
+	public enum SendMessageOptions
+	{
+		RequireReceiver,
+		DontRequireReceiver
+	}
+
+	public partial class Component : Object
+	{
+		internal GameObject myGameObject;
+
+		public GameObject gameObject => myGameObject;
+		public Transform transform => myGameObject?.transform;
+
+		public override string name
+		{
+			get => myGameObject != null ? myGameObject.name : base.name;
+			set
+			{
+				if (myGameObject != null)
+				{
+					myGameObject.name = value;
+				}
+			}
+		}
+
+		public string tag
+		{
+			get => gameObject.tag;
+			set => gameObject.tag = value;
+		}
+
+		public bool CompareTag(string value) => gameObject.CompareTag(value);
+
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public Component GetComponent(Type type) => gameObject.GetComponent(type);
+		public Component GetComponent(string type) => gameObject.GetComponent(type);
+		public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
+		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+		public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
+		public void GetComponents<T>(List<T> results) => gameObject.GetComponents(results);
+		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+		public Component GetComponentInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentInChildren(type, includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) => gameObject.GetComponentsInChildren(includeInactive, results);
+		public void GetComponentsInChildren<T>(List<T> results) => gameObject.GetComponentsInChildren(results);
+		public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
+		public Component GetComponentInParent(Type type, bool includeInactive = false) => gameObject.GetComponentInParent(type, includeInactive);
+		public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
+		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, parameter, options);
+
+		internal override void DestroyNow()
+		{
+			if (myDestroyed)
+			{
+				return;
+			}
+			if (this is Transform)
+			{
+				gameObject.DestroyNow();
+				return;
+			}
+			if (this is MonoBehaviour mb && gameObject.activeInHierarchy)
+			{
+				mb.Deactivate();
+			}
+			DestroyComponent();
+		}
+
+		internal virtual void DestroyComponent()
+		{
+			if (myDestroyed)
+			{
+				return;
+			}
+			myDestroyed = true;
+			if (this is MonoBehaviour mb)
+			{
+				mb.OnDestroyed();
+			}
+			if (!(this is Transform))
+			{
+				gameObject.myComponents.Remove(this);
+			}
+		}
+	}
+
+	public partial class Transform : Component, IEnumerable
+	{
+		internal readonly List<Transform> myChildren = new List<Transform>();
+		private Transform myParent;
+
+		public Transform parent
+		{
+			get => myParent;
+			set => SetParent(value);
+		}
+
+		public Transform root
+		{
+			get
+			{
+				var t = this;
+				while (t.myParent != null)
+				{
+					t = t.myParent;
+				}
+				return t;
+			}
+		}
+
+		public int childCount => myChildren.Count;
+
+		public Transform GetChild(int index) => myChildren[index];
+
+		public IEnumerator GetEnumerator() => myChildren.ToList().GetEnumerator();
+
+		public void SetParent(Transform p) => SetParent(p, true);
+
+		public void SetParent(Transform p, bool worldPositionStays)
+		{
+			if (p == myParent)
+			{
+				return;
+			}
+			var wasActive = gameObject.activeInHierarchy;
+			OnBeforeParentChange(p, worldPositionStays);
+			SetParentInternal(p);
+			var isActive = gameObject.activeInHierarchy;
+			if (wasActive != isActive)
+			{
+				PropagateActive(isActive);
+			}
+		}
+
+		internal void SetParentInternal(Transform p)
+		{
+			myParent?.myChildren.Remove(this);
+			myParent = p;
+			p?.myChildren.Add(this);
+		}
+
+		/// <summary>Hook for the position maths to keep the world pose when re-parented.</summary>
+		partial void OnBeforeParentChange(Transform p, bool worldPositionStays);
+
+		internal void TakeHierarchyFrom(Transform old)
+		{
+			myParent = old.myParent;
+			if (myParent != null)
+			{
+				myParent.myChildren[myParent.myChildren.IndexOf(old)] = this;
+			}
+			foreach (var child in old.myChildren)
+			{
+				child.myParent = this;
+				myChildren.Add(child);
+			}
+			old.myChildren.Clear();
+			old.myParent = null;
+		}
+
+		public bool IsChildOf(Transform p)
+		{
+			for (var t = this; t != null; t = t.myParent)
+			{
+				if (t == p)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>Finds a child by name or by a path of names below this transform.</summary>
+		public Transform Find(string n)
+		{
+			var t = this;
+			foreach (var part in n.Split('/'))
+			{
+				t = t.myChildren.FirstOrDefault(c => c.name == part);
+				if (t == null)
+				{
+					return null;
+				}
+			}
+			return t;
+		}
+
+		public Transform FindChild(string n) => Find(n);
+
+		public int GetSiblingIndex() => myParent == null ? 0 : myParent.myChildren.IndexOf(this);
+
+		public void SetSiblingIndex(int index)
+		{
+			if (myParent == null)
+			{
+				return;
+			}
+			var siblings = myParent.myChildren;
+			siblings.Remove(this);
+			siblings.Insert(Math.Max(0, Math.Min(index, siblings.Count)), this);
+		}
+
+		public void SetAsFirstSibling() => SetSiblingIndex(0);
+
+		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
+
+		public void DetachChildren()
+		{
+			foreach (var child in myChildren.ToArray())
+			{
+				child.SetParent(null);
+			}
+		}
+
+		/// <summary>Runs OnEnable/Awake or OnDisable on every object below whose active state follows this one.</summary>
+		internal void PropagateActive(bool active)
+		{
+			foreach (var component in gameObject.myComponents.ToArray())
+			{
+				if (component is MonoBehaviour mb && !mb.myDestroyed)
+				{
+					if (active)
+					{
+						mb.Activate();
+					}
+					else
+					{
+						mb.Deactivate();
+					}
+				}
+			}
+			foreach (var child in myChildren.ToArray())
+			{
+				if (child.gameObject.activeSelf)
+				{
+					child.PropagateActive(active);
+				}
+			}
+		}
+	}
+}
