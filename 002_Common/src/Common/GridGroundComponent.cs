@@ -20,7 +20,7 @@ namespace Common
 
         [IgnoreMember]
         [JsonIgnore]
-        public HashSet<GFrameCore.EcEntity> Entitys = new HashSet<GFrameCore.EcEntity>();
+        public HashSet<EcEntity> Entitys = new HashSet<EcEntity>();
 
         [IgnoreMember]
         [JsonIgnore]

@@ -213,7 +213,7 @@ namespace Common
             {
                 // Cells escape quotes by doubling them, so they are undoubled before JSON parsing:
                 // {""1"":100} becomes {"1":100}, a map of 1 to 100.
-                instance.Price = Helper.JsonHelper.FromJson<Dictionary<int, int>>(item.Replace("\"\"", "\""));
+                instance.Price = Config.Helper.JsonHelper.FromJson<Dictionary<int, int>>(item.Replace("\"\"", "\""));
             }
             if (!string.IsNullOrEmpty(item = columns[indices[8]]))
             {

@@ -70,7 +70,7 @@ namespace Common
             {
                 // Doubled quotes from cell escaping are collapsed before the JSON is read. For
                 // example, {""5"":2} becomes a map of 5 to 2.
-                instance.Items = Helper.JsonHelper.FromJson<Dictionary<int, int>>(item.Replace("\"\"", "\""));
+                instance.Items = Config.Helper.JsonHelper.FromJson<Dictionary<int, int>>(item.Replace("\"\"", "\""));
             }
             if (!string.IsNullOrEmpty(item = columns[indices[3]]))
             {

@@ -1,0 +1,9 @@
+namespace PetaPoco
+{
+    /// <summary>
+    /// 数据库记录的标记接口
+    /// </summary>
+    public interface IPoco
+    {
+    }
+}
