@@ -81,6 +81,7 @@ namespace UnityEngine
 			ourDestroyQueue.Clear();
 			ourDelayedDestroys.Clear();
 			ourPendingScene = null;
+			Resources.ClearLoaded();
 		}
 
 		/// <summary>Records a scene load; it takes effect at the start of the next step.</summary>
@@ -100,6 +101,7 @@ namespace UnityEngine
 			}
 			ActiveScene = sceneName;
 			SceneBuilder?.Invoke(sceneName);
+			SceneManagement.SceneManager.OnSceneLoaded(sceneName);
 		}
 
 		internal static void Register(MonoBehaviour mb) => ourBehaviours.Add(mb);

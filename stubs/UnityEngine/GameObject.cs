@@ -44,7 +44,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (myDestroyed || !myActiveSelf)
+				if (myDestroyed || !myActiveSelf || myIsAsset)
 				{
 					return false;
 				}
@@ -88,6 +88,21 @@ namespace UnityEngine
 
 		internal Component AddComponentInternal(Type componentType)
 		{
+			if (typeof(Transform).IsAssignableFrom(componentType) && myComponents.Count > 0 && componentType.IsInstanceOfType(myComponents[0]))
+			{
+				return myComponents[0];
+			}
+			// The components that the type requires come first, as Unity adds them.
+			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+			{
+				foreach (var required in require.myTypes)
+				{
+					if (required != null && !required.IsAbstract && GetComponent(required) == null)
+					{
+						AddComponent(required);
+					}
+				}
+			}
 			if (componentType.IsSubclassOf(typeof(Transform)) && myComponents.Count > 0 && myComponents[0].GetType() == typeof(Transform))
 			{
 				// A RectTransform replaces the plain Transform, keeping its place in the hierarchy.
@@ -418,6 +433,7 @@ namespace UnityEngine
 
 		internal void TakeHierarchyFrom(Transform old)
 		{
+			CopyPoseFrom(old);
 			myParent = old.myParent;
 			if (myParent != null)
 			{

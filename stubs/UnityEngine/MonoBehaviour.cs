@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public class Behaviour : Component
 	{
-		private bool myEnabled = true;
+		internal bool myEnabled = true;
 
 		public bool enabled
 		{

@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Object
+	public partial class Object
 	{
 		private static int ourNextId = 1;
 		private readonly int myInstanceId = ourNextId++;

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources: assets are files under the repository's Resources/ folder,
-// named as the code asks for them without their extension.
+// named as the code asks for them without their extension (prefabs: see Views.cs; art: Assets.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,12 +36,12 @@ namespace UnityEngine
 		public Object asset { get; internal set; }
 	}
 
-	public static class Resources
+	public static partial class Resources
 	{
 		private static string ourRootPath;
 
 		/// <summary>Loaders by asset type; a type without one is read as a TextAsset.</summary>
-		public static readonly Dictionary<Type, Func<string, Object>> Loaders = new Dictionary<Type, Func<string, Object>>();
+		public static readonly Dictionary<Type, Func<string, Object>> Loaders = DefaultLoaders();
 
 		/// <summary>The Resources folder; by default the nearest one above the program or the working directory.</summary>
 		public static string RootPath

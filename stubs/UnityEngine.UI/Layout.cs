@@ -1,0 +1,182 @@
+// Stand-in for UnityEngine.UI's layout and scrolling: layout groups keep their settings and place
+// nothing (placing only draws); ContentSizeFitter sizes its rect to the preferred size of the
+// object's layout element (a Text or an Image); ScrollRect moves its content by the drag deltas
+// it is sent and keeps its velocity as a value.
+using System;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	[RequireComponent(typeof(RectTransform))]
+	public abstract class LayoutGroup : UIBehaviour
+	{
+		[SerializeField] private RectOffset myPadding = new RectOffset();
+
+		public RectOffset padding
+		{
+			get => myPadding;
+			set => myPadding = value;
+		}
+	}
+
+	public class GridLayoutGroup : LayoutGroup
+	{
+		public enum Axis
+		{
+			Horizontal = 0,
+			Vertical = 1
+		}
+
+		[SerializeField] private Axis myStartAxis;
+		[SerializeField] private Vector2 myCellSize = new Vector2(100f, 100f);
+		[SerializeField] private Vector2 mySpacing;
+
+		public Axis startAxis
+		{
+			get => myStartAxis;
+			set => myStartAxis = value;
+		}
+
+		public Vector2 cellSize
+		{
+			get => myCellSize;
+			set => myCellSize = value;
+		}
+
+		public Vector2 spacing
+		{
+			get => mySpacing;
+			set => mySpacing = value;
+		}
+	}
+
+	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+	{
+		[SerializeField] private float mySpacing;
+
+		public float spacing
+		{
+			get => mySpacing;
+			set => mySpacing = value;
+		}
+	}
+
+	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
+	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+
+	[RequireComponent(typeof(RectTransform))]
+	public class ContentSizeFitter : UIBehaviour
+	{
+		public enum FitMode
+		{
+			Unconstrained = 0,
+			MinSize = 1,
+			PreferredSize = 2
+		}
+
+		[SerializeField] private FitMode myHorizontalFit;
+		[SerializeField] private FitMode myVerticalFit;
+
+		public FitMode horizontalFit
+		{
+			get => myHorizontalFit;
+			set => myHorizontalFit = value;
+		}
+
+		public FitMode verticalFit
+		{
+			get => myVerticalFit;
+			set => myVerticalFit = value;
+		}
+
+		public virtual void SetLayoutHorizontal() => Fit(RectTransform.Axis.Horizontal, myHorizontalFit);
+
+		public virtual void SetLayoutVertical() => Fit(RectTransform.Axis.Vertical, myVerticalFit);
+
+		private void Fit(RectTransform.Axis axis, FitMode fit)
+		{
+			var element = GetComponent<ILayoutElement>();
+			if (fit != FitMode.PreferredSize || element == null)
+			{
+				return;
+			}
+			var rt = (RectTransform)transform;
+			rt.SetSizeWithCurrentAnchors(axis, axis == RectTransform.Axis.Horizontal ? element.preferredWidth : element.preferredHeight);
+		}
+	}
+
+	[RequireComponent(typeof(RectTransform))]
+	public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+	{
+		[Serializable]
+		public class ScrollRectEvent : UnityEvent<Vector2> { }
+
+		[SerializeField] private RectTransform myContent;
+		[SerializeField] private RectTransform myViewport;
+		[SerializeField] private bool myHorizontal = true;
+		[SerializeField] private bool myVertical = true;
+		[SerializeField] private bool myInertia = true;
+		[SerializeField] private ScrollRectEvent myOnValueChanged = new ScrollRectEvent();
+
+		public RectTransform content
+		{
+			get => myContent;
+			set => myContent = value;
+		}
+
+		public RectTransform viewport
+		{
+			get => myViewport;
+			set => myViewport = value;
+		}
+
+		public bool horizontal
+		{
+			get => myHorizontal;
+			set => myHorizontal = value;
+		}
+
+		public bool vertical
+		{
+			get => myVertical;
+			set => myVertical = value;
+		}
+
+		public bool inertia
+		{
+			get => myInertia;
+			set => myInertia = value;
+		}
+
+		public Vector2 velocity { get; set; }
+
+		public ScrollRectEvent onValueChanged
+		{
+			get => myOnValueChanged;
+			set => myOnValueChanged = value;
+		}
+
+		public virtual void OnBeginDrag(PointerEventData eventData) => velocity = Vector2.zero;
+
+		/// <summary>Moves the content by the drag's delta along the directions that scroll.</summary>
+		public virtual void OnDrag(PointerEventData eventData)
+		{
+			if (myContent == null || !IsActive())
+			{
+				return;
+			}
+			var delta = new Vector2(myHorizontal ? eventData.delta.x : 0f, myVertical ? eventData.delta.y : 0f);
+			if (delta != Vector2.zero)
+			{
+				myContent.anchoredPosition += delta;
+				myOnValueChanged.Invoke(myContent.anchoredPosition);
+			}
+		}
+
+		public virtual void OnEndDrag(PointerEventData eventData) { }
+
+		protected virtual void LateUpdate() { }
+	}
+}
