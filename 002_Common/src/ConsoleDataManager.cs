@@ -13,6 +13,10 @@ public class ConsoleDataManager
         LevelUpDialogHandledLevel = 1, // 等级升级的界面，考虑上线弹出多次，用来记录已经处理过的等级
         HandledExp = 2, // 上线处理掉验证过的经验数  //已经换了解决方案
         UnlockPicture = 3, // 已经解锁解决方案的图鉴，考虑下次进入界面要不要播放解锁效果
+        LastLevel = LevelUpDialogHandledLevel, // 界面读的名字
+        PLAYER_EXP = HandledExp, // 经验条上次显示的经验数
+        PictureStage = UnlockPicture, // 界面读的名字
+        AddExp = 4, // 战斗奖励界面播放的经验增量
     }
 
     public static ConsoleDataManager Instance = new ConsoleDataManager();

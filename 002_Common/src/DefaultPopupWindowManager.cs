@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
+using Common;
 
 // Scene是对场景的抽象，包括但不限于主城，战斗场景，结算场景，登录场景
 // Popup窗口，是指弹出的单个界面，包括了结算界面，登陆界面

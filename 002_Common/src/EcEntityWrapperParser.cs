@@ -1,7 +1,6 @@
 using Config;
-using Config.Type;
+using Common;
 using Config.Parser;
-using Config.ParserManager;
 
 // ReSharper disable once CheckNamespace
 public class EcEntityWrapperParser : JsonParser<EcEntityWrapper>

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Config;
-using Config.Type;
+using Common;
 using Config.Parser;
-using Config.ParserManager;
 
 // ReSharper disable once CheckNamespace
 public class MapAreaSpawnerInfoDeserializer : CsvDeserializer<MapAreaSpawnerInfo>

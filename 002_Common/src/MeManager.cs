@@ -1,7 +1,6 @@
 using Common;
 using System;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 // 本地玩家的Player/GameComponent的处理器
 public class MeManager

@@ -3,8 +3,6 @@ using System.Net.WebSockets;
 using Common;
 using GodNetClient;
 using GodNetClient.NetCore;
-using UnityEngine.UIElements;
-using WebSocketSharp;
 
 public class MsgPlayerHomeRandomReward
 {

@@ -3,8 +3,6 @@ using Common;
 using Config;
 using GodNetClient;
 using GodNetClient.NetCore;
-using UnityEngine.UIElements;
-using WebSocketSharp;
 
 public class MsgPlayerStageComplete
 {

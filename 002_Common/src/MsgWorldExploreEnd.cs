@@ -2,8 +2,6 @@ using System.Net.WebSockets;
 using Common;
 using GodNetClient;
 using GodNetClient.NetCore;
-using UnityEngine.UIElements;
-using WebSocketSharp;
 
 public class MsgWorldExploreEnd
 {

@@ -1,5 +1,6 @@
 using GFrameCore;
 using MessagePack;
+using Common;
 
 /**
  * 网络包体基础类名，解决与 GodNet 库同名类 Serializable

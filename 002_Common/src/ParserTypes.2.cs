@@ -1,7 +1,7 @@
 using Config;
-using Config.Type;
-using Config.ParserManager;
 
+namespace Common
+{
 public static class ParserTypes
 {
 	/// <summary>
@@ -63,4 +63,5 @@ public static class ParserTypes
 		configManager.RegisterType<WorldMapHangUpInfoParser>();
 		configManager.RegisterType<WorldMapInfoParser>();
 	}
+}
 }

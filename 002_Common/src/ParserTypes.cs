@@ -1,5 +1,7 @@
 using Config;
 
+namespace Config
+{
 public static class ParserTypes
 {
     public static void Register()
@@ -7,4 +9,5 @@ public static class ParserTypes
         // Makes ClientConfigDataParser known to ConfigManager for parsing ClientConfigData.
         ConfigManager.Instance.RegisterType<ClientConfigDataParser>();
     }
+}
 }

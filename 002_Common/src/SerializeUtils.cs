@@ -1,5 +1,6 @@
 using System;
 using GodNetClient;
+using Common;
 
 public class SerializeUtils
 {

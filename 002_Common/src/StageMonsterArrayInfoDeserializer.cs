@@ -1,8 +1,7 @@
 using System;
 using Config;
-using Config.Type;
+using Common;
 using Config.Parser;
-using Config.ParserManager;
 
 // ReSharper disable once CheckNamespace
 public class StageMonsterArrayInfoDeserializer : CsvDeserializer<StageMonsterArrayInfo>

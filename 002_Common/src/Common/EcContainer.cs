@@ -1,7 +1,6 @@
 using MessagePack;
 using System;
 using System.Collections.Generic;
-using TableProcessor;
 
 namespace Common
 {

@@ -3,7 +3,7 @@ using Common;
 namespace Common
 {
     /// <summary>
-    /// Item is 0, the only member, so a default value reads as Item.
+    /// Item is 0, so a default value reads as Item.
     /// </summary>
     public enum TimeLimitType
     {
@@ -11,5 +11,9 @@ namespace Common
         /// 道具
         /// </summary>
         Item = 0,
+        /// <summary>
+        /// 收集道具
+        /// </summary>
+        CollectionItem = 1,
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Config.Type;
 using UnityEngine;
 
 // ReSharper disable once CheckNamespace

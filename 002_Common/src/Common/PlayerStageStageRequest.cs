@@ -1,0 +1,24 @@
+using GFrameCore;
+using MessagePack;
+
+namespace Common
+{
+    /// <summary>
+    /// Starts the stage behaviour Index of the stage entity EntityId on map MapId.
+    /// </summary>
+    [MessagePackObject(false)]
+    [ExplicitOpcode(19058)]
+    public class PlayerStageStageRequest : MySerializable
+    {
+        [Key(0)]
+        public long MapId;
+
+        [Key(1)]
+        public int EntityId;
+
+        [Key(2)]
+        public int Index;
+
+        public override ushort GetOpCode() => 19058;
+    }
+}
