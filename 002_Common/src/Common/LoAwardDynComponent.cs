@@ -3,6 +3,11 @@ using MessagePack;
 
 namespace Common
 {
+    [System.Serializable]
+    public class LoAwardDynComponentInfo : EcComponentInfo
+    {
+    }
+
     [MessagePackObject()]
     public class LoAwardDynComponent : LoBaseComponent<LoAwardDynComponentInfo>
     {

@@ -1,0 +1,21 @@
+using MessagePack;
+
+namespace Common
+{
+    /// <summary>
+    /// 关卡结果-摧毁：关卡实体从容器中移除
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultDestroyComponent : StageResultComponent
+    {
+        public override void Apply(EcEntity entity, int index)
+        {
+            Container.RemoveEntity(Entity);
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 1884;
+        }
+    }
+}

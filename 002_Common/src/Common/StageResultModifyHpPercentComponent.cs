@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using MessagePack;
+
+namespace Common
+{
+    [Serializable]
+    public class StageResultModifyHpPercentComponentInfo : EcComponentInfo
+    {
+        /// <summary>
+        /// hp百分比的增减，如-0.2为扣除20%最大生命
+        /// </summary>
+        public List<float> HpPercentList = new List<float>();
+    }
+
+    /// <summary>
+    /// 关卡结果-修改hp百分比：修改触发者的hp百分比，限制在0到1之间
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultModifyHpPercentComponent : StageResultComponent<StageResultModifyHpPercentComponentInfo>
+    {
+        public override void Apply(EcEntity entity, int index)
+        {
+            if (index < 0 || index >= Info.HpPercentList.Count)
+                return;
+            var character = entity.GetComponent<MapCharacterComponent>();
+            character.HpPercent = MathUtils.Clamp(character.HpPercent + Info.HpPercentList[index], 0f, 1f);
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 51661;
+        }
+    }
+}

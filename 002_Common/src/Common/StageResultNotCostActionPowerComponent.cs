@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using MessagePack;
+
+namespace Common
+{
+    [Serializable]
+    public class StageResultNotCostActionPowerComponentInfo : EcComponentInfo
+    {
+        /// <summary>
+        /// 之后免体力移动的步数
+        /// </summary>
+        public List<int> AffectTimesList = new List<int>();
+    }
+
+    /// <summary>
+    /// 关卡结果-不需要体力：给触发者一个免体力移动的行动
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultNotCostActionPowerComponent : StageResultComponent<StageResultNotCostActionPowerComponentInfo>
+    {
+        public override ushort GetOpCode()
+        {
+            return 34607;
+        }
+    }
+}

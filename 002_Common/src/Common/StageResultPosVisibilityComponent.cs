@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using MessagePack;
+
+namespace Common
+{
+    [Serializable]
+    public class StageResultPosVisibilityInfo
+    {
+        public List<Pos2d> PosList = new List<Pos2d>();
+        public PosVisibility Visibility;
+    }
+
+    [Serializable]
+    public class StageResultPosVisibilityComponentInfo : EcComponentInfo
+    {
+        public List<StageResultPosVisibilityInfo> PosVisibilityInfoList = new List<StageResultPosVisibilityInfo>();
+    }
+
+    /// <summary>
+    /// 关卡结果-位置可见性：修改地图上一组格子的可见性
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultPosVisibilityComponent : StageResultComponent<StageResultPosVisibilityComponentInfo>
+    {
+        public override void Apply(EcEntity entity, int index)
+        {
+            if (index < 0 || index >= Info.PosVisibilityInfoList.Count)
+                return;
+
+            var agent = Container.RootEntity.GetComponent<GridVisibilityAgentComponent>();
+            var info = Info.PosVisibilityInfoList[index];
+            foreach (var pos in info.PosList)
+            {
+                agent.SetPosVisibility(pos, info.Visibility);
+            }
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 44586;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Collections.Generic;
+using MessagePack;
+
+namespace Common
+{
+    [Serializable]
+    public class StageResultSelfStateUpdateComponentInfo : EcComponentInfo
+    {
+        /// <summary>
+        /// 关卡自身的新状态
+        /// </summary>
+        public List<int> StateList = new List<int>();
+    }
+
+    /// <summary>
+    /// 关卡结果-自身状态更新
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultSelfStateUpdateComponent : StageResultComponent<StageResultSelfStateUpdateComponentInfo>
+    {
+        public override void Apply(EcEntity entity, int index)
+        {
+            if (index < 0 || index >= Info.StateList.Count)
+                return;
+            WorldStage.State = Info.StateList[index];
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 21640;
+        }
+    }
+}
