@@ -1,0 +1,38 @@
+using MessagePack;
+
+namespace Common
+{
+    /// <summary>
+    /// 大世界角色血量百分比更新
+    /// </summary>
+    [MessagePackObject]
+    public class ExploreHpUpdateModifaction : EcModifaction
+    {
+        [Key(1)]
+        public float HpPercent;
+
+        protected override void RunImpl(EcEntity entity)
+        {
+            var comp = entity.GetComponent<MapCharacterComponent>();
+            if (comp == null)
+            {
+                LogUtils.Error($"ExploreHpUpdateModifaction entity without MapCharacterComponent, classId:{entity.ClassId}");
+                return;
+            }
+            comp.HpPercent = HpPercent;
+        }
+
+        public static void Run(EcEntity entity, float hpPercent)
+        {
+            var mf = new ExploreHpUpdateModifaction();
+            mf.EntityId = entity.Id;
+            mf.HpPercent = hpPercent;
+            entity.Container.RunModifaction(mf);
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 56114;
+        }
+    }
+}

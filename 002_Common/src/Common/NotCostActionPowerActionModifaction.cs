@@ -1,0 +1,38 @@
+using MessagePack;
+
+namespace Common
+{
+    /// <summary>
+    /// 不消耗体力行动的剩余次数更新，作用于行动实体
+    /// </summary>
+    [MessagePackObject]
+    public class NotCostActionPowerActionModifaction : EcModifaction
+    {
+        [Key(1)]
+        public int AffectTimes;
+
+        protected override void RunImpl(EcEntity entity)
+        {
+            var comp = entity.GetComponent<ActionNotCostActionPowerComponent>();
+            if (comp == null)
+            {
+                LogUtils.Error($"NotCostActionPowerActionModifaction entity without ActionNotCostActionPowerComponent, classId:{entity.ClassId}");
+                return;
+            }
+            comp.AffectTimes = AffectTimes;
+        }
+
+        public static void Run(EcEntity entity, int affectTimes)
+        {
+            var mf = new NotCostActionPowerActionModifaction();
+            mf.EntityId = entity.Id;
+            mf.AffectTimes = affectTimes;
+            entity.Container.RunModifaction(mf);
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 3257;
+        }
+    }
+}
