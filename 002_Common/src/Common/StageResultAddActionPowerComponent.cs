@@ -21,7 +21,7 @@ namespace Common
             if (index < 0 || index >= Info.ActionPowerList.Count)
                 return;
             var character = entity.GetComponent<MapCharacterComponent>();
-            character.ActionPower += Info.ActionPowerList[index];
+            ActionPowerUpdateModifaction.Run(entity, character.ActionPower + Info.ActionPowerList[index]);
         }
 
         public override ushort GetOpCode()

@@ -10,13 +10,7 @@ namespace Common
     {
         public override void Apply(EcEntity entity, int index)
         {
-            var entry = GetComponent<WorldEntryComponent>();
-            if (entry == null)
-            {
-                LogUtils.Error($"StageResultEntryActive without WorldEntryComponent, classId:{Entity.ClassId} id:{Entity.Id}");
-                return;
-            }
-            entry.Active = true;
+            EntryActiveModifaction.Run(Entity);
         }
 
         public override ushort GetOpCode()

@@ -24,7 +24,7 @@ namespace Common
             if (index < 0 || index >= Info.HpPercentList.Count)
                 return;
             var character = entity.GetComponent<MapCharacterComponent>();
-            character.HpPercent = MathUtils.Clamp(character.HpPercent + Info.HpPercentList[index], 0f, 1f);
+            ExploreHpUpdateModifaction.Run(entity, MathUtils.Clamp(character.HpPercent + Info.HpPercentList[index], 0f, 1f));
         }
 
         public override ushort GetOpCode()

@@ -14,7 +14,7 @@ namespace Common
     }
 
     /// <summary>
-    /// 关卡结果-不需要体力：给触发者一个免体力移动的行动
+    /// 关卡结果-不需要体力：给触发者免体力移动的次数，行动实体由服务器创建
     /// </summary>
     [MessagePackObject()]
     public class StageResultNotCostActionPowerComponent : StageResultComponent<StageResultNotCostActionPowerComponentInfo>

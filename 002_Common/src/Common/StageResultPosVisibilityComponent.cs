@@ -28,12 +28,13 @@ namespace Common
             if (index < 0 || index >= Info.PosVisibilityInfoList.Count)
                 return;
 
-            var agent = Container.RootEntity.GetComponent<GridVisibilityAgentComponent>();
             var info = Info.PosVisibilityInfoList[index];
+            var dict = new Dictionary<Pos2d, PosVisibility>();
             foreach (var pos in info.PosList)
             {
-                agent.SetPosVisibility(pos, info.Visibility);
+                dict[pos] = info.Visibility;
             }
+            GridVisibilityUpdateModifaction.Run(Container.RootEntity, dict);
         }
 
         public override ushort GetOpCode()

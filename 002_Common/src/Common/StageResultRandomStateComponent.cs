@@ -30,7 +30,7 @@ namespace Common
             var info = Info.RandomStateInfoList[index];
             if (info.States.Count == 0)
                 return;
-            WorldStage.State = new WeightRandomSelector(info.States, info.Weights).SelectByWeight();
+            StageStateUpdateModifaction.Run(Entity, new WeightRandomSelector(info.States, info.Weights).SelectByWeight());
         }
 
         public override ushort GetOpCode()

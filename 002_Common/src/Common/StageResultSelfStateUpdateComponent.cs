@@ -23,7 +23,7 @@ namespace Common
         {
             if (index < 0 || index >= Info.StateList.Count)
                 return;
-            WorldStage.State = Info.StateList[index];
+            StageStateUpdateModifaction.Run(Entity, Info.StateList[index]);
         }
 
         public override ushort GetOpCode()
