@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using static GodNetClient.NetCore;
+using GodNetClient.NetCore;
+using static GodNetClient.NetCore.NetCore;
 
 namespace GodNetClient {
 	public class NetRpc {

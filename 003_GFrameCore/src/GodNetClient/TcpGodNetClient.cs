@@ -1,6 +1,7 @@
 using System;
 using RalraVo;
-using static GodNetClient.NetCore;
+using GodNetClient.NetCore;
+using static GodNetClient.NetCore.NetCore;
 namespace GodNetClient {
 
     // packet format
