@@ -1,0 +1,21 @@
+using MessagePack;
+
+namespace Common
+{
+    /// <summary>
+    /// 关卡结果-入口激活：激活同一实体上的世界入口
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultEntryActiveComponent : StageResultComponent
+    {
+        public override void Apply(EcEntity entity, int index)
+        {
+            EntryActiveModifaction.Run(Entity);
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 18765;
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using MessagePack;
+
+namespace Common
+{
+    [Serializable]
+    public class StageResultPosVisibilityInfo
+    {
+        public List<Pos2d> PosList = new List<Pos2d>();
+        public PosVisibility Visibility;
+    }
+
+    [Serializable]
+    public class StageResultPosVisibilityComponentInfo : EcComponentInfo
+    {
+        public List<StageResultPosVisibilityInfo> PosVisibilityInfoList = new List<StageResultPosVisibilityInfo>();
+    }
+
+    /// <summary>
+    /// 关卡结果-位置可见性：修改地图上一组格子的可见性
+    /// </summary>
+    [MessagePackObject()]
+    public class StageResultPosVisibilityComponent : StageResultComponent<StageResultPosVisibilityComponentInfo>
+    {
+        public override void Apply(EcEntity entity, int index)
+        {
+            if (index < 0 || index >= Info.PosVisibilityInfoList.Count)
+                return;
+
+            var info = Info.PosVisibilityInfoList[index];
+            var dict = new Dictionary<Pos2d, PosVisibility>();
+            foreach (var pos in info.PosList)
+            {
+                dict[pos] = info.Visibility;
+            }
+            GridVisibilityUpdateModifaction.Run(Container.RootEntity, dict);
+        }
+
+        public override ushort GetOpCode()
+        {
+            return 44586;
+        }
+    }
+}
