@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine.AudioSource and AudioListener: sound only plays here, so the source
+// Stand-in for UnityEngine.AudioSource: sound only plays here, so the source
 // keeps its clip and settings and reads as playing between Play and Stop.
+using UnityEngine.Audio;
+
 namespace UnityEngine
 {
 	public class AudioSource : Behaviour
@@ -9,6 +11,7 @@ namespace UnityEngine
 		[SerializeField] private float myVolume = 1f;
 		[SerializeField] private bool myPlayOnAwake = true;
 		[SerializeField] private float mySpatialBlend;
+		[SerializeField] private AudioMixerGroup myOutputAudioMixerGroup;
 		private bool myPlaying;
 
 		public AudioClip clip
@@ -39,6 +42,12 @@ namespace UnityEngine
 		{
 			get => mySpatialBlend;
 			set => mySpatialBlend = Mathf.Clamp01(value);
+		}
+
+		public AudioMixerGroup outputAudioMixerGroup
+		{
+			get => myOutputAudioMixerGroup;
+			set => myOutputAudioMixerGroup = value;
 		}
 
 		public bool isPlaying => myPlaying && isActiveAndEnabled;

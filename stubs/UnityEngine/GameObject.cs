@@ -412,8 +412,11 @@ namespace UnityEngine
 				return;
 			}
 			var wasActive = gameObject.activeInHierarchy;
+			var oldParent = myParent;
 			OnBeforeParentChange(p, worldPositionStays);
 			SetParentInternal(p);
+			oldParent?.SendToActive("OnTransformChildrenChanged");
+			p?.SendToActive("OnTransformChildrenChanged");
 			var isActive = gameObject.activeInHierarchy;
 			if (wasActive != isActive)
 			{

@@ -146,6 +146,18 @@ namespace UnityEngine
 			myLocalScale = p == null ? worldScale : Vector3.Scale(worldScale, Inverse(p.lossyScale));
 		}
 
+		/// <summary>Sends a message to the active and enabled behaviours of this object, as Unity does for hierarchy changes.</summary>
+		internal void SendToActive(string message)
+		{
+			foreach (var component in gameObject.myComponents.ToArray())
+			{
+				if (component is MonoBehaviour mb && mb.isActiveAndEnabled)
+				{
+					EngineLoop.Invoke(mb, message);
+				}
+			}
+		}
+
 		/// <summary>Takes over the pose of the plain Transform that a RectTransform replaces.</summary>
 		internal void CopyPoseFrom(Transform other)
 		{
@@ -180,25 +192,25 @@ namespace UnityEngine
 		public Vector2 anchorMin
 		{
 			get => myAnchorMin;
-			set => myAnchorMin = value;
+			set => SetDimension(ref myAnchorMin, value);
 		}
 
 		public Vector2 anchorMax
 		{
 			get => myAnchorMax;
-			set => myAnchorMax = value;
+			set => SetDimension(ref myAnchorMax, value);
 		}
 
 		public Vector2 pivot
 		{
 			get => myPivot;
-			set => myPivot = value;
+			set => SetDimension(ref myPivot, value);
 		}
 
 		public Vector2 sizeDelta
 		{
 			get => mySizeDelta;
-			set => mySizeDelta = value;
+			set => SetDimension(ref mySizeDelta, value);
 		}
 
 		/// <summary>The pivot's position relative to the anchors' reference point (kept when the parent resizes).</summary>
@@ -290,6 +302,17 @@ namespace UnityEngine
 		}
 
 		public void ForceUpdateRectTransforms() { }
+
+		/// <summary>A change of the rect's size or anchors is sent to the object as OnRectTransformDimensionsChange.</summary>
+		private void SetDimension(ref Vector2 field, Vector2 value)
+		{
+			if (field == value)
+			{
+				return;
+			}
+			field = value;
+			SendToActive("OnRectTransformDimensionsChange");
+		}
 
 		private Vector2 ParentSize() => parent is RectTransform p ? p.rect.size : Vector2.zero;
 
