@@ -231,11 +231,13 @@ namespace Common
         }
 
         //主动移除的GameComponent
+        [IgnoreMember]
         public bool GameDestroyed { get; set; }
 
 
         #region 以下部分都是表现相关
 
+        [IgnoreMember]
         public LinkedList<GameRoundMsg> RoundMsgList = new LinkedList<GameRoundMsg>();
 
         /// <summary>
