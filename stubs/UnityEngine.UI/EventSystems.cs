@@ -20,8 +20,6 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnRectTransformDimensionsChange() { }
 
 		public virtual bool IsActive() => isActiveAndEnabled;
-
-		public bool IsDestroyed() => this == null;
 	}
 
 	public class EventSystem : UIBehaviour
@@ -57,9 +55,6 @@ namespace UnityEngine.EventSystems
 		public static EventFunction<IPointerClickHandler> pointerClickHandler => (h, e) => h.OnPointerClick((PointerEventData)e);
 		public static EventFunction<IPointerDownHandler> pointerDownHandler => (h, e) => h.OnPointerDown((PointerEventData)e);
 		public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, e) => h.OnPointerUp((PointerEventData)e);
-		public static EventFunction<IBeginDragHandler> beginDragHandler => (h, e) => h.OnBeginDrag((PointerEventData)e);
-		public static EventFunction<IDragHandler> dragHandler => (h, e) => h.OnDrag((PointerEventData)e);
-		public static EventFunction<IEndDragHandler> endDragHandler => (h, e) => h.OnEndDrag((PointerEventData)e);
 
 		/// <summary>Calls the handler on every active and enabled component of the object that has it; true if any did.</summary>
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler

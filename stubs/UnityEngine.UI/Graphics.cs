@@ -16,7 +16,6 @@ namespace UnityEngine.UI
 	public abstract class Graphic : UIBehaviour
 	{
 		[SerializeField] private Color myColor = Color.white;
-		[SerializeField] private bool myRaycastTarget = true;
 
 		public virtual Color color
 		{
@@ -24,21 +23,9 @@ namespace UnityEngine.UI
 			set => myColor = value;
 		}
 
-		public virtual bool raycastTarget
-		{
-			get => myRaycastTarget;
-			set => myRaycastTarget = value;
-		}
-
 		public RectTransform rectTransform => transform as RectTransform;
 
 		public Canvas canvas => GetComponentInParent<Canvas>(true);
-
-		public virtual void SetAllDirty()
-		{
-			SetVerticesDirty();
-			SetMaterialDirty();
-		}
 
 		public virtual void SetVerticesDirty() { }
 
@@ -47,16 +34,7 @@ namespace UnityEngine.UI
 		protected virtual void OnPopulateMesh(VertexHelper vh) => vh.Clear();
 	}
 
-	public abstract class MaskableGraphic : Graphic
-	{
-		[SerializeField] private bool myMaskable = true;
-
-		public bool maskable
-		{
-			get => myMaskable;
-			set => myMaskable = value;
-		}
-	}
+	public abstract class MaskableGraphic : Graphic { }
 
 	public class Image : MaskableGraphic, ILayoutElement
 	{
@@ -136,12 +114,6 @@ namespace UnityEngine.UI
 			set => myLineSpacing = value;
 		}
 
-		public bool supportRichText
-		{
-			get => myRichText;
-			set => myRichText = value;
-		}
-
 		public TextAnchor alignment
 		{
 			get => myAlignment;
@@ -214,18 +186,11 @@ namespace UnityEngine.UI
 	public class Shadow : BaseMeshEffect
 	{
 		[SerializeField] private Color myEffectColor = new Color(0f, 0f, 0f, 0.5f);
-		[SerializeField] private Vector2 myEffectDistance = new Vector2(1f, -1f);
 
 		public Color effectColor
 		{
 			get => myEffectColor;
 			set => myEffectColor = value;
-		}
-
-		public Vector2 effectDistance
-		{
-			get => myEffectDistance;
-			set => myEffectDistance = value;
 		}
 
 		public override void ModifyMesh(VertexHelper vh) { }

@@ -264,7 +264,6 @@ namespace UnityEngine.UI
 
 		[SerializeField] private float myMinValue;
 		[SerializeField] private float myMaxValue = 1f;
-		[SerializeField] private bool myWholeNumbers;
 		[SerializeField] private float myValue;
 		[SerializeField] private SliderEvent myOnValueChanged = new SliderEvent();
 
@@ -294,29 +293,15 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public bool wholeNumbers
-		{
-			get => myWholeNumbers;
-			set
-			{
-				myWholeNumbers = value;
-				Set(myValue, true);
-			}
-		}
-
 		public float value
 		{
-			get => myWholeNumbers ? Mathf.Round(myValue) : myValue;
+			get => myValue;
 			set => Set(value, true);
 		}
 
 		private void Set(float input, bool sendCallback)
 		{
 			var newValue = Mathf.Clamp(input, myMinValue, myMaxValue);
-			if (myWholeNumbers)
-			{
-				newValue = Mathf.Round(newValue);
-			}
 			if (myValue == newValue)
 			{
 				return;

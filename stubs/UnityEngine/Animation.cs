@@ -6,10 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class RuntimeAnimatorController : Object
-	{
-		public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-	}
+	public class RuntimeAnimatorController : Object { }
 
 	public class Animator : Behaviour
 	{
@@ -39,11 +36,7 @@ namespace UnityEngine
 
 		public float GetFloat(string name) => myParameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
 
-		public void SetInteger(string name, int value) => myParameters[name] = value;
-
 		public void SetTrigger(string name) => myParameters[name] = true;
-
-		public void ResetTrigger(string name) => myParameters.Remove(name);
 	}
 
 	public struct AnimatorStateInfo
@@ -52,8 +45,6 @@ namespace UnityEngine
 
 	public abstract class StateMachineBehaviour : Object
 	{
-		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 

@@ -71,16 +71,7 @@ namespace UnityEngine
 		public virtual int height { get; set; } = 64;
 	}
 
-	public class Texture2D : Texture
-	{
-		public Texture2D() { }
-
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
-	}
+	public class Texture2D : Texture { }
 
 	public class Sprite : Object
 	{
@@ -89,12 +80,6 @@ namespace UnityEngine
 		public Texture2D texture => myTexture ??= new Texture2D { name = name };
 		public Rect rect => new Rect(0f, 0f, texture.width, texture.height);
 		public Rect textureRect => rect;
-		public Vector2 pivot => new Vector2(texture.width / 2f, texture.height / 2f);
-
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-		{
-			return new Sprite { myTexture = texture, name = texture.name };
-		}
 	}
 
 	public class AudioClip : Object
@@ -125,14 +110,11 @@ namespace UnityEngine
 
 	public class Mesh : Object
 	{
-		private readonly List<CombineInstance> myCombined = new List<CombineInstance>();
-
 		public int subMeshCount { get; set; } = 1;
 
+		/// <summary>No geometry here: only the sub-mesh count follows.</summary>
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
 		{
-			myCombined.Clear();
-			myCombined.AddRange(combine);
 			subMeshCount = mergeSubMeshes ? 1 : combine.Length;
 		}
 	}

@@ -2,49 +2,14 @@
 // keeps its values; it covers the screen (pixelRect) at the scale factor set on it.
 namespace UnityEngine
 {
-	public enum RenderMode
-	{
-		ScreenSpaceOverlay = 0,
-		ScreenSpaceCamera = 1,
-		WorldSpace = 2
-	}
-
 	public sealed class Canvas : Behaviour
 	{
-		[SerializeField] private RenderMode myRenderMode;
 		[SerializeField] private float myScaleFactor = 1f;
-		[SerializeField] private Camera myWorldCamera;
-		[SerializeField] private int mySortingOrder;
-		[SerializeField] private bool myOverrideSorting;
-
-		public RenderMode renderMode
-		{
-			get => myRenderMode;
-			set => myRenderMode = value;
-		}
 
 		public float scaleFactor
 		{
 			get => myScaleFactor;
 			set => myScaleFactor = value;
-		}
-
-		public Camera worldCamera
-		{
-			get => myWorldCamera;
-			set => myWorldCamera = value;
-		}
-
-		public int sortingOrder
-		{
-			get => mySortingOrder;
-			set => mySortingOrder = value;
-		}
-
-		public bool overrideSorting
-		{
-			get => myOverrideSorting;
-			set => myOverrideSorting = value;
 		}
 
 		public Rect pixelRect => new Rect(0f, 0f, Screen.width, Screen.height);

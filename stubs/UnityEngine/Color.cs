@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static Color white => new Color(1f, 1f, 1f, 1f);
 		public static Color black => new Color(0f, 0f, 0f, 1f);
 		public static Color blue => new Color(0f, 0f, 1f, 1f);
-		public static Color clear => new Color(0f, 0f, 0f, 0f);
 
 		public static Color Lerp(Color a, Color b, float t)
 		{
@@ -34,7 +33,6 @@ namespace UnityEngine
 		}
 
 		public static Color operator *(Color a, float f) => new Color(a.r * f, a.g * f, a.b * f, a.a * f);
-		public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
 		public static bool operator ==(Color a, Color b) => a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a;
 		public static bool operator !=(Color a, Color b) => !(a == b);
 
@@ -85,23 +83,16 @@ namespace UnityEngine
 			myHeight = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size) : this(position.x, position.y, size.x, size.y) { }
-
 		public float x { get => myX; set => myX = value; }
 		public float y { get => myY; set => myY = value; }
 		public float width { get => myWidth; set => myWidth = value; }
 		public float height { get => myHeight; set => myHeight = value; }
-		public Vector2 position { get => new Vector2(myX, myY); set { myX = value.x; myY = value.y; } }
-		public Vector2 size { get => new Vector2(myWidth, myHeight); set { myWidth = value.x; myHeight = value.y; } }
-		public Vector2 center => new Vector2(myX + myWidth / 2f, myY + myHeight / 2f);
-		public Vector2 min => new Vector2(xMin, yMin);
-		public Vector2 max => new Vector2(xMax, yMax);
+		public Vector2 position => new Vector2(myX, myY);
+		public Vector2 size => new Vector2(myWidth, myHeight);
 		public float xMin => myX;
 		public float yMin => myY;
 		public float xMax => myX + myWidth;
 		public float yMax => myY + myHeight;
-
-		public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
 
 		public static bool operator ==(Rect a, Rect b) => a.myX == b.myX && a.myY == b.myY && a.myWidth == b.myWidth && a.myHeight == b.myHeight;
 		public static bool operator !=(Rect a, Rect b) => !(a == b);

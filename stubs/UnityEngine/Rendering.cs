@@ -19,16 +19,6 @@ namespace UnityEngine
 			set => myEnabled = value;
 		}
 
-		public bool isVisible => myEnabled && gameObject.activeInHierarchy;
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-
-		public Material sharedMaterial
-		{
-			get => mySharedMaterials.FirstOrDefault();
-			set => sharedMaterials = new[] { value };
-		}
-
 		public Material[] sharedMaterials
 		{
 			get => mySharedMaterials.ToArray();
@@ -84,9 +74,6 @@ namespace UnityEngine
 			get => myColor;
 			set => myColor = value;
 		}
-
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class MeshRenderer : Renderer { }
@@ -94,18 +81,11 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		[SerializeField] private Mesh mySharedMesh;
-		[SerializeField] private Transform[] myBones = new Transform[0];
 
 		public Mesh sharedMesh
 		{
 			get => mySharedMesh;
 			set => mySharedMesh = value;
-		}
-
-		public Transform[] bones
-		{
-			get => myBones;
-			set => myBones = value;
 		}
 	}
 
@@ -197,8 +177,6 @@ namespace UnityEngine
 			set => myFieldOfView = value;
 		}
 
-		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
 		public float aspect => (float)pixelWidth / pixelHeight;

@@ -14,7 +14,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public bool isLoaded => !string.IsNullOrEmpty(name);
 	}
 
 	public static class SceneManager

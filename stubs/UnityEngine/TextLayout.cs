@@ -41,14 +41,6 @@ namespace UnityEngine
 		Overflow = 1
 	}
 
-	public enum FontStyle
-	{
-		Normal = 0,
-		Bold = 1,
-		Italic = 2,
-		BoldAndItalic = 3
-	}
-
 	public struct CharacterInfo
 	{
 		public int index;
@@ -63,9 +55,9 @@ namespace UnityEngine
 
 		public Font(string name) => this.name = name;
 
-		public void RequestCharactersInTexture(string characters, int size = 0, FontStyle style = FontStyle.Normal) { }
+		public void RequestCharactersInTexture(string characters, int size = 0) { }
 
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size = 0, FontStyle style = FontStyle.Normal)
+		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size = 0)
 		{
 			var width = Mathf.RoundToInt(TextGenerator.GlyphWidth(ch, size));
 			info = new CharacterInfo { index = ch, size = size, glyphWidth = width, advance = width };
@@ -80,7 +72,6 @@ namespace UnityEngine
 		public float lineSpacing;
 		public bool richText;
 		public float scaleFactor;
-		public FontStyle fontStyle;
 		public TextAnchor textAnchor;
 		public HorizontalWrapMode horizontalOverflow;
 		public VerticalWrapMode verticalOverflow;
@@ -107,8 +98,6 @@ namespace UnityEngine
 
 		public IList<UILineInfo> lines { get; } = new List<UILineInfo>();
 		public IList<UICharInfo> characters { get; } = new List<UICharInfo>();
-		public int lineCount => lines.Count;
-		public int characterCount => characters.Count;
 
 		internal static float GlyphWidth(char ch, int fontSize) => ch < ' ' ? 0f : ch >= '\u2E80' ? fontSize : fontSize / 2f;
 

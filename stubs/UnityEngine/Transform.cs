@@ -1,16 +1,9 @@
 // Stand-in for UnityEngine.Transform's pose and RectTransform: local position, rotation and scale,
 // world values through the parent chain (an affine map per level, as Unity composes them), and a
 // RectTransform's anchors, pivot, sizeDelta and rect, kept coherent with localPosition.
-using System;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		World = 0,
-		Self = 1
-	}
-
 	public partial class Transform
 	{
 		[SerializeField] private Vector3 myLocalPosition;
@@ -40,12 +33,6 @@ namespace UnityEngine
 			set => myLocalScale = value;
 		}
 
-		public Vector3 localEulerAngles
-		{
-			get => myLocalRotation.eulerAngles;
-			set => myLocalRotation = Quaternion.Euler(value);
-		}
-
 		public Vector3 position
 		{
 			get => parent == null ? localPosition : parent.TransformPoint(localPosition);
@@ -58,18 +45,8 @@ namespace UnityEngine
 			set => myLocalRotation = parent == null ? value.normalized : (Quaternion.Inverse(parent.rotation) * value).normalized;
 		}
 
-		public Vector3 eulerAngles
-		{
-			get => rotation.eulerAngles;
-			set => rotation = Quaternion.Euler(value);
-		}
-
 		/// <summary>The world scale as the product of the scales up the chain (Unity's lossyScale is an approximation too).</summary>
 		public Vector3 lossyScale => parent == null ? myLocalScale : Vector3.Scale(parent.lossyScale, myLocalScale);
-
-		public Vector3 forward => rotation * Vector3.forward;
-		public Vector3 up => rotation * Vector3.up;
-		public Vector3 right => rotation * Vector3.right;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -81,49 +58,6 @@ namespace UnityEngine
 		{
 			var inParent = parent == null ? p : parent.InverseTransformPoint(p);
 			return Vector3.Scale(Inverse(myLocalScale), Quaternion.Inverse(myLocalRotation) * (inParent - localPosition));
-		}
-
-		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
-		public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-		{
-			var delta = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-			{
-				localRotation = myLocalRotation * delta;
-			}
-			else
-			{
-				rotation = delta * rotation;
-			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) => Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-
-		public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
-
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
-		{
-			var direction = worldPosition - position;
-			if (direction != Vector3.zero)
-			{
-				rotation = Quaternion.LookRotation(direction, worldUp);
-			}
-		}
-
-		public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-		{
-			this.position = position;
-			this.rotation = rotation;
 		}
 
 		private static Vector3 Inverse(Vector3 scale)
@@ -169,14 +103,6 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		public enum Edge
-		{
-			Left = 0,
-			Right = 1,
-			Top = 2,
-			Bottom = 3
-		}
-
 		public enum Axis
 		{
 			Horizontal = 0,
@@ -220,12 +146,6 @@ namespace UnityEngine
 			set => myAnchoredPosition = value;
 		}
 
-		public Vector3 anchoredPosition3D
-		{
-			get => new Vector3(myAnchoredPosition.x, myAnchoredPosition.y, localPosition.z);
-			set => localPosition = new Vector3(value.x + AnchorReference(parent).x, value.y + AnchorReference(parent).y, value.z);
-		}
-
 		internal override Vector3 GetLocalPosition(Transform p)
 		{
 			var reference = AnchorReference(p);
@@ -248,28 +168,6 @@ namespace UnityEngine
 				var w = size.x * (myAnchorMax.x - myAnchorMin.x) + mySizeDelta.x;
 				var h = size.y * (myAnchorMax.y - myAnchorMin.y) + mySizeDelta.y;
 				return new Rect(-myPivot.x * w, -myPivot.y * h, w, h);
-			}
-		}
-
-		public Vector2 offsetMin
-		{
-			get => anchoredPosition - Vector2.Scale(mySizeDelta, myPivot);
-			set
-			{
-				var offset = value - offsetMin;
-				sizeDelta = mySizeDelta - offset;
-				anchoredPosition += Vector2.Scale(offset, Vector2.one - myPivot);
-			}
-		}
-
-		public Vector2 offsetMax
-		{
-			get => anchoredPosition + Vector2.Scale(mySizeDelta, Vector2.one - myPivot);
-			set
-			{
-				var offset = value - offsetMax;
-				sizeDelta = mySizeDelta + offset;
-				anchoredPosition += Vector2.Scale(offset, myPivot);
 			}
 		}
 
@@ -300,8 +198,6 @@ namespace UnityEngine
 			fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
 			fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
 		}
-
-		public void ForceUpdateRectTransforms() { }
 
 		/// <summary>A change of the rect's size or anchors is sent to the object as OnRectTransformDimensionsChange.</summary>
 		private void SetDimension(ref Vector2 field, Vector2 value)
