@@ -24,7 +24,29 @@ namespace UnityEngine.EventSystems
 
 	public class EventSystem : UIBehaviour
 	{
+		/// <summary>The enabled event system, as Unity keeps it.</summary>
 		public static EventSystem current { get; set; }
+
+		/// <summary>Whether the pointer is over the UI: there is no UI ray cast here, so the host says so (it sends
+		/// UI clicks through ExecuteEvents and map touches through Input).</summary>
+		public bool pointerOverGameObject { get; set; }
+
+		public bool IsPointerOverGameObject() => pointerOverGameObject;
+
+		protected override void OnEnable()
+		{
+			base.OnEnable();
+			current = this;
+		}
+
+		protected override void OnDisable()
+		{
+			if (current == this)
+			{
+				current = null;
+			}
+			base.OnDisable();
+		}
 	}
 
 	public class BaseEventData

@@ -152,6 +152,20 @@ namespace UnityEngine.UI
 
 		public Vector2 velocity { get; set; }
 
+		/// <summary>0 shows the content's left edge in the viewport, 1 its right edge.</summary>
+		public float horizontalNormalizedPosition
+		{
+			get => GetNormalizedPosition(0);
+			set => SetNormalizedPosition(value, 0);
+		}
+
+		/// <summary>0 shows the content's bottom edge in the viewport, 1 its top edge.</summary>
+		public float verticalNormalizedPosition
+		{
+			get => GetNormalizedPosition(1);
+			set => SetNormalizedPosition(value, 1);
+		}
+
 		public ScrollRectEvent onValueChanged
 		{
 			get => myOnValueChanged;
@@ -178,5 +192,53 @@ namespace UnityEngine.UI
 		public virtual void OnEndDrag(PointerEventData eventData) { }
 
 		protected virtual void LateUpdate() { }
+
+		private RectTransform ViewRect => myViewport != null ? myViewport : (RectTransform)transform;
+
+		/// <summary>The content's and the viewport's lower edge and size along an axis, in the viewport's space.</summary>
+		private void Bounds(int axis, out float contentMin, out float contentSize, out float viewMin, out float viewSize)
+		{
+			var view = ViewRect;
+			var low = view.InverseTransformPoint(myContent.TransformPoint(new Vector3(myContent.rect.xMin, myContent.rect.yMin)));
+			var high = view.InverseTransformPoint(myContent.TransformPoint(new Vector3(myContent.rect.xMax, myContent.rect.yMax)));
+			contentMin = Mathf.Min(low[axis], high[axis]);
+			contentSize = Mathf.Abs(high[axis] - low[axis]);
+			viewMin = axis == 0 ? view.rect.xMin : view.rect.yMin;
+			viewSize = view.rect.size[axis];
+		}
+
+		private float GetNormalizedPosition(int axis)
+		{
+			if (myContent == null)
+			{
+				return 0f;
+			}
+			Bounds(axis, out var contentMin, out var contentSize, out var viewMin, out var viewSize);
+			var hidden = contentSize - viewSize;
+			if (hidden <= 0f)
+			{
+				return viewMin > contentMin ? 1f : 0f;
+			}
+			return (viewMin - contentMin) / hidden;
+		}
+
+		/// <summary>Moves the content so that the given share of its hidden part lies below (left of) the viewport, as Unity does.</summary>
+		private void SetNormalizedPosition(float value, int axis)
+		{
+			if (myContent == null)
+			{
+				return;
+			}
+			Bounds(axis, out var contentMin, out var contentSize, out var viewMin, out var viewSize);
+			var hidden = contentSize - viewSize;
+			var delta = viewMin - value * hidden - contentMin;
+			if (Mathf.Abs(delta) > 0.01f)
+			{
+				var position = myContent.anchoredPosition;
+				position[axis] += delta;
+				myContent.anchoredPosition = position;
+				myOnValueChanged.Invoke(new Vector2(GetNormalizedPosition(0), GetNormalizedPosition(1)));
+			}
+		}
 	}
 }

@@ -5,11 +5,19 @@ namespace UnityEngine
 	public sealed class Canvas : Behaviour
 	{
 		[SerializeField] private float myScaleFactor = 1f;
+		[SerializeField] private Camera myWorldCamera;
 
 		public float scaleFactor
 		{
 			get => myScaleFactor;
 			set => myScaleFactor = value;
+		}
+
+		/// <summary>The camera of a camera or world-space canvas; none for an overlay canvas.</summary>
+		public Camera worldCamera
+		{
+			get => myWorldCamera;
+			set => myWorldCamera = value;
 		}
 
 		public Rect pixelRect => new Rect(0f, 0f, Screen.width, Screen.height);

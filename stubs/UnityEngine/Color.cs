@@ -89,6 +89,7 @@ namespace UnityEngine
 		public float height { get => myHeight; set => myHeight = value; }
 		public Vector2 position => new Vector2(myX, myY);
 		public Vector2 size => new Vector2(myWidth, myHeight);
+		public Vector2 center => new Vector2(myX + myWidth / 2f, myY + myHeight / 2f);
 		public float xMin => myX;
 		public float yMin => myY;
 		public float xMax => myX + myWidth;

@@ -200,13 +200,16 @@ namespace UnityEngine
 			{
 				return true;
 			}
-			if (type.IsArray)
+			if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
 			{
-				return type.GetArrayRank() == 1 && !type.GetElementType().IsArray && IsSerializableType(type.GetElementType());
+				// A list or a one-dimensional array of serializable elements that are not lists themselves.
+				var element = type.IsArray ? type.GetElementType() : type.GetGenericArguments()[0];
+				return (!type.IsArray || type.GetArrayRank() == 1) && !element.IsArray
+					&& !(element.IsGenericType && element.GetGenericTypeDefinition() == typeof(List<>)) && IsSerializableType(element);
 			}
 			if (type.IsGenericType)
 			{
-				return type.GetGenericTypeDefinition() == typeof(List<>) && IsSerializableType(type.GetGenericArguments()[0]);
+				return false;
 			}
 			return type.IsSerializable && !type.IsAbstract && !typeof(Delegate).IsAssignableFrom(type) && type.Assembly != typeof(object).Assembly;
 		}

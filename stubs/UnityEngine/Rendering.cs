@@ -190,6 +190,18 @@ namespace UnityEngine
 			return transform.TransformPoint(Unscaled(new Vector3(x, y, position.z)));
 		}
 
+		/// <summary>The ray from the camera through a screen point: from the eye (or, orthographic, the view plane) along the view.</summary>
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			var target = ScreenToWorldPoint(new Vector3(position.x, position.y, 1f));
+			if (myOrthographic)
+			{
+				var forward = transform.rotation * Vector3.forward;
+				return new Ray(target - forward, forward);
+			}
+			return new Ray(transform.position, target - transform.position);
+		}
+
 		/// <summary>A world point to screen pixels (x, y) and its distance z in front of the camera.</summary>
 		public Vector3 WorldToScreenPoint(Vector3 position)
 		{

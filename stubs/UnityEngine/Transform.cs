@@ -48,6 +48,9 @@ namespace UnityEngine
 		/// <summary>The world scale as the product of the scales up the chain (Unity's lossyScale is an approximation too).</summary>
 		public Vector3 lossyScale => parent == null ? myLocalScale : Vector3.Scale(parent.lossyScale, myLocalScale);
 
+		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 right => rotation * Vector3.right;
+
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			var local = localPosition + myLocalRotation * Vector3.Scale(myLocalScale, p);
