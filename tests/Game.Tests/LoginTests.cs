@@ -1,0 +1,108 @@
+using System;
+using System.IO;
+using System.Threading;
+using Common;
+using Config;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Log in through ConnectManager against the stand-in game server, started here on a free port.
+    public class LoginTests : IDisposable
+    {
+        readonly GameServer.Server myServer = new GameServer.Server(0);
+
+        public LoginTests()
+        {
+            TestSerializer.Ensure();
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+            Resources.RootPath = Path.Combine(root, "Resources");
+            myServer.Start();
+            ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
+            MyNetwork.Instance.Start();
+        }
+
+        public void Dispose()
+        {
+            MeManager.Instance.Logout();
+            MyNetwork.Instance.OnDestroy();
+            myServer.Dispose();
+        }
+
+        static void Pump(Func<bool> done)
+        {
+            for (var end = DateTime.Now.AddSeconds(10); !done(); Thread.Sleep(5))
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                MyNetwork.Instance.LateUpdate();
+                EngineLoop.Step();
+            }
+        }
+
+        static int Login(string account)
+        {
+            int? result = null;
+            ConnectManager.Instance.DoLogin(LoginType.FAST, new FastLoginAuthInfo { Account = account }, new DeviceData(), ec => result = ec);
+            Pump(() => result != null);
+            return result.Value;
+        }
+
+        [Fact]
+        public void AnAccountGetsItsPlayerEachLoginAndAWrongCookieIsRefused()
+        {
+            Assert.Equal(ErrCode.EC_Success, Login("alice"));
+            var first = MeManager.MainPlayer;
+            Assert.Equal(MeManager.Instance.PlayerId, first.Id);
+            Assert.Equal(1, first.Level);
+            Assert.Equal("", first.Name);
+            foreach (var p in ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(GameServer.Accounts.NEW_PLAYER_REWARD).Reward)
+            {
+                Assert.Equal(p.Value, first.GetItemAmount(p.Key));
+            }
+            // a piece of equipment is one item each, with its params
+            Assert.NotNull(first.GetItemById(1001).GetParam<ItemParamEquip>());
+
+            Assert.Equal(ErrCode.EC_Success, Login("alice"));
+            Assert.NotSame(first, MeManager.MainPlayer);
+            Assert.Equal(first.Id, MeManager.MainPlayer.Id);
+            Assert.Equal(ErrCode.EC_Success, Login("bob"));
+            Assert.NotEqual(first.Id, MeManager.MainPlayer.Id);
+
+            int? result = null;
+            MeManager.Instance.PlayerCookie++;
+            ConnectManager.Instance.DoReconnect(ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.PLAYER_COOKIE_ERROR, result);
+        }
+
+        [Fact]
+        public void ADroppedConnectionFiresOnPlayerDisconnect()
+        {
+            Assert.Equal(ErrCode.EC_Success, Login("carol"));
+            var dropped = false;
+            Action onDrop = () => dropped = true;
+            ConnectManager.Instance.OnPlayerDisconnect += onDrop;
+            try
+            {
+                myServer.Dispose();
+                Pump(() => dropped);
+            }
+            finally
+            {
+                ConnectManager.Instance.OnPlayerDisconnect -= onDrop;
+            }
+        }
+
+        [Fact]
+        public void ARequestWithoutAHandlerAnswersAnErrorCode()
+        {
+            Assert.Equal(ErrCode.EC_Success, Login("dave"));
+            int? result = null;
+            OperPlayerDebugStartStage.DoOperation(1, ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.REQUEST_ERROR, result);
+        }
+    }
+}
