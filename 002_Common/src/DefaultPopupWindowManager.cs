@@ -16,26 +16,26 @@ public class DefaultPopupWindowManager
     /// Maps a scene name to a FIFO queue of (window name, data). Names must match exactly, since
     /// nothing checks them.
     /// </summary>
-    Dictionary<string, Queue<Tuple<string, object>>> DefaultPopupWindows = new Dictionary<string, Queue<Tuple<string, object>>>();
+    Dictionary<string, Queue<System.Tuple<string, object>>> DefaultPopupWindows = new Dictionary<string, Queue<System.Tuple<string, object>>>();
 
     public void Enqueue(string sceneName, string windowName, object data = null)
     {
-        Queue<Tuple<string, object>> popupQueue;
+        Queue<System.Tuple<string, object>> popupQueue;
         if (!DefaultPopupWindows.TryGetValue(sceneName, out popupQueue))
         {
-            popupQueue = new Queue<Tuple<string, object>>();
+            popupQueue = new Queue<System.Tuple<string, object>>();
             DefaultPopupWindows.Add(sceneName, popupQueue);
         }
 
-        popupQueue.Enqueue(new Tuple<string, object>(windowName, data));
+        popupQueue.Enqueue(new System.Tuple<string, object>(windowName, data));
     }
     /// <summary>
     /// An unknown scene gives null. A queue is removed once emptied, so a stored queue is never
     /// empty and Dequeue does not throw.
     /// </summary>
-    public Tuple<string, object> Dequeue(string sceneName)
+    public System.Tuple<string, object> Dequeue(string sceneName)
     {
-        Queue<Tuple<string, object>> popupQueue;
+        Queue<System.Tuple<string, object>> popupQueue;
         if (!DefaultPopupWindows.TryGetValue(sceneName, out popupQueue))
         {
             return null;

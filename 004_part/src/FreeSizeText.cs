@@ -15,7 +15,7 @@ public class FreeSizeText : FreeSizeBase
     {
 		if (myMaxWidth > 0 || myMinWidth > 0)
 		{
-			float printWidth = UIUtils.CalculatePrintedSize(myText).x;
+			float printWidth = UGUIText.CalculatePrintedSize(myText).x;
 			
 			RectTransform rectTransform = transform as RectTransform;
 			

@@ -208,3 +208,48 @@ public class AttachPosRotCfg
         return true;
     }
 }
+
+/// <summary>
+/// 轨迹：以起点到终点的连线为z轴、向上为y轴。曲线按时间给出前进的比例（0起点，1终点）和侧向(x)、
+/// 竖直(y)偏移，偏移乘以rangeScale；旋转朝向轨迹前进的方向。
+/// </summary>
+public class MyTrack : MonoBehaviour
+{
+    //前进比例，最后一个关键帧的时间是轨迹的时长
+    public AnimationCurve myForward = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+    public AnimationCurve mySide = new AnimationCurve();
+    public AnimationCurve myUp = new AnimationCurve();
+    public AnimationCurve myScale = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
+
+    public float GetDuration()
+    {
+        var keys = myForward.keys;
+        return keys.Length > 0 ? keys[keys.Length - 1].time : 0;
+    }
+
+    public void Evaluate(float time, Vector3 start, Vector3 end, out Vector3 pos, out Quaternion rot, out Vector3 scale, Vector3 rangeScale)
+    {
+        pos = CalcPos(time, start, end, rangeScale);
+        // The facing follows the track a little ahead of this point; where the track stands still
+        // (past its end) the start-to-end direction is used.
+        var ahead = CalcPos(time + 0.01f, start, end, rangeScale) - pos;
+        if (ahead == Vector3.zero)
+        {
+            ahead = end - start;
+        }
+        rot = Quaternion.LookRotation(ahead);
+        scale = Vector3.one * myScale.Evaluate(time);
+    }
+
+    Vector3 CalcPos(float time, Vector3 start, Vector3 end, Vector3 rangeScale)
+    {
+        var z = (end - start).normalized;
+        var x = Vector3.Cross(Vector3.up, z);
+        // Straight up or down has no side direction from up; world right is used instead.
+        x = x == Vector3.zero ? Vector3.right : x.normalized;
+        var y = Vector3.Cross(z, x);
+        return start + (end - start) * myForward.Evaluate(time)
+            + x * (mySide.Evaluate(time) * rangeScale.x)
+            + y * (myUp.Evaluate(time) * rangeScale.y);
+    }
+}

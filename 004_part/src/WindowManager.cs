@@ -46,6 +46,14 @@ public class WindowManager : MonoBehaviour
         {
             Preload(windowName);
         }
+
+        // 进入场景时弹出给这个场景排队的窗口
+        var defWindow = DefaultPopupWindowManager.Instance.Dequeue(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        while (defWindow != null)
+        {
+            Popup(defWindow.Item1, defWindow.Item2);
+            defWindow = DefaultPopupWindowManager.Instance.Dequeue(UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        }
     }
 
     void OnDestroy()

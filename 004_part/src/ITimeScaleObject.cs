@@ -1,0 +1,7 @@
+/// <summary>
+/// 播放速度跟随playable的物体
+/// </summary>
+public interface ITimeScaleObject
+{
+    void SetTimeScale(float timeScale);
+}
