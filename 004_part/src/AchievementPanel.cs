@@ -26,7 +26,7 @@ public class AchievementPanel : PlayerUIBase, IWindowHandler
             {
                 AchievementState achievementState = pair.Value[i].GetState(MeManager.MainPlayer);
                 //该type下最后一个achievement或未领取的achievement，能显示的achievement只有这两种可能
-                if (i >= pair.Value.Count - 1 || achievementState != AchievementState.Recorded)
+                if (i >= pair.Value.Count - 1 || achievementState != AchievementState.Received)
                 {
                     //把显示数据存起来
                     state_achievementInfos.Add(new(achievementState, pair.Value[i]));
@@ -38,8 +38,8 @@ public class AchievementPanel : PlayerUIBase, IWindowHandler
         //按type排序，同type下已完成未领取的在前，再按id从小到大
         state_achievementInfos.Sort((x, y) =>
         {
-            bool isFinishedX = x.Item1 == AchievementState.Finished;
-            bool isFinishedY = y.Item1 == AchievementState.Finished;
+            bool isFinishedX = x.Item1 == AchievementState.Completed;
+            bool isFinishedY = y.Item1 == AchievementState.Completed;
             // Type outweighs all else (x10000), then a claimable one first (x1000), then group id;
             // group id gaps of 1000 or more would break this order.
             return (x.Item2.AchievementType - y.Item2.AchievementType) * 10000 + Convert.ToInt32(isFinishedY) * 1000 - Convert.ToInt32(isFinishedX) * 1000 + (x.Item2.GroupId - y.Item2.GroupId);

@@ -33,19 +33,19 @@ public class AchievementPanelItem : PlayerUIBase
         GetComponent<ConditionObj>().SetValue(isShowConditionColor);
         GetComponent<ConditionColor>().SetValue(isShowConditionColor);
 
-        // Claim button only when Finished; the done mark only when Recorded; NotFinished shows
+        // Claim button only when Completed; the done mark only when Received; Processing shows
         // neither.
         switch (achievementInfo.GetState(MeManager.MainPlayer))
         {
-            case AchievementState.NotFinished:
+            case AchievementState.Processing:
                 myGetRewardBtn.gameObject.SetActive(false);
                 myFinishObj.SetActive(false);
                 break;
-            case AchievementState.Finished:
+            case AchievementState.Completed:
                 myGetRewardBtn.gameObject.SetActive(true);
                 myFinishObj.SetActive(false);
                 break;
-            case AchievementState.Recorded:
+            case AchievementState.Received:
                 myGetRewardBtn.gameObject.SetActive(false);
                 myFinishObj.SetActive(true);
                 break;

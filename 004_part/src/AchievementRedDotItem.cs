@@ -45,7 +45,7 @@ public class AchievementRedDotItem : RedDotItemBase
         var allAchievementInfos = ConfigManager.Instance.GetParser<AchievementInfoParser>().GetAll();
         foreach (var achievementInfo in allAchievementInfos)
         {
-            if (achievementInfo.GetState(MeManager.MainPlayer) == AchievementState.Finished)
+            if (achievementInfo.GetState(MeManager.MainPlayer) == AchievementState.Completed)
             {
                 return true;
             }

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.Animations;
 using UnityEngine.Playables;
-using UnityEngine.Timeline;
-
-
 /// <summary>
 /// Plays its clips one after another in a loop, giving full weight to the current clip and zero to
 /// all others.

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Common;
-using Common.Component;
-using Common.Config;
 using UnityEngine;
 using UnityEngine.Animations;
 using UnityEngine.Playables;

@@ -61,7 +61,7 @@ public class CharacterPanelCanUpgradeRedDotItem : RedDotItemBase
             }
             return false;
         }
-        if (MeManager.MainPlayer.Jingjie == Common.Jingjie.JingjieMax) // 已经达到最大境界没有下一级
+        if (MeManager.MainPlayer.Jingjie == Common.Jingjie.Daozhu) // 已经达到最大境界没有下一级
         {
             return false;
         }

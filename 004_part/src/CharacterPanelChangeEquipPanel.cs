@@ -3,9 +3,6 @@ using Config;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
-using Unity.Profiling;
-
-
 /// <summary>
 /// Replacement view for one equipment slot. Index is the item index worn in that slot, where 0
 /// means the slot is empty.

@@ -97,7 +97,7 @@ public class CharacterPanelEquipDetailPanel : PlayerUIBase
 
         // Exp is shown as a fraction of the next level's requirement, for example 30 of 120 gives
         // a slider value of 0.25.
-        var maxExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp((int)LevelExpType.EquipLevel, param.Level);
+        var maxExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_EQUIP_LEVEL_UP_ID, param.Level);
         if (myExpText != null)
         {
             myExpText.text = string.Format("{0}/{1}", param.Exp, maxExp);

@@ -4,10 +4,6 @@ using Config;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
-using Unity.Profiling;
-
-
-
 public class CharacterPanelEquipListPanel : PlayerUIBase
 {
     public Transform myEquipSlot;

@@ -77,7 +77,7 @@ public class CharacterPanelPropPanel : PlayerUIBase
         UIUtils.DestroyActivedChildren(myAdditionPropSlot);
         index = 0;
        
-        foreach (var prop in propParser.GetPropsByCatalog(PropCatalog.Additional))
+        foreach (var prop in propParser.GetPropsByCatalog(PropCatalog.Addition))
         {
             var obj = UIUtils.Instantiate(myPropPrefab, myAdditionPropSlot);
             obj.SetActive(true);

@@ -78,7 +78,7 @@ public class CharacterPanelSkillDetailPanel : PlayerUIBase
         if(myName != null) myName.text = Common.Formula.GetItemName(SkillItem.Id);
         if(myLevel != null) myLevel.Format(param.Level);
         if(myQualityText != null) myQualityText.text = Common.Formula.GetItemRankText(param.Rank);
-        int maxExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpType.SkillExp, param.Level);
+        int maxExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_SKILL_LEVEL_UP_ID, param.Level);
         // The exp text always shows 0 against the exp needed at the current level, for example
         // "0/120", and the slider stays at 0.
         if(myExpText != null) myExpText.text = $"{0}/{maxExp}";

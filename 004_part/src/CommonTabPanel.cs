@@ -1,4 +1,3 @@
-using Talsabex.Protocol;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using Common;
 using Config;
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 public class ConfigInitializer : MonoBehaviour
 {

@@ -175,7 +175,7 @@ public class DebugEquipInfoPanel : MonoBehaviour
                 go.SetActive(true);
             }
             // 未强化
-            for (int i = UpgradeLevel; i < Formula.MaxEquipUpgradeLevel; i++)
+            for (int i = UpgradeLevel; i < Formula.PlayerEquipMaxUpgradeLevel; i++)
             {
                 GameObject go = UIUtils.Instantiate(myEmptyStar, myUpgradeSlot, false);
                 go.SetActive(true);

@@ -43,7 +43,7 @@ public class DebugEquipListPanel : MonoBehaviour
         foreach (EquipInfo info in ConfigManager.Instance.GetParser<EquipInfoParser>().GetAll())
         {
             // Icons are created only when CanEquip returns an error.
-            if (typeParser.CanEquip(profession, info.ItemInfo.ItemType, equipPos) != ErrorId.None)
+            if (typeParser.CanEquip(profession, info.ItemInfo.ItemType, equipPos) != ErrCode.EC_Success)
             {
                 int classId = info.ClassId;
                 // An owned copy shows its own data; otherwise the configured item is shown.

@@ -18,9 +18,9 @@ public class DebugEquipPanel : MonoBehaviour
     public List<EquipPos> myPosList = new List<EquipPos>
     {
         EquipPos.Weapon,
-        EquipPos.Armor,
-        EquipPos.Helmet,
-        EquipPos.Shoe,
+        EquipPos.Bell,
+        EquipPos.Pot,
+        EquipPos.Jade,
     };
     private List<ItemIcon> myIconList = new List<ItemIcon>();
     public ItemIcon mySelectedIcon { get; set; }

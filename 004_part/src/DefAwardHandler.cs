@@ -12,10 +12,10 @@ public class DefAwardHandler : UnityEngine.MonoBehaviour
     static List<SourceOperate> AwardListOperates = new List<SourceOperate>()
     {
         SourceOperate.RewardGainMsg,
-        SourceOperate.MapAchievementAward,
-        SourceOperate.AchievementAward,
+        SourceOperate.WorldProgress,
+        SourceOperate.Achievement,
         SourceOperate.MapMeritAward,
-        SourceOperate.Test,
+        SourceOperate.GmGive,
         SourceOperate.QuestionAnswer
     };
     static List<SourceOperate> AwardOperates = new List<SourceOperate>()

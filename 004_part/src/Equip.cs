@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Cinemachine;
 using Common;
-using Common.Component;
 using UnityEngine;
 
 /// <summary>

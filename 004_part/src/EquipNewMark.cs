@@ -1,6 +1,7 @@
 using Common;
 using System.Collections.Generic;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Shows a "new" mark when the player holds an item of one of myTypes whose rank equals the

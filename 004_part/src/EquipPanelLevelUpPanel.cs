@@ -69,7 +69,7 @@ public class EquipPanelLevelUpPanel : PlayerUIBase
 		var player = MeManager.MainPlayer;
 
 		var equipInfo = ConfigManager.Instance.GetParser<EquipInfoParser>().Get(equipItem.Info.ClassId);
-		var equipExpMax = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp((int)LevelType.EQUIP, equipParam.Level);
+		var equipExpMax = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_EQUIP_LEVEL_UP_ID, equipParam.Level);
 
 		var upgradeInfo = ConfigManager.Instance.GetParser<EquipUpgradeInfoParser>().Get(equipParam.UpgradeLevel);
 
@@ -111,7 +111,7 @@ public class EquipPanelLevelUpPanel : PlayerUIBase
 
 		var player = MeManager.MainPlayer;
 		var player_ItemParamEquip = EquipItem.GetParam<ItemParamEquip>();
-		var equipExpMax = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp((int)LevelType.EQUIP, EquipParam.Level);
+		var equipExpMax = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_EQUIP_LEVEL_UP_ID, EquipParam.Level);
 		// Exp still missing for the next level; it goes negative once the materials overshoot.
 		var needExp = -player_ItemParamEquip.Exp + equipExpMax;
 
@@ -209,7 +209,7 @@ public class EquipPanelLevelUpPanel : PlayerUIBase
 	/// </summary>
 	private bool HandleAward(PlayerAwardMsg msg)
 	{
-		if (msg.SourceData.SourceOperate != (int) SourceOperate.EQUIP_LEVEL_UP)
+		if (msg.SourceData.SourceOperate != SourceOperate.EquipLevelUp)
 		{
 			return false;
 		}

@@ -100,7 +100,7 @@ public class EquipPanelRefinePanel : MonoBehaviour
 		}
 
 		myRefineCostMoneyText.text = EquipRefineInfo.Money.ToString();
-		if (MeManager.MainPlayer.GetItemAmount((int) ItemType.MONEY) >= EquipRefineInfo.Money)
+		if (MeManager.MainPlayer.GetItemAmount((int) ItemType.Money) >= EquipRefineInfo.Money)
 			myRefineCostMoneyText.color = GlobalColors.Instance.White;
 		else
 			myRefineCostMoneyText.color = GlobalColors.Instance.Red;
@@ -153,7 +153,7 @@ public class EquipPanelRefinePanel : MonoBehaviour
 			return;
 		}
 
-		if (MeManager.MainPlayer.GetItemAmount((int) ItemType.MONEY) < EquipRefineInfo.Money)
+		if (MeManager.MainPlayer.GetItemAmount((int) ItemType.Money) < EquipRefineInfo.Money)
 		{
 			BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetText("EquipPanel.UpgradePanel.MoneyNotEnough"));
 			return;

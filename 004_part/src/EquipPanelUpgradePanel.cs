@@ -71,7 +71,7 @@ public class EquipPanelUpgradePanel : MonoBehaviour
 		{
 			var itemId = kv.Key;
 			// Money is listed among the materials but shown as the cost text, not as an item cell.
-			if (itemId == (int) ItemType.MONEY)
+			if (itemId == (int) ItemType.Money)
 			{
 				myCostMoneyText.text = kv.Value.ToString();
 				continue;

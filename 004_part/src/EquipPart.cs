@@ -1,5 +1,4 @@
 using Common;
-using Common.Component;
 using UnityEngine;
 
 public class EquipPart : MonoBehaviour

@@ -84,7 +84,7 @@ public class EquipSplitPanelDetailPanel : PlayerUIBase
     /// </summary>
     private bool HandleAward(PlayerAwardMsg msg)
     {
-        if (msg.SourceData.SourceOperate != SourceOperate.EquipSplit)
+        if (msg.SourceData.SourceOperate != SourceOperate.ItemSplit)
         {
             return false;
         }

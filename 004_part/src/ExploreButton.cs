@@ -32,8 +32,8 @@ public class ExploreButton : PlayerUIBase
 
     public void Refresh()
     {
-        // The player object shows only while the player is in Hangup status.
-        if (MeManager.MainPlayer.PlayerStatus == PlayerStatus.Hangup)
+        // The player object shows only while the player is in Explore status.
+        if (MeManager.MainPlayer.PlayerStatus == PlayerStatus.Explore)
         {
             myPlayerObj.SetActive(true);
             return;

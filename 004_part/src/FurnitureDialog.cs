@@ -82,7 +82,7 @@ public class FurnitureDialog : PlayerUIBase
         bool isMax = Param.Level == FurnitureInfo.MaxLevel;
         var flp = ConfigManager.Instance.GetParser<FunctionLimitInfoParser>();
         // The limit is checked for the next level, since it gates the upgrade.
-        var fl = flp.Get(FunctionType.HomeFurniture, FurnitureId, Param.Level + 1);
+        var fl = flp.Get(FunctionType.FurnitureLevelUp, FurnitureId, Param.Level + 1);
         bool showLimit = flp.IsLimit(MeManager.MainPlayer, fl);
         if (showLimit)
         {
@@ -125,10 +125,10 @@ public class FurnitureDialog : PlayerUIBase
         myPropItem.StopEffect();
         OperPlayerFurnitureLevelUp.DoOperation(FurnitureId, ec =>
         {
-            if (ec != (int)ErrorCodes.OK)
+            if (ec != (int)ErrCode.EC_Success)
             {
                 // Level-max is shown as a short broadcast; other errors use a popup.
-                if (ec == (int)ErrorCodes.EC_FurnitureLevelMax)
+                if (ec == (int)ErrCode.PLAYER_FURNITURE_LEVEL_LIMIT)
                 {
                     BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText(ec));
                     return;

@@ -42,7 +42,7 @@ public class GachaPanel : PlayerUIBase, IWindowHandler
     bool HandleAward(PlayerAwardMsg msg)
     {
         // Returning false leaves other award sources to other handlers; true claims this message.
-        if (msg.SourceData.SourceOperate != SourceOperate.DT_CHEST_PART)
+        if (msg.SourceData.SourceOperate != SourceOperate.OpenChest)
         {
             return false;
         }

@@ -3,8 +3,6 @@ using Common;
 using Config;
 using Config.Parser;
 using DG.Tweening;
-using Spine.Unity;
-using Spine.Unity.AttachmentTools;
 using UnityEngine;
 
 /// <summary>

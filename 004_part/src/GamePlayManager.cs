@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Common;
 using DG.Tweening;
-using Games;
 using GodNetClient;
 using GodNetClient.NetCore;
 using UnityEngine;

@@ -52,7 +52,7 @@ public class GameSpeedUI : MonoBehaviour
         if (isLock)
         {
             string limitMsg = FunctionLimitInfoParser.GetLimitText(
-                ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().Get(FunctionType.BattleSpeed, 0, 0));
+                ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().Get(FunctionType.BattleAccelerate, 0, 0));
             BroadcastManager.Instance.SystemMsg(limitMsg);
             return;
         }
@@ -76,7 +76,7 @@ public class GameSpeedUI : MonoBehaviour
 
     void UpdateLock()
     {
-        isLock = ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().IsLimit(MeManager.MainPlayer, FunctionType.BattleSpeed, 0, 0);
+        isLock = ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().IsLimit(MeManager.MainPlayer, FunctionType.BattleAccelerate, 0, 0);
         myLockObj.SetActive(isLock);
     }
 }

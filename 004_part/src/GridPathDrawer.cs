@@ -81,10 +81,10 @@ public class GridPathDrawer : MonoBehaviour
         var actionPower = myMapCharacter.Component.ActionPower;
         GameObject pathObj = new GameObject("gridPath");
         int actionPowerSum = 0;
-        // Number of move steps that cost nothing, taken from the MoveNotCostActionPower action
+        // Number of move steps that cost nothing, taken from the NotCostActionPower action
         // when one is present.
         int moveActionNotCostActionPowerTimes = 0;
-        int idx = myMapCharacter.GetComponent<MyActionAgent>().FindAction(ActionType.MoveNotCostActionPower);
+        int idx = myMapCharacter.GetComponent<MyActionAgent>().FindAction(ActionType.NotCostActionPower);
         if(idx >= 0)
         {
             moveActionNotCostActionPowerTimes = myMapCharacter.myContainer.GetEntity(idx).Entity.GetComponent<Common.ActionNotCostActionPowerComponent>().AffectTimes;

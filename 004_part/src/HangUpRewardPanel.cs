@@ -79,7 +79,7 @@ public class HangUpRewardPanel : PlayerUIBase, IWindowHandler
             yield return new WaitForSeconds(1);
             // The timers count locally each second, added to the idle mode now active, and do not
             // re-ask for settled data.
-            if(MeManager.MainPlayer.HangUpData.HangUpType == HangUpType.HANG_UP_TYPE_HOME)
+            if(MeManager.MainPlayer.HangUpData.HangUpType == HangUpType.Home)
             {
                 HomeTotalSecond++;
             }

@@ -56,12 +56,12 @@ public class HomeBehaviourManager : PlayerUIBase
     public event Action<HomeBehaviourType?> OnHomeBehaviourTypeUpdate;
 
     /// <summary>
-    /// Returns null in the EnterHome status or when every entry is limited. Otherwise it picks by
+    /// Returns null in the Home status or when every entry is limited. Otherwise it picks by
     /// weight and also sets the chosen index.
     /// </summary>
     HomeBehaviourType? GetCurrentBehaviourType()
     {
-        if (MeManager.MainPlayer.PlayerStatus == PlayerStatus.EnterHome)
+        if (MeManager.MainPlayer.PlayerStatus == PlayerStatus.Home)
         {
             return null;
         }

@@ -60,7 +60,7 @@ public class HomeFurniture : UnityEngine.MonoBehaviour, ITouchable
     /// returns false.
     /// </summary>
     bool HandleReward(PlayerAwardMsg msg) {
-        if (msg.SourceData.SourceOperate != SourceOperate.PlayerHomeCast) {
+        if (msg.SourceData.SourceOperate != SourceOperate.RepairFurniture) {
             return false;
         }
         return true;

@@ -1,6 +1,7 @@
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 public class ItemAwardIcon : MonoBehaviour
 {

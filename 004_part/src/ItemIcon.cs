@@ -2,6 +2,7 @@ using Common;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 /// <summary>
 /// Base item icon. The Init overloads set the info, sprite, quality frame and red dot and return

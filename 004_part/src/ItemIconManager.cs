@@ -1,6 +1,7 @@
 using Common;
 using System.Collections.Generic;
 using UnityEngine;
+using Config;
 
 /// <summary>
 /// Each id or type list pairs by index with the prefab list beside it, so both lists in a pair must

@@ -2,6 +2,7 @@ using Common;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 public class ItemIconQuality : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class ItemIconQuality : MonoBehaviour
 
     public void Init(int itemId)
     {
-        // The quality comes from the config, and Common is used when the id is unknown.
+        // The quality comes from the config, and White is used when the id is unknown.
         Init(itemId, () =>
         {
             var item = ConfigManager.Instance.GetParser<ItemInfoParser>().Get(itemId);
@@ -23,7 +24,7 @@ public class ItemIconQuality : MonoBehaviour
                 return item.Quality;
             }
 
-            return Common.Quality.Common;
+            return Common.Quality.White;
         });
     }
 

@@ -78,7 +78,7 @@ public class ItemIconSkill : ItemIcon
             {
                 // Mystic skills show a slot number counted from 1, so slot 0 shows "1"; other
                 // types show a plain image.
-                if (((ItemPartInfo)mySkillInfo).ItemInfo.ItemType == ItemType.Mystic)
+                if (((ItemPartInfo)mySkillInfo).ItemInfo.ItemType == ItemType.ActiveSkill)
                 {
                     myEquipedImage.SetActive(false);
                     myEquipedText.gameObject.SetActive(true);

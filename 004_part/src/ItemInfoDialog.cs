@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using Common;
+using Config;
 
 public class ItemInfoDialog : UIView
 {

@@ -1,6 +1,5 @@
 using Common;
 using Config;
-using StrangeIoC.scripts.strange.extensions.injector;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,11 +39,11 @@ public class ItemInfoDialogItem : MonoBehaviour
 
         switch (ItemGetType)
         {
-            case ItemGetType.BagualuStore:
+            case ItemGetType.ItemMerge:
                 WindowManager.Instance.Popup(WindowName.BAGUALU_PANEL, myItemInfoDialog.myItemId);
                 break;
             // myParam must be a boxed int stage id here; the cast throws for any other type.
-            case ItemGetType.StageLocate:
+            case ItemGetType.Stage:
                 var stageInfo = ConfigManager.Instance.GetParser<StageInfoParser>().Get((int)myParam);
 
                 // Only stages with RepeatMopUp open a panel; the others are only logged.
@@ -67,10 +66,10 @@ public class ItemInfoDialogItem : MonoBehaviour
                     ShowReturn = true
                 });
                 break;
-            case ItemGetType.BagualuGacha:
+            case ItemGetType.Gacha:
                 WindowManager.Instance.Popup(WindowName.GACHA_PANEL, true);
                 break;
-            case ItemGetType.Explore:
+            case ItemGetType.WorldExplore:
                 WindowManager.Instance.Popup(WindowName.EXPLORE_START_PANEL);
                 break;
         }
@@ -88,11 +87,11 @@ public class ItemInfoDialogItem : MonoBehaviour
         FunctionLimitInfoParser functionLimitInfoParser = ConfigManager.Instance.GetParser<FunctionLimitInfoParser>();
         switch (type)
         {
-            case ItemGetType.BagualuStore:
+            case ItemGetType.ItemMerge:
                 myTypeText.text = LanguageManager.Instance.GetEnumName(type);
-                IsLimit = functionLimitInfoParser.IsLimit(MeManager.MainPlayer, FunctionType.BagualuStore, 0);
+                IsLimit = functionLimitInfoParser.IsLimit(MeManager.MainPlayer, FunctionType.Bagualu, 0);
                 break;
-            case ItemGetType.StageLocate:
+            case ItemGetType.Stage:
                 myTypeText.text = Formula.GetStageName((int)param);
                 StageInfo stageInfo = ConfigManager.Instance.GetParser<StageInfoParser>().Get((int)param);
                 // A stage counts as locked until the player has a nonzero count for it.
@@ -100,16 +99,16 @@ public class ItemInfoDialogItem : MonoBehaviour
                 break;
             case ItemGetType.StageSecretArea:
                 myTypeText.text = LanguageManager.Instance.GetText($"StageSecretAreaListPanel.title_{param}");
-                IsLimit = functionLimitInfoParser.IsLimit(MeManager.MainPlayer, FunctionType.Element, 0);
+                IsLimit = functionLimitInfoParser.IsLimit(MeManager.MainPlayer, FunctionType.SecretArea, 0);
                 break;
-            case ItemGetType.BagualuGacha:
+            case ItemGetType.Gacha:
                 myTypeText.text = LanguageManager.Instance.GetEnumName(type);
-                IsLimit = functionLimitInfoParser.IsLimit(MeManager.MainPlayer, FunctionType.Gacha, Const.GachaId);
+                IsLimit = functionLimitInfoParser.IsLimit(MeManager.MainPlayer, FunctionType.OpenChest, Const.GachaId);
                 break;
             // Here param is a string world map id, parsed to int; a non-numeric string makes
             // int.Parse throw. The localised enum name is a format string whose {0} receives the
             // map name.
-            case ItemGetType.Explore:
+            case ItemGetType.WorldExplore:
                 var v = LanguageManager.Instance.GetEnumName(type);
                 var worldMapId = int.Parse((string)param);
                 var worldMapInfo = ConfigManager.Instance.GetParser<WorldMapInfoParser>().Get(worldMapId);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Common;
 using Config;
-using StrangeIoC.scripts.strange.extensions.injector;
 using UnityEngine;
 
 /// <summary>
@@ -133,12 +132,12 @@ public class ItemMemoObj : MemoObj
                     p.x += sourceWorldWidth;
                     p.x += distance / sourceLocalWidth * sourceWorldWidth;
                     break;
-                case UIRelPosType.Up:
+                case UIRelPosType.Above:
                     p = targetCorners[1];
                     p.y += sourceWorldHeight;
                     p.y += distance / sourceLocalHeight * sourceWorldHeight;
                     break;
-                case UIRelPosType.Down:
+                case UIRelPosType.Below:
                     p = targetCorners[0];
                     p.y -= sourceWorldHeight;
                     p.y -= distance / sourceLocalHeight * sourceWorldHeight;

@@ -1,6 +1,5 @@
 using Common;
 using Config;
-using MV.UnityPackageExtend;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +31,7 @@ public class LevelUpConfirmDialog : MonoBehaviour
         var fromProp = BattleFormula.CalcCharacterBattleProps(player.Profession, fromLevel, player.Jingjie);
         var toProp = BattleFormula.CalcCharacterBattleProps(player.Profession, toLevel, player.Jingjie);
         var propCfgInfoParser = ConfigManager.Instance.GetParser<PropCfgInfoParser>();
-        foreach (PropType propType in propCfgInfoParser.GetPropsByCatalog(PropCatalog.BattleProp)) {
+        foreach (PropType propType in propCfgInfoParser.GetPropsByCatalog(PropCatalog.Base)) {
             int fromValue = BattleFormula.GetRawProp(fromProp, propType);
             int toValue = BattleFormula.GetRawProp(toProp, propType);
             // Only changed props get a row. If no prop differs, the slot stays empty.

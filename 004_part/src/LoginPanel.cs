@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Common.Network;
 using Config;
 using Common;
 
@@ -90,7 +89,7 @@ public class LoginPanel : MonoBehaviour
     {
         // On failure the blocking dialog opened by ShowLoginDialog is closed before the error
         // shows; on success it stays open.
-        if (errCode != (int)ErrorCodes.OK)
+        if (errCode != (int)ErrCode.EC_Success)
         {
             MessageDialog.CloseBlock();
             MessageDialog.Popup(errCode);

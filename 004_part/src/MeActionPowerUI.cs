@@ -54,7 +54,7 @@ public class MeActionPowerUI : MapMeCharacterUIBase
     }
     private void UpdateVal()
     {
-        var max = (int)myProp.GetProp(PropType.ACTION_POWER_MAX);
+        var max = (int)myProp.GetProp(PropType.ActionPower);
         var val = myCharacter.ActionPower;
         mySlider.maxValue = max;
         mySlider.value = val;

@@ -1,4 +1,3 @@
-using StrangeIoC.scripts.strange.extensions.injector;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;

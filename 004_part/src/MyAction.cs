@@ -1,6 +1,4 @@
 using Common;
-using Common.Component;
-using Common.Skill;
 using UnityEngine;
 
 /// <summary>

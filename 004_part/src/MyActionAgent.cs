@@ -1,7 +1,4 @@
 using Common;
-using Common.Component;
-using Common.Config;
-using Common.Skill;
 using UnityEngine;
 
 

@@ -191,13 +191,13 @@ public class MyEquipAgent : MyComponent<EquipAgentComponent>
 
 	public void TakeoffWeapon()
 	{
-		if (!Component.Equips.TryGetValue(EquipPos.RightWeapon, out var i))
+		if (!Component.Equips.TryGetValue(EquipPos.Weapon, out var i))
 		{
 			return;
 		}
 		// The removed weapon is kept so WearWeapon can put it back.
 		PreWeapon = i;
-		Component.TakeOff(EquipPos.RightWeapon);
+		Component.TakeOff(EquipPos.Weapon);
 	}
 
 	public void WearWeapon()
@@ -206,6 +206,6 @@ public class MyEquipAgent : MyComponent<EquipAgentComponent>
 		{
 			return;
 		}
-		Component.Equip(EquipPos.RightWeapon, PreWeapon);
+		Component.Equip(EquipPos.Weapon, PreWeapon);
 	}
 }

@@ -84,7 +84,7 @@ public class MyGameCharacter : MyComponent<GameCharacterComponent,GameCharacterC
     {
         if(myIcon != null)
         {
-            myIcon.SetStatus(die?PlayerIconImage.IconStatus.IcoBgDisable : PlayerIconImage.IconStatus.IconBg);
+            myIcon.SetStatus(die?PlayerIconImage.IconStatus.Die : PlayerIconImage.IconStatus.Normal);
         }
     }
 }

@@ -74,11 +74,11 @@ public class MyGridVisibilityAgent : MyComponent<GridVisibilityAgentComponent, G
 
     private GameObject GetPrefabByVisibility(PosVisibility vi)
     {
-        if (vi == PosVisibility.OutSight)
+        if (vi == PosVisibility.Unlock)
         {
             return myOutSightPrefab;
         }
-        else if (vi == PosVisibility.Locked)
+        else if (vi == PosVisibility.Lock)
         {
             return myLockedPrefab;
         }

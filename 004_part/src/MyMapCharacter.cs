@@ -59,7 +59,7 @@ public class MyMapCharacter : MyComponent<MapCharacterComponent,MapCharacterComp
         {
             // The icon is shown as disabled only at 0 percent or less; any HP above zero keeps it
             // active.
-            myIcon.SetStatus(hpPercent > 0 ? PlayerIconImage.IconStatus.IconBg : PlayerIconImage.IconStatus.IcoBgDisable);
+            myIcon.SetStatus(hpPercent > 0 ? PlayerIconImage.IconStatus.Normal : PlayerIconImage.IconStatus.Die);
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 /// <summary>
 /// Detail popup for one picture stage: shows its name, icon and repeat rewards, and runs a
@@ -166,7 +167,7 @@ public class PictureInfoPanel : MonoBehaviour
         // nothing else happens.
         OperPlayerMopUpStage.DoOperation(myInfo.Id, myFastforwandCount, (ec, awardList) =>
         {
-            if (ec != ErrorCodes.OK)
+            if (ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(ec);
                 return;

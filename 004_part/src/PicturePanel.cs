@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 /// <summary>
 /// Chapter map window: pages between unlocked chapters and fills the current chapter's stage

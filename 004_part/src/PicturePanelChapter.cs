@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using StrangeIoC.scripts.usercode;
 using UnityEngine;
 
 /// <summary>

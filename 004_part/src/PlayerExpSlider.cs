@@ -87,7 +87,7 @@ public class PlayerExpSlider : PlayerUIBase
     bool SetExp(int exp)
     {
         var parser = ConfigManager.Instance.GetParser<LevelExpParser>();
-        int level = parser.CalcLevelByExp((int)ExpType.TYPE_PLAYER_LEVEL, exp);
+        int level = parser.CalcLevelByExp(LevelExpParser.PLAYER_LEVEL_UP_ID, exp);
         var jingjieInfo = ConfigManager.Instance.GetParser<PlayerJingjieInfoParser>().Get(MeManager.MainPlayer.Jingjie);
         int maxLevel = jingjieInfo.LevelLimit;
         level = Mathf.Min(level, maxLevel);
@@ -96,8 +96,8 @@ public class PlayerExpSlider : PlayerUIBase
         if (myLevel != level)
         {
             myLevel = level;
-            mySlider.minValue = parser.GetExp((int)ExpType.TYPE_PLAYER_LEVEL, myLevel);
-            mySlider.maxValue = parser.GetExp((int)ExpType.TYPE_PLAYER_LEVEL, myLevel + 1);
+            mySlider.minValue = parser.GetExp(LevelExpParser.PLAYER_LEVEL_UP_ID, myLevel);
+            mySlider.maxValue = parser.GetExp(LevelExpParser.PLAYER_LEVEL_UP_ID, myLevel + 1);
         }
         mySlider.value = exp;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using StrangeIoC.scripts.strange.extensions.injector;
 using UnityEngine;
 using UnityEngine.UI;
 

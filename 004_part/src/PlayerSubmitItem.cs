@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using StrangeIoC.scripts.strange.extensions.injector;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -62,15 +61,15 @@ public class PlayerSubmitItem : MonoBehaviour
             UIUtils.DestroyChildren(mySlot);
             switch (item.Info.ItemType)
             {
-                case ItemType.CombatSkill:
-                case ItemType.StoryMark:
-                case ItemType.SubSkill:
+                case ItemType.ActiveSkill:
+                case ItemType.PassiveSkill:
+                case ItemType.MainSkill:
                     ItemIconManager.Instance.Instantiate<ItemIconSkill>(item, mySlot);
                     break;
-                case ItemType.Equipment:
-                case ItemType.Gem:
-                case ItemType.Power:
-                case ItemType.Boss_Hp:
+                case ItemType.Sword:
+                case ItemType.Bell:
+                case ItemType.Pot:
+                case ItemType.Jade:
                     ItemIconManager.Instance.Instantiate<ItemIconEquip>(item, mySlot);
                     break;
                 default:

@@ -1,6 +1,3 @@
-using General.Base;
-using General.Language;
-using General.UI;
 using UnityEngine;
 
 public class SettingManagerRegister

@@ -23,11 +23,11 @@ public class SkillMergeConfirmDialog : MonoBehaviour
         myMergeBtn.onClick.AddListener(OnMergeBtnClick);
         // The handler is registered for the dialog's lifetime and removed in OnDestroy. It claims
         // only skill-upgrade awards and returns true to mark them handled.
-        MV.UnityPackageExtend.AwardManager.Instance.RegisterHandler(HandleAward);
+        AwardManager.Instance.RegisterHandler(HandleAward);
     }
 
     private void OnDestroy() {
-        MV.UnityPackageExtend.AwardManager.Instance.RemoveHandler(HandleAward);
+        AwardManager.Instance.RemoveHandler(HandleAward);
     }
 
     public void Init(int skillId, Action onMergeSuccess = null)
@@ -46,7 +46,7 @@ public class SkillMergeConfirmDialog : MonoBehaviour
 
     private bool HandleAward(PlayerAwardMsg msg)
     {
-        if(msg.SourceData.SourceOperate != SourceOperate.OperSkillUpgrade) return false;
+        if(msg.SourceData.SourceOperate != SourceOperate.SkillMerge) return false;
         var panel = WindowManager.Instance.Popup(WindowName.AWARD_PANEL);
         panel.GetComponent<AwardPanel>().Init(msg);
         return true;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Common;
 using DG.Tweening;
-using MV.UnityPackageExtend;
 using UnityEngine;
 using UnityEngine.UI;
 

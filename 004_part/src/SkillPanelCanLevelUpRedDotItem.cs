@@ -104,7 +104,7 @@ public class SkillPanelCanLevelUpRedDotItem : RedDotItemBase
                 if (currentLevel < playerJingjieInfo.SkillLevelLimit)
                 {
                     var ganwuAmount = MeManager.MainPlayer.GetItemAmount(53);
-                    var needExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpInfoType.Skill, currentLevel);
+                    var needExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_SKILL_LEVEL_UP_ID, currentLevel);
                     if(ganwuAmount >= needExp)
                         return true;
                 }

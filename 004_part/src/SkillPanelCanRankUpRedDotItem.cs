@@ -99,7 +99,7 @@ public class SkillPanelCanRankUpRedDotItem : RedDotItemBase
             if (index != 0)
             {
                 var rank = MeManager.MainPlayer.GetItem(index).GetParam<ItemParamSkill>().Rank;
-                if (rank < (int)Quality.Red13)
+                if (rank < Formula.MaxRank)
                 {
                     var needItemCount = ConfigManager.Instance.GetParser<SkillRankInfoParser>().GetRankUpPiece(rank);
                     var itemData = MeManager.MainPlayer.GetItem(index);

@@ -53,7 +53,7 @@ public class SkillPanelLevelUpPanel : MonoBehaviour
         // The bar always starts from 0 here, so it shows the cost of one level, not progress
         // toward it.
         var currentExp = 0;
-        var needExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpInfoType.Skill, SkillParam.Level);
+        var needExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_SKILL_LEVEL_UP_ID, SkillParam.Level);
         var ganwuAmount = MeManager.MainPlayer.GetItemAmount(53);
         mySkillExpText.text = $"{currentExp}/{needExp}";
         // A needExp of 0 gives 0 divided by 0, which is NaN, on the slider.

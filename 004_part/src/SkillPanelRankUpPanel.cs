@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Shows one skill's rank-up view. The cost is in fragments whose item id is the skill's ClassId
-/// plus 2000. Quality.Red13 is the top rank.
+/// plus 2000. Formula.MaxRank is the top rank.
 /// </summary>
 public class SkillPanelRankUpPanel : MonoBehaviour
 {
@@ -48,7 +48,7 @@ public class SkillPanelRankUpPanel : MonoBehaviour
 
         // Below the top rank, the next rank and fragment cost are shown. At the top, the button is
         // disabled and the preview shows no change.
-        if(SkillParam.Rank < (int)Quality.Red13)
+        if(SkillParam.Rank < Formula.MaxRank)
         {
             // CurrentRank and NextRank are saved so the confirm dialog can show before and after
             // values once the refresh has replaced them.
@@ -76,7 +76,7 @@ public class SkillPanelRankUpPanel : MonoBehaviour
         // These objects are shown only while a next rank exists.
         foreach (var item in myRankMaxHideGos)
         {
-            item.SetActive(SkillParam.Rank < (int)Quality.Red13);
+            item.SetActive(SkillParam.Rank < Formula.MaxRank);
         }
     }
 

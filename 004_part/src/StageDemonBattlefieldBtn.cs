@@ -47,11 +47,11 @@ public class StageDemonBattlefieldBtn : MonoBehaviour
     {
         // The locked overlay is shown and the button disabled whenever the function limit applies
         // at the player's level.
-        var isLimit = Config.ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().IsLimit(MeManager.MainPlayer, FunctionType.STAGE_DEMON_BATTLEFIELD, 0, 0);
+        var isLimit = Config.ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().IsLimit(MeManager.MainPlayer, FunctionType.DemonBattlefield, 0, 0);
         myBtn.interactable = !isLimit;
         myLimitObj.SetActive(isLimit);
 
-        var limitInfo = Config.ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().Get(FunctionType.STAGE_DEMON_BATTLEFIELD, 0, 0);
+        var limitInfo = Config.ConfigManager.Instance.GetParser<FunctionLimitInfoParser>().Get(FunctionType.DemonBattlefield, 0, 0);
         // The limit text is always filled, even when unlocked, and is simply hidden by the
         // overlay.
         myLimitText.text = string.Format(LanguageManager.Instance.GetText("function_limit_level"), limitInfo.Val);

@@ -1,6 +1,7 @@
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 /// <summary>
 /// Entry button for the secret area list, disabled with a level hint until the function unlocks.

@@ -4,6 +4,7 @@ using Common;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using Config;
 
 /// <summary>
 /// Secret area list for one element type, with per-type decorations toggled from myCfg.

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Experimental.Animations;
-using UnityEngine.Timeline;
 using UnityEngine.Playables;
 
 [System.Serializable]

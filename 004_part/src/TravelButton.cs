@@ -32,8 +32,8 @@ public class TravelButton : PlayerUIBase
 
     public void Refresh()
     {
-        // myPlayerObj is shown only while the player status is HangUp.
-        if (MeManager.MainPlayer.PlayerStatus == PlayerStatus.HangUp)
+        // myPlayerObj is shown only while the player status is Travel.
+        if (MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel)
         {
             myPlayerObj.SetActive(true);
         }

@@ -42,8 +42,8 @@ public class TravelPanel : PlayerUIBase
     }
     private void Refresh()
     {
-        // HangUp status is treated as travelling.
-        bool isTraveling = MeManager.MainPlayer.PlayerStatus == PlayerStatus.HangUp;
+        // Travel status is treated as travelling.
+        bool isTraveling = MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel;
         {
             myStartTravelBtn.gameObject.SetActive(!isTraveling);
             myEndTravelBtn.gameObject.SetActive(isTraveling);

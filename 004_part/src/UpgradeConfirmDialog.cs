@@ -37,7 +37,7 @@ public class UpgradeConfirmDialog : MonoBehaviour
         var fromProp = BattleFormula.CalcCharacterBattleProps(player.Profession, player.Level, fromJingjie);
         var toProp = BattleFormula.CalcCharacterBattleProps(player.Profession, player.Level, toJingjie);
         var propCfgInfoParser = ConfigManager.Instance.GetParser<PropCfgInfoParser>();
-        foreach (PropType propType in propCfgInfoParser.GetPropsByCatalog(PropCatalog.BattleProp)) {
+        foreach (PropType propType in propCfgInfoParser.GetPropsByCatalog(PropCatalog.Base)) {
             int fromValue = BattleFormula.GetRawProp(fromProp, propType);
             int toValue = BattleFormula.GetRawProp(toProp, propType);
             if(fromValue == toValue) continue;

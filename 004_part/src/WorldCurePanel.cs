@@ -51,7 +51,7 @@ public class WorldCurePanel : MonoBehaviour
         var props = MeManager.MainPlayer.CalcBattleProps();
         // Max HP is recomputed on every enable, so the text uses current battle props rather than
         // a cached value.
-        myMaxHp = (int)BattleFormula.GetProp(props, PropType.Hp);
+        myMaxHp = (int)BattleFormula.GetProp(props, PropType.MaxHp);
 
         UpdateHp(hpPercent);
 

@@ -26,7 +26,7 @@ public class WorldStageAwardHandler : MonoBehaviour
     /// </summary>
     private bool HandleAward(PlayerAwardMsg msg)
     {
-        if (msg.SourceData.SourceOperate != SourceOperate.StageBehaviour)
+        if (msg.SourceData.SourceOperate != SourceOperate.WorldStageAward)
         {
             return false;
         }

@@ -156,6 +156,7 @@ namespace Common
 	public enum AchievementType
 	{
 		Main,
-		Side
+		Side,
+		Daily
 	}
 	}

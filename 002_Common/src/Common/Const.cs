@@ -179,5 +179,14 @@ namespace Common
         
         public static int GachaId = 6000;
         public static int FruitTreeGuideFixedRewardId = 4;
+
+        //修理家具引导领取的三份修理材料（固定奖励）
+        public static int GetRepairMaterialFixedRewardId = 1;
+        public static int GetRepairMaterialSecondFixedRewardId = 2;
+        public static int GetRepairMaterialThirdFixedRewardId = 3;
+        //修理家具引导修理的家具
+        public static int BedId = 8001;
+        public static int CabinetId = 8002;
+        public static int FlowerStandId = 8003;
     }
 }

@@ -165,6 +165,7 @@ namespace Common
         public const int WORLD_START_POS_WRONG = 4118;
         public const int WORLD_EXPLORE_MOVE_PATH_LENGTH = 4119;
         public const int WORLD_STAGE_BEHAVIOUR_NOT_EXIST = 4120;
+        public const int WORLD_CURE_NO_NEED = 4121;
 
         public const int GAME_NOT_EXIST = 5100;
         public const int GAME_ROUND_NOT_MATCH = 5101;

@@ -16,5 +16,10 @@ namespace Common
         /// 远距离
         /// </summary>
         Far,
+
+        /// <summary>
+        /// 直线，沿施法者的朝向
+        /// </summary>
+        Straight,
     }
 }

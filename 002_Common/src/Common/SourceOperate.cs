@@ -181,5 +181,16 @@ namespace Common
         /// 加速挂机
         /// </summary>
         FastHangUp,
+
+        #region 奖励列表（DefAwardHandler弹出奖励列表）
+        RewardGainMsg,
+        MapMeritAward,
+        QuestionAnswer,
+        #endregion
+
+        /// <summary>
+        /// 普通礼物（DefAwardHandler弹出单个奖励）
+        /// </summary>
+        PlayerOrdinaryGift,
     }
 }
