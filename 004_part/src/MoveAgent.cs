@@ -486,7 +486,7 @@ public class MoveAgent : MonoBehaviour
 	/// Returns how long the turn takes in seconds: the angle divided by the speed, or 0 when it
 	/// snaps.
 	/// </summary>
-	public float Turn(Quaternion rot, float turnSpeed)
+	public float Turn(Quaternion rot, float turnSpeed = 0)
 	{
 		StopTurn();
 		if (turnSpeed <= 0)

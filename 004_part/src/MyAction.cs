@@ -21,7 +21,7 @@ public class MyAction : MyComponent<Common.ActionComponent, ActionComponentInfo>
     {
         if (myEffect != null)
         {
-            myPlayable = MyPlayableUtility.PlayPlayable(myEffect, myApplyEntity.gameObject);
+            myPlayable = MyPlayableUtility.PlayPlayable(myEffect, myApplyEntity.gameObject, myApplyEntity.gameObject);
         }
     }
 
@@ -31,7 +31,7 @@ public class MyAction : MyComponent<Common.ActionComponent, ActionComponentInfo>
         {
             // The end effect can still be playing when OnDestroy runs, which is why it is kept and
             // stopped there as well.
-            myEndPlayable = MyPlayableUtility.PlayPlayable(myEndEffect, myApplyEntity.gameObject);
+            myEndPlayable = MyPlayableUtility.PlayPlayable(myEndEffect, myApplyEntity.gameObject, myApplyEntity.gameObject);
         }
     }
 

@@ -12,9 +12,9 @@ public class MyPlayableUtility
     /// </summary>
     public static string ParamDamagePos = "DamagePos";
     public static string ParamDamageRot = "DamageRot";
-    public static MyPlayable PlayPlayable(GameObject prefab, GameObject source, GameObject target, float speed = 1, MySkill parentSkill = null, Dictionary<string, object> param = null)
+    public static MyPlayable PlayPlayable(GameObject prefab, GameObject source, GameObject target, float speed = 1, MySkill skill = null, Dictionary<string, object> argDict = null)
     {
-        return MyPlayableManager.Instance.Play(prefab, source, target, speed, parentSkill, param);
+        return MyPlayableManager.Instance.Play(prefab, source, target, speed, skill, argDict);
     }
     public static MyPlayable PlayPlayable(GameObject prefab, GameObject source, Vector3 targetPos, float speed = 1, MySkill parentSkill = null, Dictionary<string, object> param = null)
     {

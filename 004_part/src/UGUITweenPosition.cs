@@ -10,7 +10,7 @@ public class UGUITweenPosition : UGUITweener
 
     protected override void OnUpdate(float value)
     {
-        transform.localPosition = Vector3.LerpUnclamped(from, to, value);
+        transform.localPosition = Vector3.Lerp(from, to, value);
     }
 
     public override void CopyTo(UGUITweener target)

@@ -161,7 +161,10 @@ public static class UIUtils
         {
             return new Vector3(screenPos.x, screenPos.y, 0);
         }
-        return canvas.worldCamera.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, canvas.planeDistance));
+        // A camera canvas lies in a plane in front of its camera, at the canvas's own depth.
+        var cam = canvas.worldCamera;
+        float depth = Vector3.Dot(canvas.transform.position - cam.transform.position, cam.transform.forward);
+        return cam.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, depth));
     }
 
     /// <summary>

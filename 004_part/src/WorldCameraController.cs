@@ -40,7 +40,8 @@ public class WorldCameraController : MonoBehaviour
     {
         // Moves over the ground along the camera's own right and flattened forward directions.
         var right = transform.right;
-        var forward = Vector3.ProjectOnPlane(transform.forward, Vector3.up).normalized;
+        var forward = transform.forward;
+        forward = new Vector3(forward.x, 0, forward.z).normalized;
         transform.position -= (right * delta.x + forward * delta.y) * myDragSpeed;
     }
 

@@ -109,9 +109,9 @@ public class WorldControlManager : MonoBehaviour
     private static Vector3 ScreenToGround(Vector2 screenPos, MyGridGround ground)
     {
         var ray = Camera.main.ScreenPointToRay(screenPos);
-        var plane = new Plane(Vector3.up, ground.GridToPos(new Pos2d(0, 0)));
-        plane.Raycast(ray, out var enter);
-        return ray.GetPoint(enter);
+        float groundY = ground.GridToPos(new Pos2d(0, 0)).y;
+        // The ground is the level plane at the grid's height.
+        return ray.origin + ray.direction * ((groundY - ray.origin.y) / ray.direction.y);
     }
 
     private void ClickStage(MyMapCharacter character, MyWorldStage stage)

@@ -7,6 +7,14 @@ namespace Common
     {
         public const int ChangeIcon = ReqType.PLAYER_CHANGE_ICON;
         public const int ChangeName = ReqType.PLAYER_CHANGE_NAME;
+        public const int DebugApplySkill = ReqType.PLAYER_DEBUG_APPLY_SKILL;
+        public const int DebugChangeEquip = ReqType.PLAYER_DEBUG_CHANGE_EQUIP;
+        public const int DebugGiveItem = ReqType.PLAYER_DEBUG_GIVE_ITEM;
+        public const int DebugMove = ReqType.PLAYER_DEBUG_MOVE;
+        public const int DebugSetEquipLevel = ReqType.PLAYER_DEBUG_SET_EQUIP_LEVEL;
+        public const int DebugSetLevel = ReqType.PLAYER_DEBUG_SET_LEVEL;
+        public const int DebugSetSkillLevel = ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL;
+        public const int DebugSetSkillRank = ReqType.PLAYER_DEBUG_SET_SKILL_RANK;
         public const int DebugStartStage = ReqType.PLAYER_DEBUG_START_STAGE;
         public const int EndTravel = ReqType.PLAYER_END_TRAVEL;
         public const int EquipLevelUp = ReqType.PLAYER_EQUIP_LEVEL_UP;
