@@ -46,6 +46,8 @@ namespace UnityEngine
 	public abstract class StateMachineBehaviour : Object
 	{
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+
+		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex, Animations.AnimatorControllerPlayable controller) { }
 	}
 
 	[Serializable]

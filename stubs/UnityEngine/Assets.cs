@@ -23,6 +23,7 @@ namespace UnityEngine
 				[typeof(Font)] = path => Placeholder<Font>(path),
 				[typeof(Material)] = path => Placeholder<Material>(path),
 				[typeof(AnimationClip)] = path => Placeholder<AnimationClip>(path),
+				[typeof(U2D.SpriteAtlas)] = path => Placeholder<U2D.SpriteAtlas>(path),
 			};
 		}
 
