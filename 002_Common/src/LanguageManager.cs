@@ -66,7 +66,7 @@ public class LanguageManager
         ErrorCodeDict.Clear();
         Type type = typeof(ErrCode);
 
-        FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public);
+        FieldInfo[] fields = type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.FlattenHierarchy);
 
         foreach (FieldInfo field in fields)
         {

@@ -47,11 +47,18 @@ namespace UnityEngine
 
 		public static void SetString(string key, string value) => Set(key, value ?? string.Empty);
 
-		public static int GetInt(string key, int defaultValue = 0) => Get(key, out var v) && v is int i ? i : defaultValue;
+		public static int GetInt(string key, int defaultValue) => Get(key, out var v) && v is int i ? i : defaultValue;
 
-		public static float GetFloat(string key, float defaultValue = 0f) => Get(key, out var v) && v is float f ? f : defaultValue;
+		// Unity declares the one-argument forms apart, so they convert to Func<string, T>.
+		public static int GetInt(string key) => GetInt(key, 0);
 
-		public static string GetString(string key, string defaultValue = "") => Get(key, out var v) && v is string s ? s : defaultValue;
+		public static float GetFloat(string key, float defaultValue) => Get(key, out var v) && v is float f ? f : defaultValue;
+
+		public static float GetFloat(string key) => GetFloat(key, 0f);
+
+		public static string GetString(string key, string defaultValue) => Get(key, out var v) && v is string s ? s : defaultValue;
+
+		public static string GetString(string key) => GetString(key, "");
 
 		public static bool HasKey(string key) => Get(key, out _);
 
