@@ -131,6 +131,16 @@ namespace GameServer
 
 		public void Close()
 		{
+			try
+			{
+				mySocket.Shutdown(SocketShutdown.Both);
+			}
+			catch (SocketException)
+			{
+			}
+			catch (ObjectDisposedException)
+			{
+			}
 			myStream.Dispose();
 		}
 	}

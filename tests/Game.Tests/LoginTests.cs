@@ -8,10 +8,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Log in through ConnectManager against the stand-in game server, started here on a free port.
+    // Fast login (LoginProc, ConnectManager) against the stand-in game server, started here on a free port.
     public class LoginTests : IDisposable
     {
         readonly GameServer.Server myServer = new GameServer.Server(0);
+        readonly GameObject myLoginProc = new GameObject("LoginProc");
+        int? myResult;
 
         public LoginTests()
         {
@@ -22,10 +24,12 @@ namespace Game.Tests
             myServer.Start();
             ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
             MyNetwork.Instance.Start();
+            myLoginProc.AddComponent<LoginProc>();
         }
 
         public void Dispose()
         {
+            UnityEngine.Object.DestroyImmediate(myLoginProc);
             MeManager.Instance.Logout();
             MyNetwork.Instance.OnDestroy();
             myServer.Dispose();
@@ -41,12 +45,15 @@ namespace Game.Tests
             }
         }
 
-        static int Login(string account)
+        int Login(string account)
         {
-            int? result = null;
-            ConnectManager.Instance.DoLogin(LoginType.FAST, new FastLoginAuthInfo { Account = account }, new DeviceData(), ec => result = ec);
-            Pump(() => result != null);
-            return result.Value;
+            myResult = null;
+            var start = Time.time;
+            LoginProc.Instance.LoginFast(account, ec => myResult = ec);
+            Pump(() => myResult != null);
+            // (Time.time is a float: a frame's rounding is allowed)
+            Assert.True(myResult != 0 || Time.time - start >= LoginProc.Instance.myMinLoginTime - 0.001f);
+            return myResult.Value;
         }
 
         [Fact]
