@@ -60,8 +60,11 @@ namespace Game.Tests
 
     public static class TestSerializer
     {
-        // MessagePack's CompositeResolver takes its registration once per process
-        static TestSerializer() => NetMessageRegister.Instance.SetupSerializer(new NetMessageSerializer(new AutoMPG.RootSerializer()));
+        // MessagePack's CompositeResolver takes its registration once per process (the stand-in server's GameData.Load may have made it)
+        static TestSerializer()
+        {
+            if (NetMessageRegister.Instance.Serializer == null) NetMessageRegister.Instance.SetupSerializer(new NetMessageSerializer(new AutoMPG.RootSerializer()));
+        }
         public static void Ensure() { }
     }
 
