@@ -101,7 +101,9 @@ namespace GameServer
 					});
 				}
 			}
-			player.Award(awards, null);
+			player.Award(awards, new AwardSourceData() { SourceOperate = SourceOperate.PlayerInit });
+			// the realm's events keep the level in step, as on the client
+			player.ClientInit();
 			return player;
 		}
 	}

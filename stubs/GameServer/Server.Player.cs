@@ -3,6 +3,7 @@
 // applies the request to the linked player; a request without a handler answers an error code.
 using System.Collections.Generic;
 using Common;
+using Config;
 using GFrameCore;
 
 namespace GameServer
@@ -18,6 +19,13 @@ namespace GameServer
 
 		void RegisterPlayerHandlers()
 		{
+			myPlayerHandlers[ReqType.PLAYER_CHANGE_NAME] = ChangeName;
+			myPlayerHandlers[ReqType.PLAYER_CHANGE_ICON] = ChangeIcon;
+			myPlayerHandlers[ReqType.PLAYER_UPGRADE] = Upgrade;
+			myPlayerHandlers[ReqType.PLAYER_WEAR_EQUIP] = WearEquip;
+			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
+			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
 		}
 
 		static bool IsPlayerRequest(int reqType)
@@ -39,6 +47,156 @@ namespace GameServer
 				return ErrCode.REQUEST_ERROR;
 			}
 			return handler(state, request, out reply);
+		}
+	
+		/// <summary>
+		/// The name rule that the client checks before sending (Formula.CheckNameLegal).
+		/// </summary>
+		int ChangeName(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var name = ((StringData)request).Val;
+			int errCode = Formula.CheckNameLegal(name);
+			if (errCode == ErrCode.EC_Success)
+			{
+				state.Player.Name = name;
+			}
+			return errCode;
+		}
+
+		int ChangeIcon(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			state.Player.Icon = ((StringData)request).Val;
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The next realm (player_jingjie.csv) once the level has reached the current realm's
+		/// limit, for the next realm's items, as CharacterUpgradePanel checks.
+		/// </summary>
+		int Upgrade(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var player = state.Player;
+			var parser = ConfigManager.Instance.GetParser<PlayerJingjieInfoParser>();
+			var next = parser.Get(player.Jingjie + 1);
+			if (next == null)
+			{
+				return ErrCode.REQUEST_ERROR;
+			}
+			if (player.Level < parser.Get(player.Jingjie).LevelLimit)
+			{
+				return ErrCode.PLAYER_LEVEL_NOT_ENOUGH;
+			}
+			if (!player.HasItems(next.Items))
+			{
+				return ErrCode.PLAYER_ITEM_NOT_ENOUGH;
+			}
+			reply = RemoveItems(player, next.Items, SourceOperate.PlayerUpgrade);
+			player.Jingjie++;
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// An equipment item of the bag on the position that its type (equip_type.csv) names, if
+		/// the player's profession may wear it.
+		/// </summary>
+		int WearEquip(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var req = (PlayerWearEquipRequest)request;
+			var item = state.Player.GetItem(req.Index);
+			if (item == null)
+			{
+				return ErrCode.PLAYER_ITEM_NOT_EXIST;
+			}
+			var typeInfo = ConfigManager.Instance.GetParser<EquipTypeInfoParser>().Get(item.Info.ItemType);
+			if (typeInfo == null || typeInfo.EquipPos != req.EquipPos)
+			{
+				return ErrCode.PLAYER_EQUIPT_TYPE_POS_ERROR;
+			}
+			if (!typeInfo.Professions.Contains(state.Player.Profession))
+			{
+				return ErrCode.PLAYER_EQUIP_TYPE_PROFESSION_ERROR;
+			}
+			state.Player.WearEquip(req.EquipPos, req.Index);
+			return ErrCode.EC_Success;
+		}
+
+		int TakeOffEquip(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			if (!state.Player.TakeoffEquip(((PlayerTakeOffEquipRequest)request).EquipPos))
+			{
+				return ErrCode.PLAYER_ITEM_NOT_EXIST;
+			}
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// A skill item of the bag of the slot's kind, in one of the kind's slots
+		/// (Formula.CalcPlayerSkillSlotsCount, counted from 0).
+		/// </summary>
+		int EquipSkill(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var req = (PlayerEquipSkillRequest)request;
+			var item = state.Player.GetItem(req.Index);
+			if (item == null)
+			{
+				return ErrCode.PLAYER_SKILL_NOT_EXIST;
+			}
+			if (item.Info.ItemType != req.SkillKind)
+			{
+				return ErrCode.PLAYER_ITEM_ID_WRONG;
+			}
+			if (req.Slot < 0 || req.Slot >= Formula.CalcPlayerSkillSlotsCount(req.SkillKind))
+			{
+				return ErrCode.PLAYER_SKILL_SKILL_SLOT_NOT_EXIST;
+			}
+			state.Player.EquipSkill(req.SkillKind, req.Slot, req.Index);
+			return ErrCode.EC_Success;
+		}
+
+		int TakeOffSkill(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var req = (PlayerTakeOffSkillRequest)request;
+			if (!state.Player.TakeOffSkill(req.SkillKind, req.Slot))
+			{
+				return ErrCode.PLAYER_SKILL_SKILL_SLOT_NOT_EXIST;
+			}
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// Takes the counts (item id: count) from the player's stacks of each id, first stack first,
+		/// and names what went (item index: count) for the client to remove the same.
+		/// </summary>
+		static PlayerRemoveItemsResponse RemoveItems(Player player, Dictionary<int, int> items, SourceOperate source)
+		{
+			var removed = new Dictionary<int, int>();
+			foreach (var p in items)
+			{
+				int left = p.Value;
+				foreach (var index in player.FindItemsById(p.Key))
+				{
+					int count = System.Math.Min(left, player.GetItem(index).Count);
+					if (count > 0)
+					{
+						removed[index] = count;
+						left -= count;
+					}
+				}
+			}
+			var rep = new PlayerRemoveItemsResponse()
+			{
+				Items = removed,
+				SourceData = new AwardSourceData() { SourceOperate = source },
+			};
+			player.RemoveItemByIndex(removed, rep.SourceData);
+			return rep;
 		}
 	}
 }

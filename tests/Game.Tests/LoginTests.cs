@@ -111,5 +111,39 @@ namespace Game.Tests
             Pump(() => result != null);
             Assert.Equal(ErrCode.REQUEST_ERROR, result);
         }
+
+        [Fact]
+        public void PlayerRequestsChangeThePlayerThatTheServerKeeps()
+        {
+            Assert.Equal(ErrCode.EC_Success, Login("erin"));
+            int? result = null;
+            OperPlayerChangeName.DoOperation("a b", ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.PLAYER_NAME_TOO_ILLEGAL, result);
+            result = null;
+            OperPlayerChangeName.DoOperation("Lin", ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.EC_Success, result);
+            result = null;
+            OperPlayerUpgrade.DoOperation(ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.PLAYER_LEVEL_NOT_ENOUGH, result);
+
+            // the callbacks get no error code: only a success changes the client's player
+            var sword = MeManager.MainPlayer.GetItemById(1001).ItemIndex;
+            var skill = MeManager.MainPlayer.GetItemById(3001).ItemIndex;
+            var done = 0;
+            OperPlayerWearEquip.DoOperation(EquipPos.Bell, sword, () => done++);
+            OperPlayerWearEquip.DoOperation(EquipPos.Weapon, sword, () => done++);
+            OperPlayerEquipSkill.DoOperation(ItemType.MainSkill, 1, skill, () => done++);
+            OperPlayerEquipSkill.DoOperation(ItemType.MainSkill, 0, skill, () => done++);
+            Pump(() => done == 4);
+
+            Assert.Equal(ErrCode.EC_Success, Login("erin"));
+            var player = MeManager.MainPlayer;
+            Assert.Equal("Lin", player.Name);
+            Assert.Equal(sword, Assert.Single(player.Equips).Value);
+            Assert.Equal(skill, Assert.Single(player.EquipedSkills[ItemType.MainSkill]).Value);
+        }
     }
 }
