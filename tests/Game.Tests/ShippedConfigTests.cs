@@ -1,0 +1,94 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Common;
+using Config;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Every table of Resources/Config parsed in both phases, then the managers initialised, with no
+    // error logged.
+    public class ShippedConfigTests
+    {
+        [Fact]
+        public void ShippedTablesParseAndTheManagersInitWithoutAnError()
+        {
+            TestSerializer.Ensure();
+            JsonUtils.Init();
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+            Resources.RootPath = Path.Combine(root, "Resources");
+            // as ClientResouceRegister does: ResourceUtils reads through Resources
+            var loadText = ResourceUtils.OnLoadText;
+            var loadLines = ResourceUtils.OnLoadLines;
+            var fileStream = ResourceUtils.OnGetFileStream;
+            ResourceUtils.Register(f => Resources.Load<TextAsset>(Path.ChangeExtension(f, null))?.text,
+                f => Resources.Load<TextAsset>(Path.ChangeExtension(f, null))?.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries), null);
+            // ComponentTypeManager.Init adds to what an earlier Init left: it runs on a fresh instance
+            var componentTypes = ComponentTypeManager.Instance;
+            ComponentTypeManager.Instance = new ComponentTypeManager();
+
+            var errors = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) =>
+            {
+                if (type != LogType.Log && type != LogType.Warning) lock (errors) errors.Add(type + ": " + text + " " + stack);
+            };
+            Application.logMessageReceived += onLog;
+            var go = new GameObject("ConfigManager");
+            try
+            {
+                var manager = go.AddComponent<ConfigManager>();
+                ConfigInject.Inject();
+                manager.Initialize();
+                Config.ParserTypes.Register();
+                Common.ParserTypes.Register();
+                Run(manager, ParsePhase.Launch, ConfigManagerStatus.BeforeParsingGame);
+                Assert.Equal("local", manager.GetParser<ClientConfigDataParser>().Get().Channel);
+                Run(manager, ParsePhase.Game, ConfigManagerStatus.Parsed);
+
+                // as ConfigInitializer.InitManagers does
+                TimeManager.Instance.Init();
+                LanguageManager.Instance.Init();
+                VersionManager.Instance.Init();
+                ItemManager.Instance.Init();
+                ComponentTypeManager.Instance.Init();
+                LineNavigationManager.Instance.Init();
+                Assert.Empty(errors);
+
+                var sword = (EquipInfo)manager.GetParser<ItemInfoParser>().Get(1001).PartInfo;
+                Assert.Equal(EquipPos.Weapon, sword.TypeInfo.EquipPos);
+                Assert.Equal(20, manager.GetParser<LevelPropParser>().GetProp(sword.MainPropId, 2, sword.MainPropType));
+                var stage = manager.GetParser<StageInfoParser>().Get(10002);
+                Assert.Equal(2, stage.Monsters.Count);
+                Assert.Equal(new Pos2d(1, 1), stage.FactionInfoList.Single().EntryPosList.Single());
+                Assert.Equal(Jingjie.Lianqi1, manager.GetParser<PlayerJingjieInfoParser>().CalcJingjieByLevel(15));
+                Assert.Equal(38, manager.GetParser<MapWorldEntityInfoParser>().GetMaxPosUnlockProgress(1));
+                Assert.Equal("道具不足", LanguageManager.Instance.GetText(LanguageManager.Instance.GetErrorCode(ErrCode.PLAYER_ITEM_NOT_ENOUGH), "zh_CN"));
+                Assert.Equal(1, VersionManager.Instance.FirstMainVersion);
+                Assert.Equal(28800000, TimeManager.ServerLocalTimeOffset);
+                Assert.NotNull(LineNavigationManager.Instance.GetMesh(1));
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+                // ConfigManager.OnDestroy shuts the parse worker threads down
+                UnityEngine.Object.DestroyImmediate(go);
+                ComponentTypeManager.Instance = componentTypes;
+                ResourceUtils.Register(loadText, loadLines, fileStream);
+            }
+        }
+
+        static void Run(ConfigManager manager, ParsePhase phase, ConfigManagerStatus done)
+        {
+            manager.StartCoroutine(manager.Parse(phase));
+            for (var end = DateTime.Now.AddSeconds(20); manager.Status != done; System.Threading.Thread.Sleep(1))
+            {
+                Assert.True(DateTime.Now < end, "parse did not finish");
+                EngineLoop.Step();
+            }
+        }
+    }
+}
