@@ -71,6 +71,7 @@ namespace Game.Tests
         [Fact]
         public void ParsesEveryParserKindInTwoPhases()
         {
+            var rootPath = Resources.RootPath;
             Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Data");
             var errors = new List<string>();
             Application.LogCallback onLog = (text, stack, type) => {
@@ -122,6 +123,7 @@ namespace Game.Tests
             finally
             {
                 Application.logMessageReceived -= onLog;
+                Resources.RootPath = rootPath;
                 UnityEngine.Object.DestroyImmediate(go);
             }
         }
