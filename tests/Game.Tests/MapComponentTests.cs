@@ -17,6 +17,8 @@ namespace Game.Tests
 
         public MapComponentTests()
         {
+            // the serializer's resolver is registered once, before anything serializes
+            TestSerializer.Ensure();
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
             Resources.RootPath = Path.Combine(root, "Resources");
