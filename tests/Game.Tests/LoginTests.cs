@@ -8,10 +8,12 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Log in through ConnectManager against the stand-in game server, started here on a free port.
+    // Fast login (LoginProc, ConnectManager) against the stand-in game server, started here on a free port.
     public class LoginTests : IDisposable
     {
         readonly GameServer.Server myServer = new GameServer.Server(0);
+        readonly GameObject myLoginProc = new GameObject("LoginProc");
+        int? myResult;
 
         public LoginTests()
         {
@@ -22,10 +24,12 @@ namespace Game.Tests
             myServer.Start();
             ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
             MyNetwork.Instance.Start();
+            myLoginProc.AddComponent<LoginProc>();
         }
 
         public void Dispose()
         {
+            UnityEngine.Object.DestroyImmediate(myLoginProc);
             MeManager.Instance.Logout();
             MyNetwork.Instance.OnDestroy();
             myServer.Dispose();
@@ -41,12 +45,15 @@ namespace Game.Tests
             }
         }
 
-        static int Login(string account)
+        int Login(string account)
         {
-            int? result = null;
-            ConnectManager.Instance.DoLogin(LoginType.FAST, new FastLoginAuthInfo { Account = account }, new DeviceData(), ec => result = ec);
-            Pump(() => result != null);
-            return result.Value;
+            myResult = null;
+            var start = Time.time;
+            LoginProc.Instance.LoginFast(account, ec => myResult = ec);
+            Pump(() => myResult != null);
+            // (Time.time is a float: a frame's rounding is allowed)
+            Assert.True(myResult != 0 || Time.time - start >= LoginProc.Instance.myMinLoginTime - 0.001f);
+            return myResult.Value;
         }
 
         [Fact]
@@ -103,6 +110,40 @@ namespace Game.Tests
             OperPlayerDebugStartStage.DoOperation(1, ec => result = ec);
             Pump(() => result != null);
             Assert.Equal(ErrCode.REQUEST_ERROR, result);
+        }
+
+        [Fact]
+        public void PlayerRequestsChangeThePlayerThatTheServerKeeps()
+        {
+            Assert.Equal(ErrCode.EC_Success, Login("erin"));
+            int? result = null;
+            OperPlayerChangeName.DoOperation("a b", ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.PLAYER_NAME_TOO_ILLEGAL, result);
+            result = null;
+            OperPlayerChangeName.DoOperation("Lin", ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.EC_Success, result);
+            result = null;
+            OperPlayerUpgrade.DoOperation(ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.PLAYER_LEVEL_NOT_ENOUGH, result);
+
+            // the callbacks get no error code: only a success changes the client's player
+            var sword = MeManager.MainPlayer.GetItemById(1001).ItemIndex;
+            var skill = MeManager.MainPlayer.GetItemById(3001).ItemIndex;
+            var done = 0;
+            OperPlayerWearEquip.DoOperation(EquipPos.Bell, sword, () => done++);
+            OperPlayerWearEquip.DoOperation(EquipPos.Weapon, sword, () => done++);
+            OperPlayerEquipSkill.DoOperation(ItemType.MainSkill, 1, skill, () => done++);
+            OperPlayerEquipSkill.DoOperation(ItemType.MainSkill, 0, skill, () => done++);
+            Pump(() => done == 4);
+
+            Assert.Equal(ErrCode.EC_Success, Login("erin"));
+            var player = MeManager.MainPlayer;
+            Assert.Equal("Lin", player.Name);
+            Assert.Equal(sword, Assert.Single(player.Equips).Value);
+            Assert.Equal(skill, Assert.Single(player.EquipedSkills[ItemType.MainSkill]).Value);
         }
     }
 }
