@@ -32,14 +32,14 @@ namespace Common
 
             IgnoreItemId = new List<int>
             {
-                (int) Enum.Parse(typeof(PropType), "Exp"),
-                (int) Enum.Parse(typeof(PropType), "Gold"),
+                (int) Enum.Parse(typeof(ExpMoney), "Exp"),
+                (int) Enum.Parse(typeof(ExpMoney), "Gold"),
 
                 (int) ExpMoney.Exp,
                 (int) ExpMoney.Gold,
 
                 (int) Enum.Parse(typeof(ItemType), "Money"),
-                (int) Enum.Parse(typeof(ItemType), "Equipment"),
+                (int) Enum.Parse(typeof(ItemType), "Sword"),
                 (int) Enum.Parse(typeof(ItemType), "Furniture"),
 
                 (int) Enum.Parse(typeof(ItemGetType), "Stage"),
