@@ -29,12 +29,12 @@ namespace DG.Tweening
 			return tweens.Count;
 		}
 
-		public static int Restart(object targetOrId, bool includeDelay = true, float changeDelayTo = -1f)
+		public static int Restart(object targetOrId)
 		{
 			var tweens = TweenManager.OfTarget(targetOrId);
 			foreach (var t in tweens)
 			{
-				t.Restart(includeDelay, changeDelayTo);
+				t.Restart();
 			}
 			return tweens.Count;
 		}
@@ -90,23 +90,18 @@ namespace DG.Tweening
 			return t;
 		}
 
-		public static void Kill(this Tween t, bool complete = false)
+		public static void Kill(this Tween t)
 		{
-			if (!t.myActive || t.myParent != null)
+			if (t.myActive && t.myParent == null)
 			{
-				return;
+				TweenManager.Kill(t);
 			}
-			if (complete)
-			{
-				t.Complete();
-			}
-			TweenManager.Kill(t);
 		}
 
 		public static void Complete(this Tween t) => t.Complete(false);
 
 		/// <summary>Jumps to the end and fires OnComplete; withCallbacks is for the callbacks inside a sequence.</summary>
-		public static void Complete(this Tween t, bool withCallbacks)
+		internal static void Complete(this Tween t, bool withCallbacks)
 		{
 			if (!t.myActive || t.myParent != null || t.myComplete || t.myLoops < 0)
 			{
@@ -130,21 +125,13 @@ namespace DG.Tweening
 			}
 		}
 
-		public static void Restart(this Tween t, bool includeDelay = true, float changeDelayTo = -1f)
+		internal static void Restart(this Tween t)
 		{
 			if (!t.myActive || t.myParent != null)
 			{
 				return;
 			}
-			if (changeDelayTo >= 0f)
-			{
-				t.myDelay = changeDelayTo;
-			}
 			t.Rewind();
-			if (!includeDelay)
-			{
-				t.myElapsed = t.myDelay;
-			}
 			t.myPlaying = true;
 		}
 	}

@@ -11,7 +11,6 @@ namespace UnityEngine.UI
 	public class LoopScrollPrefabSource
 	{
 		public string prefabName;
-		public int poolSize = 5;
 
 		public virtual GameObject GetObject() => Object.Instantiate(Resources.Load<GameObject>(prefabName));
 

@@ -22,7 +22,6 @@ namespace UnityEngine.Rendering
 				}
 				return myProfile;
 			}
-			set => myProfile = value;
 		}
 	}
 

@@ -6,10 +6,9 @@ namespace UnityEngine.AI
 	{
 		public int areaMask { get; set; } = -1;
 
-		public bool Move(Vector3 offset)
+		public void Move(Vector3 offset)
 		{
 			transform.position += offset;
-			return true;
 		}
 	}
 }

@@ -7,9 +7,7 @@ namespace UnityEngine.Playables
 {
 	public enum DirectorWrapMode
 	{
-		Hold,
-		Loop,
-		None
+		None = 2
 	}
 
 	public struct PlayableBinding

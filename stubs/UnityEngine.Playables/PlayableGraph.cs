@@ -70,7 +70,7 @@ namespace UnityEngine.Playables
 
 		internal PlayableHandle(PlayableNode node) => myNode = node;
 
-		public bool IsValid() => myNode != null && !myNode.myDestroyed && !myNode.myGraph.myDestroyed;
+		internal bool IsValid() => myNode != null && !myNode.myDestroyed && !myNode.myGraph.myDestroyed;
 	}
 
 	public interface IPlayable
@@ -121,8 +121,6 @@ namespace UnityEngine.Playables
 		private GraphData myData;
 
 		public static PlayableGraph Create() => new PlayableGraph { myData = new GraphData() };
-
-		public static PlayableGraph Create(string name) => Create();
 
 		internal PlayableNode AddNode(int inputCount, PlayableBehaviour behaviour = null, object asset = null)
 		{
