@@ -1,6 +1,4 @@
 using Common;
-using Common.Component;
-using Common.Skill;
 using UnityEngine;
 
 /// <summary>
@@ -23,7 +21,7 @@ public class MyAction : MyComponent<Common.ActionComponent, ActionComponentInfo>
     {
         if (myEffect != null)
         {
-            myPlayable = MyPlayableUtility.PlayPlayable(myEffect, myApplyEntity.gameObject);
+            myPlayable = MyPlayableUtility.PlayPlayable(myEffect, myApplyEntity.gameObject, myApplyEntity.gameObject);
         }
     }
 
@@ -33,7 +31,7 @@ public class MyAction : MyComponent<Common.ActionComponent, ActionComponentInfo>
         {
             // The end effect can still be playing when OnDestroy runs, which is why it is kept and
             // stopped there as well.
-            myEndPlayable = MyPlayableUtility.PlayPlayable(myEndEffect, myApplyEntity.gameObject);
+            myEndPlayable = MyPlayableUtility.PlayPlayable(myEndEffect, myApplyEntity.gameObject, myApplyEntity.gameObject);
         }
     }
 
