@@ -25,16 +25,9 @@ namespace UnityEngine
 
 	public sealed class CanvasGroup : Behaviour
 	{
-		[SerializeField] private float myAlpha = 1f;
 		[SerializeField] private bool myInteractable = true;
 		[SerializeField] private bool myBlocksRaycasts = true;
 		[SerializeField] private bool myIgnoreParentGroups;
-
-		public float alpha
-		{
-			get => myAlpha;
-			set => myAlpha = Mathf.Clamp01(value);
-		}
 
 		public bool interactable
 		{

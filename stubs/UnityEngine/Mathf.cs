@@ -36,11 +36,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random ourRandom = new System.Random();
-
-		public static void InitState(int seed) => ourRandom = new System.Random(seed);
-
-		public static float value => (float)ourRandom.NextDouble();
+		private static readonly System.Random ourRandom = new System.Random();
 
 		/// <summary>A float in [min, max].</summary>
 		public static float Range(float min, float max) => min + (float)ourRandom.NextDouble() * (max - min);
