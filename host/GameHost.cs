@@ -1,0 +1,209 @@
+// The engine's part of the start, as Unity would do it from the first scene: the root objects kept
+// across scene loads, each scene's roots built from its view, the frame loop, and the input that
+// a player would give (one command a line). "dump" prints the active objects and their texts: the
+// plain stand-in of the renderer.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Config;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public class GameHost
+    {
+        public const string LoginScene = "login";
+
+        private readonly int? myServerPort;
+        private float myWaitUntil;
+        private string myWaitFor;
+
+        /// <summary>serverPort: where the login screen's server entry points, on this machine; null keeps the view's.</summary>
+        public GameHost(int? serverPort = null)
+        {
+            myServerPort = serverPort;
+        }
+
+        public bool Quit { get; private set; }
+
+        /// <summary>Creates the root objects that the start needs, kept across scene loads, and loads the login scene.</summary>
+        public void Start()
+        {
+            EngineLoop.SceneBuilder = BuildScene;
+            // ConsoleInitProc first, then the managers, as the first scene holds them (Resources/Scenes/root).
+            var root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/root"));
+            UnityEngine.Object.DontDestroyOnLoad(root);
+            UnityEngine.SceneManagement.SceneManager.LoadScene(LoginScene);
+        }
+
+        /// <summary>A scene's roots come from Resources/Scenes/&lt;name&gt;, or &lt;prefix&gt;_ for map_3, game_...</summary>
+        private void BuildScene(string scene)
+        {
+            var view = Resources.Load<GameObject>("Scenes/" + scene);
+            if (view == null && scene.Contains("_"))
+            {
+                view = Resources.Load<GameObject>("Scenes/" + scene.Substring(0, scene.IndexOf('_') + 1));
+            }
+            if (view == null)
+            {
+                Debug.LogError("No view for scene " + scene);
+                return;
+            }
+            var go = UnityEngine.Object.Instantiate(view);
+            go.name = view.name;
+            if (myServerPort.HasValue)
+            {
+                foreach (var server in go.GetComponentsInChildren<ServerConfigObj>(true))
+                {
+                    server.myServerConfig.port = myServerPort.Value;
+                }
+            }
+        }
+
+        /// <summary>One frame; commands wait while a "wait" runs.</summary>
+        public void Step(float deltaTime = 1f / 60f)
+        {
+            EngineLoop.Step(deltaTime);
+        }
+
+        public bool Waiting => Time.unscaledTime < myWaitUntil || (myWaitFor != null && Find(myWaitFor) == null);
+
+        /// <summary>Runs one input line; returns what it prints.</summary>
+        public string Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+            {
+                return string.Empty;
+            }
+            switch (parts[0])
+            {
+                case "click":
+                    return Click(Find(parts, 1));
+                case "type":
+                    var input = Find(parts, 1)?.GetComponent<InputField>();
+                    if (input == null)
+                    {
+                        return "no input field " + Arg(parts, 1);
+                    }
+                    input.text = Arg(parts, 2);
+                    input.onEndEdit.Invoke(input.text);
+                    return string.Empty;
+                case "toggle":
+                    var toggle = Find(parts, 1)?.GetComponent<Toggle>();
+                    if (toggle == null)
+                    {
+                        return "no toggle " + Arg(parts, 1);
+                    }
+                    toggle.isOn = Arg(parts, 2) != "off";
+                    return string.Empty;
+                case "wait":
+                    // wait SECONDS, or wait PATH: until an active object is there
+                    var isTime = float.TryParse(Arg(parts, 1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var seconds);
+                    myWaitUntil = isTime ? Time.unscaledTime + seconds : 0f;
+                    myWaitFor = isTime ? null : Arg(parts, 1);
+                    return string.Empty;
+                case "dump":
+                    return Dump();
+                case "quit":
+                    Quit = true;
+                    Application.Quit();
+                    return string.Empty;
+                default:
+                    return "commands: click PATH | type PATH TEXT | toggle PATH [on|off] | wait SECONDS|PATH | dump | quit";
+            }
+        }
+
+        private static string Arg(string[] parts, int index) => parts.Length > index ? parts[index] : string.Empty;
+
+        /// <summary>An active object whose path of names ends with the given path.</summary>
+        public static GameObject Find(string path)
+        {
+            var names = path.Trim('/').Split('/');
+            foreach (var go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+            {
+                var t = go.transform;
+                var i = names.Length - 1;
+                while (i >= 0 && t != null && t.name == names[i])
+                {
+                    t = t.parent;
+                    i--;
+                }
+                if (i < 0)
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        private static GameObject Find(string[] parts, int index) => Find(Arg(parts, index));
+
+        private static string Click(GameObject go)
+        {
+            if (go == null)
+            {
+                return "nothing to click there";
+            }
+            var selectable = go.GetComponent<Selectable>();
+            if (selectable != null && !selectable.interactable)
+            {
+                return "not interactable";
+            }
+            var data = new PointerEventData(EventSystem.current);
+            var handlers = go.GetComponents<IPointerClickHandler>();
+            foreach (var handler in handlers)
+            {
+                handler.OnPointerClick(data);
+            }
+            return handlers.Length == 0 ? "nothing to click there" : string.Empty;
+        }
+
+        /// <summary>The active objects, indented by depth, with what a player would read on them.</summary>
+        public static string Dump()
+        {
+            var sb = new StringBuilder();
+            foreach (var root in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
+            {
+                Dump(root.transform, 0, sb);
+            }
+            return sb.ToString();
+        }
+
+        private static void Dump(Transform t, int depth, StringBuilder sb)
+        {
+            if (!t.gameObject.activeSelf)
+            {
+                return;
+            }
+            sb.Append(' ', depth * 2).Append(t.name);
+            var text = t.GetComponent<Text>();
+            if (text != null && !string.IsNullOrEmpty(text.text))
+            {
+                sb.Append(" \"").Append(text.text).Append('"');
+            }
+            var input = t.GetComponent<InputField>();
+            if (input != null)
+            {
+                sb.Append(" [input: ").Append(input.text).Append(']');
+            }
+            var toggle = t.GetComponent<Toggle>();
+            if (toggle != null)
+            {
+                sb.Append(toggle.isOn ? " [on]" : " [off]");
+            }
+            if (t.GetComponent<Button>() != null)
+            {
+                sb.Append(" [button]");
+            }
+            sb.AppendLine();
+            foreach (Transform child in t)
+            {
+                Dump(child, depth + 1, sb);
+            }
+        }
+    }
+}
