@@ -16,20 +16,25 @@ namespace Game.Tests
         [Fact]
         public void ShippedTablesParseAndTheManagersInitWithoutAnError()
         {
-            TestSerializer.Ensure();
-            JsonUtils.Init();
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
             Resources.RootPath = Path.Combine(root, "Resources");
-            // as ClientResouceRegister does: ResourceUtils reads through Resources
+            // what ConsoleInitProc sets up (the serializer only once per process)
+            TestSerializer.Ensure();
+            JsonUtils.Init();
             var loadText = ResourceUtils.OnLoadText;
             var loadLines = ResourceUtils.OnLoadLines;
             var fileStream = ResourceUtils.OnGetFileStream;
-            ResourceUtils.Register(f => Resources.Load<TextAsset>(Path.ChangeExtension(f, null))?.text,
-                f => Resources.Load<TextAsset>(Path.ChangeExtension(f, null))?.text.Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries), null);
-            // ComponentTypeManager.Init adds to what an earlier Init left: it runs on a fresh instance
+            ClientResouceRegister.Register();
+            LogUtilsRegister.Register();
+            SettingManagerRegister.Register();
+            // managers whose Init adds to what an earlier Init left run on fresh instances
             var componentTypes = ComponentTypeManager.Instance;
+            var myComponentTypes = MyComponentTypeManager.Instance;
+            var itemGet = ItemGetManager.Instance;
             ComponentTypeManager.Instance = new ComponentTypeManager();
+            MyComponentTypeManager.Instance = new MyComponentTypeManager();
+            ItemGetManager.Instance = new ItemGetManager();
 
             var errors = new List<string>();
             Application.LogCallback onLog = (text, stack, type) =>
@@ -40,6 +45,7 @@ namespace Game.Tests
             var go = new GameObject("ConfigManager");
             try
             {
+                // as ConfigInitializer does
                 var manager = go.AddComponent<ConfigManager>();
                 ConfigInject.Inject();
                 manager.Initialize();
@@ -55,7 +61,10 @@ namespace Game.Tests
                 VersionManager.Instance.Init();
                 ItemManager.Instance.Init();
                 ComponentTypeManager.Instance.Init();
+                MyComponentTypeManager.Instance.Init();
                 LineNavigationManager.Instance.Init();
+                ItemGetManager.Instance.Init();
+                DataRangersSdk.Instance.Init();
                 Assert.Empty(errors);
 
                 var sword = (EquipInfo)manager.GetParser<ItemInfoParser>().Get(1001).PartInfo;
@@ -66,10 +75,12 @@ namespace Game.Tests
                 Assert.Equal(new Pos2d(1, 1), stage.FactionInfoList.Single().EntryPosList.Single());
                 Assert.Equal(Jingjie.Lianqi1, manager.GetParser<PlayerJingjieInfoParser>().CalcJingjieByLevel(15));
                 Assert.Equal(38, manager.GetParser<MapWorldEntityInfoParser>().GetMaxPosUnlockProgress(1));
-                Assert.Equal("道具不足", LanguageManager.Instance.GetText(LanguageManager.Instance.GetErrorCode(ErrCode.PLAYER_ITEM_NOT_ENOUGH), "zh_CN"));
+                Assert.Equal("道具不足", LanguageManager.Instance.GetErrText(ErrCode.PLAYER_ITEM_NOT_ENOUGH));
                 Assert.Equal(1, VersionManager.Instance.FirstMainVersion);
                 Assert.Equal(28800000, TimeManager.ServerLocalTimeOffset);
                 Assert.NotNull(LineNavigationManager.Instance.GetMesh(1));
+                Assert.Contains((ItemGetType.ItemMerge, (object)null), ItemGetManager.Instance.Get(1102));
+                Assert.Equal(typeof(MyWorldStage), MyComponentTypeManager.Instance.GetMyComponentType(typeof(WorldStageComponent)));
             }
             finally
             {
@@ -77,6 +88,8 @@ namespace Game.Tests
                 // ConfigManager.OnDestroy shuts the parse worker threads down
                 UnityEngine.Object.DestroyImmediate(go);
                 ComponentTypeManager.Instance = componentTypes;
+                MyComponentTypeManager.Instance = myComponentTypes;
+                ItemGetManager.Instance = itemGet;
                 ResourceUtils.Register(loadText, loadLines, fileStream);
             }
         }
