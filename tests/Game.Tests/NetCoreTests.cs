@@ -181,6 +181,7 @@ namespace Game.Tests
         {
             myPeer.Send(Frame(Push, 0, new TestItem(), 0xABCD));
             Pump(() => myEvents.Exists(e => e.type == NetMessageType.DISCONNECTED));
+            Assert.DoesNotContain(myEvents, e => e.type == NetMessageType.MESSAGE);
             Assert.False(myClient.IsConnected);
             myPeer.ReceiveTimeout = 5000;
             while (myPeer.Receive(new byte[16]) > 0) { } // heartbeats until the client closes
