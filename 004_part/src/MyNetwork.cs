@@ -128,8 +128,6 @@ public class MyNetworkClient
         myRpc = new NetRpc(myClient);
     }
 
-    public bool IsConnected { get { return myConnected; } }
-
     public void RegisterMsgListener(int msgType, Action<NetMessage> listener)
     {
         myMsgListeners[msgType] = listener;
