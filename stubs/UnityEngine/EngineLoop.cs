@@ -59,7 +59,6 @@ namespace UnityEngine
 				}
 			}
 			FlushDestroyed();
-			Input.EndFrame();
 		}
 
 		/// <summary>Sends OnApplicationQuit to every behaviour, as Unity does when the player quits.</summary>

@@ -1,13 +1,13 @@
-// Stand-in for UnityEngine.Screen and SystemInfo: a portrait phone screen whose size the host
-// may set, and a description of this machine.
+// Stand-in for UnityEngine.Screen and SystemInfo: a portrait phone screen, and a description of
+// this machine.
 using System;
 
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get; set; } = 1080;
-		public static int height { get; set; } = 1920;
+		public static int width => 1080;
+		public static int height => 1920;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 	}
 
