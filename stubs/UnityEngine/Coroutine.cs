@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds,
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile,
+// WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile,
 // CustomYieldInstruction, AsyncOperation.
 using System;
 using System.Collections;
@@ -15,7 +15,6 @@ namespace UnityEngine
 		internal object myWait;
 		internal float myResumeTime;
 		internal bool myDone;
-		internal string myInvokeName;
 
 		internal void Stop()
 		{
@@ -42,18 +41,6 @@ namespace UnityEngine
 		public virtual void Reset() { }
 	}
 
-	public sealed class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		private float myWaitUntil;
-		public WaitForSecondsRealtime(float time)
-		{
-			waitTime = time;
-			myWaitUntil = Time.realtimeSinceStartup + time;
-		}
-		public float waitTime { get; set; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < myWaitUntil;
-	}
-
 	public sealed class WaitUntil : CustomYieldInstruction
 	{
 		private readonly Func<bool> myPredicate;
@@ -70,22 +57,6 @@ namespace UnityEngine
 
 	public class AsyncOperation : YieldInstruction
 	{
-		private bool myDone;
-		public bool isDone
-		{
-			get => myDone;
-			internal set
-			{
-				myDone = value;
-				if (value)
-				{
-					completed?.Invoke(this);
-				}
-			}
-		}
-		public float progress => myDone ? 1f : 0f;
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
+		public bool isDone { get; internal set; }
 	}
 }

@@ -101,7 +101,6 @@ namespace UnityEngine
 			}
 			ActiveScene = sceneName;
 			SceneBuilder?.Invoke(sceneName);
-			SceneManagement.SceneManager.OnSceneLoaded(sceneName);
 		}
 
 		internal static void Register(MonoBehaviour mb) => ourBehaviours.Add(mb);
@@ -200,22 +199,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopInvokes(MonoBehaviour owner, string methodName)
-		{
-			foreach (var c in ourCoroutines.ToArray())
-			{
-				if (c.myOwner == (object)owner && c.myInvokeName != null && (methodName == null || c.myInvokeName == methodName))
-				{
-					c.Stop();
-				}
-			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			return ourCoroutines.Any(c => !c.myDone && c.myOwner == (object)owner && c.myInvokeName == methodName);
-		}
-
 		private static void RunCoroutines(bool endOfFrame)
 		{
 			foreach (var c in ourCoroutines.ToArray())
@@ -259,39 +242,30 @@ namespace UnityEngine
 
 		private static void MoveNext(Coroutine c)
 		{
-			while (true)
+			bool hasNext;
+			try
 			{
-				bool hasNext;
-				try
-				{
-					hasNext = c.myRoutine.MoveNext();
-				}
-				catch (Exception e)
-				{
-					Debug.LogException(e);
-					hasNext = false;
-				}
-				if (!hasNext || c.myDone)
-				{
-					c.myDone = true;
-					return;
-				}
-				var current = c.myRoutine.Current;
-				if (current is MonoBehaviour.InvokeMarker marker)
-				{
-					c.myInvokeName = marker.MethodName;
-					continue;
-				}
-				if (current is IEnumerator nested && !(current is CustomYieldInstruction))
-				{
-					current = StartCoroutine(c.myOwner, nested);
-				}
-				c.myWait = current;
-				if (current is WaitForSeconds wait)
-				{
-					c.myResumeTime = Time.time + wait.mySeconds;
-				}
+				hasNext = c.myRoutine.MoveNext();
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+				hasNext = false;
+			}
+			if (!hasNext || c.myDone)
+			{
+				c.myDone = true;
 				return;
+			}
+			var current = c.myRoutine.Current;
+			if (current is IEnumerator nested && !(current is CustomYieldInstruction))
+			{
+				current = StartCoroutine(c.myOwner, nested);
+			}
+			c.myWait = current;
+			if (current is WaitForSeconds wait)
+			{
+				c.myResumeTime = Time.time + wait.mySeconds;
 			}
 		}
 	}

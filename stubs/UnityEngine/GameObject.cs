@@ -38,7 +38,6 @@ namespace UnityEngine
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
 		public bool activeSelf => myActiveSelf;
-		public bool isStatic { get; set; }
 
 		public bool activeInHierarchy
 		{
@@ -201,7 +200,7 @@ namespace UnityEngine
 			return result.ToArray();
 		}
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void SendMessage(string methodName, object value = null)
 		{
 			var found = false;
 			foreach (var component in myComponents.ToArray())
@@ -211,21 +210,10 @@ namespace UnityEngine
 					found |= EngineLoop.Invoke(mb, methodName, value);
 				}
 			}
-			if (!found && options == SendMessageOptions.RequireReceiver)
+			if (!found)
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
-
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (var t in transform.myChildren.ToArray())
-			{
-				t.gameObject.BroadcastMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-			}
-			SendMessage(methodName, parameter, options);
 		}
 
 		/// <summary>Finds an active object by name, or by a path of names from a root.</summary>
@@ -252,12 +240,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
-
-		public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-
-		public static GameObject[] FindGameObjectsWithTag(string tag) => ourAll.Where(g => !g.myDestroyed && g.activeInHierarchy && g.tag == tag).ToArray();
-
 		internal override void DestroyNow()
 		{
 			if (myDestroyed)
@@ -283,12 +265,6 @@ namespace UnityEngine
 			ourAll.Remove(this);
 			base.DestroyNow();
 		}
-	}
-
-	public enum SendMessageOptions
-	{
-		RequireReceiver,
-		DontRequireReceiver
 	}
 
 	public partial class Component : Object
@@ -334,8 +310,6 @@ namespace UnityEngine
 		public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
 		public Component GetComponentInParent(Type type, bool includeInactive = false) => gameObject.GetComponentInParent(type, includeInactive);
 		public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, parameter, options);
 
 		internal override void DestroyNow()
 		{
@@ -451,18 +425,6 @@ namespace UnityEngine
 			old.myParent = null;
 		}
 
-		public bool IsChildOf(Transform p)
-		{
-			for (var t = this; t != null; t = t.myParent)
-			{
-				if (t == p)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		/// <summary>Finds a child by name or by a path of names below this transform.</summary>
 		public Transform Find(string n)
 		{
@@ -477,8 +439,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public Transform FindChild(string n) => Find(n);
 
 		public int GetSiblingIndex() => myParent == null ? 0 : myParent.myChildren.IndexOf(this);
 
@@ -496,14 +456,6 @@ namespace UnityEngine
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
 
 		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
-		public void DetachChildren()
-		{
-			foreach (var child in myChildren.ToArray())
-			{
-				child.SetParent(null);
-			}
-		}
 
 		/// <summary>Runs OnEnable/Awake or OnDisable on every object below whose active state follows this one.</summary>
 		internal void PropagateActive(bool active)

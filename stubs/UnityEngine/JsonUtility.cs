@@ -48,7 +48,5 @@ namespace UnityEngine
 		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 
 		public static object FromJson(string json, Type type) => JsonConvert.DeserializeObject(json, type, ourSettings);
-
-		public static void FromJsonOverwrite(string json, object objectToOverwrite) => JsonConvert.PopulateObject(json, objectToOverwrite, ourSettings);
 	}
 }

@@ -36,8 +36,6 @@ namespace UnityEngine
 		internal bool myStarted;
 		internal bool myOnEnableCalled;
 
-		public bool useGUILayout { get; set; } = true;
-
 		internal void Activate()
 		{
 			if (!myAwoken)
@@ -100,13 +98,6 @@ namespace UnityEngine
 			return EngineLoop.StartCoroutine(this, routine);
 		}
 
-		public Coroutine StartCoroutine(string methodName, object value = null)
-		{
-			var method = EngineLoop.FindMessage(GetType(), methodName);
-			var routine = (IEnumerator)method.Invoke(this, method.GetParameters().Length == 0 ? null : new[] { value });
-			return StartCoroutine(routine);
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null)
@@ -121,50 +112,16 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time)
 		{
-			StartCoroutine(InvokeLater(methodName, time, -1f));
+			StartCoroutine(InvokeLater(methodName, time));
 		}
 
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
+		private IEnumerator InvokeLater(string methodName, float time)
 		{
-			StartCoroutine(InvokeLater(methodName, time, repeatRate));
-		}
-
-		public void CancelInvoke()
-		{
-			EngineLoop.StopInvokes(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			EngineLoop.StopInvokes(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName) => EngineLoop.IsInvoking(this, methodName);
-
-		private IEnumerator InvokeLater(string methodName, float time, float repeatRate)
-		{
-			yield return new InvokeMarker(methodName);
 			if (time > 0f)
 			{
 				yield return new WaitForSeconds(time);
 			}
-			while (true)
-			{
-				EngineLoop.Invoke(this, methodName);
-				if (repeatRate < 0f)
-				{
-					yield break;
-				}
-				yield return new WaitForSeconds(repeatRate);
-			}
-		}
-
-		public static void print(object message) => Debug.Log(message);
-
-		internal sealed class InvokeMarker
-		{
-			public readonly string MethodName;
-			public InvokeMarker(string methodName) => MethodName = methodName;
+			EngineLoop.Invoke(this, methodName);
 		}
 	}
 }

@@ -19,10 +19,6 @@ namespace UnityEngine
 			set => myName = value ?? string.Empty;
 		}
 
-		public HideFlags hideFlags { get; set; }
-
-		public int GetInstanceID() => myInstanceId;
-
 		public override string ToString() => name + " (" + GetType().Name + ")";
 
 		public override bool Equals(object other) => ReferenceEquals(this, other) || (other == null && myDestroyed);
@@ -113,19 +109,5 @@ namespace UnityEngine
 			}
 			return result.ToArray();
 		}
-	}
-
-	[Flags]
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSaveInEditor = 4,
-		NotEditable = 8,
-		DontSaveInBuild = 16,
-		DontUnloadUnusedAsset = 32,
-		DontSave = 52,
-		HideAndDontSave = 61
 	}
 }

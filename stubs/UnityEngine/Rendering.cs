@@ -165,18 +165,6 @@ namespace UnityEngine
 			set => myOrthographic = value;
 		}
 
-		public float orthographicSize
-		{
-			get => myOrthographicSize;
-			set => myOrthographicSize = value;
-		}
-
-		public float fieldOfView
-		{
-			get => myFieldOfView;
-			set => myFieldOfView = value;
-		}
-
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
 		public float aspect => (float)pixelWidth / pixelHeight;

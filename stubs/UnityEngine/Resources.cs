@@ -109,14 +109,5 @@ namespace UnityEngine
 			request.isDone = true;
 			return request;
 		}
-
-		public static void UnloadAsset(Object assetToUnload) { }
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			var op = new AsyncOperation();
-			op.isDone = true;
-			return op;
-		}
 	}
 }

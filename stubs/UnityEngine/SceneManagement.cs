@@ -1,8 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement: scenes are not written here; LoadScene is recorded and
 // takes effect at the start of the next frame step (EngineLoop.LoadScene), where the host's
-// EngineLoop.SceneBuilder creates the scene's root objects; sceneLoaded fires after that.
-using UnityEngine.Events;
-
+// EngineLoop.SceneBuilder creates the scene's root objects.
 namespace UnityEngine.SceneManagement
 {
 	public enum LoadSceneMode
@@ -18,14 +16,10 @@ namespace UnityEngine.SceneManagement
 
 	public static class SceneManager
 	{
-		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
 		public static Scene GetActiveScene() => new Scene { name = EngineLoop.ActiveScene };
 
 		public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
 		public static void LoadScene(string sceneName, LoadSceneMode mode) => EngineLoop.LoadScene(sceneName);
-
-		internal static void OnSceneLoaded(string sceneName) => sceneLoaded?.Invoke(new Scene { name = sceneName }, LoadSceneMode.Single);
 	}
 }

@@ -13,12 +13,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime => time;
-		public static float smoothDeltaTime => deltaTime;
-		public static float timeSinceLevelLoad => time;
 		public static float realtimeSinceStartup => (float)ourClock.Elapsed.TotalSeconds;
-		public static double timeAsDouble => time;
 
 		internal static void Advance(float unscaled)
 		{
