@@ -22,14 +22,6 @@ namespace Common
             comp.ActionPower = ActionPower;
         }
 
-        public static void Run(EcEntity entity, int actionPower)
-        {
-            var mf = new ActionPowerUpdateModifaction();
-            mf.EntityId = entity.Id;
-            mf.ActionPower = actionPower;
-            entity.Container.RunModifaction(mf);
-        }
-
         public override ushort GetOpCode()
         {
             return 52097;

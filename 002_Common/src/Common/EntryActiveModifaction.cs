@@ -19,13 +19,6 @@ namespace Common
             comp.Active = true;
         }
 
-        public static void Run(EcEntity entity)
-        {
-            var mf = new EntryActiveModifaction();
-            mf.EntityId = entity.Id;
-            entity.Container.RunModifaction(mf);
-        }
-
         public override ushort GetOpCode()
         {
             return 55486;

@@ -22,14 +22,6 @@ namespace Common
             comp.HpPercent = HpPercent;
         }
 
-        public static void Run(EcEntity entity, float hpPercent)
-        {
-            var mf = new ExploreHpUpdateModifaction();
-            mf.EntityId = entity.Id;
-            mf.HpPercent = hpPercent;
-            entity.Container.RunModifaction(mf);
-        }
-
         public override ushort GetOpCode()
         {
             return 56114;

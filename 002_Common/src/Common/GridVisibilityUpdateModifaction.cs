@@ -26,14 +26,6 @@ namespace Common
             }
         }
 
-        public static void Run(EcEntity entity, Dictionary<Pos2d, PosVisibility> posVisibilityDict)
-        {
-            var mf = new GridVisibilityUpdateModifaction();
-            mf.EntityId = entity.Id;
-            mf.PosVisibilityDict = posVisibilityDict;
-            entity.Container.RunModifaction(mf);
-        }
-
         public override ushort GetOpCode()
         {
             return 56120;

@@ -22,14 +22,6 @@ namespace Common
             comp.AffectTimes = AffectTimes;
         }
 
-        public static void Run(EcEntity entity, int affectTimes)
-        {
-            var mf = new NotCostActionPowerActionModifaction();
-            mf.EntityId = entity.Id;
-            mf.AffectTimes = affectTimes;
-            entity.Container.RunModifaction(mf);
-        }
-
         public override ushort GetOpCode()
         {
             return 3257;

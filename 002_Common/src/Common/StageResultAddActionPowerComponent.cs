@@ -16,14 +16,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultAddActionPowerComponent : StageResultComponent<StageResultAddActionPowerComponentInfo>
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            if (index < 0 || index >= Info.ActionPowerList.Count)
-                return;
-            var character = entity.GetComponent<MapCharacterComponent>();
-            ActionPowerUpdateModifaction.Run(entity, character.ActionPower + Info.ActionPowerList[index]);
-        }
-
         public override ushort GetOpCode()
         {
             return 22677;

@@ -8,11 +8,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultDestroyComponent : StageResultComponent
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            Container.RemoveEntity(Entity);
-        }
-
         public override ushort GetOpCode()
         {
             return 1884;

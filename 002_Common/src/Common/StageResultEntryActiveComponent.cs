@@ -8,11 +8,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultEntryActiveComponent : StageResultComponent
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            EntryActiveModifaction.Run(Entity);
-        }
-
         public override ushort GetOpCode()
         {
             return 18765;

@@ -19,14 +19,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultModifyHpPercentComponent : StageResultComponent<StageResultModifyHpPercentComponentInfo>
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            if (index < 0 || index >= Info.HpPercentList.Count)
-                return;
-            var character = entity.GetComponent<MapCharacterComponent>();
-            ExploreHpUpdateModifaction.Run(entity, MathUtils.Clamp(character.HpPercent + Info.HpPercentList[index], 0f, 1f));
-        }
-
         public override ushort GetOpCode()
         {
             return 51661;

@@ -23,20 +23,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultPosVisibilityComponent : StageResultComponent<StageResultPosVisibilityComponentInfo>
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            if (index < 0 || index >= Info.PosVisibilityInfoList.Count)
-                return;
-
-            var info = Info.PosVisibilityInfoList[index];
-            var dict = new Dictionary<Pos2d, PosVisibility>();
-            foreach (var pos in info.PosList)
-            {
-                dict[pos] = info.Visibility;
-            }
-            GridVisibilityUpdateModifaction.Run(Container.RootEntity, dict);
-        }
-
         public override ushort GetOpCode()
         {
             return 44586;

@@ -23,16 +23,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultRandomStateComponent : StageResultComponent<StageResultRandomStateComponentInfo>
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            if (index < 0 || index >= Info.RandomStateInfoList.Count)
-                return;
-            var info = Info.RandomStateInfoList[index];
-            if (info.States.Count == 0)
-                return;
-            StageStateUpdateModifaction.Run(Entity, new WeightRandomSelector(info.States, info.Weights).SelectByWeight());
-        }
-
         public override ushort GetOpCode()
         {
             return 7299;

@@ -19,13 +19,6 @@ namespace Common
     [MessagePackObject()]
     public class StageResultSelfStateUpdateComponent : StageResultComponent<StageResultSelfStateUpdateComponentInfo>
     {
-        public override void Apply(EcEntity entity, int index)
-        {
-            if (index < 0 || index >= Info.StateList.Count)
-                return;
-            StageStateUpdateModifaction.Run(Entity, Info.StateList[index]);
-        }
-
         public override ushort GetOpCode()
         {
             return 21640;

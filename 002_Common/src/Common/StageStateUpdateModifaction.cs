@@ -22,14 +22,6 @@ namespace Common
             comp.State = State;
         }
 
-        public static void Run(EcEntity entity, int state)
-        {
-            var mf = new StageStateUpdateModifaction();
-            mf.EntityId = entity.Id;
-            mf.State = state;
-            entity.Container.RunModifaction(mf);
-        }
-
         public override ushort GetOpCode()
         {
             return 30648;
