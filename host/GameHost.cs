@@ -153,13 +153,9 @@ namespace Host
             {
                 return "not interactable";
             }
-            var data = new PointerEventData(EventSystem.current);
-            var handlers = go.GetComponents<IPointerClickHandler>();
-            foreach (var handler in handlers)
-            {
-                handler.OnPointerClick(data);
-            }
-            return handlers.Length == 0 ? "nothing to click there" : string.Empty;
+            // as Unity sends a click: to the active and enabled handlers only
+            var clicked = ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            return clicked ? string.Empty : "nothing to click there";
         }
 
         /// <summary>The active objects, indented by depth, with what a player would read on them.</summary>
