@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems: UIBehaviour (the base of the UI components), the pointer
 // and drag handler interfaces, PointerEventData, and ExecuteEvents, through which the host (in
-// place of Unity's input module) sends a click or a drag to an object.
+// place of Unity's input module) sends a click to an object.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -27,11 +27,8 @@ namespace UnityEngine.EventSystems
 		/// <summary>The enabled event system, as Unity keeps it.</summary>
 		public static EventSystem current { get; set; }
 
-		/// <summary>Whether the pointer is over the UI: there is no UI ray cast here, so the host says so (it sends
-		/// UI clicks through ExecuteEvents and map touches through Input).</summary>
-		public bool pointerOverGameObject { get; set; }
-
-		public bool IsPointerOverGameObject() => pointerOverGameObject;
+		/// <summary>No pointer is down here (see Input), so it is over nothing.</summary>
+		public bool IsPointerOverGameObject() => false;
 
 		protected override void OnEnable()
 		{
@@ -75,8 +72,6 @@ namespace UnityEngine.EventSystems
 		public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
 		public static EventFunction<IPointerClickHandler> pointerClickHandler => (h, e) => h.OnPointerClick((PointerEventData)e);
-		public static EventFunction<IPointerDownHandler> pointerDownHandler => (h, e) => h.OnPointerDown((PointerEventData)e);
-		public static EventFunction<IPointerUpHandler> pointerUpHandler => (h, e) => h.OnPointerUp((PointerEventData)e);
 
 		/// <summary>Calls the handler on every active and enabled component of the object that has it; true if any did.</summary>
 		public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
@@ -97,19 +92,6 @@ namespace UnityEngine.EventSystems
 				functor(handler, eventData);
 			}
 			return handlers.Count > 0;
-		}
-
-		/// <summary>Sends the event to the first object from the target up through its parents that handles it; that object.</summary>
-		public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-		{
-			for (var t = root != null ? root.transform : null; t != null; t = t.parent)
-			{
-				if (Execute(t.gameObject, eventData, callbackFunction))
-				{
-					return t.gameObject;
-				}
-			}
-			return null;
 		}
 	}
 }
