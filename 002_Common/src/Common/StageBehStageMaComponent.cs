@@ -15,16 +15,8 @@ namespace Common
     }
 
     [Serializable]
-    public class StageBehStageMaComponentInfo : StageBehaviourComponentInfo
+    public class StageBehStageMaComponentInfo : StageBehStageComponentInfo
     {
-        public List<StageBehStageInfo> StageInfoList = new List<StageBehStageInfo>();
-
-        public override StageBehInfo GetStageBehInfo(int index)
-        {
-            if (index < 0 || index >= StageInfoList.Count)
-                return null;
-            return StageInfoList[index];
-        }
     }
 
     /// <summary>

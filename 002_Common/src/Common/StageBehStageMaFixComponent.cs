@@ -5,16 +5,8 @@ using MessagePack;
 namespace Common
 {
     [Serializable]
-    public class StageBehStageMaFixComponentInfo : StageBehaviourComponentInfo
+    public class StageBehStageMaFixComponentInfo : StageBehStageComponentInfo
     {
-        public List<StageBehStageInfo> StageInfoList = new List<StageBehStageInfo>();
-
-        public override StageBehInfo GetStageBehInfo(int index)
-        {
-            if (index < 0 || index >= StageInfoList.Count)
-                return null;
-            return StageInfoList[index];
-        }
     }
 
     /// <summary>
