@@ -85,12 +85,6 @@ namespace UnityEngine.UI
 			set => myHorizontalFit = value;
 		}
 
-		public FitMode verticalFit
-		{
-			get => myVerticalFit;
-			set => myVerticalFit = value;
-		}
-
 		public virtual void SetLayoutHorizontal() => Fit(RectTransform.Axis.Horizontal, myHorizontalFit);
 
 		public virtual void SetLayoutVertical() => Fit(RectTransform.Axis.Vertical, myVerticalFit);

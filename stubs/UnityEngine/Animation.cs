@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Animator, its controller asset and state-machine behaviours, and
-// AnimationCurve: animation only plays here, so the Animator keeps its parameters and the state
-// last asked for; AnimationCurve evaluates its keys as Unity does (Hermite between keys).
+// AnimationCurve: animation only plays here, so the Animator keeps its parameters; AnimationCurve
+// evaluates its keys as Unity does (Hermite between keys).
 using System;
 using System.Collections.Generic;
 
@@ -21,12 +21,9 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		/// <summary>The state named in the last Play.</summary>
-		internal string playingState { get; private set; }
-
 		public void Play(string stateName) => Play(stateName, -1, float.NegativeInfinity);
 
-		public void Play(string stateName, int layer, float normalizedTime = float.NegativeInfinity) => playingState = stateName;
+		public void Play(string stateName, int layer, float normalizedTime = float.NegativeInfinity) { }
 
 		public void SetBool(string name, bool value) => myParameters[name] = value;
 
