@@ -27,6 +27,9 @@ namespace Game.Tests
                     RedirectStandardOutput = true,
                     RedirectStandardError = true,
                 };
+                // the player's prefs live under the home folder: a fresh one for this run
+                var home = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "start-test-" + Guid.NewGuid().ToString("N"))).FullName;
+                start.Environment["HOME"] = home;
                 using (var host = Process.Start(start))
                 {
                     var error = host.StandardError.ReadToEndAsync();
@@ -46,6 +49,7 @@ namespace Game.Tests
                     Assert.Contains("PlayerInitialPanel", dump);
                     Assert.DoesNotContain("Exception", error.Result);
                 }
+                Directory.Delete(home, true);
             }
         }
     }
