@@ -50,12 +50,15 @@ namespace GameServer
 			}
 		}
 
+		// milliseconds that the server's clock runs ahead of the time (a test moves it on rather than wait)
+		public static long ClockOffset;
+
 		/// <summary>
 		/// Milliseconds, in TimeManager's unit.
 		/// </summary>
 		public static long Now()
 		{
-			return TimeManager.TickToTime(DateTime.UtcNow.Ticks);
+			return TimeManager.TickToTime(DateTime.UtcNow.Ticks) + ClockOffset;
 		}
 	}
 }

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Threading;
+using Common;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // A job's test base: the stand-in game server in this process on a free port, and the client
+    // logged in (LoginProc.LoginFast) with a new account of its own.
+    public abstract class PlayerTestBase : IDisposable
+    {
+        protected readonly GameServer.Server myServer = new GameServer.Server(0);
+        readonly GameObject myLoginProc = new GameObject("LoginProc");
+
+        protected PlayerTestBase()
+        {
+            TestSerializer.Ensure();
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+            Resources.RootPath = Path.Combine(root, "Resources");
+            myServer.Start();
+            ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
+            MyNetwork.Instance.Start();
+            myLoginProc.AddComponent<LoginProc>();
+            int? result = null;
+            LoginProc.Instance.LoginFast(GetType().Name + Guid.NewGuid().ToString("N"), ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.EC_Success, result);
+        }
+
+        public virtual void Dispose()
+        {
+            UnityEngine.Object.DestroyImmediate(myLoginProc);
+            MeManager.Instance.Logout();
+            MyNetwork.Instance.OnDestroy();
+            myServer.Dispose();
+        }
+
+        /// <summary>The player that the server keeps for the client's player.</summary>
+        protected Player ServerPlayer => myServer.Accounts.Get(MeManager.Instance.PlayerId).Player;
+
+        /// <summary>Runs the client's network and frames until done holds (10 s at most).</summary>
+        protected static void Pump(Func<bool> done)
+        {
+            for (var end = DateTime.Now.AddSeconds(10); !done(); Thread.Sleep(5))
+            {
+                Assert.True(DateTime.Now < end, "timed out");
+                MyNetwork.Instance.LateUpdate();
+                EngineLoop.Step();
+            }
+        }
+
+        /// <summary>Runs an operation that reports an error code, until it does; returns the code.</summary>
+        protected static int Run(Action<Action<int>> operation)
+        {
+            int? result = null;
+            operation(ec => result = ec);
+            Pump(() => result != null);
+            return result.Value;
+        }
+    }
+}
