@@ -26,6 +26,9 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_LEVEL_UP] = EquipLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_REFINE] = EquipRefine;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_UPGRADE] = EquipUpgrade;
 		}
 
 		static bool IsPlayerRequest(int reqType)
