@@ -65,8 +65,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Level 1, realm and profession as Player starts them, at home, with the items that
-		/// reward_config.csv row 1 lists: each item given the params its part info generates,
-		/// self-growing items their growth, items that can't overlap one entry per piece.
+		/// reward_config.csv row 1 lists (Server.GiveItems).
 		/// </summary>
 		public static Player NewPlayer(long id)
 		{
@@ -75,33 +74,7 @@ namespace GameServer
 			player.HangUpData.HangUpType = HangUpType.Home;
 			player.HangUpData.HangUpStartTime = GameData.Now();
 			player.LastOnlineTime = GameData.Now();
-			var itemParser = ConfigManager.Instance.GetParser<ItemInfoParser>();
-			var awards = new List<AwardData>();
-			foreach (var p in ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward)
-			{
-				var info = itemParser.Get(p.Key);
-				var pieces = info.CanOverlap ? 1 : p.Value;
-				for (int i = 0; i < pieces; i++)
-				{
-					var item = new ItemData() { Id = p.Key };
-					if (info.PartInfo != null)
-					{
-						info.PartInfo.GenerateItemParams(item);
-					}
-					if (info.AutoIncrease)
-					{
-						item.AddParam(new ItemParamAutoIncrease() { LastUpdateTime = GameData.Now(), IncreaseSpeed = info.AutoIncreaseSpd });
-					}
-					awards.Add(new AwardData()
-					{
-						Index = player.NewItemIndex(),
-						Id = p.Key,
-						Amount = info.CanOverlap ? p.Value : 1,
-						ParamDict = item.ParamDict,
-					});
-				}
-			}
-			player.Award(awards, new AwardSourceData() { SourceOperate = SourceOperate.PlayerInit });
+			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
 			// the realm's events keep the level in step, as on the client
 			player.ClientInit();
 			return player;

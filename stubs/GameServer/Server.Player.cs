@@ -198,5 +198,43 @@ namespace GameServer
 			player.RemoveItemByIndex(removed, rep.SourceData);
 			return rep;
 		}
+
+		/// <summary>
+		/// Gives the items (item id: count): an item that overlaps joins its stack, or a new one;
+		/// an item that can't overlap is one entry a piece, with the params its part info generates
+		/// and a self-growing item its growth. Returns the award for the client (PlayerAwardMsg, as
+		/// MsgPlayerAward and the award replies apply it).
+		/// </summary>
+		public static PlayerAwardMsg GiveItems(Player player, Dictionary<int, int> items, SourceOperate source)
+		{
+			var itemParser = ConfigManager.Instance.GetParser<ItemInfoParser>();
+			var awards = new List<AwardData>();
+			foreach (var p in items)
+			{
+				var info = itemParser.Get(p.Key);
+				if (info.CanOverlap)
+				{
+					var stack = player.FindItemsById(p.Key);
+					awards.Add(new AwardData() { Index = stack != null ? stack[0] : player.NewItemIndex(), Id = p.Key, Amount = p.Value });
+					continue;
+				}
+				for (int i = 0; i < p.Value; i++)
+				{
+					var item = new ItemData() { Id = p.Key };
+					if (info.PartInfo != null)
+					{
+						info.PartInfo.GenerateItemParams(item);
+					}
+					if (info.AutoIncrease)
+					{
+						item.AddParam(new ItemParamAutoIncrease() { LastUpdateTime = GameData.Now(), IncreaseSpeed = info.AutoIncreaseSpd });
+					}
+					awards.Add(new AwardData() { Index = player.NewItemIndex(), Id = p.Key, Amount = 1, ParamDict = item.ParamDict });
+				}
+			}
+			var msg = new PlayerAwardMsg() { DataList = awards, SourceData = new AwardSourceData() { SourceOperate = source } };
+			player.Award(awards, msg.SourceData);
+			return msg;
+		}
 	}
 }
