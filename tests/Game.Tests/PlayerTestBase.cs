@@ -20,6 +20,10 @@ namespace Game.Tests
             var root = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
             Resources.RootPath = Path.Combine(root, "Resources");
+            // what ConsoleInitProc sets up for the windows' texts
+            ClientResouceRegister.Register();
+            SettingManagerRegister.Register();
+            LanguageManager.Instance.Init();
             myServer.Start();
             ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
             MyNetwork.Instance.Start();
