@@ -13,6 +13,7 @@ namespace Game.Tests
     {
         protected readonly GameServer.Server myServer = new GameServer.Server(0);
         readonly GameObject myLoginProc = new GameObject("LoginProc");
+        protected GameObject myScene;
 
         protected PlayerTestBase()
         {
@@ -34,8 +35,17 @@ namespace Game.Tests
             Assert.Equal(ErrCode.EC_Success, result);
         }
 
+        /// <summary>Builds a scene from its view, as the host does (Resources/Scenes/name), and runs a frame.</summary>
+        protected GameObject LoadScene(string name = "Main")
+        {
+            myScene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/" + name));
+            EngineLoop.Step();
+            return myScene;
+        }
+
         public virtual void Dispose()
         {
+            if (myScene != null) UnityEngine.Object.DestroyImmediate(myScene);
             UnityEngine.Object.DestroyImmediate(myLoginProc);
             MeManager.Instance.Logout();
             MyNetwork.Instance.OnDestroy();
