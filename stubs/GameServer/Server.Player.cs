@@ -26,6 +26,9 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
 		}
 
 		static bool IsPlayerRequest(int reqType)
