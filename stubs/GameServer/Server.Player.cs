@@ -29,6 +29,9 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_LEVEL_UP] = EquipLevelUp;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_REFINE] = EquipRefine;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_UPGRADE] = EquipUpgrade;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
 		}
 
 		static bool IsPlayerRequest(int reqType)
