@@ -127,7 +127,12 @@ namespace Game.Tests
             result = null;
             OperPlayerUpgrade.DoOperation(ec => result = ec);
             Pump(() => result != null);
-            Assert.Equal(ErrCode.PLAYER_LEVEL_NOT_ENOUGH, result);
+            Assert.Equal(ErrCode.EC_Success, result);
+            // at Lianqi1's limit now, but Lianqi2 wants three pills
+            result = null;
+            OperPlayerUpgrade.DoOperation(ec => result = ec);
+            Pump(() => result != null);
+            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, result);
 
             // the callbacks get no error code: only a success changes the client's player
             var sword = MeManager.MainPlayer.GetItemById(1001).ItemIndex;
@@ -142,6 +147,7 @@ namespace Game.Tests
             Assert.Equal(ErrCode.EC_Success, Login("erin"));
             var player = MeManager.MainPlayer;
             Assert.Equal("Lin", player.Name);
+            Assert.Equal(Jingjie.Lianqi1, player.Jingjie);
             Assert.Equal(sword, Assert.Single(player.Equips).Value);
             Assert.Equal(skill, Assert.Single(player.EquipedSkills[ItemType.MainSkill]).Value);
         }
