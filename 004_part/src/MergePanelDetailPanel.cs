@@ -123,7 +123,7 @@ public class MergePanelDetailPanel : PlayerUIBase
         myMergeGo.SetActive(!isLimit);
         if (isLimit)
         {
-            myLimitObj.GetComponentInChildren<Text>().text = FunctionLimitInfoParser.GetLimitText(functionLimitInfo);
+            myLimitObj.GetComponentInChildren<Text>(true).text = FunctionLimitInfoParser.GetLimitText(functionLimitInfo);
             // A function limit forces the amount to 0, hiding the controls and blocking merge.
             CanMergeAmount = 0;
         }

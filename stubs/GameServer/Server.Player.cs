@@ -26,6 +26,8 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_ITEM_MERGE] = ItemMerge;
+			myPlayerHandlers[ReqType.PLAYER_ITEM_SPLIT] = ItemSplit;
 		}
 
 		static bool IsPlayerRequest(int reqType)

@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The bag (jobs 13, 15, 16): the main screen's bag button, PlayerBagPanel with its item info,
+    // BagualuPanel's merge and equipment split, against the in-process server.
+    public class BagTests : PlayerTestBase
+    {
+        static bool ourItemGetInited;
+        readonly GameHost myHost = new GameHost();
+        readonly GameObject myScene;
+        // the root object that loads the icons' sprites
+        readonly GameObject myResources = new GameObject("ResourceManager", typeof(ResourceManager));
+
+        public BagTests()
+        {
+            // ConfigInitializer's managers: where each item is got from
+            if (!ourItemGetInited)
+            {
+                ItemGetManager.Instance.Init();
+                ourItemGetInited = true;
+            }
+            myScene = Object.Instantiate(Resources.Load<GameObject>("Scenes/Main"));
+            Step();
+        }
+
+        public override void Dispose()
+        {
+            Object.DestroyImmediate(myScene);
+            Object.DestroyImmediate(myResources);
+            base.Dispose();
+        }
+
+        static void Step(int frames = 3)
+        {
+            for (int i = 0; i < frames; i++) EngineLoop.Step();
+        }
+
+        // a host command ("click PATH", "toggle PATH"), then a few frames
+        void Do(string command)
+        {
+            Assert.Equal(string.Empty, myHost.Execute(command));
+            Step();
+        }
+
+        static T Find<T>(string path) where T : Component => GameHost.Find(path).GetComponent<T>();
+
+        static List<ItemData> Shown(Transform items) =>
+            items.GetComponentsInChildren<ItemIcon>().Select(icon => icon.myItemData).ToList();
+
+        static int Amount(Player player, int id) => player.GetItemAmount(id);
+
+        [Fact]
+        public void SplittingNothingShowsTheMaterialsEmptyMessageAndSendsNothing()
+        {
+            var messages = new List<string>();
+            BroadcastManager.Instance.OnSystemMsg += messages.Add;
+            try
+            {
+                WindowManager.Instance.Popup(WindowName.BAGUALU_PANEL);
+                Step();
+                Do("click Tabs/SplitTab");
+                Do("click SplitBtn");
+                Assert.Equal(new[] { LanguageManager.Instance.GetText("EquipSplitPanel.materials_empty") }, messages);
+                Assert.Equal(3, ServerPlayer.FindItemsByType(Const.EquipTypes).Values.Sum(l => l.Count));
+            }
+            finally
+            {
+                BroadcastManager.Instance.OnSystemMsg -= messages.Add;
+            }
+        }
+
+        [Fact]
+        public void TheServerRefusesAMergeWithoutEnoughMaterialsOrBeforeItsLevelAndASplitOfWornOrMissingItems()
+        {
+            int Merge(int id, int amount) => Run(done => MyNetwork.Instance.PlayerRPC(PacketId_Player.ItemMerge,
+                new PlayerItemMergeRequest() { ItemId = id, Amount = amount }, (data, ec) => done(ec)));
+            int Split(int index) => Run(done => OperPlayerItemSplit.DoOperation(new Dictionary<int, int>() { { index, 1 } }, done));
+
+            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Merge(1102, 3));
+            Assert.Equal(ErrCode.PLAYER_FUNCTION_LIMITED, Merge(1301, 1));
+            Assert.Equal(ErrCode.PLAYER_ITEM_MERGE_FORMULA_NOT_EXIST, Merge(1101, 1));
+            Assert.Equal(10, Amount(ServerPlayer, 1101));
+
+            var sword = MeManager.MainPlayer.FindItemsById(1001)[0];
+            OperPlayerWearEquip.DoOperation(EquipPos.Weapon, sword, null);
+            Pump(() => ServerPlayer.Equips.ContainsValue(sword) && MeManager.MainPlayer.Equips.ContainsValue(sword));
+            Assert.Equal(ErrCode.PLAYER_ITEM_ID_WRONG, Split(sword));
+            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Split(9999));
+            Assert.NotNull(ServerPlayer.GetItem(sword));
+            Assert.NotNull(MeManager.MainPlayer.GetItem(sword));
+        }
+
+        [Fact]
+        public void ANewItemMarksItsBagTabUntilItIsSeen()
+        {
+            WindowManager.Instance.Popup(WindowName.PLAYER_BAG_PANEL);
+            Step();
+            var newObj = GameHost.Find("Tabs/Material/NewMark").GetComponent<ItemTypesNewMark>().myNewObj;
+            Assert.False(newObj.activeSelf);
+            OperPlayerItemMerge.DoOperation(1102, 1);
+            Pump(() => Amount(MeManager.MainPlayer, 1102) == 1);
+            Step();
+            Assert.True(newObj.activeSelf);
+            var index = MeManager.MainPlayer.FindItemsById(1102)[0];
+            Assert.True(ItemNewMarkManager.Instance.IsNewItem(index));
+
+            // what the lists call when the player has seen the item
+            ItemNewMarkManager.Instance.RemoveNewItem(index);
+            Step();
+            Assert.False(newObj.activeSelf);
+        }
+    }
+}
