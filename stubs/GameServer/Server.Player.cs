@@ -28,6 +28,12 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
 			myPlayerHandlers[ReqType.PLAYER_ITEM_MERGE] = ItemMerge;
 			myPlayerHandlers[ReqType.PLAYER_ITEM_SPLIT] = ItemSplit;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_LEVEL_UP] = EquipLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_REFINE] = EquipRefine;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_UPGRADE] = EquipUpgrade;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
 		}
 
 		static bool IsPlayerRequest(int reqType)

@@ -14,7 +14,6 @@ namespace Game.Tests
     {
         static bool ourItemGetInited;
         readonly GameHost myHost = new GameHost();
-        readonly GameObject myScene;
         // the root object that loads the icons' sprites
         readonly GameObject myResources = new GameObject("ResourceManager", typeof(ResourceManager));
 
@@ -26,13 +25,12 @@ namespace Game.Tests
                 ItemGetManager.Instance.Init();
                 ourItemGetInited = true;
             }
-            myScene = Object.Instantiate(Resources.Load<GameObject>("Scenes/Main"));
+            LoadScene();
             Step();
         }
 
         public override void Dispose()
         {
-            Object.DestroyImmediate(myScene);
             Object.DestroyImmediate(myResources);
             base.Dispose();
         }
@@ -61,6 +59,7 @@ namespace Game.Tests
         {
             var messages = new List<string>();
             BroadcastManager.Instance.OnSystemMsg += messages.Add;
+            int equips = ServerPlayer.FindItemsByType(Const.EquipTypes).Values.Sum(l => l.Count);
             try
             {
                 WindowManager.Instance.Popup(WindowName.BAGUALU_PANEL);
@@ -68,7 +67,7 @@ namespace Game.Tests
                 Do("click Tabs/SplitTab");
                 Do("click SplitBtn");
                 Assert.Equal(new[] { LanguageManager.Instance.GetText("EquipSplitPanel.materials_empty") }, messages);
-                Assert.Equal(3, ServerPlayer.FindItemsByType(Const.EquipTypes).Values.Sum(l => l.Count));
+                Assert.Equal(equips, ServerPlayer.FindItemsByType(Const.EquipTypes).Values.Sum(l => l.Count));
             }
             finally
             {
@@ -83,10 +82,11 @@ namespace Game.Tests
                 new PlayerItemMergeRequest() { ItemId = id, Amount = amount }, (data, ec) => done(ec)));
             int Split(int index) => Run(done => OperPlayerItemSplit.DoOperation(new Dictionary<int, int>() { { index, 1 } }, done));
 
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Merge(1102, 3));
+            int stones = Amount(ServerPlayer, 1101);
+            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Merge(1102, stones / 5 + 1));
             Assert.Equal(ErrCode.PLAYER_FUNCTION_LIMITED, Merge(1301, 1));
             Assert.Equal(ErrCode.PLAYER_ITEM_MERGE_FORMULA_NOT_EXIST, Merge(1101, 1));
-            Assert.Equal(10, Amount(ServerPlayer, 1101));
+            Assert.Equal(stones, Amount(ServerPlayer, 1101));
 
             var sword = MeManager.MainPlayer.FindItemsById(1001)[0];
             OperPlayerWearEquip.DoOperation(EquipPos.Weapon, sword, null);
