@@ -65,8 +65,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Level 1, realm and profession as Player starts them, at home, with the items that
-		/// reward_config.csv row 1 lists: each item given the params its part info generates,
-		/// self-growing items their growth, items that can't overlap one entry per piece.
+		/// reward_config.csv row 1 lists (AwardList).
 		/// </summary>
 		public static Player NewPlayer(long id)
 		{
@@ -75,11 +74,31 @@ namespace GameServer
 			player.HangUpData.HangUpType = HangUpType.Home;
 			player.HangUpData.HangUpStartTime = GameData.Now();
 			player.LastOnlineTime = GameData.Now();
+			var awards = AwardList(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward);
+			player.Award(awards, new AwardSourceData() { SourceOperate = SourceOperate.PlayerInit });
+			// the realm's events keep the level in step, as on the client
+			player.ClientInit();
+			return player;
+		}
+
+		/// <summary>
+		/// The awards that give the items (item id: count) to the player: an item that can overlap
+		/// onto its first stack, else each new entry given the params its part info generates,
+		/// self-growing items their growth, items that can't overlap one entry per piece.
+		/// </summary>
+		public static List<AwardData> AwardList(Player player, Dictionary<int, int> items)
+		{
 			var itemParser = ConfigManager.Instance.GetParser<ItemInfoParser>();
 			var awards = new List<AwardData>();
-			foreach (var p in ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward)
+			foreach (var p in items)
 			{
 				var info = itemParser.Get(p.Key);
+				var stacks = player.FindItemsById(p.Key);
+				if (info.CanOverlap && stacks != null && stacks.Count > 0)
+				{
+					awards.Add(new AwardData() { Index = stacks[0], Id = p.Key, Amount = p.Value });
+					continue;
+				}
 				var pieces = info.CanOverlap ? 1 : p.Value;
 				for (int i = 0; i < pieces; i++)
 				{
@@ -101,10 +120,7 @@ namespace GameServer
 					});
 				}
 			}
-			player.Award(awards, new AwardSourceData() { SourceOperate = SourceOperate.PlayerInit });
-			// the realm's events keep the level in step, as on the client
-			player.ClientInit();
-			return player;
+			return awards;
 		}
 	}
 }
