@@ -26,6 +26,8 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_OPEN_CHEST] = OpenChest;
+			myPlayerHandlers[ReqType.PLAYER_GET_ACHIEVEMENT_REWARD] = GetAchievementReward;
 		}
 
 		static bool IsPlayerRequest(int reqType)
@@ -46,7 +48,14 @@ namespace GameServer
 			{
 				return ErrCode.REQUEST_ERROR;
 			}
-			return handler(state, request, out reply);
+			// a level reached by any request counts for the tasks of the level
+			int level = state.Player.Level;
+			int errCode = handler(state, request, out reply);
+			if (state.Player.Level != level)
+			{
+				TaskProgress(state, "PlayerLevel", state.Player.Level, null, true);
+			}
+			return errCode;
 		}
 	
 		/// <summary>

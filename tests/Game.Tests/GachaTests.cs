@@ -24,8 +24,10 @@ namespace Game.Tests
 
         public override void Dispose()
         {
-            base.Dispose();
+            // a window's OnClose lets go of the static events that it listens to
+            WindowManager.Instance.CloseAll();
             EngineLoop.Reset();
+            base.Dispose();
         }
 
         static void Click(Component target) =>
@@ -73,6 +75,76 @@ namespace Game.Tests
             Assert.Equal(LanguageManager.Instance.GetErrText(ErrCode.PLAYER_NAME_TOO_ILLEGAL), systemMsg.myMsgText.text);
             Pump(() => !systemMsg.myContent.activeSelf);
             Assert.True(string.IsNullOrEmpty(ServerPlayer.Name));
+        }
+        [Fact]
+        public void AChestOpenedThroughItsButtonShowsItsAwardAndTakesItsCostOnBothSides()
+        {
+            var gacha = WindowManager.Instance.Popup(WindowName.GACHA_PANEL).GetComponent<GachaPanel>();
+            Pump(() => gacha.myOneBtn.myCostText.text == "100");
+            var had = MeManager.MainPlayer.GetItemAmount(2);
+            Click(gacha.myOneBtn.myOpenBtn);
+            Pump(() => MeManager.MainPlayer.GetItemAmount(2) == had - 100 && gacha.myRewardSlot.childCount > 0 && !gacha.mySkipBtn.gameObject.activeSelf);
+            Assert.Equal(had - 100, ServerPlayer.GetItemAmount(2));
+            var drawn = Config.ConfigManager.Instance.GetParser<RewardRuleInfoParser>().Get(20001).IdList;
+            foreach (var icon in gacha.myRewardSlot.GetComponentsInChildren<ItemAwardIcon>())
+            {
+                var id = icon.myItemIcon.myInfo.ClassId;
+                Assert.Contains(id, drawn);
+                Assert.Equal(Formula.GetItemName(id), icon.myNameText.text);
+                Assert.Equal(ServerPlayer.GetItemAmount(id), MeManager.MainPlayer.GetItemAmount(id));
+            }
+
+            // a second chest is more than a new player has: refused before it is sent
+            Click(gacha.myOneBtn.myOpenBtn);
+            Assert.Equal(string.Format(LanguageManager.Instance.GetText("ui_common_item_not_enough"), Formula.GetItemName(2)), Object.FindObjectOfType<SystemMsgPanel>().myMsgText.text);
+            Assert.Equal(had - 100, ServerPlayer.GetItemAmount(2));
+        }
+
+        [Fact]
+        public void TheServerRefusesAChestWithoutItsCostOrWithAnOpenCountItDoesNotOffer()
+        {
+            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 10, 2, done)));
+            Assert.Equal(ErrCode.PLAYER_ITEM_ID_WRONG, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 2, 2, done)));
+            Assert.Equal(150, ServerPlayer.GetItemAmount(2));
+            Assert.Equal(150, MeManager.MainPlayer.GetItemAmount(2));
+            Assert.Empty(ServerPlayer.Tasks);
+        }
+
+        static void TakeReward(int achievementId)
+        {
+            var done = false;
+            OperPlayerGetAchievementReward.DoOperation(achievementId, () => done = true);
+            Pump(() => done);
+        }
+
+        [Fact]
+        public void ATaskFinishedByARequestIsPushedAndItsRewardTakenOnceThroughItsItem()
+        {
+            var panel = WindowManager.Instance.Popup("AchievementPanel").GetComponent<AchievementPanel>();
+            AchievementPanelItem Item() => panel.myAchievementSlot.GetComponentsInChildren<AchievementPanelItem>().Single(i => i.myTitleText.text == "achievement_desc_1");
+            Assert.False(Item().myGetRewardBtn.gameObject.activeSelf);
+
+            Assert.Equal(ErrCode.EC_Success, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 1, 2, done)));
+            Pump(() => Item().myGetRewardBtn.gameObject.activeSelf);
+            Assert.Equal(1, MeManager.MainPlayer.Tasks.Single(t => t.TaskClassId == 1).CompletedTimes);
+            var stones = ServerPlayer.GetItemAmount(1);
+            Click(Item().myGetRewardBtn);
+            Pump(() => Item().myFinishObj.activeSelf);
+            Assert.Equal(stones + 500, ServerPlayer.GetItemAmount(1));
+            Assert.Equal(stones + 500, MeManager.MainPlayer.GetItemAmount(1));
+            Assert.Equal(new[] { Formula.GetItemName(1) + "x500", Formula.GetItemName(2) + "x50" }, Texts(TopWindow<AwardListPanel>().mySlot));
+
+            TakeReward(1);
+            Assert.Equal(stones + 500, ServerPlayer.GetItemAmount(1));
+        }
+
+        [Fact]
+        public void TheRewardOfAnUnfinishedTaskIsRefused()
+        {
+            TakeReward(2);
+            Assert.Empty(ServerPlayer.AchievementRewards);
+            Assert.Empty(MeManager.MainPlayer.AchievementRewards);
+            Assert.Equal(5000, ServerPlayer.GetItemAmount(1));
         }
     }
 }
