@@ -8,17 +8,12 @@ namespace GameServer
 	public partial class Server
 	{
 		/// <summary>
-		/// Any handler may call it: gives the items (item id: count) to the player
-		/// (Accounts.AwardList) and pushes them with their source (PlayerAwardMsg).
+		/// Any handler may call it: gives the items (item id: count) to the player (GiveItems)
+		/// and pushes them with their source (PlayerAwardMsg).
 		/// </summary>
 		void GiveAward(PlayerState state, Dictionary<int, int> items, SourceOperate source)
 		{
-			var msg = new PlayerAwardMsg()
-			{
-				DataList = Accounts.AwardList(state.Player, items),
-				SourceData = new AwardSourceData() { SourceOperate = source },
-			};
-			state.Player.Award(msg.DataList, msg.SourceData);
+			var msg = GiveItems(state.Player, items, source);
 			if (state.Connection != null)
 			{
 				state.Connection.Push(MsgType.PLAYER_AWARD, msg);

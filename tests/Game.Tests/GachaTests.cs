@@ -14,12 +14,8 @@ namespace Game.Tests
     {
         public GachaTests()
         {
-            ClientResouceRegister.Register();
-            SettingManagerRegister.Register();
-            LanguageManager.Instance.Init();
             new GameObject("ResourceManager").AddComponent<ResourceManager>();
-            Object.Instantiate(Resources.Load<GameObject>("Scenes/Main"));
-            Pump(() => WindowManager.Instance != null && WindowManager.Instance.myWindowList.Count > 0);
+            LoadScene();
         }
 
         public override void Dispose()
