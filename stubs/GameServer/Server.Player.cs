@@ -34,6 +34,8 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
+			myPlayerHandlers[ReqType.PLAYER_OPEN_CHEST] = OpenChest;
+			myPlayerHandlers[ReqType.PLAYER_GET_ACHIEVEMENT_REWARD] = GetAchievementReward;
 		}
 
 		static bool IsPlayerRequest(int reqType)
@@ -54,7 +56,14 @@ namespace GameServer
 			{
 				return ErrCode.REQUEST_ERROR;
 			}
-			return handler(state, request, out reply);
+			// a level reached by any request counts for the tasks of the level
+			int level = state.Player.Level;
+			int errCode = handler(state, request, out reply);
+			if (state.Player.Level != level)
+			{
+				TaskProgress(state, "PlayerLevel", state.Player.Level, null, true);
+			}
+			return errCode;
 		}
 	
 		/// <summary>
