@@ -73,6 +73,10 @@ namespace GameServer
 			player.Id = id;
 			player.HangUpData.HangUpType = HangUpType.Home;
 			player.HangUpData.HangUpStartTime = GameData.Now();
+			// the first world map of map_world.csv is the player's from the start, and its hang-up map
+			var firstMap = ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index;
+			player.ActiveWorldMap(firstMap);
+			player.HangUpData.HangUpMapIndex = firstMap;
 			player.LastOnlineTime = GameData.Now();
 			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
 			// the realm's events keep the level in step, as on the client

@@ -26,6 +26,10 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_START_TRAVEL] = StartTravel;
+			myPlayerHandlers[ReqType.PLAYER_END_TRAVEL] = EndTravel;
+			myPlayerHandlers[ReqType.PLAYER_GET_HANG_UP_REWARD] = GetHangUpReward;
+			myPlayerHandlers[ReqType.PLAYER_FAST_HANG_UP] = FastHangUp;
 		}
 
 		static bool IsPlayerRequest(int reqType)
@@ -212,13 +216,14 @@ namespace GameServer
 			foreach (var p in items)
 			{
 				var info = itemParser.Get(p.Key);
-				if (info.CanOverlap)
+				var stack = player.FindItemsById(p.Key);
+				if (info.CanOverlap && stack != null)
 				{
-					var stack = player.FindItemsById(p.Key);
-					awards.Add(new AwardData() { Index = stack != null ? stack[0] : player.NewItemIndex(), Id = p.Key, Amount = p.Value });
+					awards.Add(new AwardData() { Index = stack[0], Id = p.Key, Amount = p.Value });
 					continue;
 				}
-				for (int i = 0; i < p.Value; i++)
+				// a new stack of an item that overlaps gets its params too (a self-growing one its growth)
+				for (int i = 0; i < (info.CanOverlap ? 1 : p.Value); i++)
 				{
 					var item = new ItemData() { Id = p.Key };
 					if (info.PartInfo != null)
@@ -229,7 +234,7 @@ namespace GameServer
 					{
 						item.AddParam(new ItemParamAutoIncrease() { LastUpdateTime = GameData.Now(), IncreaseSpeed = info.AutoIncreaseSpd });
 					}
-					awards.Add(new AwardData() { Index = player.NewItemIndex(), Id = p.Key, Amount = 1, ParamDict = item.ParamDict });
+					awards.Add(new AwardData() { Index = player.NewItemIndex(), Id = p.Key, Amount = info.CanOverlap ? p.Value : 1, ParamDict = item.ParamDict });
 				}
 			}
 			var msg = new PlayerAwardMsg() { DataList = awards, SourceData = new AwardSourceData() { SourceOperate = source } };

@@ -12,7 +12,7 @@ namespace Common
     public class PlayerAwardMsg : MySerializable
     {
         [Key(0)]
-        public List<AwardData> DataList;
+        public List<AwardData> DataList = new List<AwardData>();
 
         [Key(1)]
         public AwardSourceData SourceData;

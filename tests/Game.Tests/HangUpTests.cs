@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 20 and 21: travel, hang-up rewards and fast hang-up, through their windows and Oper*
+    // against the in-process server, whose clock is moved on rather than waited for.
+    public class HangUpTests : PlayerTestBase
+    {
+        readonly WindowManager myWindows;
+
+        public HangUpTests()
+        {
+            var go = new GameObject("Windows", typeof(RectTransform));
+            go.SetActive(false);
+            myWindows = go.AddComponent<WindowManager>();
+            myWindows.myLayerNormal = new GameObject("Normal", typeof(RectTransform)).transform;
+            myWindows.myLayerTop = new GameObject("Top", typeof(RectTransform)).transform;
+            myWindows.myMaskList = new List<WindowMask>();
+            myWindows.myPreloadWindowList = new List<string>();
+            go.SetActive(true);
+            EngineLoop.Step();
+        }
+
+        public override void Dispose()
+        {
+            UnityEngine.Object.DestroyImmediate(myWindows.gameObject);
+            GameServer.GameData.ClockOffset = 0;
+            TimeManager.Instance.HandleServerTime(GameServer.GameData.Now(), true);
+            base.Dispose();
+        }
+
+        static void MoveClock(int seconds) => GameServer.GameData.ClockOffset += seconds * 1000L;
+
+        static int Amount(Player player, int id) => player.GetItemAmount(id);
+
+        T Popup<T>(string window)
+        {
+            var panel = myWindows.Popup(window).GetComponent<T>();
+            EngineLoop.Step();
+            return panel;
+        }
+
+        [Fact]
+        public void TravelPanelStartsATravelOnTheMapAndEndsIt()
+        {
+            var panel = Popup<TravelPanel>("TravelPanel");
+            Assert.Equal(1, panel.myMapSelectPanel.SelectedMapIndex);
+            panel.myStartTravelBtn.onClick.Invoke();
+            Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel);
+            Assert.Equal(PlayerStatus.Travel, ServerPlayer.PlayerStatus);
+            Assert.Equal(1, ServerPlayer.HangUpData.HangUpMapIndex);
+            Assert.True(panel.myEndTravelBtn.gameObject.activeSelf);
+
+            MoveClock(600);
+            panel.myEndTravelBtn.onClick.Invoke();
+            Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Home);
+            Assert.Equal(PlayerStatus.Home, ServerPlayer.PlayerStatus);
+            var travel = Assert.Single(ServerPlayer.HangUpData.TravelData);
+            Assert.Equal(1, travel.MapIndex);
+            Assert.InRange(travel.HangUpTotalSeconds, 600, 610);
+            Assert.True(panel.myStartTravelBtn.gameObject.activeSelf);
+
+            // the travel's rewards: map 1's rates of map_world_hang_up.csv for 600 s (600 money an hour)
+            int money = Amount(ServerPlayer, Const.MoneyId);
+            PlayerAwardMsg award = null;
+            OperPlayerGetHangUpReward.DoOperation((ec, msg) => award = msg);
+            Pump(() => award != null);
+            Assert.Equal(100, award.DataList.Single(d => d.Id == Const.MoneyId).Amount);
+            Assert.Equal(money + 100, Amount(ServerPlayer, Const.MoneyId));
+        }
+
+        [Fact]
+        public void NothingToTakeYetGivesAnEmptyAwardAndTheHangUpRunsOn()
+        {
+            long start = ServerPlayer.HangUpData.HangUpStartTime;
+            int exp = Amount(ServerPlayer, Const.PlayerExpItemId);
+            PlayerAwardMsg award = null;
+            OperPlayerGetHangUpReward.DoOperation((ec, msg) => award = msg);
+            Pump(() => award != null);
+            Assert.Empty(award.DataList);
+            Assert.Equal(exp, Amount(ServerPlayer, Const.PlayerExpItemId));
+            Assert.Equal(start, ServerPlayer.HangUpData.HangUpStartTime);
+        }
+
+        [Fact]
+        public void TravelRefusesAMapNotHadAndAnEndWithoutAStart()
+        {
+            Assert.Equal(ErrCode.PLAYER_NOT_IN_THE_TRAVEL, Run(OperPlayerEndTravel.DoOperation));
+            Assert.Equal(ErrCode.PLAYER_WORLD_MAP_NOT_ACTIVE, Run(cb => OperPlayerStartTravel.DoOperation(2, cb)));
+            Assert.Equal(PlayerStatus.Home, ServerPlayer.PlayerStatus);
+            Assert.Equal(PlayerStatus.Home, MeManager.MainPlayer.PlayerStatus);
+        }
+
+        [Fact]
+        public void FastHangUpIsRefusedWhenNoFreeUseNorTokenIsLeft()
+        {
+            // a new player: one free use a day and one token (reward_config.csv row 1)
+            Assert.Equal(ErrCode.EC_Success, Run(OperPlayerFastHangUp.DoOperation));
+            Assert.Equal(ErrCode.EC_Success, Run(OperPlayerFastHangUp.DoOperation));
+            Assert.Equal(0, Amount(ServerPlayer, Const.FastHangUpItemId));
+            Assert.Equal(0, Amount(MeManager.MainPlayer, Const.FastHangUpItemId));
+            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Run(OperPlayerFastHangUp.DoOperation));
+            Assert.Equal(2, ServerPlayer.FastHangUpData.FastHangUpCount);
+            Assert.Equal(2 * Formula.FastHangUpSeconds, ServerPlayer.HangUpData.HomeTotalSeconds);
+        }
+    }
+}
