@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Common;
 using UnityEngine;
@@ -10,24 +9,13 @@ namespace Game.Tests
     // against the in-process server, whose clock is moved on rather than waited for.
     public class HangUpTests : PlayerTestBase
     {
-        readonly WindowManager myWindows;
-
         public HangUpTests()
         {
-            var go = new GameObject("Windows", typeof(RectTransform));
-            go.SetActive(false);
-            myWindows = go.AddComponent<WindowManager>();
-            myWindows.myLayerNormal = new GameObject("Normal", typeof(RectTransform)).transform;
-            myWindows.myLayerTop = new GameObject("Top", typeof(RectTransform)).transform;
-            myWindows.myMaskList = new List<WindowMask>();
-            myWindows.myPreloadWindowList = new List<string>();
-            go.SetActive(true);
-            EngineLoop.Step();
+            LoadScene();
         }
 
         public override void Dispose()
         {
-            UnityEngine.Object.DestroyImmediate(myWindows.gameObject);
             GameServer.GameData.ClockOffset = 0;
             TimeManager.Instance.HandleServerTime(GameServer.GameData.Now(), true);
             base.Dispose();
@@ -39,7 +27,7 @@ namespace Game.Tests
 
         T Popup<T>(string window)
         {
-            var panel = myWindows.Popup(window).GetComponent<T>();
+            var panel = WindowManager.Instance.Popup(window).GetComponent<T>();
             EngineLoop.Step();
             return panel;
         }
@@ -93,6 +81,24 @@ namespace Game.Tests
             Assert.Equal(ErrCode.PLAYER_WORLD_MAP_NOT_ACTIVE, Run(cb => OperPlayerStartTravel.DoOperation(2, cb)));
             Assert.Equal(PlayerStatus.Home, ServerPlayer.PlayerStatus);
             Assert.Equal(PlayerStatus.Home, MeManager.MainPlayer.PlayerStatus);
+        }
+
+        [Fact]
+        public void FastHangUpPanelGivesTheFixedSpanAndItsCountGoesDown()
+        {
+            int exp = Amount(ServerPlayer, Const.PlayerExpItemId);
+            var panel = Popup<FastHangUpPanel>(WindowName.FAST_HANG_UP_PANEL);
+            var count = panel.GetComponentInChildren<FastHangUpCountUI>();
+            // a new player: one free use a day and one token
+            Assert.Equal("2", count.myCountText.text);
+            panel.myBtn.onClick.Invoke();
+            Pump(() => MeManager.MainPlayer.FastHangUpData.FastHangUpCount == 1);
+            Assert.Equal("1", count.myCountText.text);
+            Assert.Equal(1, ServerPlayer.FastHangUpData.TodayFastHangUpCount);
+            // the reward window that it opens takes the two hours at home (330 exp an hour)
+            var reward = WindowManager.Instance.GetTopWindow().GetComponent<HangUpRewardPanel>();
+            Pump(() => reward.myAwardSlot.Cast<Transform>().Any(t => t.gameObject.activeSelf));
+            Assert.Equal(exp + 660, Amount(ServerPlayer, Const.PlayerExpItemId));
         }
 
         [Fact]
