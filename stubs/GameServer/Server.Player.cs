@@ -26,6 +26,12 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_LEVEL_UP] = EquipLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_REFINE] = EquipRefine;
+			myPlayerHandlers[ReqType.PLAYER_EQUIP_UPGRADE] = EquipUpgrade;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
+			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
 			myPlayerHandlers[ReqType.PLAYER_START_TRAVEL] = StartTravel;
 			myPlayerHandlers[ReqType.PLAYER_END_TRAVEL] = EndTravel;
 			myPlayerHandlers[ReqType.PLAYER_GET_HANG_UP_REWARD] = GetHangUpReward;
