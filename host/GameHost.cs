@@ -20,6 +20,8 @@ namespace Host
         private readonly int? myServerPort;
         private float myWaitUntil;
         private string myWaitFor;
+        // frames left of a tap: the press, then the release
+        private int myTapFrames;
 
         /// <summary>serverPort: where the login screen's server entry points, on this machine; null keeps the view's.</summary>
         public GameHost(int? serverPort = null)
@@ -67,9 +69,13 @@ namespace Host
         public void Step(float deltaTime = 1f / 60f)
         {
             EngineLoop.Step(deltaTime);
+            if (myTapFrames > 0 && --myTapFrames == 1)
+            {
+                Input.SetMouseButton(0, false);
+            }
         }
 
-        public bool Waiting => Time.unscaledTime < myWaitUntil || (myWaitFor != null && Find(myWaitFor) == null);
+        public bool Waiting => myTapFrames > 0 || Time.unscaledTime < myWaitUntil || (myWaitFor != null && Find(myWaitFor) == null);
 
         /// <summary>Runs one input line; returns what it prints.</summary>
         public string Execute(string line)
@@ -106,6 +112,19 @@ namespace Host
                     myWaitUntil = isTime ? Time.unscaledTime + seconds : 0f;
                     myWaitFor = isTime ? null : Arg(parts, 1);
                     return string.Empty;
+                case "tap":
+                    // a press and a release of the mouse at a screen point (pixels from the bottom left), over two frames
+                    var xy = Arg(parts, 1) + " " + Arg(parts, 2);
+                    var point = xy.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (point.Length != 2 || !float.TryParse(point[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var x)
+                        || !float.TryParse(point[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out var y))
+                    {
+                        return "tap X Y: a screen point in pixels";
+                    }
+                    Input.mousePosition = new Vector3(x, y, 0f);
+                    Input.SetMouseButton(0, true);
+                    myTapFrames = 2;
+                    return string.Empty;
                 case "dump":
                     return Dump();
                 case "quit":
@@ -113,7 +132,7 @@ namespace Host
                     Application.Quit();
                     return string.Empty;
                 default:
-                    return "commands: click PATH | type PATH TEXT | toggle PATH [on|off] | wait SECONDS|PATH | dump | quit";
+                    return "commands: click PATH | type PATH TEXT | toggle PATH [on|off] | tap X Y | wait SECONDS|PATH | dump | quit";
             }
         }
 
@@ -194,6 +213,12 @@ namespace Host
             if (t.GetComponent<Button>() != null)
             {
                 sb.Append(" [button]");
+            }
+            // where a tap meets an object of the scene (one with a collider)
+            if (t.GetComponent<Collider>() != null && Camera.main != null)
+            {
+                var screen = Camera.main.WorldToScreenPoint(t.position);
+                sb.Append(" @(").Append(Mathf.RoundToInt(screen.x)).Append(", ").Append(Mathf.RoundToInt(screen.y)).Append(')');
             }
             sb.AppendLine();
             foreach (Transform child in t)

@@ -75,6 +75,8 @@ namespace GameServer
 			player.HangUpData.HangUpStartTime = GameData.Now();
 			player.LastOnlineTime = GameData.Now();
 			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
+			// the first world map of map_world.csv is open to explore from the start
+			player.ActiveWorldMap(ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index);
 			// the realm's events keep the level in step, as on the client
 			player.ClientInit();
 			return player;

@@ -32,6 +32,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
+			RegisterMapHandlers();
 		}
 
 		static bool IsPlayerRequest(int reqType)

@@ -59,6 +59,7 @@ namespace UnityEngine
 				}
 			}
 			FlushDestroyed();
+			Input.EndFrame();
 		}
 
 		/// <summary>Sends OnApplicationQuit to every behaviour, as Unity does when the player quits.</summary>

@@ -12,6 +12,14 @@ namespace Common
         [Key(0)]
         public List<Pos2d> Path;
 
+        /// <summary>
+        /// 走完的路径已由服务器算好，作用实体到达终点
+        /// </summary>
+        public override void Run()
+        {
+            ApplyEntity.GridTransform.Pos = Path[Path.Count - 1];
+        }
+
         public override ushort GetOpCode()
         {
             return 36211;

@@ -6,6 +6,10 @@ namespace Common
     [Serializable]
     public class MapCharacterSpawnerComponentInfo : EcComponentInfo
     {
+        /// <summary>
+        /// 生成的角色的预制
+        /// </summary>
+        public int CharacterClassId;
     }
 
     /// <summary>
