@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Common;
@@ -33,7 +34,7 @@ namespace Game.Tests
 
         public override void Dispose()
         {
-            Object.DestroyImmediate(myRoot);
+            UnityEngine.Object.DestroyImmediate(myRoot);
             if (MeManager.Instance.CurrentMap != null)
             {
                 MeManager.Instance.RemoveMap(MeManager.Instance.CurrentMapId);
@@ -134,6 +135,94 @@ namespace Game.Tests
             Assert.Equal("70/100", MapRoot.Instance.GetComponentInChildren<MeActionPowerUI>().myCountText.text);
             Assert.Contains(new Pos2d(3, 5), MeManager.MainPlayer.GetWorldMapData(1).UnlockPosSet);
             Assert.Contains(new Pos2d(3, 5), ServerPlayer.GetWorldMapData(1).UnlockPosSet);
+        }
+    
+        [Fact]
+        public void TransferCureEndAndLeaveBringThePlayerBackWithTheProgressReward()
+        {
+            StartExploration();
+            CreateCharacter();
+            var character = MapRoot.Instance.myMeCharacter;
+            var serverCharacter = ServerMap.Container.GetEntity(character.myEntity.Id);
+            // around the stage at (3,2): five steps
+            Tap(Screen(4, 2));
+            Tap(Screen(4, 2));
+            Pump(() => character.myGridTransform.Grid == new Pos2d(4, 2));
+
+            // back to the entry through its dialog
+            var entry = MapRoot.Instance.myContainer.GetEntity(2);
+            WindowManager.Instance.Popup(WindowName.WORLD_TRANSFER_DIALOG).GetComponent<StageDialog>().Init(entry.GetComponent<MyWorldStage>());
+            WindowManager.Instance.GetComponentInChildren<StageEntryUI>().myConfirmBtn.onClick.Invoke();
+            Pump(() => character.myGridTransform.Grid == new Pos2d(1, 2));
+            Assert.Equal(new Pos2d(1, 2), serverCharacter.GridTransform.Pos);
+
+            // hurt (as a battle leaves it), then cured for the action power that WorldCurePanel shows
+            serverCharacter.GetComponent<MapCharacterComponent>().HpPercent = 0.5f;
+            character.Component.HpPercent = 0.5f;
+            var cure = WindowManager.Instance.Popup("WorldCurePanel").GetComponent<WorldCurePanel>();
+            cure.myCureBtn.onClick.Invoke();
+            Pump(() => character.Component.HpPercent == 1f);
+            Assert.Equal(50 - Const.CureActionPower, character.Component.ActionPower);
+            Assert.Equal(50 - Const.CureActionPower, serverCharacter.GetComponent<MapCharacterComponent>().ActionPower);
+            Assert.Equal(1f, serverCharacter.GetComponent<MapCharacterComponent>().HpPercent);
+            WindowManager.Instance.CloseAll();
+
+            // the end: the result shown, the map kept until the player leaves
+            var map = MeManager.Instance.CurrentMap;
+            MapRoot.Instance.GetComponentInChildren<ExploreEndBtn>().myButton.onClick.Invoke();
+            Pump(() => map.MapDestroyed);
+            var progress = Formula.CalcWorldMapProgress(MeManager.MainPlayer.GetWorldMapData(1));
+            Assert.True(progress >= 3000);
+            Assert.Equal(progress, map.WorldExploreEndMsg.Progress);
+            Assert.Equal(0, map.WorldExploreEndMsg.PreProgress);
+            Assert.NotNull(WindowManager.Instance.GetComponentInChildren<ExploreEndPanel>());
+            Assert.False(myServer.Maps.ContainsKey(MeManager.Instance.PlayerId));
+            MapRoot.Instance.GetComponentInChildren<LeaveMapBtn>().myButton.onClick.Invoke();
+            Assert.Null(MeManager.Instance.CurrentMap);
+
+            // the 30% reward of ExploreStartPanel, once
+            int chests = MeManager.MainPlayer.GetItemAmount(6001);
+            var panel = WindowManager.Instance.Popup(WindowName.EXPLORE_START_PANEL).GetComponent<ExploreStartPanel>();
+            EngineLoop.Step();
+            Assert.Equal(Formula.Int2Float(progress), panel.myProgressSlider.value);
+            panel.myAwardItems[0].myBtn.onClick.Invoke();
+            Pump(() => MeManager.MainPlayer.GetItemAmount(6001) == chests + 1);
+            Assert.Equal(chests + 1, ServerPlayer.GetItemAmount(6001));
+            Assert.True(MeManager.MainPlayer.IsWorldMapProgressRewardGot(1, 3000));
+            Assert.Equal(ErrCode.REQUEST_ERROR, Rpc(PacketId_Player.GetWorldMapProgressReward, new PlayerGetWorldMapProgressRewardRequest { MapIndex = 1, Progress = 3000 }));
+        }
+
+        [Fact]
+        public void MovesAndTransfersThatTheRulesRefuse()
+        {
+            StartExploration();
+            long mapId = MeManager.Instance.CurrentMapId;
+            var path = new Func<int[], List<Pos2d>>(xy => Enumerable.Range(0, xy.Length / 2).Select(i => new Pos2d(xy[2 * i], xy[2 * i + 1])).ToList());
+            Assert.Equal(ErrCode.MAP_CHARACTER_NOT_CREATED, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3 }) }));
+            CreateCharacter();
+            int id = MapRoot.Instance.myMeCharacter.myEntity.Id;
+            var power = ServerMap.Container.GetEntity(id).GetComponent<MapCharacterComponent>();
+            // onto the stage at (3,2); the block at (3,4); not from the character's cell; a detour
+            Assert.Equal(ErrCode.MAP_POS_CANNOT_STAND, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 2, 2, 3, 2 }) }));
+            Assert.Equal(ErrCode.MAP_POS_CANNOT_STAND, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3, 1, 4, 2, 4, 3, 4 }) }));
+            Assert.Equal(ErrCode.WORLD_START_POS_WRONG, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 3, 1, 4 }) }));
+            Assert.Equal(ErrCode.WORLD_EXPLORE_MOVE_PATH_LENGTH, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3, 2, 3, 2, 2 }) }));
+            Assert.Equal(100, power.ActionPower);
+            // power for one step of two: the walk stops there, told to the client as lack of power
+            power.ActionPower = 15;
+            bool lack = false;
+            WorldControlManager.Instance.OnLackActionPower += () => lack = true;
+            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3, 1, 4 }) }));
+            Pump(() => lack);
+            Assert.Equal(new Pos2d(1, 3), MapRoot.Instance.myMeCharacter.myGridTransform.Grid);
+            Assert.Equal(5, MapRoot.Instance.myMeCharacter.Component.ActionPower);
+            Assert.Equal(ErrCode.ACTION_POWER_NOT_ENOUGH, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 3, 1, 4 }) }));
+            // cure at full hp; transfer to a stage, to an entry that is not active
+            Assert.Equal(ErrCode.WORLD_CURE_NO_NEED, Rpc(PacketId_Player.WorldCure, new LongData { Val = mapId }));
+            Assert.Equal(ErrCode.MAP_ENTRY_NOT_EXIST, Rpc(PacketId_Player.WorldTransfer, new PlayerWorldTransferRequest { MapId = mapId, EntryId = 3 }));
+            ServerMap.Container.GetEntity(2).GetComponent<WorldEntryComponent>().Active = false;
+            Assert.Equal(ErrCode.MAP_ENTRY_NOT_ACTIVE, Rpc(PacketId_Player.WorldTransfer, new PlayerWorldTransferRequest { MapId = mapId, EntryId = 2 }));
+            Assert.Equal(ErrCode.MAP_NOT_EXIST, Rpc(PacketId_Player.LeaveMap, new LongData { Val = mapId + 1 }));
         }
     }
 }
