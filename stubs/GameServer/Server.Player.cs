@@ -40,6 +40,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_END_TRAVEL] = EndTravel;
 			myPlayerHandlers[ReqType.PLAYER_GET_HANG_UP_REWARD] = GetHangUpReward;
 			myPlayerHandlers[ReqType.PLAYER_FAST_HANG_UP] = FastHangUp;
+			RegisterMapHandlers();
 		}
 
 		static bool IsPlayerRequest(int reqType)
