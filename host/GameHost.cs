@@ -191,6 +191,11 @@ namespace Host
             {
                 sb.Append(toggle.isOn ? " [on]" : " [off]");
             }
+            var slider = t.GetComponent<Slider>();
+            if (slider != null)
+            {
+                sb.Append(" [").Append(slider.value).Append('/').Append(slider.maxValue).Append(']');
+            }
             if (t.GetComponent<Button>() != null)
             {
                 sb.Append(" [button]");

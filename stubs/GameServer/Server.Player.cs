@@ -26,6 +26,9 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_START_STAGE] = StartStage;
+			myPlayerHandlers[ReqType.PLAYER_GAME_START] = GameStart;
+			myPlayerHandlers[ReqType.PLAYER_LEAVE_GAME] = LeaveGame;
 		}
 
 		static bool IsPlayerRequest(int reqType)
