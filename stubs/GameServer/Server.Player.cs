@@ -41,6 +41,9 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_GET_HANG_UP_REWARD] = GetHangUpReward;
 			myPlayerHandlers[ReqType.PLAYER_FAST_HANG_UP] = FastHangUp;
 			RegisterMapHandlers();
+			myPlayerHandlers[ReqType.PLAYER_START_STAGE] = StartStage;
+			myPlayerHandlers[ReqType.PLAYER_GAME_START] = GameStart;
+			myPlayerHandlers[ReqType.PLAYER_LEAVE_GAME] = LeaveGame;
 		}
 
 		static bool IsPlayerRequest(int reqType)
