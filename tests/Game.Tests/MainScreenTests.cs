@@ -13,11 +13,15 @@ namespace Game.Tests
     {
         readonly GameObject myRoot = new GameObject("MainScreenTestsRoot");
         readonly Transform myMainUI;
+        // the console data outlives a player: the other tests' players keep what they had seen
+        readonly int mySeenLevel, mySeenExp;
 
         public MainScreenTests()
         {
             myRoot.AddComponent<ResourceManager>();
-            // the level and exp that this player's UI has seen (the console data outlives a player)
+            mySeenLevel = ConsoleDataManager.Instance.Get<int>(ConsoleDataManager.ConsoleDataKey.LastLevel);
+            mySeenExp = ConsoleDataManager.Instance.Get<int>(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP);
+            // the level and exp that this player's UI has seen
             LevelUpConfirmDialog.ResetLevel();
             ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP, MeManager.MainPlayer.GetItemAmount(50));
             myMainUI = LoadScene().transform.Find("Canvas/MainUI");
@@ -26,6 +30,8 @@ namespace Game.Tests
         public override void Dispose()
         {
             Object.DestroyImmediate(myRoot);
+            ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.LastLevel, mySeenLevel);
+            ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP, mySeenExp);
             base.Dispose();
             EngineLoop.Reset();
         }
@@ -53,6 +59,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EachWindowButtonOfTheMainScreenOpensItsWindow()
+        {
+            // a window whose view is not there yet (PicturePanel, issue 21) only logs the missing asset
+            foreach (var button in myMainUI.GetComponentsInChildren<PopupWindowBtn>())
+            {
+                button.myButton.onClick.Invoke();
+                var shipped = Resources.Load<GameObject>("Bundles/Prefabs/UI/" + button.myWindowName) != null;
+                Assert.Equal(shipped, WindowManager.Instance.IsWindowPopup(button.myWindowName));
+                WindowManager.Instance.CloseAll();
+            }
+            Click("PlayerInfo/BagBtn");
+            Assert.True(WindowManager.Instance.IsWindowPopup(WindowName.PLAYER_BAG_PANEL));
+        }
+
+        [Fact]
         public void TheCharacterTabsUpgradeRaisesTheRealmOnBothSidesForItsMaterials()
         {
             myMainUI.Find("Tabs/Character").GetComponent<Toggle>().isOn = true;
@@ -71,6 +92,11 @@ namespace Game.Tests
             // the level rose with the realm: the level-up dialog shows it once
             Assert.Equal("20", myScene.GetComponentInChildren<LevelUpConfirmDialog>().myToLevelText.text);
             Assert.False(LevelUpConfirmDialog.TryPopup());
+            // the dialogs' CloseWindowBtn closes the last window; the back button shows the sheet again
+            myScene.GetComponentInChildren<UpgradeConfirmDialog>().GetComponentInChildren<CloseWindowBtn>().myButton.onClick.Invoke();
+            Assert.False(WindowManager.Instance.IsWindowPopup(WindowName.UPGRADE_CONFIRM_DIALOG));
+            Click("Panels/CharacterPanel/BackBtn/Back");
+            Assert.Equal(name, Text("Canvas/MainUI/Panels/CharacterPanel/Home/Props/Jingjie"));
         }
 
         [Fact]
