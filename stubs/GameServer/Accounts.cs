@@ -34,6 +34,9 @@ namespace GameServer
 		private Dictionary<long, PlayerState> myPlayers = new Dictionary<long, PlayerState>();
 		private Random myRandom = new Random();
 
+		// the accounts whose players are GM (Player.Gm): the server's setting, nothing else makes one
+		public HashSet<string> GmAccounts = new HashSet<string>();
+
 		/// <summary>
 		/// The account's player, built on its first login.
 		/// </summary>
@@ -52,6 +55,7 @@ namespace GameServer
 				});
 			}
 			var state = myPlayers[id];
+			state.Player.Gm = GmAccounts.Contains(account);
 			state.Cookie = myRandom.Next(1, int.MaxValue);
 			return state;
 		}

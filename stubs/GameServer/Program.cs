@@ -1,7 +1,9 @@
 // Stand-in for the game server (not in this code): the console program. The port is a setting:
 // `--port N` on the command line, else the GAME_SERVER_PORT environment variable, else 9222
-// (ChannelManager's default server). It runs until Ctrl+C or until it is stopped.
+// (ChannelManager's default server). The GM accounts are a setting too: `--gm NAME` (repeatable),
+// else GAME_SERVER_GM (names separated by commas). It runs until Ctrl+C or until it is stopped.
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 namespace GameServer
@@ -16,11 +18,16 @@ namespace GameServer
 			{
 				port = int.Parse(env);
 			}
+			var gms = new List<string>((Environment.GetEnvironmentVariable("GAME_SERVER_GM") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries));
 			for (int i = 0; i + 1 < args.Length; i++)
 			{
 				if (args[i] == "--port")
 				{
 					port = int.Parse(args[i + 1]);
+				}
+				if (args[i] == "--gm")
+				{
+					gms.Add(args[i + 1]);
 				}
 			}
 			var stop = new ManualResetEvent(false);
@@ -32,6 +39,7 @@ namespace GameServer
 			AppDomain.CurrentDomain.ProcessExit += (sender, e) => stop.Set();
 			using (var server = new Server(port))
 			{
+				server.Accounts.GmAccounts.UnionWith(gms);
 				server.Start();
 				stop.WaitOne();
 			}

@@ -26,6 +26,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			RegisterDebugHandlers();
 		}
 
 		static bool IsPlayerRequest(int reqType)
@@ -40,6 +41,10 @@ namespace GameServer
 			if (state == null || state.Handle != handle)
 			{
 				return ErrCode.PLAYER_CONNECTION_ERROR;
+			}
+			if (IsDebugRequest(reqType) && !state.Player.Gm)
+			{
+				return ErrCode.PLAYER_NOT_GM;
 			}
 			PlayerHandler handler;
 			if (!myPlayerHandlers.TryGetValue(reqType, out handler))
