@@ -66,6 +66,7 @@ namespace GameServer
 			param.Level = next.Item1;
 			param.Exp = next.Item2;
 			reply = new PlayerEquipLevelUpResponse() { RemoveItems = removed, Level = param.Level, Exp = param.Exp };
+			TaskProgress(state, "EquipLevelUp");
 			return ErrCode.EC_Success;
 		}
 
