@@ -41,8 +41,7 @@ namespace GameServer
 			{
 				return ErrCode.PLAYER_ITEM_ID_WRONG;
 			}
-			var award = GiveItems(target.Player, new Dictionary<int, int>() { { val[1], val[2] } }, SourceOperate.GmGive);
-			target.Connection?.Push(MsgType.PLAYER_AWARD, award);
+			GiveAward(target, new Dictionary<int, int>() { { val[1], val[2] } }, SourceOperate.GmGive);
 			return ErrCode.EC_Success;
 		}
 
@@ -62,7 +61,7 @@ namespace GameServer
 			var diff = exp - player.GetItemAmount(EXP_ITEM_ID);
 			if (diff > 0)
 			{
-				state.Connection.Push(MsgType.PLAYER_AWARD, GiveItems(player, new Dictionary<int, int>() { { EXP_ITEM_ID, diff } }, SourceOperate.GmGive));
+				GiveAward(state, new Dictionary<int, int>() { { EXP_ITEM_ID, diff } }, SourceOperate.GmGive);
 			}
 			else if (diff < 0)
 			{

@@ -1,0 +1,65 @@
+using Common;
+using Host;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 42: the GM tools of the main screen (DebugUIHandler and its panels) against the in-process server.
+    public class DebugTests : PlayerTestBase
+    {
+        public DebugTests()
+        {
+            new GameObject("ResourceManager").AddComponent<ResourceManager>();
+        }
+
+        public override void Dispose()
+        {
+            WindowManager.Instance?.CloseAll();
+            EngineLoop.Reset();
+            base.Dispose();
+        }
+
+        static void Click(string path) =>
+            ExecuteEvents.Execute(GameHost.Find(path), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+
+        static void Type(string path, string text) => GameHost.Find(path).GetComponent<InputField>().text = text;
+
+        [Fact]
+        public void AGmGivesItselfAnItemAndSetsItsLevelThroughTheDebugUI()
+        {
+            myServer.Accounts.GmAccounts.Add("gm-debug-test");
+            // (LoginProc calls back the first login's callback only)
+            LoginProc.Instance.LoginFast("gm-debug-test", ec => { });
+            Pump(() => MeManager.MainPlayer != null && MeManager.MainPlayer.Gm && !MeManager.Instance.IsConnecting);
+            Assert.Equal(ErrCode.EC_Success, Run(cb => OperPlayerUpgrade.DoOperation(cb)));
+            LoadScene();
+            Assert.True(GameHost.Find("Debug/GiveItem").activeInHierarchy);
+
+            var before = MeManager.MainPlayer.GetItemAmount(1301);
+            Type("GiveItem/PlayerId", MeManager.Instance.PlayerId.ToString());
+            Type("GiveItem/ItemId", "1301");
+            Type("GiveItem/Count", "2");
+            Click("GiveItem/GiveBtn");
+            Pump(() => MeManager.MainPlayer.GetItemAmount(1301) == before + 2);
+            Assert.Equal(before + 2, ServerPlayer.GetItemAmount(1301));
+
+            Type("SetLevel/Input", "10");
+            Click("SetLevel/SetBtn");
+            Pump(() => MeManager.MainPlayer.Level == 10);
+            Assert.Equal(10, ServerPlayer.Level);
+            Assert.Equal("Lv.10", GameHost.Find("PlayerInfo/Level").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void APlayerThatIsNotGmSeesNoDebugUIAndItsGmRequestsAreRefused()
+        {
+            LoadScene();
+            Assert.All(Object.FindObjectOfType<DebugUIHandler>().myUiList, ui => Assert.False(ui.activeSelf));
+            Assert.Equal(ErrCode.PLAYER_NOT_GM, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugSetLevel, new IntData() { Val = 10 }, (data, ec) => cb(ec))));
+            Assert.Equal(1, ServerPlayer.Level);
+        }
+    }
+}
