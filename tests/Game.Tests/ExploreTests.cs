@@ -128,6 +128,8 @@ namespace Game.Tests
             Tap(Screen(1, 5));
             Pump(() => character.myGridTransform.Grid == new Pos2d(1, 5));
             Pump(() => !WorldControlManager.Instance.myPreset);
+            // (the client walks the path before the server's modifaction brings the action power)
+            Pump(() => character.Component.ActionPower == 70);
             var serverCharacter = ServerMap.Container.GetEntity(character.myEntity.Id);
             Assert.Equal(new Pos2d(1, 5), serverCharacter.GridTransform.Pos);
             Assert.Equal(70, serverCharacter.GetComponent<MapCharacterComponent>().ActionPower);
@@ -161,8 +163,7 @@ namespace Game.Tests
             character.Component.HpPercent = 0.5f;
             var cure = WindowManager.Instance.Popup("WorldCurePanel").GetComponent<WorldCurePanel>();
             cure.myCureBtn.onClick.Invoke();
-            Pump(() => character.Component.HpPercent == 1f);
-            Assert.Equal(50 - Const.CureActionPower, character.Component.ActionPower);
+            Pump(() => character.Component.HpPercent == 1f && character.Component.ActionPower == 50 - Const.CureActionPower);
             Assert.Equal(50 - Const.CureActionPower, serverCharacter.GetComponent<MapCharacterComponent>().ActionPower);
             Assert.Equal(1f, serverCharacter.GetComponent<MapCharacterComponent>().HpPercent);
             WindowManager.Instance.CloseAll();
@@ -186,9 +187,10 @@ namespace Game.Tests
             EngineLoop.Step();
             Assert.Equal(Formula.Int2Float(progress), panel.myProgressSlider.value);
             panel.myAwardItems[0].myBtn.onClick.Invoke();
-            Pump(() => MeManager.MainPlayer.GetItemAmount(6001) == chests + 1);
+            // (the award is pushed before the reply that marks the reward taken)
+            Pump(() => MeManager.MainPlayer.IsWorldMapProgressRewardGot(1, 3000));
+            Assert.Equal(chests + 1, MeManager.MainPlayer.GetItemAmount(6001));
             Assert.Equal(chests + 1, ServerPlayer.GetItemAmount(6001));
-            Assert.True(MeManager.MainPlayer.IsWorldMapProgressRewardGot(1, 3000));
             Assert.Equal(ErrCode.REQUEST_ERROR, Rpc(PacketId_Player.GetWorldMapProgressReward, new PlayerGetWorldMapProgressRewardRequest { MapIndex = 1, Progress = 3000 }));
         }
 

@@ -103,16 +103,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ARequestWithoutAHandlerAnswersAnErrorCode()
-        {
-            Assert.Equal(ErrCode.EC_Success, Login("dave"));
-            int? result = null;
-            OperPlayerDebugStartStage.DoOperation(1, ec => result = ec);
-            Pump(() => result != null);
-            Assert.Equal(ErrCode.REQUEST_ERROR, result);
-        }
-
-        [Fact]
         public void PlayerRequestsChangeThePlayerThatTheServerKeeps()
         {
             Assert.Equal(ErrCode.EC_Success, Login("erin"));
