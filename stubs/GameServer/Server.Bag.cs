@@ -1,6 +1,6 @@
 // Stand-in for the game server (not in this code): the bag's requests, item merge (item_merge.csv)
 // and item split (item_split.csv). What a request gives reaches the client as PlayerAwardMsg with
-// the request's source, as MergePanelDetailPanel and EquipSplitPanelDetailPanel wait for it.
+// the request's source (GiveAward), as MergePanelDetailPanel and EquipSplitPanelDetailPanel wait for it.
 using System.Collections.Generic;
 using Common;
 using Config;
@@ -34,7 +34,7 @@ namespace GameServer
 				return ErrCode.PLAYER_ITEM_NOT_ENOUGH;
 			}
 			reply = RemoveItems(player, materials, SourceOperate.ItemMerge);
-			AwardItems(state, new Dictionary<int, int>() { { req.ItemId, req.Amount } }, SourceOperate.ItemMerge);
+			GiveAward(state, new Dictionary<int, int>() { { req.ItemId, req.Amount } }, SourceOperate.ItemMerge);
 			return ErrCode.EC_Success;
 		}
 
@@ -73,20 +73,8 @@ namespace GameServer
 				}
 			}
 			player.RemoveItemByIndex(indexDict, new AwardSourceData() { SourceOperate = SourceOperate.ItemSplit });
-			AwardItems(state, gains, SourceOperate.ItemSplit);
+			GiveAward(state, gains, SourceOperate.ItemSplit);
 			return ErrCode.EC_Success;
-		}
-
-		/// <summary>
-		/// Gives the items (GiveItems) and pushes their award to the player's connection.
-		/// </summary>
-		static void AwardItems(PlayerState state, Dictionary<int, int> items, SourceOperate source)
-		{
-			var msg = GiveItems(state.Player, items, source);
-			if (state.Connection != null)
-			{
-				state.Connection.Push(MsgType.PLAYER_AWARD, msg);
-			}
 		}
 	}
 }
