@@ -57,6 +57,8 @@ namespace Game.Tests
         {
             var controller = OpenEquipTab();
             var slot = controller.myCharacterPanel.myEquipPanel.myEquipInfoList.Find(e => e.EquipPos == EquipPos.Weapon).Item;
+            // no slot is on by itself: the tab shows the slots until one is picked
+            Assert.False(controller.myChangeEquipPanel.gameObject.activeSelf);
             On(slot);
             var change = controller.myChangeEquipPanel;
             Assert.True(change.gameObject.activeSelf);
