@@ -86,6 +86,7 @@ namespace Game.Tests
             // the second realm allows the second upgrade level (the realm upgrade is job 8's)
             ServerPlayer.Jingjie = MeManager.MainPlayer.Jingjie = Jingjie.Lianqi1;
             var panel = OpenEquipPanel();
+            int stones = MeManager.MainPlayer.GetItemAmount(1101), upgradeStones = MeManager.MainPlayer.GetItemAmount(1201), money = MeManager.MainPlayer.GetItemAmount(1);
             for (int level = 2; level <= 3; level++)
             {
                 panel.myLevelUpPanel.myLevelUpBtn.onClick.Invoke();
@@ -93,16 +94,17 @@ namespace Game.Tests
                 Assert.Equal(level, ServerPlayer.GetItem(Sword()).GetParam<ItemParamEquip>().Level);
             }
             // 60 and 120 exp from level stones of 100 each
-            Assert.Equal(8, ServerPlayer.GetItemAmount(1101));
-            Assert.Equal(8, MeManager.MainPlayer.GetItemAmount(1101));
+            Assert.Equal(stones - 2, ServerPlayer.GetItemAmount(1101));
+            Assert.Equal(stones - 2, MeManager.MainPlayer.GetItemAmount(1101));
 
             Pump(() => panel.myUpgradePanel.gameObject.activeSelf);
             panel.myUpgradePanel.myUpgradeBtn.onClick.Invoke();
             Pump(() => MeManager.MainPlayer.GetItem(Sword()).GetParam<ItemParamEquip>().UpgradeLevel == 2);
             Assert.Equal(2, ServerPlayer.GetItem(Sword()).GetParam<ItemParamEquip>().UpgradeLevel);
-            Assert.Equal(2, MeManager.MainPlayer.GetItemAmount(1201));
-            Assert.Equal(4500, MeManager.MainPlayer.GetItemAmount(1));
-            Assert.Equal(4500, ServerPlayer.GetItemAmount(1));
+            // equip_upgrade_material.csv: two upgrade stones and 500 spirit stones
+            Assert.Equal(upgradeStones - 2, MeManager.MainPlayer.GetItemAmount(1201));
+            Assert.Equal(money - 500, MeManager.MainPlayer.GetItemAmount(1));
+            Assert.Equal(money - 500, ServerPlayer.GetItemAmount(1));
             Assert.True(WindowManager.Instance.IsWindowPopup(WindowName.EQUIP_UPGRADE_CONFIRM_DIALOG));
         }
 
@@ -110,6 +112,7 @@ namespace Game.Tests
         public void RefineEatsTheOtherSwordForOneRefineLevelAndItsMoney()
         {
             var panel = OpenEquipPanel();
+            int money = MeManager.MainPlayer.GetItemAmount(1);
             On(panel.myTabPanel.GetToggleByType(CommonTabPanelToggle.CommonTabPanelToggleType.Refine).transform);
             On(panel.myRefinePanel.myRefineSubmitItemSlot.GetComponentInChildren<EquipPanelRefinePanelMaterialItem>());
             panel.myRefinePanel.myRefineBtn.onClick.Invoke();
@@ -117,7 +120,8 @@ namespace Game.Tests
             Assert.Equal(1, ServerPlayer.GetItem(Sword()).GetParam<ItemParamEquip>().GetRefineTimes());
             Assert.Equal(1, MeManager.MainPlayer.GetItemAmount(1001));
             Assert.Equal(1, ServerPlayer.GetItemAmount(1001));
-            Assert.Equal(4800, MeManager.MainPlayer.GetItemAmount(1));
+            // equip_refine.csv: the first refine costs 200
+            Assert.Equal(money - 200, MeManager.MainPlayer.GetItemAmount(1));
             Assert.True(WindowManager.Instance.IsWindowPopup(WindowName.EQUIP_REFINE_CONFIRM_DIALOG));
         }
 
