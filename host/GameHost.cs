@@ -163,18 +163,24 @@ namespace Host
 
         private static string Click(GameObject go)
         {
-            if (go == null)
+            // as Unity sends a click: to the first object, from there up its parents, that has an active
+            // and enabled handler (a click on a toggle's icon reaches the toggle), to those handlers only
+            var target = go == null ? null : go.transform;
+            while (target != null && !target.GetComponents<Component>().Any(c => c is IPointerClickHandler && (!(c is Behaviour b) || b.isActiveAndEnabled)))
+            {
+                target = target.parent;
+            }
+            if (target == null)
             {
                 return "nothing to click there";
             }
-            var selectable = go.GetComponent<Selectable>();
+            var selectable = target.GetComponent<Selectable>();
             if (selectable != null && !selectable.interactable)
             {
                 return "not interactable";
             }
-            // as Unity sends a click: to the active and enabled handlers only
-            var clicked = ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
-            return clicked ? string.Empty : "nothing to click there";
+            ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+            return string.Empty;
         }
 
         /// <summary>The active objects, indented by depth, with what a player would read on them.</summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Common;
 using UnityEngine;
 using UnityEngine.UI;
@@ -93,6 +94,33 @@ namespace Game.Tests
             Assert.Equal(0, ServerPlayer.GetItemAmount(5002));
             Assert.Equal("蓝阶", TextOf("SkillRankUpConfirmDialog/Rank"));
             Assert.Equal("灵品", TextOf("SkillUpgrade/RankUp/Rank"));
+        }
+
+        [Fact]
+        public void ThePagesOfTheBagAreMergedIntoTheSkillAndItsAwardShown()
+        {
+            // ConfigInitializer's managers: where the bag's item info finds an item's sources
+            if (ItemGetManager.Instance.Get(5003) == null)
+            {
+                ItemGetManager.Instance.Init();
+            }
+            Click("PlayerInfo/BagBtn");
+            Toggle("PlayerBagPanel/Tabs/Skill");
+            ItemIconSkillPiece pages = null;
+            Pump(() => (pages = Find("PlayerBagPanel/Items").GetComponentsInChildren<ItemIconSkillPiece>().FirstOrDefault(icon => icon.myInfo.ClassId == 5003)) != null);
+            pages.GetComponentInParent<Toggle>().isOn = true;
+            Click("PlayerBagPanel/SkillMergeBtn");
+            Assert.Equal("30/30", TextOf("SkillMergeConfirmDialog/Piece/Count"));
+            Click("SkillMergeConfirmDialog/MergeBtn");
+            Pump(() => MeManager.MainPlayer.HasItem(3003));
+
+            foreach (var player in new[] { MeManager.MainPlayer, ServerPlayer })
+            {
+                Assert.Equal(0, player.GetItemAmount(5003));
+                Assert.Equal(3, player.GetPlayerSkillData(3003).Rank);
+            }
+            Assert.Equal(3003, Find("AwardPanel/Slot").GetComponentInChildren<ItemIcon>().myInfo.ClassId);
+            Assert.Null(Host.GameHost.Find("SkillMergeConfirmDialog"));
         }
 
         [Fact]
