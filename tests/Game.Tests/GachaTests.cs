@@ -20,8 +20,10 @@ namespace Game.Tests
 
         public override void Dispose()
         {
-            // a window's OnClose lets go of the static events that it listens to
+            // a window's OnClose lets go of the static events that it listens to; an award that no
+            // window took (a chest opened without GachaPanel) waits for the next test's handlers
             WindowManager.Instance.CloseAll();
+            AwardManager.Instance.MsgList.Clear();
             EngineLoop.Reset();
             base.Dispose();
         }
