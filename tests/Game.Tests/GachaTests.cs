@@ -125,9 +125,13 @@ namespace Game.Tests
             Assert.Equal(ErrCode.EC_Success, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 1, 2, done)));
             Pump(() => Item().myGetRewardBtn.gameObject.activeSelf);
             Assert.Equal(1, MeManager.MainPlayer.Tasks.Single(t => t.TaskClassId == 1).CompletedTimes);
+            // the main screen's achievement button shows a reward to take
+            var redDot = Object.FindObjectOfType<AchievementRedDotItem>().myRedDotObj;
+            Assert.True(redDot.activeSelf);
             var stones = ServerPlayer.GetItemAmount(1);
             Click(Item().myGetRewardBtn);
             Pump(() => Item().myFinishObj.activeSelf);
+            Assert.False(redDot.activeSelf);
             Assert.Equal(stones + 500, ServerPlayer.GetItemAmount(1));
             Assert.Equal(stones + 500, MeManager.MainPlayer.GetItemAmount(1));
             Assert.Equal(new[] { Formula.GetItemName(1) + "x500", Formula.GetItemName(2) + "x50" }, Texts(TopWindow<AwardListPanel>().mySlot));
