@@ -9,13 +9,18 @@ namespace Game.Tests
     // against the in-process server, whose clock is moved on rather than waited for.
     public class HangUpTests : PlayerTestBase
     {
+        // the root scene's resource loader, which the item icons use
+        readonly GameObject myRoot = new GameObject("HangUpTestsRoot");
+
         public HangUpTests()
         {
+            myRoot.AddComponent<ResourceManager>();
             LoadScene();
         }
 
         public override void Dispose()
         {
+            UnityEngine.Object.DestroyImmediate(myRoot);
             GameServer.GameData.ClockOffset = 0;
             TimeManager.Instance.HandleServerTime(GameServer.GameData.Now(), true);
             base.Dispose();
@@ -25,17 +30,38 @@ namespace Game.Tests
 
         static int Amount(Player player, int id) => player.GetItemAmount(id);
 
-        T Popup<T>(string window)
+        // a main-screen button opens its window
+        T Open<T>(string button)
         {
-            var panel = WindowManager.Instance.Popup(window).GetComponent<T>();
+            myScene.transform.Find("Canvas/MainUI/Panels/MainPanel/" + button).GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             EngineLoop.Step();
-            return panel;
+            return WindowManager.Instance.GetTopWindow().GetComponent<T>();
+        }
+
+        [Fact]
+        public void HangUpRewardPanelShowsAndGivesWhatTheSecondsGathered()
+        {
+            // at home: the hourly exp of the player's props (level 1: 330), for 600 s
+            int exp = Amount(ServerPlayer, Const.PlayerExpItemId);
+            long start = ServerPlayer.HangUpData.HangUpStartTime;
+            MoveClock(600);
+            LevelUpConfirmDialog.ResetLevel();
+            var panel = Open<HangUpRewardPanel>("HangUpRewardBtn");
+            Pump(() => panel.myAwardSlot.Cast<Transform>().Any(t => t.gameObject.activeSelf));
+            Assert.Equal(exp + 55, Amount(ServerPlayer, Const.PlayerExpItemId));
+            // taken: the hang-up starts again
+            Assert.True(ServerPlayer.HangUpData.HangUpStartTime >= start + 600000);
+
+            panel.myGetRewardBtn.onClick.Invoke();
+            Pump(() => Amount(MeManager.MainPlayer, Const.PlayerExpItemId) > exp);
+            Assert.Equal(exp + 55, Amount(MeManager.MainPlayer, Const.PlayerExpItemId));
+            Assert.False(panel.gameObject.activeSelf);
         }
 
         [Fact]
         public void TravelPanelStartsATravelOnTheMapAndEndsIt()
         {
-            var panel = Popup<TravelPanel>("TravelPanel");
+            var panel = Open<TravelPanel>("TravelBtn");
             Assert.Equal(1, panel.myMapSelectPanel.SelectedMapIndex);
             panel.myStartTravelBtn.onClick.Invoke();
             Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel);
@@ -87,7 +113,7 @@ namespace Game.Tests
         public void FastHangUpPanelGivesTheFixedSpanAndItsCountGoesDown()
         {
             int exp = Amount(ServerPlayer, Const.PlayerExpItemId);
-            var panel = Popup<FastHangUpPanel>(WindowName.FAST_HANG_UP_PANEL);
+            var panel = Open<FastHangUpPanel>("FastHangUpBtn");
             var count = panel.GetComponentInChildren<FastHangUpCountUI>();
             // a new player: one free use a day and one token
             Assert.Equal("2", count.myCountText.text);
