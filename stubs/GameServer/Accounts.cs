@@ -73,14 +73,12 @@ namespace GameServer
 			player.Id = id;
 			player.HangUpData.HangUpType = HangUpType.Home;
 			player.HangUpData.HangUpStartTime = GameData.Now();
-			// the first world map of map_world.csv is the player's from the start, and its hang-up map
+			player.LastOnlineTime = GameData.Now();
+			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
+			// the first world map of map_world.csv is open to explore from the start, and the player hangs up on it
 			var firstMap = ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index;
 			player.ActiveWorldMap(firstMap);
 			player.HangUpData.HangUpMapIndex = firstMap;
-			player.LastOnlineTime = GameData.Now();
-			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
-			// the first world map of map_world.csv is open to explore from the start
-			player.ActiveWorldMap(ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index);
 			// the realm's events keep the level in step, as on the client
 			player.ClientInit();
 			return player;
