@@ -322,9 +322,11 @@ namespace GameServer
 		static void RunAction(PlayerState state, WorldMapState map, EcEntity character, EcEntity action, MySerializable removeData)
 		{
 			action.GetComponent<ActionComponent>().ApplyId = character.Id;
-			Push(state, MsgType.MAP_ENTITY_ADD, new MapEntityAddMsg() { ContainerId = map.Container.Id, Entity = (EcEntity)action.Clone() });
+			// as the client gets it: not yet run
+			var add = new MapEntityAddMsg() { ContainerId = map.Container.Id, Entity = (EcEntity)action.Clone() };
 			character.GetComponent<ActionAgentComponent>().StartAction(action.GetComponent<ActionComponent>());
 			map.Container.RemoveEntityImmediate(action, removeData);
+			Push(state, MsgType.MAP_ENTITY_ADD, add);
 			Push(state, MsgType.MAP_ENTITY_REMOVE, new MapEntityRemoveMsg() { ContainerId = map.Container.Id, EntityId = action.Id, UserData = removeData });
 		}
 

@@ -126,14 +126,15 @@ namespace Game.Tests
             Tap(Screen(1, 5));
             Assert.Equal(new Pos2d(1, 5), WorldControlManager.Instance.myPath.Last());
             Tap(Screen(1, 5));
-            Pump(() => character.myGridTransform.Grid == new Pos2d(1, 5));
-            Pump(() => !WorldControlManager.Instance.myPreset);
+            // the last of the move's pushes: what the character now sees
+            Pump(() => MeManager.MainPlayer.GetWorldMapData(1).UnlockPosSet.Contains(new Pos2d(3, 5)));
+            Assert.Equal(new Pos2d(1, 5), character.myGridTransform.Grid);
+            Assert.False(WorldControlManager.Instance.myPreset);
             var serverCharacter = ServerMap.Container.GetEntity(character.myEntity.Id);
             Assert.Equal(new Pos2d(1, 5), serverCharacter.GridTransform.Pos);
             Assert.Equal(70, serverCharacter.GetComponent<MapCharacterComponent>().ActionPower);
             Assert.Equal(70, character.Component.ActionPower);
             Assert.Equal("70/100", MapRoot.Instance.GetComponentInChildren<MeActionPowerUI>().myCountText.text);
-            Assert.Contains(new Pos2d(3, 5), MeManager.MainPlayer.GetWorldMapData(1).UnlockPosSet);
             Assert.Contains(new Pos2d(3, 5), ServerPlayer.GetWorldMapData(1).UnlockPosSet);
         }
     
@@ -147,7 +148,8 @@ namespace Game.Tests
             // around the stage at (3,2): five steps
             Tap(Screen(4, 2));
             Tap(Screen(4, 2));
-            Pump(() => character.myGridTransform.Grid == new Pos2d(4, 2));
+            Pump(() => character.Component.ActionPower == 50);
+            Assert.Equal(new Pos2d(4, 2), character.myGridTransform.Grid);
 
             // back to the entry through its dialog
             var entry = MapRoot.Instance.myContainer.GetEntity(2);
@@ -155,14 +157,15 @@ namespace Game.Tests
             WindowManager.Instance.GetComponentInChildren<StageEntryUI>().myConfirmBtn.onClick.Invoke();
             Pump(() => character.myGridTransform.Grid == new Pos2d(1, 2));
             Assert.Equal(new Pos2d(1, 2), serverCharacter.GridTransform.Pos);
+            Assert.Equal(50, character.Component.ActionPower);
 
             // hurt (as a battle leaves it), then cured for the action power that WorldCurePanel shows
             serverCharacter.GetComponent<MapCharacterComponent>().HpPercent = 0.5f;
             character.Component.HpPercent = 0.5f;
             var cure = WindowManager.Instance.Popup("WorldCurePanel").GetComponent<WorldCurePanel>();
             cure.myCureBtn.onClick.Invoke();
-            Pump(() => character.Component.HpPercent == 1f);
-            Assert.Equal(50 - Const.CureActionPower, character.Component.ActionPower);
+            Pump(() => character.Component.ActionPower == 50 - Const.CureActionPower);
+            Assert.Equal(1f, character.Component.HpPercent);
             Assert.Equal(50 - Const.CureActionPower, serverCharacter.GetComponent<MapCharacterComponent>().ActionPower);
             Assert.Equal(1f, serverCharacter.GetComponent<MapCharacterComponent>().HpPercent);
             WindowManager.Instance.CloseAll();
@@ -186,9 +189,9 @@ namespace Game.Tests
             EngineLoop.Step();
             Assert.Equal(Formula.Int2Float(progress), panel.myProgressSlider.value);
             panel.myAwardItems[0].myBtn.onClick.Invoke();
-            Pump(() => MeManager.MainPlayer.GetItemAmount(6001) == chests + 1);
+            Pump(() => MeManager.MainPlayer.IsWorldMapProgressRewardGot(1, 3000));
+            Assert.Equal(chests + 1, MeManager.MainPlayer.GetItemAmount(6001));
             Assert.Equal(chests + 1, ServerPlayer.GetItemAmount(6001));
-            Assert.True(MeManager.MainPlayer.IsWorldMapProgressRewardGot(1, 3000));
             Assert.Equal(ErrCode.REQUEST_ERROR, Rpc(PacketId_Player.GetWorldMapProgressReward, new PlayerGetWorldMapProgressRewardRequest { MapIndex = 1, Progress = 3000 }));
         }
 
