@@ -78,14 +78,26 @@ namespace GameServer
 			{
 				return ErrCode.PLAYER_FOOD_NOT_ENOUGH;
 			}
-			var map = BuildMap(player, info);
-			Maps[player.Id] = map;
-			Push(state, MsgType.MAP_START, new MapStartMsg()
-			{
-				Container = map.Container,
-				EntityList = new List<EcEntity>(map.Container.EntityDict.Values),
-			});
+			Maps[player.Id] = BuildMap(player, info);
+			PushMap(state);
 			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The player's exploration, if there is one (MapStartMsg); a player who connects while
+		/// exploring gets it again, while the client connects, and goes back to the map.
+		/// </summary>
+		void PushMap(PlayerState state)
+		{
+			WorldMapState map;
+			if (Maps.TryGetValue(state.Player.Id, out map))
+			{
+				Push(state, MsgType.MAP_START, new MapStartMsg()
+				{
+					Container = map.Container,
+					EntityList = new List<EcEntity>(map.Container.EntityDict.Values),
+				});
+			}
 		}
 
 		/// <summary>

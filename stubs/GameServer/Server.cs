@@ -203,6 +203,7 @@ namespace GameServer
 				Handle = state.Handle,
 				Player = state.Player,
 			});
+			PushMap(state);
 			return ErrCode.EC_Success;
 		}
 	}
