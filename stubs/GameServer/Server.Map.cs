@@ -78,14 +78,26 @@ namespace GameServer
 			{
 				return ErrCode.PLAYER_FOOD_NOT_ENOUGH;
 			}
-			var map = BuildMap(player, info);
-			Maps[player.Id] = map;
-			Push(state, MsgType.MAP_START, new MapStartMsg()
-			{
-				Container = map.Container,
-				EntityList = new List<EcEntity>(map.Container.EntityDict.Values),
-			});
+			Maps[player.Id] = BuildMap(player, info);
+			PushMap(state);
 			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The player's exploration, if there is one (MapStartMsg); a player who connects while
+		/// exploring gets it again, while the client connects, and goes back to the map.
+		/// </summary>
+		void PushMap(PlayerState state)
+		{
+			WorldMapState map;
+			if (Maps.TryGetValue(state.Player.Id, out map))
+			{
+				Push(state, MsgType.MAP_START, new MapStartMsg()
+				{
+					Container = map.Container,
+					EntityList = new List<EcEntity>(map.Container.EntityDict.Values),
+				});
+			}
 		}
 
 		/// <summary>
@@ -322,9 +334,11 @@ namespace GameServer
 		static void RunAction(PlayerState state, WorldMapState map, EcEntity character, EcEntity action, MySerializable removeData)
 		{
 			action.GetComponent<ActionComponent>().ApplyId = character.Id;
-			Push(state, MsgType.MAP_ENTITY_ADD, new MapEntityAddMsg() { ContainerId = map.Container.Id, Entity = (EcEntity)action.Clone() });
+			// as the client gets it: not yet run
+			var add = new MapEntityAddMsg() { ContainerId = map.Container.Id, Entity = (EcEntity)action.Clone() };
 			character.GetComponent<ActionAgentComponent>().StartAction(action.GetComponent<ActionComponent>());
 			map.Container.RemoveEntityImmediate(action, removeData);
+			Push(state, MsgType.MAP_ENTITY_ADD, add);
 			Push(state, MsgType.MAP_ENTITY_REMOVE, new MapEntityRemoveMsg() { ContainerId = map.Container.Id, EntityId = action.Id, UserData = removeData });
 		}
 
