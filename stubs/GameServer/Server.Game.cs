@@ -110,7 +110,10 @@ namespace GameServer
 			}
 			if (items.Count > 0)
 			{
-				connection.Push(MsgType.PLAYER_AWARD, GiveGameAwards(player, items, battle.Container.Id));
+				// the client's end screen takes the award of this game (AsGameEnd)
+				var award = GiveItems(player, items, SourceOperate.GameEnd);
+				award.SourceData = new AsGameEnd() { SourceOperate = SourceOperate.GameEnd, GameId = battle.Container.Id };
+				connection.Push(MsgType.PLAYER_AWARD, award);
 			}
 			if (battle.Win)
 			{
@@ -169,39 +172,6 @@ namespace GameServer
 				items[id] = had + (int)count;
 			}
 			return items;
-		}
-
-		/// <summary>
-		/// The items (item id: count) given for the end of the game: an item that overlaps joins its
-		/// stack or takes a new index, one that doesn't takes a new index a piece with the params
-		/// its part info generates. Returns the award as the client applies it (MsgPlayerAward).
-		/// </summary>
-		static PlayerAwardMsg GiveGameAwards(Player player, Dictionary<int, int> items, long gameId)
-		{
-			var itemParser = ConfigManager.Instance.GetParser<ItemInfoParser>();
-			var awards = new List<AwardData>();
-			foreach (var p in items)
-			{
-				var info = itemParser.Get(p.Key);
-				var stack = player.FindItemsById(p.Key);
-				if (info.CanOverlap)
-				{
-					awards.Add(new AwardData() { Index = stack != null && stack.Count > 0 ? stack[0] : player.NewItemIndex(), Id = p.Key, Amount = p.Value });
-					continue;
-				}
-				for (int i = 0; i < p.Value; i++)
-				{
-					var item = new ItemData() { Id = p.Key };
-					if (info.PartInfo != null)
-					{
-						info.PartInfo.GenerateItemParams(item);
-					}
-					awards.Add(new AwardData() { Index = player.NewItemIndex(), Id = p.Key, Amount = 1, ParamDict = item.ParamDict });
-				}
-			}
-			var msg = new PlayerAwardMsg() { DataList = awards, SourceData = new AsGameEnd() { SourceOperate = SourceOperate.GameEnd, GameId = gameId } };
-			player.Award(awards, msg.SourceData);
-			return msg;
 		}
 	}
 }

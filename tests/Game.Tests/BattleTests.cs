@@ -12,17 +12,11 @@ namespace Game.Tests
         const int WonStage = 10201;
         const int LostStage = 10202;
         readonly GameObject myRoot = new GameObject("Root");
-        readonly (ResourceUtils.LoadTextDel, ResourceUtils.LoadLinesDel, ResourceUtils.GetFileStreamDel) myLoaders;
 
         public BattleTests()
         {
             if (ComponentTypeManager.Instance.GetComponentType("GameComponent") == null) ComponentTypeManager.Instance.Init();
             if (MyComponentTypeManager.Instance.TypeDict.Count == 0) MyComponentTypeManager.Instance.Init();
-            // the texts as ConsoleInitProc loads them
-            myLoaders = (ResourceUtils.OnLoadText, ResourceUtils.OnLoadLines, ResourceUtils.OnGetFileStream);
-            ClientResouceRegister.Register();
-            LanguageManager.Instance.Init();
-            SettingManagerRegister.Register();
             // the server's config stays across scene loads, as the host's root objects do
             UnityEngine.Object.DontDestroyOnLoad(Config.ConfigManager.Instance.gameObject);
             // the root objects that scene routing and the entities' views need, as Resources/Scenes/root holds them
@@ -40,7 +34,6 @@ namespace Game.Tests
             EngineLoop.Reset();
             EngineLoop.SceneBuilder = null;
             Time.timeScale = 1;
-            (ResourceUtils.OnLoadText, ResourceUtils.OnLoadLines, ResourceUtils.OnGetFileStream) = myLoaders;
         }
 
         static GameObject Find(string name)
