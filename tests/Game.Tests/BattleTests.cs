@@ -11,6 +11,7 @@ namespace Game.Tests
     {
         const int WonStage = 10201;
         const int LostStage = 10202;
+        const int SecretAreaStage = 10101;
         readonly GameObject myRoot = new GameObject("Root");
 
         public BattleTests()
@@ -71,6 +72,76 @@ namespace Game.Tests
             Assert.Equal(MeManager.MainPlayer.GetItemAmount(1), ServerPlayer.GetItemAmount(1));
             Assert.Equal(1, MeManager.MainPlayer.GetStageCount(WonStage));
             Assert.Equal(1, ServerPlayer.GetStageCount(WonStage));
+        }
+
+        static void Click(string name) => Find(name).GetComponent<Button>().onClick.Invoke();
+
+        [Fact]
+        public void TheNextStageButtonStartsTheNextStageWhichIsLostAndLeaveReturnsToTheMainScene()
+        {
+            StartStage(WonStage);
+            Pump(() => Find("Win") != null);
+            long wonGame = MeManager.MainGame.Container.Id;
+
+            Click("NextStageBtn");
+            Pump(() => MeManager.MainGame != null && MeManager.MainGame.Container.Id != wonGame && GamePlayManager.Instance != null && GameRoot.Instance.MyGameInited);
+            Assert.Equal(LostStage, MeManager.MainGame.StageId);
+            Pump(() => Find("Lose") != null);
+            Assert.False(MeManager.Instance.GameResult.Win);
+            Assert.Null(Find("Win"));
+            Assert.Equal(0, ServerPlayer.GetStageCount(LostStage));
+
+            Click("LeaveBtn");
+            Pump(() => EngineLoop.ActiveScene == "Main");
+            Assert.Null(MeManager.MainGame);
+        }
+
+        [Fact]
+        public void TheSpeedIsKeptAndFastForwardEndsTheReplayWhereTheStageAllowsIt()
+        {
+            StartStage(WonStage);
+            // not on a first run of a stage that does not allow it
+            Assert.Null(Find("Fastforward"));
+            Assert.Equal("1", Find("Speed").GetComponentInChildren<Text>().text);
+            Click("Speed");
+            Assert.Equal(2, Time.timeScale);
+            Assert.Equal("2", Find("Speed").GetComponentInChildren<Text>().text);
+            Assert.Equal(1, PlayerDataManager.Instance.GetValue<int>("BattleSpeed"));
+
+            GameRoot.Instance.LeaveGame();
+            Pump(() => EngineLoop.ActiveScene == "Main");
+            var before = MeManager.Instance.GameResult;
+            StartStage(SecretAreaStage);
+            Assert.Equal(2, Time.timeScale);
+            // all rounds are in once the result is
+            Pump(() => MeManager.Instance.GameResult != before);
+            Click("Fastforward");
+            Assert.True(GamePlayManager.Instance.IsGameEnd);
+            Assert.NotEmpty(MeManager.MainGame.RoundMsgList);
+            Assert.Equal(1, Time.timeScale);
+            Pump(() => Find("Lose") != null);
+        }
+
+        [Fact]
+        public void AStageWhoseConditionFailsStartsNoGame()
+        {
+            // its previous stage is not done; a main stage is not started by the player
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_AVAILABLE, Run(done => OperPlayerStartStage.DoOperation(LostStage, ec => done(ec))));
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_ALLOW_USER_START, Run(done => OperPlayerStartStage.DoOperation(10001, ec => done(ec))));
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_EXIST, Run(done => OperPlayerStartStage.DoOperation(99999, ec => done(ec))));
+            Assert.Null(MeManager.MainGame);
+        }
+
+        [Fact]
+        public void ABattleThatReachesTheRoundLimitEndsWithNoWinner()
+        {
+            var stage = Config.ConfigManager.Instance.GetParser<StageInfoParser>().Get(WonStage);
+            var battle = GameServer.GameBattle.Create(ServerPlayer, stage, 1);
+            var rounds = battle.Run(4);
+            Assert.Equal(5, rounds.Count);
+            Assert.Equal(4, battle.Root.GetComponent<RoundDriverComponent>().Round);
+            Assert.Equal(0, battle.Root.GetComponent<GameEndComponent>().WinFaction);
+            Assert.False(battle.Win);
         }
     }
 }
