@@ -143,5 +143,30 @@ namespace Game.Tests
             Assert.Equal(0, battle.Root.GetComponent<GameEndComponent>().WinFaction);
             Assert.False(battle.Win);
         }
+
+        static MyPlayableAnim Playing(string clip, GameObject source)
+        {
+            foreach (var playable in UnityEngine.Object.FindObjectsOfType<MyPlayableAnim>())
+            {
+                if (playable.myClip.name == clip && playable.mySource == source && playable.myStatus != MyPlayable.PlayableStatus.Stop) return playable;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void ASkillPlaysItsCastersAttackClipAndItsDamageTheTargetsHurtClip()
+        {
+            StartStage(WonStage);
+            Pump(() => GameRoot.Instance.myMeCharacter != null);
+            var player = GameRoot.Instance.myMeCharacter.gameObject;
+            var monster = GameRoot.Instance.myContainer.GetEntity(3).gameObject;
+            MyPlayableAnim attack = null, hurt = null;
+            Pump(() => (attack = Playing("attack", player)) != null);
+            Assert.Same(player.GetComponent<AnimationController>(), attack.myApplyComponent);
+            Pump(() => (hurt = Playing("hurt", monster)) != null);
+            Assert.Same(monster.GetComponent<AnimationController>(), hurt.myApplyComponent);
+            // each ends after its duration
+            Pump(() => attack == null && hurt == null);
+        }
     }
 }
