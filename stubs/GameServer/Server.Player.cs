@@ -26,12 +26,21 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			myPlayerHandlers[ReqType.PLAYER_ITEM_MERGE] = ItemMerge;
+			myPlayerHandlers[ReqType.PLAYER_ITEM_SPLIT] = ItemSplit;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_LEVEL_UP] = EquipLevelUp;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_REFINE] = EquipRefine;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_UPGRADE] = EquipUpgrade;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_LEVEL_UP] = SkillLevelUp;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_RANK_UP] = SkillRankUp;
 			myPlayerHandlers[ReqType.PLAYER_SKILL_MERGE] = SkillMerge;
+			myPlayerHandlers[ReqType.PLAYER_OPEN_CHEST] = OpenChest;
+			myPlayerHandlers[ReqType.PLAYER_GET_ACHIEVEMENT_REWARD] = GetAchievementReward;
+			myPlayerHandlers[ReqType.PLAYER_START_TRAVEL] = StartTravel;
+			myPlayerHandlers[ReqType.PLAYER_END_TRAVEL] = EndTravel;
+			myPlayerHandlers[ReqType.PLAYER_GET_HANG_UP_REWARD] = GetHangUpReward;
+			myPlayerHandlers[ReqType.PLAYER_FAST_HANG_UP] = FastHangUp;
+			RegisterMapHandlers();
 			myPlayerHandlers[ReqType.PLAYER_START_STAGE] = StartStage;
 			myPlayerHandlers[ReqType.PLAYER_GAME_START] = GameStart;
 			myPlayerHandlers[ReqType.PLAYER_LEAVE_GAME] = LeaveGame;
@@ -55,7 +64,14 @@ namespace GameServer
 			{
 				return ErrCode.REQUEST_ERROR;
 			}
-			return handler(state, request, out reply);
+			// a level reached by any request counts for the tasks of the level
+			int level = state.Player.Level;
+			int errCode = handler(state, request, out reply);
+			if (state.Player.Level != level)
+			{
+				TaskProgress(state, "PlayerLevel", state.Player.Level, null, true);
+			}
+			return errCode;
 		}
 	
 		/// <summary>
@@ -221,13 +237,14 @@ namespace GameServer
 			foreach (var p in items)
 			{
 				var info = itemParser.Get(p.Key);
-				if (info.CanOverlap)
+				var stack = player.FindItemsById(p.Key);
+				if (info.CanOverlap && stack != null)
 				{
-					var stack = player.FindItemsById(p.Key);
-					awards.Add(new AwardData() { Index = stack != null ? stack[0] : player.NewItemIndex(), Id = p.Key, Amount = p.Value });
+					awards.Add(new AwardData() { Index = stack[0], Id = p.Key, Amount = p.Value });
 					continue;
 				}
-				for (int i = 0; i < p.Value; i++)
+				// a new stack of an item that overlaps gets its params too (a self-growing one its growth)
+				for (int i = 0; i < (info.CanOverlap ? 1 : p.Value); i++)
 				{
 					var item = new ItemData() { Id = p.Key };
 					if (info.PartInfo != null)
@@ -238,7 +255,7 @@ namespace GameServer
 					{
 						item.AddParam(new ItemParamAutoIncrease() { LastUpdateTime = GameData.Now(), IncreaseSpeed = info.AutoIncreaseSpd });
 					}
-					awards.Add(new AwardData() { Index = player.NewItemIndex(), Id = p.Key, Amount = 1, ParamDict = item.ParamDict });
+					awards.Add(new AwardData() { Index = player.NewItemIndex(), Id = p.Key, Amount = info.CanOverlap ? p.Value : 1, ParamDict = item.ParamDict });
 				}
 			}
 			var msg = new PlayerAwardMsg() { DataList = awards, SourceData = new AwardSourceData() { SourceOperate = source } };

@@ -54,10 +54,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWonStageIsReplayedToItsEndAndGivesItsAwardOnBothSides()
+        public void AWonStageStartedFromTheDemonBattlefieldIsReplayedToItsEndAndGivesItsAwardOnBothSides()
         {
             int money = MeManager.MainPlayer.GetItemAmount(1);
-            StartStage(WonStage);
+            // the Stage tab's demon battlefield, its first layer's start (the second's waits for the first)
+            LoadScene();
+            Find("Stage").GetComponent<Toggle>().isOn = true;
+            Pump(() => Find("DemonBattlefieldBtn") != null);
+            Click("DemonBattlefieldBtn");
+            Pump(() => Find("StartBtn") != null);
+            Click("StartBtn");
+            Pump(() => GamePlayManager.Instance != null && GameRoot.Instance.MyGameInited);
             Assert.Equal(WonStage, MeManager.MainGame.StageId);
             var monster = MeManager.MainGame.Container.GetEntity(3).GetComponent<BattleComponent>();
             int hp = monster.Hp;
@@ -69,6 +76,8 @@ namespace Game.Tests
             int gained = MeManager.MainPlayer.GetItemAmount(1) - money;
             Assert.True(gained > 0);
             Assert.Equal("+" + gained, Find("Money").GetComponent<Text>().text);
+            // the award's item (reward rule 20002) as an icon
+            Pump(() => Find("Awards").transform.childCount > 0);
             Assert.Equal(MeManager.MainPlayer.GetItemAmount(1), ServerPlayer.GetItemAmount(1));
             Assert.Equal(1, MeManager.MainPlayer.GetStageCount(WonStage));
             Assert.Equal(1, ServerPlayer.GetStageCount(WonStage));
