@@ -26,7 +26,9 @@ namespace GameServer
 
 		/// <summary>
 		/// From home onto a world map that the player has (Player.StartTravel: the home's time
-		/// settled, travel on that map from now, jingli drained while it lasts).
+		/// settled, travel on that map from now, jingli drained while it lasts). The client does the
+		/// same on the reply; no hang-up data is pushed here, as a push goes out before the reply and
+		/// the client's StartTravel would then settle a travel of no time.
 		/// </summary>
 		int StartTravel(PlayerState state, object request, out GSerializable reply)
 		{
