@@ -13,6 +13,11 @@ namespace UnityEngine.Audio
 			myParameters[name] = value;
 			return true;
 		}
+
+		public bool GetFloat(string name, out float value)
+		{
+			return myParameters.TryGetValue(name, out value);
+		}
 	}
 
 	public class AudioMixerGroup : Object

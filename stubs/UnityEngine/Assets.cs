@@ -1,4 +1,4 @@
-// Stand-in for Unity's art assets (Sprite, Texture, Texture2D, AudioClip, Font, Material, Mesh,
+// Stand-in for Unity's art assets (Sprite, Texture, Texture2D, AudioClip, AudioMixer and its groups, Font, Material, Mesh,
 // AnimationClip): there is no art here, so each is a blank placeholder that keeps its values.
 // Resources hands out one placeholder per path (named after the path's last part) and reads
 // prefabs from view files (Views.cs).
@@ -20,6 +20,8 @@ namespace UnityEngine
 				[typeof(Sprite)] = path => Placeholder<Sprite>(path),
 				[typeof(Texture2D)] = path => Placeholder<Texture2D>(path),
 				[typeof(AudioClip)] = path => Placeholder<AudioClip>(path),
+				[typeof(Audio.AudioMixer)] = path => Placeholder<Audio.AudioMixer>(path),
+				[typeof(Audio.AudioMixerGroup)] = path => Placeholder<Audio.AudioMixerGroup>(path),
 				[typeof(Font)] = path => Placeholder<Font>(path),
 				[typeof(Material)] = path => Placeholder<Material>(path),
 				[typeof(AnimationClip)] = path => Placeholder<AnimationClip>(path),

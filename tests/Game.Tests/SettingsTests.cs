@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using Common;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 37, 38 and 39: the sound of the main screen's buttons at the volume of the settings, its
+    // texts from text.csv in the language of the settings, and the client data kept in
+    // PlayerPrefs' file.
+    public class SettingsTests : PlayerTestBase
+    {
+        readonly GameObject myRoot = new GameObject("SettingsTestsRoot");
+        readonly float mySound;
+        readonly string myLanguage;
+
+        public SettingsTests()
+        {
+            // read once the base has registered the settings' store
+            mySound = SettingManager.Instance.Sound;
+            myLanguage = SettingManager.Instance.Language;
+            myRoot.AddComponent<ResourceManager>();
+        }
+
+        public override void Dispose()
+        {
+            SettingManager.Instance.Sound = mySound;
+            SettingManager.Instance.Language = myLanguage;
+            UnityEngine.Object.DestroyImmediate(myRoot);
+            base.Dispose();
+            EngineLoop.Reset();
+        }
+
+        [Fact]
+        public void AButtonClickPlaysItsSoundAndTheMixerTakesTheStoredVolume()
+        {
+            // the sound objects of Resources/Scenes/root
+            var click = new GameObject("Click").AddComponent<AudioSource>();
+            var sound = myRoot.AddComponent<SoundManager>();
+            sound.myAudioSource = myRoot.AddComponent<AudioSource>();
+            sound.myAudioSourceClick = click;
+            var mixer = myRoot.AddComponent<MyAudioMixer>();
+            mixer.myMixer = Resources.Load<AudioMixer>("Audio/MainMixer");
+            LoadScene();
+
+            SettingManager.Instance.Sound = 0.5f;
+            Assert.True(mixer.myMixer.GetFloat("SoundVol", out var volume));
+            Assert.Equal(Mathf.Log(0.5f) * 20, volume);
+            SettingManager.Instance.Sound = 0;
+            mixer.myMixer.GetFloat("SoundVol", out volume);
+            Assert.Equal(-80f, volume);
+
+            myScene.transform.Find("Canvas/MainUI/Panels/MainPanel/TravelBtn").GetComponent<Button>().onClick.Invoke();
+            Assert.Equal("click", click.clip.name);
+            Assert.True(click.isPlaying);
+            UnityEngine.Object.DestroyImmediate(click.gameObject);
+        }
+
+        [Fact]
+        public void TheMainScreensTextsFollowTheLanguageSetting()
+        {
+            LoadScene();
+            var text = myScene.transform.Find("Canvas/MainUI/Panels/MainPanel/ExploreBtn/Text").GetComponent<Text>();
+            SettingManager.Instance.Language = "zh_CN";
+            Assert.Equal("探索", text.text);
+            SettingManager.Instance.Language = "en_US";
+            Assert.Equal("Explore", text.text);
+            Assert.Equal(new[] { "zh_CN", "en_US" }, LanguageManager.Instance.GetLanguageList());
+        }
+
+        [Fact]
+        public void APlayersStoredValueSurvivesANewLoadOfThePrefsFile()
+        {
+            var saved = PlayerPrefs.FilePath;
+            var file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
+            try
+            {
+                PlayerPrefs.FilePath = file;
+                PlayerDataManager.Instance.SetValue("BattleSpeed", 2);
+                PlayerPrefs.Save();
+                PlayerPrefs.FilePath = file;
+                Assert.Equal(2, PlayerDataManager.Instance.GetValue<int>("BattleSpeed"));
+                // kept under this player's id: another player starts from nothing
+                Assert.Equal(2, PlayerPrefs.GetInt(MeManager.MainPlayer.Id + "_BattleSpeed"));
+                Assert.False(PlayerPrefs.HasKey((MeManager.MainPlayer.Id + 1) + "_BattleSpeed"));
+            }
+            finally
+            {
+                PlayerPrefs.FilePath = saved;
+                File.Delete(file);
+            }
+        }
+    }
+}
