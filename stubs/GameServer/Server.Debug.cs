@@ -18,6 +18,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_EQUIP_LEVEL] = DebugSetEquipLevel;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL] = DebugSetSkillLevel;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_RANK] = DebugSetSkillRank;
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_START_STAGE] = DebugStartStage;
 		}
 
 		static bool IsDebugRequest(int reqType)
@@ -115,6 +116,29 @@ namespace GameServer
 				item.GetParam<ItemParamSkill>().Rank = ((IntData)request).Val;
 			}
 			PushPlayer(state);
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// Any stage of stage.csv becomes the player's game (pushed as GameStartMsg), with none of
+		/// the checks or the cost of PLAYER_START_STAGE.
+		/// </summary>
+		int DebugStartStage(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var stage = ConfigManager.Instance.GetParser<StageInfoParser>().Get(((PlayerStartStageRequest)request).StageId);
+			if (stage == null)
+			{
+				return ErrCode.PLAYER_STAGE_NOT_EXIST;
+			}
+			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
+			myGames[state.Player.Id] = battle;
+			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
+			{
+				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
+				Container = battle.Container,
+				Faction = battle.Faction,
+			});
 			return ErrCode.EC_Success;
 		}
 

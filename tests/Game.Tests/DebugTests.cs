@@ -51,6 +51,12 @@ namespace Game.Tests
             Pump(() => MeManager.MainPlayer.Level == 10);
             Assert.Equal(10, ServerPlayer.Level);
             Assert.Equal("Lv.10", GameHost.Find("PlayerInfo/Level").GetComponent<Text>().text);
+
+            // a stage that the player may not start by itself (FirstUserStart false)
+            Type("StartStage/Input", "10001");
+            Click("StartStage/StartBtn");
+            Pump(() => MeManager.MainGame != null);
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_ALLOW_USER_START, Run(cb => OperPlayerStartStage.DoOperation(10001, ec => cb(ec))));
         }
 
         [Fact]
