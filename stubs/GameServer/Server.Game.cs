@@ -121,6 +121,7 @@ namespace GameServer
 					player.DemonBattlefieldLayer = layer.Layer;
 				}
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
+				TaskProgress(state, "StageComplete", 1, stage.Id.ToString());
 			}
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });
 			return ErrCode.EC_Success;
