@@ -26,6 +26,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_EQUIP] = TakeOffEquip;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_SKILL] = EquipSkill;
 			myPlayerHandlers[ReqType.PLAYER_TAKE_OFF_SKILL] = TakeOffSkill;
+			RegisterDebugHandlers();
 			myPlayerHandlers[ReqType.PLAYER_ITEM_MERGE] = ItemMerge;
 			myPlayerHandlers[ReqType.PLAYER_ITEM_SPLIT] = ItemSplit;
 			myPlayerHandlers[ReqType.PLAYER_EQUIP_LEVEL_UP] = EquipLevelUp;
@@ -58,6 +59,10 @@ namespace GameServer
 			if (state == null || state.Handle != handle)
 			{
 				return ErrCode.PLAYER_CONNECTION_ERROR;
+			}
+			if (IsDebugRequest(reqType) && !state.Player.Gm)
+			{
+				return ErrCode.PLAYER_NOT_GM;
 			}
 			PlayerHandler handler;
 			if (!myPlayerHandlers.TryGetValue(reqType, out handler))
