@@ -13,6 +13,8 @@ namespace Game.Tests
     {
         protected readonly GameServer.Server myServer = new GameServer.Server(0);
         readonly GameObject myLoginProc = new GameObject("LoginProc");
+        // the root's sound objects (Resources/Scenes/root), which the scenes' music and the windows' sounds go through
+        readonly GameObject mySound = new GameObject("Sound");
         protected GameObject myScene;
 
         protected PlayerTestBase()
@@ -29,6 +31,10 @@ namespace Game.Tests
             ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
             MyNetwork.Instance.Start();
             myLoginProc.AddComponent<LoginProc>();
+            myLoginProc.AddComponent<BgmManager>();
+            var sound = mySound.AddComponent<SoundManager>();
+            sound.myAudioSource = mySound.GetComponent<AudioSource>();
+            sound.myAudioSourceClick = mySound.AddComponent<AudioSource>();
             int? result = null;
             LoginProc.Instance.LoginFast(GetType().Name + Guid.NewGuid().ToString("N"), ec => result = ec);
             Pump(() => result != null);
@@ -47,6 +53,7 @@ namespace Game.Tests
         {
             if (myScene != null) UnityEngine.Object.DestroyImmediate(myScene);
             UnityEngine.Object.DestroyImmediate(myLoginProc);
+            UnityEngine.Object.DestroyImmediate(mySound);
             MeManager.Instance.Logout();
             MyNetwork.Instance.OnDestroy();
             myServer.Dispose();

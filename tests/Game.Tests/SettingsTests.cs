@@ -37,11 +37,7 @@ namespace Game.Tests
         [Fact]
         public void AButtonClickPlaysItsSoundAndTheMixerTakesTheStoredVolume()
         {
-            // the sound objects of Resources/Scenes/root
-            var click = new GameObject("Click").AddComponent<AudioSource>();
-            var sound = myRoot.AddComponent<SoundManager>();
-            sound.myAudioSource = myRoot.AddComponent<AudioSource>();
-            sound.myAudioSourceClick = click;
+            // the root's mixer; its sound objects are the base's
             var mixer = myRoot.AddComponent<MyAudioMixer>();
             mixer.myMixer = Resources.Load<AudioMixer>("Audio/MainMixer");
             LoadScene();
@@ -54,9 +50,9 @@ namespace Game.Tests
             Assert.Equal(-80f, volume);
 
             myScene.transform.Find("Canvas/MainUI/Panels/MainPanel/TravelBtn").GetComponent<Button>().onClick.Invoke();
+            var click = SoundManager.Instance.myAudioSourceClick;
             Assert.Equal("click", click.clip.name);
             Assert.True(click.isPlaying);
-            UnityEngine.Object.DestroyImmediate(click.gameObject);
         }
 
         [Fact]
