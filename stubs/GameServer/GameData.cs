@@ -29,6 +29,8 @@ namespace GameServer
 				return;
 			}
 			var manager = new GameObject("ConfigManager").AddComponent<ConfigManager>();
+			// kept across the scene loads of a client in the same process, as the client's root keeps it
+			UnityEngine.Object.DontDestroyOnLoad(manager.gameObject);
 			ConfigInject.Inject();
 			manager.Initialize();
 			Config.ParserTypes.Register();

@@ -131,14 +131,8 @@ namespace GameServer
 			{
 				return ErrCode.PLAYER_STAGE_NOT_EXIST;
 			}
-			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
-			myGames[state.Player.Id] = battle;
-			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
-			{
-				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
-				Container = battle.Container,
-				Faction = battle.Faction,
-			});
+			myGames[state.Player.Id] = GameBattle.Create(state.Player, stage, ++myLastGameId);
+			PushGame(state);
 			return ErrCode.EC_Success;
 		}
 

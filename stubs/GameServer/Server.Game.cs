@@ -61,15 +61,27 @@ namespace GameServer
 			{
 				reply = RemoveItems(player, cost, SourceOperate.StageStart);
 			}
-			var battle = GameBattle.Create(player, stage, ++myLastGameId);
-			myGames[player.Id] = battle;
-			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
-			{
-				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
-				Container = battle.Container,
-				Faction = battle.Faction,
-			});
+			myGames[player.Id] = GameBattle.Create(player, stage, ++myLastGameId);
+			PushGame(state);
 			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The player's game, if there is one (GameStartMsg); a player who connects while in a game
+		/// gets it again, while the client connects, and goes back to the game.
+		/// </summary>
+		void PushGame(PlayerState state)
+		{
+			GameBattle battle;
+			if (myGames.TryGetValue(state.Player.Id, out battle))
+			{
+				state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
+				{
+					EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
+					Container = battle.Container,
+					Faction = battle.Faction,
+				});
+			}
 		}
 
 		/// <summary>

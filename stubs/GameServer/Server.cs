@@ -171,7 +171,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Links the player to this connection when the cookie is the one of its last AAA login and
-		/// pushes it (PlayerConnectMsg). A connection that held the player before is kicked out.
+		/// pushes it (PlayerConnectMsg), then its map and its game if it is in one. A connection that held the player before is kicked out.
 		/// </summary>
 		int PMConnect(Connection connection, object request, out GSerializable reply)
 		{
@@ -204,6 +204,7 @@ namespace GameServer
 				Player = state.Player,
 			});
 			PushMap(state);
+			PushGame(state);
 			return ErrCode.EC_Success;
 		}
 	}

@@ -213,7 +213,19 @@ namespace UnityEngine
 					c.Stop();
 					continue;
 				}
-				if (IsReady(c))
+				bool ready;
+				try
+				{
+					ready = IsReady(c);
+				}
+				catch (Exception e)
+				{
+					// as in Unity, a custom yield instruction that throws ends its coroutine with a log
+					Debug.LogException(e);
+					c.Stop();
+					continue;
+				}
+				if (ready)
 				{
 					MoveNext(c);
 				}

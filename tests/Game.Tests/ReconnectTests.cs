@@ -14,6 +14,8 @@ namespace Game.Tests
         {
             LoadScene();
             myProc.AddComponent<ReconnectProc>().myReconnectDuration = 0.1f;
+            // a root object, as the host keeps it across scene loads
+            Object.DontDestroyOnLoad(myProc);
             MeManager.Instance.OnLogout += OnLogout;
             EngineLoop.Step();
         }
@@ -52,6 +54,54 @@ namespace Game.Tests
                 Pump(() => myLoggedOut);
             }
             Assert.Null(MeManager.MainPlayer);
+        }
+
+        [Fact]
+        public void APlayerInAMapOrAGameReconnectsIntoItsScene()
+        {
+            var scenes = new GameObject("Scenes");
+            Object.DontDestroyOnLoad(scenes);
+            // each scene from its view, as the host builds it (map_100 from map_)
+            var built = new System.Collections.Generic.List<string>();
+            EngineLoop.SceneBuilder = name =>
+            {
+                built.Add(name);
+                Object.Instantiate(Resources.Load<GameObject>("Scenes/" + (name.StartsWith("map_") ? "map_" : name)));
+            };
+            var manager = scenes.AddComponent<MySceneManager>();
+            manager.mySplashScene = "splash";
+            scenes.AddComponent<MySceneSwitcher>();
+            try
+            {
+                Assert.Equal(ErrCode.EC_Success, Run(cb => OperPlayerExplore.DoOperation(1, cb)));
+                var mapClassId = MeManager.Instance.CurrentMap.Container.ClassId;
+                var mapScene = string.Format(MySceneManager.MAP_SCENE, mapClassId);
+                Pump(() => EngineLoop.ActiveScene == mapScene);
+                built.Clear();
+                myServer.Accounts.Get(MeManager.Instance.PlayerId).Connection.Close();
+                Pump(() => MeManager.Instance.IsConnecting);
+                Pump(() => !MeManager.Instance.IsConnecting && EngineLoop.ActiveScene == mapScene);
+                Assert.Equal(new[] { "splash", mapScene }, built);
+
+                // a game comes before the map (the game is started while the switcher is away, so that
+                // its scene is reached by the reconnect)
+                Object.DestroyImmediate(scenes.GetComponent<MySceneSwitcher>());
+                ServerPlayer.Gm = true;
+                Assert.Equal(ErrCode.EC_Success, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugStartStage, new PlayerStartStageRequest() { StageId = 10001 }, (data, ec) => cb(ec))));
+                var gameScene = MeManager.MainGame.Info.SceneName;
+                scenes.AddComponent<MySceneSwitcher>();
+                built.Clear();
+                myServer.Accounts.Get(MeManager.Instance.PlayerId).Connection.Close();
+                Pump(() => MeManager.Instance.IsConnecting);
+                Pump(() => !MeManager.Instance.IsConnecting && EngineLoop.ActiveScene == gameScene);
+                Assert.Equal(new[] { "splash", gameScene }, built);
+            }
+            finally
+            {
+                EngineLoop.SceneBuilder = null;
+                Object.DestroyImmediate(scenes);
+                EngineLoop.Reset();
+            }
         }
     }
 }
