@@ -45,6 +45,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_START_STAGE] = StartStage;
 			myPlayerHandlers[ReqType.PLAYER_GAME_START] = GameStart;
 			myPlayerHandlers[ReqType.PLAYER_LEAVE_GAME] = LeaveGame;
+			myPlayerHandlers[ReqType.PLAYER_MOP_UP_STAGE] = MopUpStage;
 		}
 
 		static bool IsPlayerRequest(int reqType)

@@ -128,7 +128,7 @@ namespace Game.Tests
             Assert.True(GamePlayManager.Instance.IsGameEnd);
             Assert.NotEmpty(MeManager.MainGame.RoundMsgList);
             Assert.Equal(1, Time.timeScale);
-            Pump(() => Find("Lose") != null);
+            Pump(() => Find("Win") != null);
         }
 
         [Fact]
