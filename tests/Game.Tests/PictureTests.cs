@@ -7,8 +7,8 @@ namespace Game.Tests
 {
     // The secret area and the picture codex with its mop-up (jobs 30, 31) from the main screen
     // against the in-process server. Secret area Jin: layer 1 stage 10101 (a new player wins it),
-    // layer 2 stage 10102 after it; picture chapter 1 (world map 1): stages 10001 and 10003, mopped
-    // up for 5 stamina (item 52, a new player holds 100) a run.
+    // layer 2 stage 10102 after it; picture chapter 1 (world map 1): stages 10001 (a new player
+    // wins it) and 10003, mopped up for 5 stamina (item 52, a new player holds 100) a run.
     public class PictureTests : PlayerTestBase
     {
         const int SecretAreaStage = 10101;
@@ -73,11 +73,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APictureStageClearedIsShownUnlockedAndItsMopUpGivesItsAwardsOnBothSides()
+        public void APictureStageWonIsUnlockedInTheCodexAndItsMopUpGivesItsAwardsOnBothSides()
         {
-            // cleared once, as its battle on the world map leaves it on both sides
-            ServerPlayer.SetStageCount(PictureStage, 1);
-            MeManager.MainPlayer.SetStageCount(PictureStage, 1);
+            // its battle, started by a GM as the world map's stage would start it
+            myServer.Accounts.GmAccounts.Add("gm-picture-test");
+            LoginProc.Instance.LoginFast("gm-picture-test", ec => { });
+            Pump(() => MeManager.MainPlayer != null && MeManager.MainPlayer.Gm && !MeManager.Instance.IsConnecting);
+            Assert.Equal(ErrCode.EC_Success, Run(done => OperPlayerDebugStartStage.DoOperation(PictureStage, ec => done(ec))));
+            Pump(() => Find("Win") != null);
+            // its completion pushed: counted on both sides and the picture unlocked
+            Assert.Equal(1, MeManager.MainPlayer.GetStageCount(PictureStage));
+            Assert.Equal(1, ServerPlayer.GetStageCount(PictureStage));
+            Assert.Equal(PictureStage, ConsoleDataManager.Instance.Get<int>(ConsoleDataManager.ConsoleDataKey.UnlockPicture));
+            ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.UnlockPicture, 0);
+            Click("LeaveBtn");
+            Pump(() => EngineLoop.ActiveScene == "Main");
+
             int stamina = MeManager.MainPlayer.GetItemAmount(52), money = MeManager.MainPlayer.GetItemAmount(1);
             Click("PictureBtn");
             Pump(() => Find("Point1") != null);
@@ -103,13 +114,7 @@ namespace Game.Tests
             Assert.Equal(3, ServerPlayer.GetStageCount(PictureStage));
         }
 
-        static int MopUp(int stageId, int count)
-        {
-            int? result = null;
-            OperPlayerMopUpStage.DoOperation(stageId, count, (ec, awards) => result = ec);
-            Pump(() => result != null);
-            return result.Value;
-        }
+        static int MopUp(int stageId, int count) => Run(done => OperPlayerMopUpStage.DoOperation(stageId, count, (ec, awards) => done(ec)));
 
         [Fact]
         public void AMopUpOfAStageNeverClearedOrBeyondTheCostTakesNothing()
