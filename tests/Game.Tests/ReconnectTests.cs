@@ -73,6 +73,9 @@ namespace Game.Tests
             scenes.AddComponent<MySceneSwitcher>();
             try
             {
+                // from the main scene, as after the login
+                UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
+                EngineLoop.Step();
                 Assert.Equal(ErrCode.EC_Success, Run(cb => OperPlayerExplore.DoOperation(1, cb)));
                 var mapClassId = MeManager.Instance.CurrentMap.Container.ClassId;
                 var mapScene = string.Format(MySceneManager.MAP_SCENE, mapClassId);
