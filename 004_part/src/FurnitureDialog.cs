@@ -86,7 +86,7 @@ public class FurnitureDialog : PlayerUIBase
         bool showLimit = flp.IsLimit(MeManager.MainPlayer, fl);
         if (showLimit)
         {
-            myFunctionLimitObj.GetComponentInChildren<Text>().text = FunctionLimitInfoParser.GetLimitText(fl);
+            myFunctionLimitObj.GetComponentInChildren<Text>(true).text = FunctionLimitInfoParser.GetLimitText(fl);
         }
         myFunctionLimitObj.SetActive(showLimit);
         // A limit hides both the upgrade and the max state; otherwise exactly one of them shows.

@@ -78,6 +78,7 @@ namespace GameServer
 			player.ActiveWorldMap(firstMap);
 			player.HangUpData.HangUpMapIndex = firstMap;
 			player.LastOnlineTime = GameData.Now();
+			player.LastHomeRandomRewardRefreshTime = GameData.Now();
 			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
 			// the first world map of map_world.csv is open to explore from the start
 			player.ActiveWorldMap(ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index);

@@ -44,6 +44,11 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_START_STAGE] = StartStage;
 			myPlayerHandlers[ReqType.PLAYER_GAME_START] = GameStart;
 			myPlayerHandlers[ReqType.PLAYER_LEAVE_GAME] = LeaveGame;
+			myPlayerHandlers[ReqType.PLAYER_REPAIR_FURNITURE] = RepairFurniture;
+			myPlayerHandlers[ReqType.PLAYER_FURNITURE_LEVEL_UP] = FurnitureLevelUp;
+			myPlayerHandlers[ReqType.PLAYER_GET_FRUIT_TREE_REWARD] = GetFruitTreeReward;
+			myPlayerHandlers[ReqType.PLAYER_GET_FIXED_REWARD] = GetFixedReward;
+			myPlayerHandlers[ReqType.PLAYER_GET_HOME_RANDOM_REWARD] = GetHomeRandomReward;
 		}
 
 		static bool IsPlayerRequest(int reqType)

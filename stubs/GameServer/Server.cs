@@ -56,6 +56,7 @@ namespace GameServer
 			thread.IsBackground = true;
 			thread.Name = "GameServer accept";
 			thread.Start();
+			StartHomeTimer();
 			Console.WriteLine("GameServer: listening on {0}:{1}", HOST, Port);
 		}
 
@@ -84,6 +85,7 @@ namespace GameServer
 		public void Dispose()
 		{
 			myListener.Stop();
+			myHomeTimer?.Dispose();
 			lock (myLock)
 			{
 				foreach (var connection in myConnections.ToArray())
