@@ -34,6 +34,9 @@ namespace GameServer
 		private Dictionary<long, PlayerState> myPlayers = new Dictionary<long, PlayerState>();
 		private Random myRandom = new Random();
 
+		// the accounts whose players are GM (Player.Gm): the server's setting, nothing else makes one
+		public HashSet<string> GmAccounts = new HashSet<string>();
+
 		/// <summary>
 		/// The account's player, built on its first login.
 		/// </summary>
@@ -52,6 +55,7 @@ namespace GameServer
 				});
 			}
 			var state = myPlayers[id];
+			state.Player.Gm = GmAccounts.Contains(account);
 			state.Cookie = myRandom.Next(1, int.MaxValue);
 			return state;
 		}
@@ -73,15 +77,13 @@ namespace GameServer
 			player.Id = id;
 			player.HangUpData.HangUpType = HangUpType.Home;
 			player.HangUpData.HangUpStartTime = GameData.Now();
-			// the first world map of map_world.csv is the player's from the start, and its hang-up map
-			var firstMap = ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index;
-			player.ActiveWorldMap(firstMap);
-			player.HangUpData.HangUpMapIndex = firstMap;
 			player.LastOnlineTime = GameData.Now();
 			player.LastHomeRandomRewardRefreshTime = GameData.Now();
 			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
-			// the first world map of map_world.csv is open to explore from the start
-			player.ActiveWorldMap(ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index);
+			// the first world map of map_world.csv is open to explore from the start, and the player hangs up on it
+			var firstMap = ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index;
+			player.ActiveWorldMap(firstMap);
+			player.HangUpData.HangUpMapIndex = firstMap;
 			// the realm's events keep the level in step, as on the client
 			player.ClientInit();
 			return player;

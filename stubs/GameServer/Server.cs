@@ -205,6 +205,7 @@ namespace GameServer
 				Handle = state.Handle,
 				Player = state.Player,
 			});
+			PushMap(state);
 			return ErrCode.EC_Success;
 		}
 	}
