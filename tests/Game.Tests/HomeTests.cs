@@ -85,6 +85,8 @@ namespace Game.Tests
             Assert.Equal(BattleFormula.GetProp(ServerPlayer.CalcProps(), PropType.HangUpJingliAddSpeed), speed);
             Assert.Equal(speed, MeManager.MainPlayer.GetItemById(54).GetParam<ItemParamAutoIncrease>().IncreaseSpeed);
             Assert.False(Home("Furniture8001/CanLevelUp").activeSelf);
+            // the prop's new value shows with the dialog's effect
+            Pump(() => dialog.myPropItem.myPropValueText.text == (int)speed + "每小时");
             // level 3 waits for the realm Lianqi2 (function_limit.csv)
             Assert.True(dialog.myFunctionLimitObj.activeSelf);
         }
