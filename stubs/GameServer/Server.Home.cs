@@ -191,6 +191,7 @@ namespace GameServer
 				}
 				var rewards = new Dictionary<int, int>();
 				DrawRewardRule(rewards, Formula.HomeRandomRewardRuleId, player.Level);
+				// one item a slot: the first that the rule drew
 				foreach (var p in rewards)
 				{
 					var msg = new PlayerHomeRandomRewardMsg() { Slot = free[RandomUtils.Range(0, free.Count)], ItemId = p.Key, Count = p.Value };
