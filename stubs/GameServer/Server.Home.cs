@@ -189,8 +189,7 @@ namespace GameServer
 						free.Add(slot);
 					}
 				}
-				var rewards = new Dictionary<int, int>();
-				DrawRewardRule(rewards, Formula.HomeRandomRewardRuleId, player.Level);
+				var rewards = RollRewardRules(new List<int>() { Formula.HomeRandomRewardRuleId }, player.Level);
 				// one item a slot: the first that the rule drew
 				foreach (var p in rewards)
 				{
