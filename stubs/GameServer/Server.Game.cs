@@ -61,15 +61,24 @@ namespace GameServer
 			{
 				reply = RemoveItems(player, cost, SourceOperate.StageStart);
 			}
-			var battle = GameBattle.Create(player, stage, ++myLastGameId);
-			myGames[player.Id] = battle;
-			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
+			StartGame(state, stage);
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The stage's game replaces any game that the player had; it is pushed (GameStartMsg).
+		/// </summary>
+		GameBattle StartGame(PlayerState state, StageInfo stage)
+		{
+			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
+			myGames[state.Player.Id] = battle;
+			Push(state, MsgType.GAME_START, new GameStartMsg()
 			{
 				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
 				Container = battle.Container,
 				Faction = battle.Faction,
 			});
-			return ErrCode.EC_Success;
+			return battle;
 		}
 
 		/// <summary>
@@ -124,6 +133,7 @@ namespace GameServer
 					player.DemonBattlefieldLayer = layer.Layer;
 				}
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
+				WorldStageGameWon(state, battle);
 			}
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });
 			return ErrCode.EC_Success;

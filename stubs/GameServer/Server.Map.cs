@@ -144,6 +144,7 @@ namespace GameServer
 						continue;
 					}
 					entity.GetComponent<WorldStageComponent>().State = stageState;
+					SetWorldStageLevel(entity, player);
 				}
 				var loEntry = lo.GetComponent<LoWorldEntryComponent>();
 				if (loEntry != null)

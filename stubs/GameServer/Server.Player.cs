@@ -45,6 +45,9 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_START_STAGE] = StartStage;
 			myPlayerHandlers[ReqType.PLAYER_GAME_START] = GameStart;
 			myPlayerHandlers[ReqType.PLAYER_LEAVE_GAME] = LeaveGame;
+			myPlayerHandlers[ReqType.PLAYER_STAGE_BATTLE] = StageBattle;
+			myPlayerHandlers[ReqType.PLAYER_STAGE_STAGE] = StageStage;
+			myPlayerHandlers[ReqType.PLAYER_STAGE_TOUCH] = StageTouch;
 		}
 
 		static bool IsPlayerRequest(int reqType)

@@ -98,8 +98,8 @@ namespace Game.Tests
             Assert.Equal(ServerMap.Container.Id, map.Container.Id);
             Assert.Same(map.Container, MapRoot.Instance.myContainer.Container);
             Assert.Equal(1, MapRoot.Instance.myMap.GetComponent<MyWorld>().Component.WorldMapIndex);
-            // the root, the entry and five stages, each with its prefab
-            Assert.Equal(7, MapRoot.Instance.myContainer.myEntityDict.Count);
+            // the root, the entry, five stages and the adventure, each with its prefab
+            Assert.Equal(8, MapRoot.Instance.myContainer.myEntityDict.Count);
             Assert.True(MapRoot.Instance.myContainer.GetEntity(2).GetComponent<MyWorldEntry>().Component.Active);
             Assert.Equal(new Pos2d(3, 2), MapRoot.Instance.myContainer.GetEntity(3).myGridTransform.Grid);
             Assert.True(MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>() != null);

@@ -7,6 +7,10 @@ namespace Common
     [Serializable]
     public class StageBehBattleInfo : StageBehInfo
     {
+        /// <summary>
+        /// 战斗使用的关卡表关卡（怪物和游戏）
+        /// </summary>
+        public int StageId;
     }
 
     [Serializable]

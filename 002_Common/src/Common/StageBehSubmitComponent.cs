@@ -7,6 +7,10 @@ namespace Common
     [Serializable]
     public class StageBehSubmitInfo : StageBehInfo
     {
+        /// <summary>
+        /// 要提交的道具：道具id对数量
+        /// </summary>
+        public Dictionary<int, int> Items = new Dictionary<int, int>();
     }
 
     [Serializable]
@@ -26,7 +30,7 @@ namespace Common
     /// 行为-提交
     /// </summary>
     [MessagePackObject()]
-    public class StageBehSubmitComponent : EcComponent<StageBehSubmitComponentInfo>
+    public class StageBehSubmitComponent : EcComponent<StageBehSubmitComponentInfo>, IStageBehStage
     {
         public override ushort GetOpCode()
         {

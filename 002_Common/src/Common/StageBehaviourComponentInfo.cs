@@ -30,7 +30,7 @@ namespace Common
     }
 
     /// <summary>
-    /// 以关卡方式进入战斗的行为（关卡、关卡-地图、关卡-地图固定位置）
+    /// 由PLAYER_STAGE_STAGE执行的行为：以关卡方式进入战斗（关卡、关卡-地图、关卡-地图固定位置）和提交道具
     /// </summary>
     public interface IStageBehStage
     {
