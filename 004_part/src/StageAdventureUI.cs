@@ -65,7 +65,8 @@ public class StageAdventureUI : StageUI
         {
             // Copies the loop variable so each listener captures its own index.
             int index = i;
-            // Listeners are added on every Init call and never removed here.
+            // A reopened dialog is inited again: the button's previous listener goes first.
+            myBtns[i].onClick.RemoveAllListeners();
             myBtns[i].onClick.AddListener(() => OnBtnClick(stage, index));
             myBtns[i].gameObject.SetActive(true);
             var btnTextKey = string.Format(myBtnTextFormat, stage.myEntity.ClassId, stage.Component.State, i);

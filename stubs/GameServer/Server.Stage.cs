@@ -285,14 +285,15 @@ namespace GameServer
 					destroy = true;
 				}
 			}
+			// the exploration's result counts them by item index
 			if (awards.Count > 0)
 			{
 				var msg = GiveItems(player, awards, SourceOperate.WorldStageAward);
 				msg.SourceData = new AsMapEntity() { SourceOperate = SourceOperate.WorldStageAward, MapId = map.Container.Id, Pos = entity.GridTransform.Pos };
-				foreach (var p in awards)
+				foreach (var data in msg.DataList)
 				{
-					map.AwardDict.TryGetValue(p.Key, out var had);
-					map.AwardDict[p.Key] = had + p.Value;
+					map.AwardDict.TryGetValue(data.Index, out var had);
+					map.AwardDict[data.Index] = had + data.Amount;
 				}
 				Push(state, MsgType.PLAYER_AWARD, msg);
 			}

@@ -79,6 +79,13 @@ namespace Game.Tests
             return WindowManager.Instance.GetComponentInChildren<T>();
         }
 
+        /// <summary>The texts of the message dialogs shown, once there are that many.</summary>
+        static IEnumerable<string> Messages(int count)
+        {
+            Pump(() => WindowManager.Instance.GetComponentsInChildren<MessageDialog>().Length == count);
+            return WindowManager.Instance.GetComponentsInChildren<MessageDialog>().Select(m => m.GetComponentInChildren<Text>().text);
+        }
+
         [Fact]
         public void TheChestTappedOnTheMapOpensItsTouchDialogWhoseButtonGivesItsAwardAndRemovesIt()
         {
@@ -95,10 +102,16 @@ namespace Game.Tests
             Assert.Equal(-1, MeManager.MainPlayer.GetWorldMapData(1).EntityStateDict[Chest]);
             // one item of reward rule 20002, on both sides, counted to the exploration's result
             var award = ServerMap.AwardDict.Single();
-            Assert.True(award.Value > 0);
-            Assert.Equal(ServerPlayer.GetItemAmount(award.Key), MeManager.MainPlayer.GetItemAmount(award.Key));
+            int id = ServerPlayer.GetItem(award.Key).Id;
+            Assert.True(award.Value > 0 && ServerPlayer.GetItemAmount(id) >= award.Value);
+            Assert.Equal(ServerPlayer.GetItemAmount(id), MeManager.MainPlayer.GetItemAmount(id));
             // done: the chest is gone
             Assert.Equal(ErrCode.WORLD_STAGE_NOT_EXIST, Rpc(PacketId_Player.StageTouch, new PlayerStageTouchRequest { MapId = ServerMap.Container.Id, EntityId = Chest }));
+            // the exploration's result lists it
+            var map = MeManager.Instance.CurrentMap;
+            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.ExploreEnd, new LongData { Val = map.Container.Id }));
+            Pump(() => map.WorldExploreEndMsg != null);
+            Assert.Equal(award.Value, map.WorldExploreEndMsg.AwardDict[award.Key]);
         }
 
         [Fact]
@@ -145,30 +158,34 @@ namespace Game.Tests
             var ui = Dialog<StageAdventureUI>();
             Assert.Equal(LanguageManager.Instance.GetText("world_adventure_20006_1"), ui.myDesc.text);
             Assert.Equal(1, ServerMap.Container.GetEntity(Traveller).GetComponent<WorldStageComponent>().State);
-            // escorting him needs level 3: refused, told in a message
+            // escorting him needs level 3: refused, told in a message, the dialog closed
             ui.myBtns[0].onClick.Invoke();
-            var message = Dialog<MessageDialog>();
-            Assert.Contains(LanguageManager.Instance.GetErrText(ErrCode.PLAYER_LEVEL_NOT_ENOUGH), message.GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Contains(LanguageManager.Instance.GetErrText(ErrCode.PLAYER_LEVEL_NOT_ENOUGH), Messages(1));
 
-            // the food to give him: none left (on both sides), then one
+            // the food to give him: none left (on both sides), then one; each time the dialog reopened
             foreach (var index in ServerPlayer.FindItemsById(Const.FoodId).ToList())
             {
                 int count = ServerPlayer.GetItem(index).Count;
                 ServerPlayer.RemoveItemByIndex(index, count, null);
                 MeManager.MainPlayer.RemoveItemByIndex(index, count, null);
             }
-            var give = new PlayerStageStageRequest { MapId = mapId, EntityId = Traveller, Index = 1 };
-            Assert.Equal(ErrCode.WORLD_STAGE_SUBMIT_NOT_MATCH, Rpc(PacketId_Player.StageStage, give));
+            Tap(0, 4);
+            Dialog<StageAdventureUI>().myBtns[1].onClick.Invoke();
+            Assert.Contains(LanguageManager.Instance.GetErrText(ErrCode.WORLD_STAGE_SUBMIT_NOT_MATCH), Messages(2));
             var food = GameServer.Server.GiveItems(ServerPlayer, new Dictionary<int, int> { { Const.FoodId, 1 } }, SourceOperate.GmGive);
             MeManager.MainPlayer.Award(food.DataList, food.SourceData);
-            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.StageStage, give));
+            Tap(0, 4);
+            Dialog<StageAdventureUI>().myBtns[1].onClick.Invoke();
             var traveller = MapRoot.Instance.myContainer.GetEntity(Traveller).GetComponent<MyWorldStage>();
-            Pump(() => traveller.Component.State == 2);
+            Pump(() => traveller.Component.State == 2 && WindowManager.Instance.GetComponentInChildren<StageAdventureUI>() == null);
             Assert.Equal(0, ServerPlayer.GetItemAmount(Const.FoodId));
             Assert.Equal(0, MeManager.MainPlayer.GetItemAmount(Const.FoodId));
             Assert.Single(ServerMap.AwardDict);
+            // one request a click, though the dialog was inited three times: no message of a second
+            EngineLoop.Step();
+            Assert.Equal(2, Messages(2).Count());
             // done: no choice is left
-            Assert.Equal(ErrCode.WORLD_STAGE_BEHAVIOUR_NOT_EXIST, Rpc(PacketId_Player.StageStage, give));
+            Assert.Equal(ErrCode.WORLD_STAGE_BEHAVIOUR_NOT_EXIST, Rpc(PacketId_Player.StageStage, new PlayerStageStageRequest { MapId = mapId, EntityId = Traveller, Index = 1 }));
         }
     }
 }
