@@ -66,19 +66,32 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The stage's game replaces any game that the player had; it is pushed (GameStartMsg).
+		/// The stage's game replaces any game that the player had; it is pushed (PushGame).
 		/// </summary>
 		GameBattle StartGame(PlayerState state, StageInfo stage)
 		{
 			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
 			myGames[state.Player.Id] = battle;
-			Push(state, MsgType.GAME_START, new GameStartMsg()
-			{
-				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
-				Container = battle.Container,
-				Faction = battle.Faction,
-			});
+			PushGame(state);
 			return battle;
+		}
+
+		/// <summary>
+		/// The player's game, if there is one (GameStartMsg); a player who connects while in a game
+		/// gets it again, while the client connects, and goes back to the game.
+		/// </summary>
+		void PushGame(PlayerState state)
+		{
+			GameBattle battle;
+			if (myGames.TryGetValue(state.Player.Id, out battle))
+			{
+				state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
+				{
+					EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
+					Container = battle.Container,
+					Faction = battle.Faction,
+				});
+			}
 		}
 
 		/// <summary>
@@ -133,6 +146,7 @@ namespace GameServer
 					player.DemonBattlefieldLayer = layer.Layer;
 				}
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
+				TaskProgress(state, "StageComplete", 1, stage.Id.ToString());
 				WorldStageGameWon(state, battle);
 			}
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });

@@ -48,6 +48,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_STAGE_BATTLE] = StageBattle;
 			myPlayerHandlers[ReqType.PLAYER_STAGE_STAGE] = StageStage;
 			myPlayerHandlers[ReqType.PLAYER_STAGE_TOUCH] = StageTouch;
+			myPlayerHandlers[ReqType.PLAYER_MOP_UP_STAGE] = MopUpStage;
 		}
 
 		static bool IsPlayerRequest(int reqType)
