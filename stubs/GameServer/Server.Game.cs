@@ -147,8 +147,8 @@ namespace GameServer
 				}
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
 				TaskProgress(state, "StageComplete", 1, stage.Id.ToString());
-				WorldStageGameWon(state, battle);
 			}
+			WorldStageGameEnd(state, battle);
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });
 			return ErrCode.EC_Success;
 		}

@@ -147,10 +147,10 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A won game that a world stage started brings that stage's results into the map, if the
-		/// player is still exploring it and the stage is still there.
+		/// A game that a world stage started has ended: won, it brings that stage's results into the
+		/// map, if the player is still exploring it and the stage is still there; lost, nothing follows.
 		/// </summary>
-		void WorldStageGameWon(PlayerState state, GameBattle battle)
+		void WorldStageGameEnd(PlayerState state, GameBattle battle)
 		{
 			WorldStageGame game;
 			if (!myWorldStageGames.TryGetValue(battle.Container.Id, out game))
@@ -158,6 +158,10 @@ namespace GameServer
 				return;
 			}
 			myWorldStageGames.Remove(battle.Container.Id);
+			if (!battle.Win)
+			{
+				return;
+			}
 			WorldMapState map;
 			EcEntity character;
 			if (FindMap(state, game.MapId, out map, out character) != ErrCode.EC_Success || character == null)
