@@ -61,9 +61,19 @@ namespace GameServer
 			{
 				reply = RemoveItems(player, cost, SourceOperate.StageStart);
 			}
-			myGames[player.Id] = GameBattle.Create(player, stage, ++myLastGameId);
-			PushGame(state);
+			StartGame(state, stage);
 			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The stage's game replaces any game that the player had; it is pushed (PushGame).
+		/// </summary>
+		GameBattle StartGame(PlayerState state, StageInfo stage)
+		{
+			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
+			myGames[state.Player.Id] = battle;
+			PushGame(state);
+			return battle;
 		}
 
 		/// <summary>
@@ -138,6 +148,7 @@ namespace GameServer
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
 				TaskProgress(state, "StageComplete", 1, stage.Id.ToString());
 			}
+			WorldStageGameEnd(state, battle);
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });
 			return ErrCode.EC_Success;
 		}
