@@ -116,7 +116,8 @@ namespace Game.Tests
             var character = MapRoot.Instance.myMeCharacter;
             Assert.Equal(new Pos2d(1, 2), character.myGridTransform.Grid);
             Assert.Equal(100, character.Component.ActionPower);
-            Assert.Equal(food - Const.ExploreFoodCost, MeManager.MainPlayer.GetItemAmount(Const.FoodId));
+            // (the character is pushed before the reply that takes the food)
+            Pump(() => MeManager.MainPlayer.GetItemAmount(Const.FoodId) == food - Const.ExploreFoodCost);
             Assert.Equal(food - Const.ExploreFoodCost, ServerPlayer.GetItemAmount(Const.FoodId));
             Assert.Equal("100/100", MapRoot.Instance.GetComponentInChildren<MeActionPowerUI>().myCountText.text);
             // what the character sees counts to the world map's progress

@@ -111,7 +111,8 @@ namespace Game.Tests
             Click("PlayerBagPanel/SkillMergeBtn");
             Assert.Equal("30/30", TextOf("SkillMergeConfirmDialog/Piece/Count"));
             Click("SkillMergeConfirmDialog/MergeBtn");
-            Pump(() => MeManager.MainPlayer.HasItem(3003));
+            // (the skill is pushed before the reply that takes the pages)
+            Pump(() => MeManager.MainPlayer.HasItem(3003) && MeManager.MainPlayer.GetItemAmount(5003) == 0);
 
             foreach (var player in new[] { MeManager.MainPlayer, ServerPlayer })
             {
