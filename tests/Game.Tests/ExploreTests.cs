@@ -19,17 +19,6 @@ namespace Game.Tests
         public ExploreTests()
         {
             myRoot.AddComponent<ResourceManager>();
-            myRoot.AddComponent<GlobalColors>();
-            var windows = new GameObject("Windows", typeof(RectTransform));
-            windows.SetActive(false);
-            windows.transform.SetParent(myRoot.transform);
-            var manager = windows.AddComponent<WindowManager>();
-            manager.myLayerNormal = windows.transform;
-            manager.myLayerTop = windows.transform;
-            manager.myMaskList = new List<WindowMask>();
-            manager.myPreloadWindowList = new List<string>();
-            windows.SetActive(true);
-            EngineLoop.Step();
         }
 
         public override void Dispose()
@@ -50,15 +39,18 @@ namespace Game.Tests
 
         GameServer.WorldMapState ServerMap => myServer.Maps[MeManager.Instance.PlayerId];
 
-        /// <summary>The start button of ExploreStartPanel, then the map scene as MySceneSwitcher loads it.</summary>
+        /// <summary>The main screen's explore button, the start button of ExploreStartPanel, then the map scene as MySceneSwitcher loads it.</summary>
         void StartExploration()
         {
-            var panel = WindowManager.Instance.Popup(WindowName.EXPLORE_START_PANEL).GetComponent<ExploreStartPanel>();
+            var main = LoadScene("Main");
+            main.GetComponentInChildren<ExploreButton>().GetComponent<Button>().onClick.Invoke();
             EngineLoop.Step();
+            var panel = main.GetComponentInChildren<ExploreStartPanel>();
             Assert.Equal(1, panel.myMapSelectPanel.SelectedMapIndex);
+            Assert.Equal("1", panel.GetComponentInChildren<ExploreCostUI>().myCount.text);
             panel.myStartBtn.onClick.Invoke();
             Pump(() => MeManager.Instance.CurrentMap != null);
-            WindowManager.Instance.CloseAll();
+            UnityEngine.Object.DestroyImmediate(main);
             LoadScene("map_");
         }
 
