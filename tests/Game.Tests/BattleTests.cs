@@ -11,18 +11,13 @@ namespace Game.Tests
     {
         const int WonStage = 10201;
         const int LostStage = 10202;
+        const int SecretAreaStage = 10101;
         readonly GameObject myRoot = new GameObject("Root");
-        readonly (ResourceUtils.LoadTextDel, ResourceUtils.LoadLinesDel, ResourceUtils.GetFileStreamDel) myLoaders;
 
         public BattleTests()
         {
             if (ComponentTypeManager.Instance.GetComponentType("GameComponent") == null) ComponentTypeManager.Instance.Init();
             if (MyComponentTypeManager.Instance.TypeDict.Count == 0) MyComponentTypeManager.Instance.Init();
-            // the texts as ConsoleInitProc loads them
-            myLoaders = (ResourceUtils.OnLoadText, ResourceUtils.OnLoadLines, ResourceUtils.OnGetFileStream);
-            ClientResouceRegister.Register();
-            LanguageManager.Instance.Init();
-            SettingManagerRegister.Register();
             // the server's config stays across scene loads, as the host's root objects do
             UnityEngine.Object.DontDestroyOnLoad(Config.ConfigManager.Instance.gameObject);
             // the root objects that scene routing and the entities' views need, as Resources/Scenes/root holds them
@@ -40,7 +35,6 @@ namespace Game.Tests
             EngineLoop.Reset();
             EngineLoop.SceneBuilder = null;
             Time.timeScale = 1;
-            (ResourceUtils.OnLoadText, ResourceUtils.OnLoadLines, ResourceUtils.OnGetFileStream) = myLoaders;
         }
 
         static GameObject Find(string name)
@@ -60,10 +54,17 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWonStageIsReplayedToItsEndAndGivesItsAwardOnBothSides()
+        public void AWonStageStartedFromTheDemonBattlefieldIsReplayedToItsEndAndGivesItsAwardOnBothSides()
         {
             int money = MeManager.MainPlayer.GetItemAmount(1);
-            StartStage(WonStage);
+            // the Stage tab's demon battlefield, its first layer's start (the second's waits for the first)
+            LoadScene();
+            Find("Stage").GetComponent<Toggle>().isOn = true;
+            Pump(() => Find("DemonBattlefieldBtn") != null);
+            Click("DemonBattlefieldBtn");
+            Pump(() => Find("StartBtn") != null);
+            Click("StartBtn");
+            Pump(() => GamePlayManager.Instance != null && GameRoot.Instance.MyGameInited);
             Assert.Equal(WonStage, MeManager.MainGame.StageId);
             var monster = MeManager.MainGame.Container.GetEntity(3).GetComponent<BattleComponent>();
             int hp = monster.Hp;
@@ -75,9 +76,106 @@ namespace Game.Tests
             int gained = MeManager.MainPlayer.GetItemAmount(1) - money;
             Assert.True(gained > 0);
             Assert.Equal("+" + gained, Find("Money").GetComponent<Text>().text);
+            // the award's item (reward rule 20002) as an icon
+            Pump(() => Find("Awards").transform.childCount > 0);
             Assert.Equal(MeManager.MainPlayer.GetItemAmount(1), ServerPlayer.GetItemAmount(1));
             Assert.Equal(1, MeManager.MainPlayer.GetStageCount(WonStage));
             Assert.Equal(1, ServerPlayer.GetStageCount(WonStage));
+        }
+
+        static void Click(string name) => Find(name).GetComponent<Button>().onClick.Invoke();
+
+        [Fact]
+        public void TheNextStageButtonStartsTheNextStageWhichIsLostAndLeaveReturnsToTheMainScene()
+        {
+            StartStage(WonStage);
+            Pump(() => Find("Win") != null);
+            long wonGame = MeManager.MainGame.Container.Id;
+
+            Click("NextStageBtn");
+            Pump(() => MeManager.MainGame != null && MeManager.MainGame.Container.Id != wonGame && GamePlayManager.Instance != null && GameRoot.Instance.MyGameInited);
+            Assert.Equal(LostStage, MeManager.MainGame.StageId);
+            Pump(() => Find("Lose") != null);
+            Assert.False(MeManager.Instance.GameResult.Win);
+            Assert.Null(Find("Win"));
+            Assert.Equal(0, ServerPlayer.GetStageCount(LostStage));
+
+            Click("LeaveBtn");
+            Pump(() => EngineLoop.ActiveScene == "Main");
+            Assert.Null(MeManager.MainGame);
+        }
+
+        [Fact]
+        public void TheSpeedIsKeptAndFastForwardEndsTheReplayWhereTheStageAllowsIt()
+        {
+            StartStage(WonStage);
+            // not on a first run of a stage that does not allow it
+            Assert.Null(Find("Fastforward"));
+            Assert.Equal("1", Find("Speed").GetComponentInChildren<Text>().text);
+            Click("Speed");
+            Assert.Equal(2, Time.timeScale);
+            Assert.Equal("2", Find("Speed").GetComponentInChildren<Text>().text);
+            Assert.Equal(1, PlayerDataManager.Instance.GetValue<int>("BattleSpeed"));
+
+            GameRoot.Instance.LeaveGame();
+            Pump(() => EngineLoop.ActiveScene == "Main");
+            var before = MeManager.Instance.GameResult;
+            StartStage(SecretAreaStage);
+            Assert.Equal(2, Time.timeScale);
+            // all rounds are in once the result is
+            Pump(() => MeManager.Instance.GameResult != before);
+            Click("Fastforward");
+            Assert.True(GamePlayManager.Instance.IsGameEnd);
+            Assert.NotEmpty(MeManager.MainGame.RoundMsgList);
+            Assert.Equal(1, Time.timeScale);
+            Pump(() => Find("Lose") != null);
+        }
+
+        [Fact]
+        public void AStageWhoseConditionFailsStartsNoGame()
+        {
+            // its previous stage is not done; a main stage is not started by the player
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_AVAILABLE, Run(done => OperPlayerStartStage.DoOperation(LostStage, ec => done(ec))));
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_ALLOW_USER_START, Run(done => OperPlayerStartStage.DoOperation(10001, ec => done(ec))));
+            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_EXIST, Run(done => OperPlayerStartStage.DoOperation(99999, ec => done(ec))));
+            Assert.Null(MeManager.MainGame);
+        }
+
+        [Fact]
+        public void ABattleThatReachesTheRoundLimitEndsWithNoWinner()
+        {
+            var stage = Config.ConfigManager.Instance.GetParser<StageInfoParser>().Get(WonStage);
+            var battle = GameServer.GameBattle.Create(ServerPlayer, stage, 1);
+            var rounds = battle.Run(4);
+            Assert.Equal(5, rounds.Count);
+            Assert.Equal(4, battle.Root.GetComponent<RoundDriverComponent>().Round);
+            Assert.Equal(0, battle.Root.GetComponent<GameEndComponent>().WinFaction);
+            Assert.False(battle.Win);
+        }
+
+        static MyPlayableAnim Playing(string clip, GameObject source)
+        {
+            foreach (var playable in UnityEngine.Object.FindObjectsOfType<MyPlayableAnim>())
+            {
+                if (playable.myClip.name == clip && playable.mySource == source && playable.myStatus != MyPlayable.PlayableStatus.Stop) return playable;
+            }
+            return null;
+        }
+
+        [Fact]
+        public void ASkillPlaysItsCastersAttackClipAndItsDamageTheTargetsHurtClip()
+        {
+            StartStage(WonStage);
+            Pump(() => GameRoot.Instance.myMeCharacter != null);
+            var player = GameRoot.Instance.myMeCharacter.gameObject;
+            var monster = GameRoot.Instance.myContainer.GetEntity(3).gameObject;
+            MyPlayableAnim attack = null, hurt = null;
+            Pump(() => (attack = Playing("attack", player)) != null);
+            Assert.Same(player.GetComponent<AnimationController>(), attack.myApplyComponent);
+            Pump(() => (hurt = Playing("hurt", monster)) != null);
+            Assert.Same(monster.GetComponent<AnimationController>(), hurt.myApplyComponent);
+            // each ends after its duration
+            Pump(() => attack == null && hurt == null);
         }
     }
 }
