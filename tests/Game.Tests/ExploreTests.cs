@@ -74,8 +74,13 @@ namespace Game.Tests
         void CreateCharacter()
         {
             var ui = MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>();
+            bool done = false;
+            Action success = () => done = true;
+            OperPlayerExploreCreateCharacter.OnSuccess += success;
             ui.myCreateCharacterBtn.onClick.Invoke();
-            Pump(() => MapRoot.Instance.myMeCharacter != null);
+            // the reply (the food taken) comes after the character's pushes
+            Pump(() => done && MapRoot.Instance.myMeCharacter != null);
+            OperPlayerExploreCreateCharacter.OnSuccess -= success;
             // the character's UI starts with the next frame
             EngineLoop.Step();
         }
