@@ -61,15 +61,27 @@ namespace GameServer
 			{
 				reply = RemoveItems(player, cost, SourceOperate.StageStart);
 			}
-			var battle = GameBattle.Create(player, stage, ++myLastGameId);
-			myGames[player.Id] = battle;
-			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
-			{
-				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
-				Container = battle.Container,
-				Faction = battle.Faction,
-			});
+			myGames[player.Id] = GameBattle.Create(player, stage, ++myLastGameId);
+			PushGame(state);
 			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The player's game, if there is one (GameStartMsg); a player who connects while in a game
+		/// gets it again, while the client connects, and goes back to the game.
+		/// </summary>
+		void PushGame(PlayerState state)
+		{
+			GameBattle battle;
+			if (myGames.TryGetValue(state.Player.Id, out battle))
+			{
+				state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
+				{
+					EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
+					Container = battle.Container,
+					Faction = battle.Faction,
+				});
+			}
 		}
 
 		/// <summary>
@@ -124,6 +136,7 @@ namespace GameServer
 					player.DemonBattlefieldLayer = layer.Layer;
 				}
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
+				TaskProgress(state, "StageComplete", 1, stage.Id.ToString());
 			}
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });
 			return ErrCode.EC_Success;
