@@ -78,6 +78,7 @@ namespace GameServer
 			player.HangUpData.HangUpType = HangUpType.Home;
 			player.HangUpData.HangUpStartTime = GameData.Now();
 			player.LastOnlineTime = GameData.Now();
+			player.LastHomeRandomRewardRefreshTime = GameData.Now();
 			Server.GiveItems(player, ConfigManager.Instance.GetParser<RewardConfigInfoParser>().Get(NEW_PLAYER_REWARD).Reward, SourceOperate.PlayerInit);
 			// the first world map of map_world.csv is open to explore from the start, and the player hangs up on it
 			var firstMap = ConfigManager.Instance.GetParser<WorldMapInfoParser>().SortedInfo[0].Index;
