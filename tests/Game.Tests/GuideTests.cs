@@ -1,13 +1,12 @@
-using System.Linq;
 using Common;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
 {
-    // Job 34: the guides of the main screen (Resources/Scenes/Main, Canvas/Guide): the fast hang-up
-    // guide (dialog 2) then the explore guide (dialog 3), each while the player's state needs it.
+    // Job 34: the guides of the main screen (Resources/Scenes/Main, Canvas/Guide): the home's repair
+    // guide (dialog 1), the fast hang-up guide (dialog 2), the explore guide (dialog 3), each while
+    // the player's state needs it.
     public class GuideTests : PlayerTestBase
     {
         readonly GameObject myRoot = new GameObject("GuideTestsRoot");
@@ -38,27 +37,29 @@ namespace Game.Tests
             Assert.Equal(ErrCode.EC_Success, Run(cb => OperPlayerChangeName.DoOperation("Guided", cb)));
             LoadScene();
             var talk = Talk();
-            Assert.Equal(LanguageManager.Instance.GetText("dialog_2_1"), talk.myText.text);
+            Assert.Equal(LanguageManager.Instance.GetText("dialog_1_1"), talk.myText.text);
             talk.myNextBtn.onClick.Invoke();
-            Assert.Equal(LanguageManager.Instance.GetText("dialog_2_2"), Talk().myText.text);
+            Assert.Equal(LanguageManager.Instance.GetText("dialog_1_2"), Talk().myText.text);
             talk.myNextBtn.onClick.Invoke();
-            // the mask points at the fast hang-up button, then at its window
+            // the mask points at each fixed reward of the home, then at each furniture, until it is
+            // taken or repaired (three timber each)
             Pump(() => GuideMask.Instance.gameObject.activeSelf);
-            myScene.transform.Find("Canvas/MainUI/Panels/MainPanel/FastHangUpBtn").GetComponent<Button>().onClick.Invoke();
-            EngineLoop.Step();
-            WindowManager.Instance.GetTopWindow().GetComponent<FastHangUpPanel>().myBtn.onClick.Invoke();
-            Pump(() => WindowManager.Instance.GetTopWindow()?.GetComponent<HangUpRewardPanel>() != null);
-            var reward = WindowManager.Instance.GetTopWindow().GetComponent<HangUpRewardPanel>();
-            Pump(() => reward.myAwardSlot.Cast<Transform>().Any(t => t.gameObject.activeSelf));
-            reward.myGetRewardBtn.onClick.Invoke();
-            // done: the next guide (explore) talks
-            Assert.Equal(LanguageManager.Instance.GetText("dialog_3_1"), Talk().myText.text);
-            Assert.Equal(1, ServerPlayer.FastHangUpData.FastHangUpCount);
+            foreach (var id in new[] { 1, 2, 3 })
+            {
+                Assert.Equal(ErrCode.EC_Success, Run(done => OperPlayerGetFixedReward.DoOperation(id, done)));
+            }
+            foreach (var id in new[] { 8001, 8003, 8002 })
+            {
+                Assert.Equal(ErrCode.EC_Success, Run(done => OperPlayerRepairFurniture.DoOperation(id, done)));
+            }
+            // done: the next guide (fast hang-up) talks
+            Assert.Equal(LanguageManager.Instance.GetText("dialog_2_1"), Talk().myText.text);
+            Assert.False(GuideMask.Instance.gameObject.activeSelf);
 
             // a new start of the main screen skips the guide that is done
             Object.DestroyImmediate(myScene);
             LoadScene();
-            Assert.Equal(LanguageManager.Instance.GetText("dialog_3_1"), Talk().myText.text);
+            Assert.Equal(LanguageManager.Instance.GetText("dialog_2_1"), Talk().myText.text);
         }
     }
 }
