@@ -33,8 +33,8 @@ namespace GameServer
 
 		/// <summary>
 		/// The stage's game (its GameId names the container): the root entity, the player's
-		/// character with the player's battle props, level and equipped skills (then the skills of
-		/// its config) at the player side's first entry, the stage's monsters at the stage's level
+		/// character with the player's battle props, level, worn equipment and equipped skills
+		/// (then the skills of its config) at the player side's first entry, the stage's monsters at the stage's level
 		/// plus their own, each with the skills of its config; started, with each character in the
 		/// round driver at its round interval.
 		/// </summary>
@@ -50,6 +50,12 @@ namespace GameServer
 			me.GetComponent<CharacterComponent>().Init(player.Id, player.Name, player.Profession, player.Icon, player.Jingjie);
 			me.GetComponent<LevelComponent>().Init(player.Level);
 			me.GetComponent<PropComponent>().Init(player.CalcBattleProps(), ElementType.None);
+			var equips = new Dictionary<EquipPos, ItemData>();
+			foreach (var pair in player.Equips)
+			{
+				equips[pair.Key] = player.GetItem(pair.Value);
+			}
+			me.GetComponent<EquipAgentComponent>().Init(equips);
 			var entry = stage.FactionInfoList != null && stage.FactionInfoList.Count > 0 ? stage.FactionInfoList[0] : null;
 			if (entry != null)
 			{
@@ -110,7 +116,7 @@ namespace GameServer
 		/// <summary>
 		/// A new entity of the config, with the container's next id, not yet in the container.
 		/// </summary>
-		EcEntity Create(int classId)
+		public EcEntity Create(int classId)
 		{
 			var entity = EntityManager.Instance.InstantiateEntity(classId);
 			entity.Id = ++myNextId;
@@ -150,6 +156,26 @@ namespace GameServer
 				rounds.Add(new GameRoundMsg() { StepList = mySteps });
 			}
 			return rounds;
+		}
+
+		/// <summary>
+		/// One round made of what the action does outside the turns (a GM's move or cast in a debug
+		/// game): its steps, each applied here as it is recorded.
+		/// </summary>
+		public GameRoundMsg Round(System.Action action)
+		{
+			mySteps = new List<GameStepMsg>();
+			myTime = 0;
+			action();
+			return new GameRoundMsg() { StepList = mySteps };
+		}
+
+		/// <summary>
+		/// The time of the next steps, in seconds after the round's start.
+		/// </summary>
+		public void Wait(float time)
+		{
+			myTime = time;
 		}
 
 		void Turn(RoundDriverComponent driver)
@@ -195,7 +221,7 @@ namespace GameServer
 		/// applies itself: DamageComponent.Run), a dead target leaving the round driver (and the
 		/// game if its config says so); at the skill's duration the three entities go.
 		/// </summary>
-		void Cast(EcEntity actor, int skillIndex, EcEntity target)
+		public void Cast(EcEntity actor, int skillIndex, EcEntity target)
 		{
 			var skillData = actor.GetComponent<SkillAgentComponent>().GetSkillData(skillIndex);
 			var source = new SourceInfo(actor.GetComponent<BattleComponent>(), skillData.Param);
@@ -286,19 +312,19 @@ namespace GameServer
 			mySteps.Add(new GameStepMsg() { Time = myTime, MsgType = msgType, Data = SerializeUtils.SerializeSafe(msg) });
 		}
 
-		void Modify(EcModifaction modifaction)
+		public void Modify(EcModifaction modifaction)
 		{
 			Step(MsgType.GAME_MODIFACTION_RUN, modifaction);
 			Container.RunModifaction(modifaction);
 		}
 
-		void AddEntity(EcEntity entity)
+		public void AddEntity(EcEntity entity)
 		{
 			Step(MsgType.GAME_ENTITY_ADD, new GameEntityAddMsg() { Entity = entity });
 			Container.AddEntity(entity);
 		}
 
-		void RemoveEntity(int id)
+		public void RemoveEntity(int id)
 		{
 			Step(MsgType.GAME_ENTITY_REMOVE, new GameEntityRemoveMsg() { EntityId = id });
 			Container.RemoveEntityImmediate(id);

@@ -19,6 +19,10 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL] = DebugSetSkillLevel;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_RANK] = DebugSetSkillRank;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_START_STAGE] = DebugStartStage;
+			myPlayerHandlers[ReqType.PLAYER_START_DEBUG_GAME] = StartDebugGame;
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_MOVE] = DebugMove;
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_APPLY_SKILL] = DebugApplySkill;
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_CHANGE_EQUIP] = DebugChangeEquip;
 		}
 
 		static bool IsDebugRequest(int reqType)

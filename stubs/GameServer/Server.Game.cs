@@ -13,7 +13,7 @@ namespace GameServer
 	public partial class Server
 	{
 		// each player's game (by player id), until it ends or the player leaves it
-		private Dictionary<long, GameBattle> myGames = new Dictionary<long, GameBattle>();
+		public Dictionary<long, GameBattle> myGames = new Dictionary<long, GameBattle>();
 		private long myLastGameId;
 		private Random myGameRandom = new Random();
 
@@ -89,6 +89,13 @@ namespace GameServer
 			if (battle.Started)
 			{
 				return ErrCode.GAME_END;
+			}
+			// a debug game has no turns of its own unless its debug center turns the AI on
+			var debugCenter = battle.Root.GetComponent<GameComponent>().DebugCenter;
+			if (debugCenter != null && !debugCenter.Settings.AiOn)
+			{
+				battle.Started = true;
+				return ErrCode.EC_Success;
 			}
 			var connection = state.Connection;
 			foreach (var round in battle.Run(Const.GameMaxRound))

@@ -1,0 +1,94 @@
+using Common;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 42: the GM's debug game, started from the main screen's DebugGameBtn, its character moved
+    // and its skill cast through the game scene's debug UI, against the in-process server.
+    public class DebugGameTests : PlayerTestBase
+    {
+        readonly GameObject myRoot = new GameObject("Root");
+
+        public DebugGameTests()
+        {
+            if (ComponentTypeManager.Instance.GetComponentType("GameComponent") == null) ComponentTypeManager.Instance.Init();
+            if (MyComponentTypeManager.Instance.TypeDict.Count == 0) MyComponentTypeManager.Instance.Init();
+            Object.DontDestroyOnLoad(Config.ConfigManager.Instance.gameObject);
+            Object.DontDestroyOnLoad(myRoot);
+            myRoot.AddComponent<MySceneManager>().mySplashScene = "splash";
+            myRoot.AddComponent<MySceneSwitcher>();
+            myRoot.AddComponent<ResourceManager>();
+            EngineLoop.SceneBuilder = name => Object.Instantiate(Resources.Load<GameObject>("Scenes/" + name));
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            EngineLoop.Reset();
+            EngineLoop.SceneBuilder = null;
+        }
+
+        static void Click(string path) => GameHost.Find(path).GetComponent<Button>().onClick.Invoke();
+
+        /// <summary>A press and a release of the mouse on a cell of the game's ground, as the host's tap.</summary>
+        static void Tap(int x, int y)
+        {
+            var ground = GameRoot.Instance.myGame.GetComponent<MyGridGround>();
+            Input.mousePosition = Camera.main.WorldToScreenPoint(ground.GridToPos(new Pos2d(x, y)));
+            Input.SetMouseButton(0, true);
+            EngineLoop.Step();
+            Input.SetMouseButton(0, false);
+            EngineLoop.Step();
+        }
+
+        [Fact]
+        public void AGmStartsTheDebugGameAndMovesAndCastsThroughItsDebugUI()
+        {
+            myServer.Accounts.GmAccounts.Add("gm-debug-game-test");
+            LoginProc.Instance.LoginFast("gm-debug-game-test", ec => { });
+            Pump(() => MeManager.MainPlayer != null && MeManager.MainPlayer.Gm && !MeManager.Instance.IsConnecting);
+            LoadScene();
+            Pump(() => GameHost.Find("Debug/DebugGameBtn") != null);
+            Click("Debug/DebugGameBtn");
+            Pump(() => GameRoot.Instance != null && GameRoot.Instance.MyGameInited && MyGameDebugCenter.Instance != null
+                && MyGameDebugCenter.Instance.myControlEntity != null && GameHost.Find("DebugSkillList/Slot").transform.childCount > 0);
+            Assert.Equal(Const.DebugGameClassId, MeManager.MainGame.Container.ClassId);
+            var game = myServer.myGames[MeManager.Instance.PlayerId].Container;
+            var me = MyGameDebugCenter.Instance.myControlEntity;
+            Assert.Same(GameRoot.Instance.myMeCharacter.myEntity, me);
+
+            // the ground's menu on a cell, then "move here"
+            Tap(3, 2);
+            Assert.True(GameHost.Find("GroundMenu/Content").activeInHierarchy);
+            Click("GroundMenu/Content/DebugMoveBtn");
+            Pump(() => me.Entity.GridTransform.Pos == new Pos2d(3, 2));
+            Assert.Equal(new Pos2d(3, 2), game.GetEntity(me.Id).GridTransform.Pos);
+
+            // the monster's cell as the skill's target, then the skill's button
+            var monster = MeManager.MainGame.Container.GetEntity(3).GetComponent<BattleComponent>();
+            int hp = monster.Hp;
+            Tap(5, 1);
+            Click("GroundMenu/Content/DebugSetTargetBtn");
+            Assert.Equal(new Pos2d(5, 1), MyGameDebugCenter.Instance.mySkillTarget);
+            GameHost.Find("DebugSkillList/Slot").transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
+            Pump(() => monster.Hp < hp);
+            Assert.Equal(monster.Hp, game.GetEntity(3).GetComponent<BattleComponent>().Hp);
+
+            // the character's weapon changed as DebugEquipInfoPanel's confirm sends it
+            OperPlayerDebugChangeEquip.DoOperation(me.Id, 1001, 5, 1, new System.Collections.Generic.List<int>() { 2, 0 });
+            Pump(() => me.Entity.GetComponent<EquipAgentComponent>().GetEquipItem(EquipPos.Weapon) != null);
+            var weapon = game.GetEntity(me.Id).GetComponent<EquipAgentComponent>().GetEquipItem(EquipPos.Weapon);
+            Assert.Equal(1001, weapon.Id);
+            Assert.Equal(5, weapon.GetParam<ItemParamEquip>().Level);
+            Assert.Equal(5, me.Entity.GetComponent<EquipAgentComponent>().GetEquipItem(EquipPos.Weapon).GetParam<ItemParamEquip>().Level);
+
+            // a cell off the 7x3 ground
+            Assert.Equal(ErrCode.GAME_POS_CANNOT_STAND, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugMove,
+                new PlayerDebugMoveRequest() { EntityId = me.Id, Pos = new Pos2d(7, 1) }, (data, ec) => cb(ec))));
+            Assert.Equal(new Pos2d(3, 2), game.GetEntity(me.Id).GridTransform.Pos);
+        }
+    }
+}
