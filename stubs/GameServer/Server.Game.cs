@@ -61,15 +61,37 @@ namespace GameServer
 			{
 				reply = RemoveItems(player, cost, SourceOperate.StageStart);
 			}
-			var battle = GameBattle.Create(player, stage, ++myLastGameId);
-			myGames[player.Id] = battle;
-			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
-			{
-				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
-				Container = battle.Container,
-				Faction = battle.Faction,
-			});
+			StartGame(state, stage);
 			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// The stage's game replaces any game that the player had; it is pushed (PushGame).
+		/// </summary>
+		GameBattle StartGame(PlayerState state, StageInfo stage)
+		{
+			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
+			myGames[state.Player.Id] = battle;
+			PushGame(state);
+			return battle;
+		}
+
+		/// <summary>
+		/// The player's game, if there is one (GameStartMsg); a player who connects while in a game
+		/// gets it again, while the client connects, and goes back to the game.
+		/// </summary>
+		void PushGame(PlayerState state)
+		{
+			GameBattle battle;
+			if (myGames.TryGetValue(state.Player.Id, out battle))
+			{
+				state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
+				{
+					EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
+					Container = battle.Container,
+					Faction = battle.Faction,
+				});
+			}
 		}
 
 		/// <summary>
@@ -133,6 +155,7 @@ namespace GameServer
 				connection.Push(MsgType.PLAYER_STAGE_COMPLETE, new IntData() { Val = stage.Id });
 				TaskProgress(state, "StageComplete", 1, stage.Id.ToString());
 			}
+			WorldStageGameEnd(state, battle);
 			connection.Push(MsgType.GAME_DESTROY, new LongData() { Val = battle.Container.Id });
 			return ErrCode.EC_Success;
 		}

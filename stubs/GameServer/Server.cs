@@ -56,6 +56,7 @@ namespace GameServer
 			thread.IsBackground = true;
 			thread.Name = "GameServer accept";
 			thread.Start();
+			StartHomeTimer();
 			Console.WriteLine("GameServer: listening on {0}:{1}", HOST, Port);
 		}
 
@@ -84,6 +85,7 @@ namespace GameServer
 		public void Dispose()
 		{
 			myListener.Stop();
+			myHomeTimer?.Dispose();
 			lock (myLock)
 			{
 				foreach (var connection in myConnections.ToArray())
@@ -171,7 +173,7 @@ namespace GameServer
 
 		/// <summary>
 		/// Links the player to this connection when the cookie is the one of its last AAA login and
-		/// pushes it (PlayerConnectMsg). A connection that held the player before is kicked out.
+		/// pushes it (PlayerConnectMsg), then its map and its game if it is in one. A connection that held the player before is kicked out.
 		/// </summary>
 		int PMConnect(Connection connection, object request, out GSerializable reply)
 		{
@@ -204,6 +206,7 @@ namespace GameServer
 				Player = state.Player,
 			});
 			PushMap(state);
+			PushGame(state);
 			return ErrCode.EC_Success;
 		}
 	}

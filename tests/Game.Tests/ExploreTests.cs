@@ -19,17 +19,6 @@ namespace Game.Tests
         public ExploreTests()
         {
             myRoot.AddComponent<ResourceManager>();
-            myRoot.AddComponent<GlobalColors>();
-            var windows = new GameObject("Windows", typeof(RectTransform));
-            windows.SetActive(false);
-            windows.transform.SetParent(myRoot.transform);
-            var manager = windows.AddComponent<WindowManager>();
-            manager.myLayerNormal = windows.transform;
-            manager.myLayerTop = windows.transform;
-            manager.myMaskList = new List<WindowMask>();
-            manager.myPreloadWindowList = new List<string>();
-            windows.SetActive(true);
-            EngineLoop.Step();
         }
 
         public override void Dispose()
@@ -50,15 +39,18 @@ namespace Game.Tests
 
         GameServer.WorldMapState ServerMap => myServer.Maps[MeManager.Instance.PlayerId];
 
-        /// <summary>The start button of ExploreStartPanel, then the map scene as MySceneSwitcher loads it.</summary>
+        /// <summary>The main screen's explore button, the start button of ExploreStartPanel, then the map scene as MySceneSwitcher loads it.</summary>
         void StartExploration()
         {
-            var panel = WindowManager.Instance.Popup(WindowName.EXPLORE_START_PANEL).GetComponent<ExploreStartPanel>();
+            var main = LoadScene("Main");
+            main.GetComponentInChildren<ExploreButton>().GetComponent<Button>().onClick.Invoke();
             EngineLoop.Step();
+            var panel = main.GetComponentInChildren<ExploreStartPanel>();
             Assert.Equal(1, panel.myMapSelectPanel.SelectedMapIndex);
+            Assert.Equal("1", panel.GetComponentInChildren<ExploreCostUI>().myCount.text);
             panel.myStartBtn.onClick.Invoke();
             Pump(() => MeManager.Instance.CurrentMap != null);
-            WindowManager.Instance.CloseAll();
+            UnityEngine.Object.DestroyImmediate(main);
             LoadScene("map_");
         }
 
@@ -82,8 +74,13 @@ namespace Game.Tests
         void CreateCharacter()
         {
             var ui = MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>();
+            bool done = false;
+            Action success = () => done = true;
+            OperPlayerExploreCreateCharacter.OnSuccess += success;
             ui.myCreateCharacterBtn.onClick.Invoke();
-            Pump(() => MapRoot.Instance.myMeCharacter != null);
+            // the reply (the food taken) comes after the character's pushes
+            Pump(() => done && MapRoot.Instance.myMeCharacter != null);
+            OperPlayerExploreCreateCharacter.OnSuccess -= success;
             // the character's UI starts with the next frame
             EngineLoop.Step();
         }
@@ -98,8 +95,8 @@ namespace Game.Tests
             Assert.Equal(ServerMap.Container.Id, map.Container.Id);
             Assert.Same(map.Container, MapRoot.Instance.myContainer.Container);
             Assert.Equal(1, MapRoot.Instance.myMap.GetComponent<MyWorld>().Component.WorldMapIndex);
-            // the root, the entry and five stages, each with its prefab
-            Assert.Equal(7, MapRoot.Instance.myContainer.myEntityDict.Count);
+            // the root, the entry, five stages and the adventure, each with its prefab
+            Assert.Equal(8, MapRoot.Instance.myContainer.myEntityDict.Count);
             Assert.True(MapRoot.Instance.myContainer.GetEntity(2).GetComponent<MyWorldEntry>().Component.Active);
             Assert.Equal(new Pos2d(3, 2), MapRoot.Instance.myContainer.GetEntity(3).myGridTransform.Grid);
             Assert.True(MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>() != null);
@@ -116,7 +113,8 @@ namespace Game.Tests
             var character = MapRoot.Instance.myMeCharacter;
             Assert.Equal(new Pos2d(1, 2), character.myGridTransform.Grid);
             Assert.Equal(100, character.Component.ActionPower);
-            Assert.Equal(food - Const.ExploreFoodCost, MeManager.MainPlayer.GetItemAmount(Const.FoodId));
+            // (the character is pushed before the reply that takes the food)
+            Pump(() => MeManager.MainPlayer.GetItemAmount(Const.FoodId) == food - Const.ExploreFoodCost);
             Assert.Equal(food - Const.ExploreFoodCost, ServerPlayer.GetItemAmount(Const.FoodId));
             Assert.Equal("100/100", MapRoot.Instance.GetComponentInChildren<MeActionPowerUI>().myCountText.text);
             // what the character sees counts to the world map's progress
