@@ -19,6 +19,7 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL] = DebugSetSkillLevel;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_RANK] = DebugSetSkillRank;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_START_STAGE] = DebugStartStage;
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_STAGE_MOPUP] = DebugStageMopup;
 			myPlayerHandlers[ReqType.PLAYER_START_DEBUG_GAME] = StartDebugGame;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_MOVE] = DebugMove;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_APPLY_SKILL] = DebugApplySkill;
@@ -137,6 +138,37 @@ namespace GameServer
 			}
 			myGames[state.Player.Id] = GameBattle.Create(state.Player, stage, ++myLastGameId);
 			PushGame(state);
+			return ErrCode.EC_Success;
+		}
+
+		/// <summary>
+		/// Count runs of every stage that the player has cleared and that allows mop-up, free of
+		/// its cost (the reply of PLAYER_MOP_UP_STAGE, with the runs of each stage).
+		/// </summary>
+		int DebugStageMopup(PlayerState state, object request, out GSerializable reply)
+		{
+			reply = null;
+			var count = ((PlayerDebugStageMopupRequest)request).Count;
+			if (count < 1)
+			{
+				return ErrCode.REQUEST_ERROR;
+			}
+			var nothing = new PlayerRemoveItemsResponse() { Items = new Dictionary<int, int>(), SourceData = new AwardSourceData() { SourceOperate = SourceOperate.StageMopUp } };
+			var rep = new PlayerMopUpStageResponse() { RemoveItemRep = nothing, AwardList = new List<PlayerAwardMsg>(), StageCountDict = new Dictionary<int, int>() };
+			foreach (var stage in ConfigManager.Instance.GetParser<StageInfoParser>().GetAll())
+			{
+				if (stage.RepeatMopUp && state.Player.GetStageCount(stage.Id) > 0)
+				{
+					var one = MopUp(state.Player, stage, count, nothing);
+					rep.AwardList.AddRange(one.AwardList);
+					rep.StageCountDict[stage.Id] = count;
+				}
+			}
+			if (rep.StageCountDict.Count == 0)
+			{
+				return ErrCode.PLAYER_STAGE_FIRST_NOT_SUPPORT_MOP_UP;
+			}
+			reply = rep;
 			return ErrCode.EC_Success;
 		}
 

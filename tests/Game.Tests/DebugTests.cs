@@ -57,6 +57,15 @@ namespace Game.Tests
             Click("StartStage/StartBtn");
             Pump(() => MeManager.MainGame != null);
             Assert.Equal(ErrCode.PLAYER_STAGE_NOT_ALLOW_USER_START, Run(cb => OperPlayerStartStage.DoOperation(10001, ec => cb(ec))));
+
+            // the mop-up of the stages cleared (10001 once, on both sides), free of their cost
+            ServerPlayer.SetStageCount(10001, 1);
+            MeManager.MainPlayer.SetStageCount(10001, 1);
+            Type("Mopup/Input", "2");
+            Click("Mopup/MopupBtn");
+            Pump(() => MeManager.MainPlayer.GetStageCount(10001) == 3);
+            Assert.Equal(3, ServerPlayer.GetStageCount(10001));
+            Assert.NotNull(GameHost.Find("MopUpResultPanel"));
         }
 
         [Fact]
