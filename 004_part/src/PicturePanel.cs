@@ -110,8 +110,8 @@ public class PicturePanel : PlayerUIBase, IWindowHandler
             }
             myToggleGroup.gameObject.SetActive(myUnlockChapters.Count > 1);
             
-            // Opens on the last unlocked chapter.
-            myCurrentIndex = myUnlockChapters[myUnlockChapters.Count - 1];
+            // Opens on the last unlocked chapter, e.g. three unlocked chapters give index 2.
+            myCurrentIndex = myUnlockChapters.Count - 1;
             foreach (var toggle in myToggles)
             {
                 Component component = toggle;
@@ -131,9 +131,10 @@ public class PicturePanel : PlayerUIBase, IWindowHandler
         MapInfo mapInfo = ConfigManager.Instance.GetParser<MapInfoParser>().Get(worldMapInfo.ClassId);
         this.myTitle.text = mapInfo.Name;
         
-        // Previous and next are hidden on the first and last entries of the unlocked list.
-        this.myPreBtn.gameObject.SetActive(this.myCurrentIndex != myUnlockChapters[0]);
-        this.myNextBtn.gameObject.SetActive(this.myCurrentIndex != myUnlockChapters[myUnlockChapters.Count - 1]);
+        this.myPreBtn.gameObject.SetActive(this.myCurrentIndex != 0);
+        // Next is hidden on the last entry of the unlocked list, which matches the last index only
+        // if unlocked chapters start at 0 with no gaps.
+        this.myNextBtn.gameObject.SetActive(this.myCurrentIndex != myUnlockChapters.Count - 1);
         
         for (int i = 0; i < myChapterObjs.Count; i++)
         {

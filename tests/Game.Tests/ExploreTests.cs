@@ -10,7 +10,7 @@ namespace Game.Tests
 {
     // Exploration and the world map (jobs 22, 23, 25, 26) against the in-process server: started
     // from ExploreStartPanel, the map scene (Resources/Scenes/map_) with the container, the character
-    // created and moved by taps, transfer, cure, end and leave. The shipped world map 1: 8x6 cells,
+    // created and moved by taps, transfer, cure, end and leave. The shipped world map 0: 8x6 cells,
     // a block at (3,4), the entry at (1,2), stages at (3,2) (5,1) (6,4) (2,4) (1,0).
     public class ExploreTests : PlayerTestBase
     {
@@ -46,7 +46,7 @@ namespace Game.Tests
             main.GetComponentInChildren<ExploreButton>().GetComponent<Button>().onClick.Invoke();
             EngineLoop.Step();
             var panel = main.GetComponentInChildren<ExploreStartPanel>();
-            Assert.Equal(1, panel.myMapSelectPanel.SelectedMapIndex);
+            Assert.Equal(0, panel.myMapSelectPanel.SelectedMapIndex);
             Assert.Equal("1", panel.GetComponentInChildren<ExploreCostUI>().myCount.text);
             panel.myStartBtn.onClick.Invoke();
             Pump(() => MeManager.Instance.CurrentMap != null);
@@ -94,14 +94,14 @@ namespace Game.Tests
             Assert.Equal(100, map.Container.ClassId);
             Assert.Equal(ServerMap.Container.Id, map.Container.Id);
             Assert.Same(map.Container, MapRoot.Instance.myContainer.Container);
-            Assert.Equal(1, MapRoot.Instance.myMap.GetComponent<MyWorld>().Component.WorldMapIndex);
+            Assert.Equal(0, MapRoot.Instance.myMap.GetComponent<MyWorld>().Component.WorldMapIndex);
             // the root, the entry, five stages and the adventure, each with its prefab
             Assert.Equal(8, MapRoot.Instance.myContainer.myEntityDict.Count);
             Assert.True(MapRoot.Instance.myContainer.GetEntity(2).GetComponent<MyWorldEntry>().Component.Active);
             Assert.Equal(new Pos2d(3, 2), MapRoot.Instance.myContainer.GetEntity(3).myGridTransform.Grid);
             Assert.True(MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>() != null);
             // one exploration at a time
-            Assert.Equal(ErrCode.PLAYER_ALREADY_IN_TARGET_MAP, Rpc(PacketId_Player.Explore, new IntData { Val = 1 }));
+            Assert.Equal(ErrCode.PLAYER_ALREADY_IN_TARGET_MAP, Rpc(PacketId_Player.Explore, new IntData { Val = 0 }));
         }
 
         [Fact]
@@ -118,14 +118,14 @@ namespace Game.Tests
             Assert.Equal(food - Const.ExploreFoodCost, ServerPlayer.GetItemAmount(Const.FoodId));
             Assert.Equal("100/100", MapRoot.Instance.GetComponentInChildren<MeActionPowerUI>().myCountText.text);
             // what the character sees counts to the world map's progress
-            Assert.Contains(new Pos2d(1, 4), MeManager.MainPlayer.GetWorldMapData(1).UnlockPosSet);
+            Assert.Contains(new Pos2d(1, 4), MeManager.MainPlayer.GetWorldMapData(0).UnlockPosSet);
 
             // the first tap shows the path, the second walks it
             Tap(Screen(1, 5));
             Assert.Equal(new Pos2d(1, 5), WorldControlManager.Instance.myPath.Last());
             Tap(Screen(1, 5));
             // the last of the move's pushes: what the character now sees
-            Pump(() => MeManager.MainPlayer.GetWorldMapData(1).UnlockPosSet.Contains(new Pos2d(3, 5)));
+            Pump(() => MeManager.MainPlayer.GetWorldMapData(0).UnlockPosSet.Contains(new Pos2d(3, 5)));
             Assert.Equal(new Pos2d(1, 5), character.myGridTransform.Grid);
             Assert.False(WorldControlManager.Instance.myPreset);
             var serverCharacter = ServerMap.Container.GetEntity(character.myEntity.Id);
@@ -133,7 +133,7 @@ namespace Game.Tests
             Assert.Equal(70, serverCharacter.GetComponent<MapCharacterComponent>().ActionPower);
             Assert.Equal(70, character.Component.ActionPower);
             Assert.Equal("70/100", MapRoot.Instance.GetComponentInChildren<MeActionPowerUI>().myCountText.text);
-            Assert.Contains(new Pos2d(3, 5), ServerPlayer.GetWorldMapData(1).UnlockPosSet);
+            Assert.Contains(new Pos2d(3, 5), ServerPlayer.GetWorldMapData(0).UnlockPosSet);
         }
     
         [Fact]
@@ -172,7 +172,7 @@ namespace Game.Tests
             var map = MeManager.Instance.CurrentMap;
             MapRoot.Instance.GetComponentInChildren<ExploreEndBtn>().myButton.onClick.Invoke();
             Pump(() => map.MapDestroyed);
-            var progress = Formula.CalcWorldMapProgress(MeManager.MainPlayer.GetWorldMapData(1));
+            var progress = Formula.CalcWorldMapProgress(MeManager.MainPlayer.GetWorldMapData(0));
             Assert.True(progress >= 3000);
             Assert.Equal(progress, map.WorldExploreEndMsg.Progress);
             Assert.Equal(0, map.WorldExploreEndMsg.PreProgress);
@@ -187,10 +187,10 @@ namespace Game.Tests
             EngineLoop.Step();
             Assert.Equal(Formula.Int2Float(progress), panel.myProgressSlider.value);
             panel.myAwardItems[0].myBtn.onClick.Invoke();
-            Pump(() => MeManager.MainPlayer.IsWorldMapProgressRewardGot(1, 3000));
+            Pump(() => MeManager.MainPlayer.IsWorldMapProgressRewardGot(0, 3000));
             Assert.Equal(chests + 1, MeManager.MainPlayer.GetItemAmount(6001));
             Assert.Equal(chests + 1, ServerPlayer.GetItemAmount(6001));
-            Assert.Equal(ErrCode.REQUEST_ERROR, Rpc(PacketId_Player.GetWorldMapProgressReward, new PlayerGetWorldMapProgressRewardRequest { MapIndex = 1, Progress = 3000 }));
+            Assert.Equal(ErrCode.REQUEST_ERROR, Rpc(PacketId_Player.GetWorldMapProgressReward, new PlayerGetWorldMapProgressRewardRequest { MapIndex = 0, Progress = 3000 }));
         }
 
         [Fact]

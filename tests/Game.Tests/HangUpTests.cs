@@ -62,11 +62,11 @@ namespace Game.Tests
         public void TravelPanelStartsATravelOnTheMapAndEndsIt()
         {
             var panel = Open<TravelPanel>("TravelBtn");
-            Assert.Equal(1, panel.myMapSelectPanel.SelectedMapIndex);
+            Assert.Equal(0, panel.myMapSelectPanel.SelectedMapIndex);
             panel.myStartTravelBtn.onClick.Invoke();
             Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel);
             Assert.Equal(PlayerStatus.Travel, ServerPlayer.PlayerStatus);
-            Assert.Equal(1, ServerPlayer.HangUpData.HangUpMapIndex);
+            Assert.Equal(0, ServerPlayer.HangUpData.HangUpMapIndex);
             Assert.True(panel.myEndTravelBtn.gameObject.activeSelf);
 
             MoveClock(600);
@@ -74,11 +74,11 @@ namespace Game.Tests
             Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Home);
             Assert.Equal(PlayerStatus.Home, ServerPlayer.PlayerStatus);
             var travel = Assert.Single(ServerPlayer.HangUpData.TravelData);
-            Assert.Equal(1, travel.MapIndex);
+            Assert.Equal(0, travel.MapIndex);
             Assert.InRange(travel.HangUpTotalSeconds, 600, 610);
             Assert.True(panel.myStartTravelBtn.gameObject.activeSelf);
 
-            // the travel's rewards: map 1's rates of map_world_hang_up.csv for 600 s (600 money an hour)
+            // the travel's rewards: map 0's rates of map_world_hang_up.csv for 600 s (600 money an hour)
             int money = Amount(ServerPlayer, Const.MoneyId);
             PlayerAwardMsg award = null;
             OperPlayerGetHangUpReward.DoOperation((ec, msg) => award = msg);

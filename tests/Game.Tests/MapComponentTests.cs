@@ -51,7 +51,7 @@ namespace Game.Tests
             Assert.NotSame(prefab, map);
             Assert.Same(prefab.GetComponent<MapComponent>()._Info, map.GetComponent<MapComponent>()._Info);
             Assert.Equal(MapType.World, map.GetComponent<MapComponent>().Info.MapType);
-            Assert.Equal(1, map.GetComponent<WorldComponent>().WorldMapIndex);
+            Assert.Equal(0, map.GetComponent<WorldComponent>().WorldMapIndex);
             var areas = map.GetComponent<AreaAgentComponent>();
             Assert.Equal(0, areas.GridToArea(new Pos2d(0, 0)));
             Assert.Equal(1, areas.GridToArea(new Pos2d(4, 0)));

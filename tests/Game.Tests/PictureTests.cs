@@ -7,7 +7,7 @@ namespace Game.Tests
 {
     // The secret area and the picture codex with its mop-up (jobs 30, 31) from the main screen
     // against the in-process server. Secret area Jin: layer 1 stage 10101 (a new player wins it),
-    // layer 2 stage 10102 after it; picture chapter 1 (world map 1): stages 10001 (a new player
+    // layer 2 stage 10102 after it; the picture chapter of world map 0: stages 10001 (a new player
     // wins it) and 10003, mopped up for 5 stamina (item 52, a new player holds 100) a run.
     public class PictureTests : PlayerTestBase
     {

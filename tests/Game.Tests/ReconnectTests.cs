@@ -76,7 +76,7 @@ namespace Game.Tests
                 // from the main scene, as after the login
                 UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
                 EngineLoop.Step();
-                Assert.Equal(ErrCode.EC_Success, Run(cb => OperPlayerExplore.DoOperation(1, cb)));
+                Assert.Equal(ErrCode.EC_Success, Run(cb => OperPlayerExplore.DoOperation(0, cb)));
                 var mapClassId = MeManager.Instance.CurrentMap.Container.ClassId;
                 var mapScene = string.Format(MySceneManager.MAP_SCENE, mapClassId);
                 Pump(() => EngineLoop.ActiveScene == mapScene);

@@ -74,7 +74,7 @@ namespace Game.Tests
                 Assert.Equal(2, stage.Monsters.Count);
                 Assert.Equal(new Pos2d(1, 1), stage.FactionInfoList.Single().EntryPosList.Single());
                 Assert.Equal(Jingjie.Lianqi1, manager.GetParser<PlayerJingjieInfoParser>().CalcJingjieByLevel(15));
-                Assert.Equal(38, manager.GetParser<MapWorldEntityInfoParser>().GetMaxPosUnlockProgress(1));
+                Assert.Equal(38, manager.GetParser<MapWorldEntityInfoParser>().GetMaxPosUnlockProgress(0));
                 Assert.Equal("道具不足", LanguageManager.Instance.GetErrText(ErrCode.PLAYER_ITEM_NOT_ENOUGH));
                 Assert.Equal(1, VersionManager.Instance.FirstMainVersion);
                 Assert.Equal(28800000, TimeManager.ServerLocalTimeOffset);

@@ -9,7 +9,7 @@ namespace Game.Tests
 {
     // World stages on the map (job 24) against the in-process server: a stage tapped on the map scene,
     // the dialog that StageUIManager opens by the stage's state, its behaviour run by the server and
-    // the results on both sides. The shipped world map 1: the chest (touch, id 6) at (2,4), the gate
+    // the results on both sides. The shipped world map 0: the chest (touch, id 6) at (2,4), the gate
     // (stage 10001, id 3) at (3,2), the traveller (adventure, id 8) at (0,4), the entry at (1,2).
     public class StageTests : PlayerTestBase
     {
@@ -43,10 +43,10 @@ namespace Game.Tests
             return Run(done => MyNetwork.Instance.PlayerRPC(packetId, request, (data, ec) => done(ec)));
         }
 
-        /// <summary>Exploration 1 started, the map scene loaded, the character landed on the entry.</summary>
+        /// <summary>Exploration of world map 0 started, the map scene loaded, the character landed on the entry.</summary>
         void LoadSceneAfterExploring()
         {
-            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.Explore, new IntData { Val = 1 }));
+            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.Explore, new IntData { Val = 0 }));
             Pump(() => MeManager.Instance.CurrentMap != null);
             LoadScene("map_");
             MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>().myCreateCharacterBtn.onClick.Invoke();
@@ -98,8 +98,8 @@ namespace Game.Tests
             Pump(() => MapRoot.Instance.myContainer.GetEntity(Chest) == null);
 
             Assert.Null(ServerMap.Container.GetEntity(Chest));
-            Assert.Equal(-1, ServerPlayer.GetWorldMapData(1).EntityStateDict[Chest]);
-            Assert.Equal(-1, MeManager.MainPlayer.GetWorldMapData(1).EntityStateDict[Chest]);
+            Assert.Equal(-1, ServerPlayer.GetWorldMapData(0).EntityStateDict[Chest]);
+            Assert.Equal(-1, MeManager.MainPlayer.GetWorldMapData(0).EntityStateDict[Chest]);
             // one item of reward rule 20002, on both sides, counted to the exploration's result
             var award = ServerMap.AwardDict.Single();
             int id = ServerPlayer.GetItem(award.Key).Id;
@@ -135,13 +135,13 @@ namespace Game.Tests
             Pump(() => gate.Component.State == 1);
             Assert.True(MeManager.Instance.GameResult.Win);
             Assert.Equal(1, ServerMap.Container.GetEntity(Gate).GetComponent<WorldStageComponent>().State);
-            Assert.Equal(1, ServerPlayer.GetWorldMapData(1).EntityStateDict[Gate]);
-            Assert.Equal(1, MeManager.MainPlayer.GetWorldMapData(1).EntityStateDict[Gate]);
+            Assert.Equal(1, ServerPlayer.GetWorldMapData(0).EntityStateDict[Gate]);
+            Assert.Equal(1, MeManager.MainPlayer.GetWorldMapData(0).EntityStateDict[Gate]);
             Assert.Equal(1, MeManager.MainPlayer.GetStageCount(10001));
             // the open gate's object shows, and the cells behind it are unlocked
             Assert.True(gate.myStateCfgs[1].myObj.activeSelf && !gate.myStateCfgs[0].myObj.activeSelf);
-            Assert.Contains(new Pos2d(7, 5), MeManager.MainPlayer.GetWorldMapData(1).UnlockPosSet);
-            Assert.Contains(new Pos2d(7, 5), ServerPlayer.GetWorldMapData(1).UnlockPosSet);
+            Assert.Contains(new Pos2d(7, 5), MeManager.MainPlayer.GetWorldMapData(0).UnlockPosSet);
+            Assert.Contains(new Pos2d(7, 5), ServerPlayer.GetWorldMapData(0).UnlockPosSet);
         }
 
         [Fact]
