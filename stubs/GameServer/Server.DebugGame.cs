@@ -30,14 +30,8 @@ namespace GameServer
 				Monsters = new List<GameMonsterInfo>() { new GameMonsterInfo() { Id = DEBUG_MONSTER_ID, Pos = new Pos2d(5, 1), Rot = Direction.Left } },
 				FactionInfoList = new List<FactionInfo>() { new FactionInfo() { Faction = GameBattle.PLAYER_FACTION, EntryPosList = { new Pos2d(1, 1) }, EntryDirList = { Direction.Right } } },
 			};
-			var battle = GameBattle.Create(state.Player, stage, ++myLastGameId);
-			myGames[state.Player.Id] = battle;
-			state.Connection.Push(MsgType.GAME_START, new GameStartMsg()
-			{
-				EntityList = new List<EcEntity>(battle.Container.EntityDict.Values),
-				Container = battle.Container,
-				Faction = battle.Faction,
-			});
+			myGames[state.Player.Id] = GameBattle.Create(state.Player, stage, ++myLastGameId);
+			PushGame(state);
 			return ErrCode.EC_Success;
 		}
 

@@ -522,7 +522,7 @@ namespace GameServer
 				return ErrCode.REQUEST_ERROR;
 			}
 			player.SetMapWorldProgressRewardGot(req.MapIndex, req.Progress);
-			Push(state, MsgType.PLAYER_AWARD, GiveItems(player, new Dictionary<int, int>() { { itemId, 1 } }, SourceOperate.WorldProgress));
+			GiveAward(state, new Dictionary<int, int>() { { itemId, 1 } }, SourceOperate.WorldProgress);
 			return ErrCode.EC_Success;
 		}
 

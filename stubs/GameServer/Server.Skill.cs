@@ -97,8 +97,7 @@ namespace GameServer
 				return ErrCode.PLAYER_SKILL_RANK_UP_PIECE_NOT_ENOUGH;
 			}
 			reply = RemoveItems(player, new Dictionary<int, int>() { { pieceId, rankInfo.Piece } }, SourceOperate.SkillMerge);
-			var award = GiveItems(player, new Dictionary<int, int>() { { skillId, 1 } }, SourceOperate.SkillMerge);
-			state.Connection.Push(MsgType.PLAYER_AWARD, award);
+			GiveAward(state, new Dictionary<int, int>() { { skillId, 1 } }, SourceOperate.SkillMerge);
 			return ErrCode.EC_Success;
 		}
 	}
