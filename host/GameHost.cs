@@ -75,7 +75,17 @@ namespace Host
             }
         }
 
-        public bool Waiting => myTapFrames > 0 || Time.unscaledTime < myWaitUntil || (myWaitFor != null && Find(myWaitFor) == null);
+        public bool Waiting
+        {
+            get
+            {
+                if (myWaitFor != null && Find(myWaitFor) != null)
+                {
+                    myWaitFor = null; // a met wait is over
+                }
+                return myTapFrames > 0 || Time.unscaledTime < myWaitUntil || myWaitFor != null;
+            }
+        }
 
         /// <summary>Runs one input line; returns what it prints.</summary>
         public string Execute(string line)

@@ -27,8 +27,8 @@ public class LoginProc : MonoBehaviour
     }
 
     /// <summary>
-    /// The completion callback is built only on the first call and captures that first call's
-    /// callback, so later calls reuse it.
+    /// Each call builds its own completion callback around its caller's callback and clears the
+    /// earlier one, so only the latest caller is called back.
     /// </summary>
     public void LoginFast(string account, System.Action<int> callback)
     {
@@ -39,21 +39,22 @@ public class LoginProc : MonoBehaviour
         {
             Account = account
         };
-        if (myWrapper == null)
+        if (myWrapper != null)
         {
-            myWrapper = new CallbackWrapper((errCode) =>
-            {
-                if (errCode == 0)
-                {
-                    HandleLoginSuccess(callback);
-                }
-                else
-                {
-                    MeManager.Instance.IsConnecting = false;
-                    callback(errCode);
-                }
-            });
+            myWrapper.Clear();
         }
+        myWrapper = new CallbackWrapper((errCode) =>
+        {
+            if (errCode == 0)
+            {
+                HandleLoginSuccess(callback);
+            }
+            else
+            {
+                MeManager.Instance.IsConnecting = false;
+                callback(errCode);
+            }
+        });
         // The connecting flag is set before DoLogin, because the result may arrive synchronously.
         MeManager.Instance.IsConnecting = true;
         ConnectManager.Instance.DoLogin("fast", args, GenerateDeviceData(), myWrapper.HandleCallback);

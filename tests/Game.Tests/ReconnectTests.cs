@@ -57,6 +57,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AKickedOutPlayersFailedLoginShowsItsError()
+        {
+            MsgPlayerKickout.OnMessage(null);
+            Assert.True(myLoggedOut);
+            myServer.Dispose();
+            // the login scene again, as after a kick-out: its own panel's login fails
+            Object.DestroyImmediate(myScene);
+            var login = LoadScene("login").transform;
+            Pump(() => login.Find("Canvas/LoginPanel/LoginContent").gameObject.activeInHierarchy);
+            login.Find("Canvas/LoginPanel/LoginContent/LoginBtn").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            // the block "登录中……" closed (it has no ok button), the error shown
+            Pump(() => login.GetComponentsInChildren<MessageDialog>().Length == 1 && login.GetComponentInChildren<MessageDialog>().myOkBtn != null);
+            Assert.Equal(LanguageManager.Instance.GetErrText(ErrCode.EC_ConnectFailed), login.GetComponentInChildren<MessageDialog>().myText.text);
+        }
+
+        [Fact]
         public void APlayerInAMapOrAGameReconnectsIntoItsScene()
         {
             var scenes = new GameObject("Scenes");
