@@ -119,7 +119,7 @@ namespace Game.Tests
         public void ATaskFinishedByARequestIsPushedAndItsRewardTakenOnceThroughItsItem()
         {
             var panel = WindowManager.Instance.Popup("AchievementPanel").GetComponent<AchievementPanel>();
-            AchievementPanelItem Item() => panel.myAchievementSlot.GetComponentsInChildren<AchievementPanelItem>().Single(i => i.myTitleText.text == "achievement_desc_1");
+            AchievementPanelItem Item() => panel.myAchievementSlot.GetComponentsInChildren<AchievementPanelItem>().Single(i => i.myTitleText.text == "打开一次天机宝匣");
             Assert.False(Item().myGetRewardBtn.gameObject.activeSelf);
 
             Assert.Equal(ErrCode.EC_Success, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 1, 2, done)));
