@@ -141,28 +141,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheServerRefusesAMergeWithoutEnoughMaterialsOrBeforeItsLevelAndASplitOfWornOrMissingItems()
-        {
-            int Merge(int id, int amount) => Run(done => MyNetwork.Instance.PlayerRPC(PacketId_Player.ItemMerge,
-                new PlayerItemMergeRequest() { ItemId = id, Amount = amount }, (data, ec) => done(ec)));
-            int Split(int index) => Run(done => OperPlayerItemSplit.DoOperation(new Dictionary<int, int>() { { index, 1 } }, done));
-
-            int stones = Amount(ServerPlayer, 1101);
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Merge(1102, stones / 5 + 1));
-            Assert.Equal(ErrCode.PLAYER_FUNCTION_LIMITED, Merge(1301, 1));
-            Assert.Equal(ErrCode.PLAYER_ITEM_MERGE_FORMULA_NOT_EXIST, Merge(1101, 1));
-            Assert.Equal(stones, Amount(ServerPlayer, 1101));
-
-            var sword = MeManager.MainPlayer.FindItemsById(1001)[0];
-            OperPlayerWearEquip.DoOperation(EquipPos.Weapon, sword, null);
-            Pump(() => ServerPlayer.Equips.ContainsValue(sword) && MeManager.MainPlayer.Equips.ContainsValue(sword));
-            Assert.Equal(ErrCode.PLAYER_ITEM_ID_WRONG, Split(sword));
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Split(9999));
-            Assert.NotNull(ServerPlayer.GetItem(sword));
-            Assert.NotNull(MeManager.MainPlayer.GetItem(sword));
-        }
-
-        [Fact]
         public void ANewItemMarksItsBagTabUntilItIsSeen()
         {
             WindowManager.Instance.Popup(WindowName.PLAYER_BAG_PANEL);

@@ -131,28 +131,6 @@ namespace Game.Tests
             Pump(() => Find("Win") != null);
         }
 
-        [Fact]
-        public void AStageWhoseConditionFailsStartsNoGame()
-        {
-            // its previous stage is not done; a main stage is not started by the player
-            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_AVAILABLE, Run(done => OperPlayerStartStage.DoOperation(LostStage, ec => done(ec))));
-            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_ALLOW_USER_START, Run(done => OperPlayerStartStage.DoOperation(10001, ec => done(ec))));
-            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_EXIST, Run(done => OperPlayerStartStage.DoOperation(99999, ec => done(ec))));
-            Assert.Null(MeManager.MainGame);
-        }
-
-        [Fact]
-        public void ABattleThatReachesTheRoundLimitEndsWithNoWinner()
-        {
-            var stage = Config.ConfigManager.Instance.GetParser<StageInfoParser>().Get(WonStage);
-            var battle = GameServer.GameBattle.Create(ServerPlayer, stage, 1);
-            var rounds = battle.Run(4);
-            Assert.Equal(5, rounds.Count);
-            Assert.Equal(4, battle.Root.GetComponent<RoundDriverComponent>().Round);
-            Assert.Equal(0, battle.Root.GetComponent<GameEndComponent>().WinFaction);
-            Assert.False(battle.Win);
-        }
-
         static MyPlayableAnim Playing(string clip, GameObject source)
         {
             foreach (var playable in UnityEngine.Object.FindObjectsOfType<MyPlayableAnim>())

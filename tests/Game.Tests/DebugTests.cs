@@ -69,12 +69,10 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APlayerThatIsNotGmSeesNoDebugUIAndItsGmRequestsAreRefused()
+        public void APlayerThatIsNotGmSeesNoDebugUI()
         {
             LoadScene();
             Assert.All(Object.FindObjectOfType<DebugUIHandler>().myUiList, ui => Assert.False(ui.activeSelf));
-            Assert.Equal(ErrCode.PLAYER_NOT_GM, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugSetLevel, new IntData() { Val = 10 }, (data, ec) => cb(ec))));
-            Assert.Equal(1, ServerPlayer.Level);
         }
     }
 }

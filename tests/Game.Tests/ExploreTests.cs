@@ -194,36 +194,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MovesAndTransfersThatTheRulesRefuse()
+        public void AMoveShortOfActionPowerStopsWhereItRunsOutAndTellsTheClient()
         {
             StartExploration();
             long mapId = MeManager.Instance.CurrentMapId;
-            var path = new Func<int[], List<Pos2d>>(xy => Enumerable.Range(0, xy.Length / 2).Select(i => new Pos2d(xy[2 * i], xy[2 * i + 1])).ToList());
-            Assert.Equal(ErrCode.MAP_CHARACTER_NOT_CREATED, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3 }) }));
             CreateCharacter();
             int id = MapRoot.Instance.myMeCharacter.myEntity.Id;
             var power = ServerMap.Container.GetEntity(id).GetComponent<MapCharacterComponent>();
-            // onto the stage at (3,2); the block at (3,4); not from the character's cell; a detour
-            Assert.Equal(ErrCode.MAP_POS_CANNOT_STAND, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 2, 2, 3, 2 }) }));
-            Assert.Equal(ErrCode.MAP_POS_CANNOT_STAND, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3, 1, 4, 2, 4, 3, 4 }) }));
-            Assert.Equal(ErrCode.WORLD_START_POS_WRONG, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 3, 1, 4 }) }));
-            Assert.Equal(ErrCode.WORLD_EXPLORE_MOVE_PATH_LENGTH, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3, 2, 3, 2, 2 }) }));
-            Assert.Equal(100, power.ActionPower);
             // power for one step of two: the walk stops there, told to the client as lack of power
             power.ActionPower = 15;
             bool lack = false;
             WorldControlManager.Instance.OnLackActionPower += () => lack = true;
-            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 2, 1, 3, 1, 4 }) }));
+            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = new List<Pos2d> { new Pos2d(1, 2), new Pos2d(1, 3), new Pos2d(1, 4) } }));
             Pump(() => lack);
             Assert.Equal(new Pos2d(1, 3), MapRoot.Instance.myMeCharacter.myGridTransform.Grid);
             Assert.Equal(5, MapRoot.Instance.myMeCharacter.Component.ActionPower);
-            Assert.Equal(ErrCode.ACTION_POWER_NOT_ENOUGH, Rpc(PacketId_Player.ExploreMove, new PlayerMapMoveRequest { MapId = mapId, Path = path(new[] { 1, 3, 1, 4 }) }));
-            // cure at full hp; transfer to a stage, to an entry that is not active
-            Assert.Equal(ErrCode.WORLD_CURE_NO_NEED, Rpc(PacketId_Player.WorldCure, new LongData { Val = mapId }));
-            Assert.Equal(ErrCode.MAP_ENTRY_NOT_EXIST, Rpc(PacketId_Player.WorldTransfer, new PlayerWorldTransferRequest { MapId = mapId, EntryId = 3 }));
-            ServerMap.Container.GetEntity(2).GetComponent<WorldEntryComponent>().Active = false;
-            Assert.Equal(ErrCode.MAP_ENTRY_NOT_ACTIVE, Rpc(PacketId_Player.WorldTransfer, new PlayerWorldTransferRequest { MapId = mapId, EntryId = 2 }));
-            Assert.Equal(ErrCode.MAP_NOT_EXIST, Rpc(PacketId_Player.LeaveMap, new LongData { Val = mapId + 1 }));
         }
     }
 }

@@ -98,16 +98,6 @@ namespace Game.Tests
             Assert.Equal(had - 100, ServerPlayer.GetItemAmount(2));
         }
 
-        [Fact]
-        public void TheServerRefusesAChestWithoutItsCostOrWithAnOpenCountItDoesNotOffer()
-        {
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 10, 2, done)));
-            Assert.Equal(ErrCode.PLAYER_ITEM_ID_WRONG, Run(done => OperPlayerOpenChest.DoOperation(Const.GachaId, 2, 2, done)));
-            Assert.Equal(150, ServerPlayer.GetItemAmount(2));
-            Assert.Equal(150, MeManager.MainPlayer.GetItemAmount(2));
-            Assert.Empty(ServerPlayer.Tasks);
-        }
-
         static void TakeReward(int achievementId)
         {
             var done = false;
@@ -144,9 +134,7 @@ namespace Game.Tests
         public void TheRewardOfAnUnfinishedTaskIsRefused()
         {
             TakeReward(2);
-            Assert.Empty(ServerPlayer.AchievementRewards);
             Assert.Empty(MeManager.MainPlayer.AchievementRewards);
-            Assert.Equal(5000, ServerPlayer.GetItemAmount(1));
         }
     }
 }

@@ -13,9 +13,7 @@ namespace Game.Tests
     {
         public GameAwardPanelTests()
         {
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-            Resources.RootPath = Path.Combine(root, "Resources");
+            Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             GameServer.GameData.Load();
             SettingManagerRegister.Register();
         }

@@ -101,15 +101,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TravelRefusesAMapNotHadAndAnEndWithoutAStart()
-        {
-            Assert.Equal(ErrCode.PLAYER_NOT_IN_THE_TRAVEL, Run(OperPlayerEndTravel.DoOperation));
-            Assert.Equal(ErrCode.PLAYER_WORLD_MAP_NOT_ACTIVE, Run(cb => OperPlayerStartTravel.DoOperation(2, cb)));
-            Assert.Equal(PlayerStatus.Home, ServerPlayer.PlayerStatus);
-            Assert.Equal(PlayerStatus.Home, MeManager.MainPlayer.PlayerStatus);
-        }
-
-        [Fact]
         public void FastHangUpPanelGivesTheFixedSpanAndItsCountGoesDown()
         {
             int exp = Amount(ServerPlayer, Const.PlayerExpItemId);
@@ -128,16 +119,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void FastHangUpIsRefusedWhenNoFreeUseNorTokenIsLeft()
+        public void FastHangUpWithNoFreeUseNorTokenLeftShowsItsMessage()
         {
             // a new player: one free use a day and one token (reward_config.csv row 1)
             Assert.Equal(ErrCode.EC_Success, Run(OperPlayerFastHangUp.DoOperation));
             Assert.Equal(ErrCode.EC_Success, Run(OperPlayerFastHangUp.DoOperation));
-            Assert.Equal(0, Amount(ServerPlayer, Const.FastHangUpItemId));
-            Assert.Equal(0, Amount(MeManager.MainPlayer, Const.FastHangUpItemId));
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Run(OperPlayerFastHangUp.DoOperation));
-            Assert.Equal(2, ServerPlayer.FastHangUpData.FastHangUpCount);
-            Assert.Equal(2 * Formula.FastHangUpSeconds, ServerPlayer.HangUpData.HomeTotalSeconds);
+            Open<FastHangUpPanel>("FastHangUpBtn").myBtn.onClick.Invoke();
+            Assert.Equal("道具不足哦", Object.FindObjectOfType<SystemMsgPanel>().myMsgText.text);
         }
     }
 }

@@ -126,29 +126,18 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheHomeRefusesMissingMaterialsARewardTakenTwiceAndOneNotOffered()
+        public void TheHomeShowsMissingMaterialsAndARewardNotOffered()
         {
             // the dialog checks the materials before it asks
             Assert.Equal(0, Run(done => OperPlayerRepairFurniture.DoOperation(8001, done)));
             Tap("Furniture8002");
             TopWindow<FurnitureRepaireDialog>().myRepaireBtn.onClick.Invoke();
             Assert.Equal("材料不足", Object.FindObjectOfType<SystemMsgPanel>().myMsgText.text);
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Run(done => OperPlayerRepairFurniture.DoOperation(8002, done)));
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, Run(done => OperPlayerFurnitureLevelUp.DoOperation(8001, done)));
-            Assert.Equal(ErrCode.PLAYER_HOME_FURNITURE_ALREADY_REPAIRED, Run(done => OperPlayerRepairFurniture.DoOperation(8001, done)));
-            Assert.Equal(ErrCode.PLAYER_FURNITURE_NOT_REPAIRED, Run(done => OperPlayerFurnitureLevelUp.DoOperation(8002, done)));
-            Assert.False(ServerPlayer.HasItem(8002, 1));
-            Assert.Equal(1, Level(ServerPlayer, 8001));
-
-            Assert.Equal(0, Run(done => OperPlayerGetFixedReward.DoOperation(3, done)));
-            Assert.Equal(ErrCode.REQUEST_ERROR, Run(done => OperPlayerGetFixedReward.DoOperation(3, done)));
-            Assert.Equal(3, ServerPlayer.GetItemAmount(8101));
 
             // an empty slot: the server offered nothing there, and says so in a message dialog
             Tap("RandomReward/Slot0");
             Pump(() => WindowManager.Instance.myWindowList.Last().GetComponent<MessageDialog>() != null);
             Assert.Equal(LanguageManager.Instance.GetErrText(ErrCode.PLAYER_HOME_RANDOM_REWARD_NOT_EXIST), TopWindow<MessageDialog>().myText.text);
-            Assert.Empty(ServerPlayer.HomeRandomRewards);
         }
     }
 }

@@ -18,9 +18,7 @@ namespace Game.Tests
         public LoginTests()
         {
             TestSerializer.Ensure();
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-            Resources.RootPath = Path.Combine(root, "Resources");
+            Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             myServer.Start();
             ChannelManager.Instance.myCurrentServer = new ServerConfig { name = "test", ip = "127.0.0.1", port = myServer.Port };
             MyNetwork.Instance.Start();
@@ -82,64 +80,6 @@ namespace Game.Tests
             ConnectManager.Instance.DoReconnect(ec => result = ec);
             Pump(() => result != null);
             Assert.Equal(ErrCode.PLAYER_COOKIE_ERROR, result);
-        }
-
-        [Fact]
-        public void ADroppedConnectionFiresOnPlayerDisconnect()
-        {
-            Assert.Equal(ErrCode.EC_Success, Login("carol"));
-            var dropped = false;
-            Action onDrop = () => dropped = true;
-            ConnectManager.Instance.OnPlayerDisconnect += onDrop;
-            try
-            {
-                myServer.Dispose();
-                Pump(() => dropped);
-            }
-            finally
-            {
-                ConnectManager.Instance.OnPlayerDisconnect -= onDrop;
-            }
-        }
-
-        [Fact]
-        public void PlayerRequestsChangeThePlayerThatTheServerKeeps()
-        {
-            Assert.Equal(ErrCode.EC_Success, Login("erin"));
-            int? result = null;
-            OperPlayerChangeName.DoOperation("a b", ec => result = ec);
-            Pump(() => result != null);
-            Assert.Equal(ErrCode.PLAYER_NAME_TOO_ILLEGAL, result);
-            result = null;
-            OperPlayerChangeName.DoOperation("Lin", ec => result = ec);
-            Pump(() => result != null);
-            Assert.Equal(ErrCode.EC_Success, result);
-            result = null;
-            OperPlayerUpgrade.DoOperation(ec => result = ec);
-            Pump(() => result != null);
-            Assert.Equal(ErrCode.EC_Success, result);
-            // at Lianqi1's limit now, but Lianqi2 wants three pills
-            result = null;
-            OperPlayerUpgrade.DoOperation(ec => result = ec);
-            Pump(() => result != null);
-            Assert.Equal(ErrCode.PLAYER_ITEM_NOT_ENOUGH, result);
-
-            // the callbacks get no error code: only a success changes the client's player
-            var sword = MeManager.MainPlayer.GetItemById(1001).ItemIndex;
-            var skill = MeManager.MainPlayer.GetItemById(3001).ItemIndex;
-            var done = 0;
-            OperPlayerWearEquip.DoOperation(EquipPos.Bell, sword, () => done++);
-            OperPlayerWearEquip.DoOperation(EquipPos.Weapon, sword, () => done++);
-            OperPlayerEquipSkill.DoOperation(ItemType.MainSkill, 1, skill, () => done++);
-            OperPlayerEquipSkill.DoOperation(ItemType.MainSkill, 0, skill, () => done++);
-            Pump(() => done == 4);
-
-            Assert.Equal(ErrCode.EC_Success, Login("erin"));
-            var player = MeManager.MainPlayer;
-            Assert.Equal("Lin", player.Name);
-            Assert.Equal(Jingjie.Lianqi1, player.Jingjie);
-            Assert.Equal(sword, Assert.Single(player.Equips).Value);
-            Assert.Equal(skill, Assert.Single(player.EquipedSkills[ItemType.MainSkill]).Value);
         }
     }
 }

@@ -17,9 +17,7 @@ namespace Game.Tests
 
         public MapComponentTests()
         {
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-            Resources.RootPath = Path.Combine(root, "Resources");
+            Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             GameServer.GameData.Load();
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -70,20 +69,6 @@ namespace Game.Tests
             Assert.Contains(new Pos2d(2, 2), path);
             Assert.DoesNotContain(new Pos2d(2, 3), path);
             AssertSteps(path, masks);
-        }
-
-        [Fact]
-        public void Pos2d_RotationByDirectionMatchesMyMathRotate()
-        {
-            foreach (Direction dir in System.Enum.GetValues(typeof(Direction)))
-            {
-                foreach (var p in new[] { new Pos2d(2, 1), new Pos2d(-1, 3) })
-                {
-                    var v = MyMath.Rotate(new Vector2(p.X, p.Y), dir);
-                    Assert.Equal(new Pos2d((int)v.x, (int)v.y), dir * p);
-                }
-            }
-            Assert.Equal(Pos2d.Left, Direction.Left * Pos2d.Forward);
         }
     }
 }

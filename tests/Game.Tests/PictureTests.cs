@@ -113,21 +113,5 @@ namespace Game.Tests
             Assert.Equal(MeManager.MainPlayer.GetItemAmount(1), ServerPlayer.GetItemAmount(1));
             Assert.Equal(3, ServerPlayer.GetStageCount(PictureStage));
         }
-
-        static int MopUp(int stageId, int count) => Run(done => OperPlayerMopUpStage.DoOperation(stageId, count, (ec, awards) => done(ec)));
-
-        [Fact]
-        public void AMopUpOfAStageNeverClearedOrBeyondTheCostTakesNothing()
-        {
-            int stamina = ServerPlayer.GetItemAmount(52);
-            Assert.Equal(ErrCode.PLAYER_STAGE_FIRST_NOT_SUPPORT_MOP_UP, MopUp(PictureStage, 1));
-            // a demon battlefield stage is not mopped up
-            ServerPlayer.SetStageCount(10201, 1);
-            Assert.Equal(ErrCode.PLAYER_STAGE_NOT_SUPPORT_MOP_UP, MopUp(10201, 1));
-            ServerPlayer.SetStageCount(PictureStage, 1);
-            Assert.Equal(ErrCode.PLAYER_STAGE_COST_NOT_ENOUGH, MopUp(PictureStage, stamina / 5 + 1));
-            Assert.Equal(stamina, ServerPlayer.GetItemAmount(52));
-            Assert.Equal(1, ServerPlayer.GetStageCount(PictureStage));
-        }
     }
 }

@@ -20,9 +20,7 @@ namespace Game.Tests
         protected PlayerTestBase()
         {
             TestSerializer.Ensure();
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-            Resources.RootPath = Path.Combine(root, "Resources");
+            Resources.RootPath = Path.Combine(RepoRoot, "Resources");
             // what ConsoleInitProc sets up for the windows' texts
             ClientResouceRegister.Register();
             SettingManagerRegister.Register();
@@ -39,6 +37,17 @@ namespace Game.Tests
             LoginProc.Instance.LoginFast(GetType().Name + Guid.NewGuid().ToString("N"), ec => result = ec);
             Pump(() => result != null);
             Assert.Equal(ErrCode.EC_Success, result);
+        }
+
+        /// <summary>The folder of Game.sln, above the tests' build.</summary>
+        public static string RepoRoot
+        {
+            get
+            {
+                var root = AppContext.BaseDirectory;
+                while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
+                return root;
+            }
         }
 
         /// <summary>Builds a scene from its view, as the host does (Resources/Scenes/name), and runs a frame.</summary>

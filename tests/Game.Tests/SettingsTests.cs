@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Common;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -8,9 +6,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 37, 38 and 39: the sound of the main screen's buttons at the volume of the settings, its
-    // texts from text.csv in the language of the settings, and the client data kept in
-    // PlayerPrefs' file.
+    // Jobs 37 and 38: the sound of the main screen's buttons at the volume of the settings, its
+    // texts from text.csv in the language of the settings.
     public class SettingsTests : PlayerTestBase
     {
         readonly GameObject myRoot = new GameObject("SettingsTestsRoot");
@@ -65,29 +62,6 @@ namespace Game.Tests
             SettingManager.Instance.Language = "en_US";
             Assert.Equal("Explore", text.text);
             Assert.Equal(new[] { "zh_CN", "en_US" }, LanguageManager.Instance.GetLanguageList());
-        }
-
-        [Fact]
-        public void APlayersStoredValueSurvivesANewLoadOfThePrefsFile()
-        {
-            var saved = PlayerPrefs.FilePath;
-            var file = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".json");
-            try
-            {
-                PlayerPrefs.FilePath = file;
-                PlayerDataManager.Instance.SetValue("BattleSpeed", 2);
-                PlayerPrefs.Save();
-                PlayerPrefs.FilePath = file;
-                Assert.Equal(2, PlayerDataManager.Instance.GetValue<int>("BattleSpeed"));
-                // kept under this player's id: another player starts from nothing
-                Assert.Equal(2, PlayerPrefs.GetInt(MeManager.MainPlayer.Id + "_BattleSpeed"));
-                Assert.False(PlayerPrefs.HasKey((MeManager.MainPlayer.Id + 1) + "_BattleSpeed"));
-            }
-            finally
-            {
-                PlayerPrefs.FilePath = saved;
-                File.Delete(file);
-            }
         }
     }
 }

@@ -16,9 +16,7 @@ namespace Game.Tests
         [Fact]
         public void ShippedTablesParseAndTheManagersInitWithoutAnError()
         {
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-            Resources.RootPath = Path.Combine(root, "Resources");
+            Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             // what ConsoleInitProc sets up (the serializer only once per process)
             TestSerializer.Ensure();
             JsonUtils.Init();

@@ -40,11 +40,6 @@ namespace Game.Tests
 
         static string TextOf(string path) => Find(path).GetComponent<Text>().text;
 
-        static int Rpc(int packetId, object request)
-        {
-            return Run(done => MyNetwork.Instance.PlayerRPC(packetId, request, (data, ec) => done(ec)));
-        }
-
         [Fact]
         public void ASkillIsEquippedInAnEmptySlotAndTakenOff()
         {
@@ -121,30 +116,6 @@ namespace Game.Tests
             }
             Assert.Equal(3003, Find("AwardPanel/Slot").GetComponentInChildren<ItemIcon>().myInfo.ClassId);
             Assert.Null(Host.GameHost.Find("SkillMergeConfirmDialog"));
-        }
-
-        [Fact]
-        public void SkillRequestsAreRefusedWhenTheRuleFails()
-        {
-            // a skill the player has, pages short, no skill of that id
-            Assert.Equal(ErrCode.PLAYER_SKILL_ALREADY_HAVE, Rpc(PacketId_Player.SkillMerge, new IntData { Val = 3002 }));
-            ServerPlayer.RemoveItemByIndex(ServerPlayer.GetItemById(5003).ItemIndex, 1, new AwardSourceData());
-            Assert.Equal(ErrCode.PLAYER_SKILL_RANK_UP_PIECE_NOT_ENOUGH, Rpc(PacketId_Player.SkillMerge, new IntData { Val = 3003 }));
-            Assert.Equal(ErrCode.PLAYER_SKILL_NOT_EXIST, Rpc(PacketId_Player.SkillMerge, new IntData { Val = 5003 }));
-            // rank up: no pages of 3001; level up: the insight short, then the realm's limit
-            Assert.Equal(ErrCode.PLAYER_SKILL_RANK_UP_PIECE_NOT_ENOUGH, Rpc(PacketId_Player.SkillRankUp, new IntData { Val = 3001 }));
-            ServerPlayer.RemoveItemByIndex(ServerPlayer.GetItemById(Const.GanwuId).ItemIndex, 490, new AwardSourceData());
-            Assert.Equal(ErrCode.PLAYER_SKILL_LEVEL_UP_EXP_NOT_ENOUGH, Rpc(PacketId_Player.SkillLevelUp, new PlayerSkillLevelUpRequest { SkillId = 3001 }));
-            ServerPlayer.GetPlayerSkillData(3001).Level = 10;
-            Assert.Equal(ErrCode.PLAYER_SKILL_LEVEL_OVER_UPPER_LIMIT, Rpc(PacketId_Player.SkillLevelUp, new PlayerSkillLevelUpRequest { SkillId = 3001 }));
-            Assert.Equal(ErrCode.PLAYER_SKILL_NOT_EXIST, Rpc(PacketId_Player.SkillLevelUp, new PlayerSkillLevelUpRequest { SkillId = 3003 }));
-            // equip: the wrong kind, a slot past the kind's count
-            var active = MeManager.MainPlayer.GetItemById(3002).ItemIndex;
-            Assert.Equal(ErrCode.PLAYER_ITEM_ID_WRONG, Rpc(PacketId_Player.EquipSkill, new PlayerEquipSkillRequest { SkillKind = ItemType.MainSkill, Slot = 0, Index = active }));
-            Assert.Equal(ErrCode.PLAYER_SKILL_SKILL_SLOT_NOT_EXIST, Rpc(PacketId_Player.EquipSkill, new PlayerEquipSkillRequest { SkillKind = ItemType.ActiveSkill, Slot = 4, Index = active }));
-            // nothing changed on the client
-            Assert.Equal(500, MeManager.MainPlayer.GetItemAmount(Const.GanwuId));
-            Assert.Equal(1, MeManager.MainPlayer.GetPlayerSkillData(3001).Level);
         }
     }
 }

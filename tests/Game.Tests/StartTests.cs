@@ -14,9 +14,7 @@ namespace Game.Tests
         [Fact]
         public void HostReachesTheMainScreenWithTheFirstLoginWindow()
         {
-            var root = AppContext.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Game.sln"))) root = Path.GetDirectoryName(root);
-            Resources.RootPath = Path.Combine(root, "Resources");
+            Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             using (var server = new GameServer.Server(0))
             {
                 server.Start();

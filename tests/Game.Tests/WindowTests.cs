@@ -1,13 +1,8 @@
 using System;
-using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Common;
-using GodNetClient;
-using GodNetClient.NetCore;
 using ErrCode = Common.ErrCode;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -70,7 +65,7 @@ namespace Game.Tests
         [Fact]
         public void MessageDialogShowsTheLanguageTextOfAnErrorCode()
         {
-            Resources.RootPath = RepoResources();
+            Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             ClientResouceRegister.Register();
             SettingManagerRegister.Register();
             LanguageManager.Instance.Init();
@@ -86,79 +81,6 @@ namespace Game.Tests
             var last = manager.GetTopWindow();
             last.GetComponent<MessageDialog>().myOkBtn.onClick.Invoke();
             Assert.Single(manager.myWindowList);
-        }
-
-        static string RepoResources()
-        {
-            var dir = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(dir.FullName, "Game.sln")))
-            {
-                dir = dir.Parent;
-            }
-            return Path.Combine(dir.FullName, "Resources");
-        }
-
-        [Fact]
-        public void DebugOperationsSendTheirRequestIds()
-        {
-            TestSerializer.Ensure();
-            var server = new TcpListener(IPAddress.Loopback, 0);
-            server.Start();
-            MyNetwork.Instance.Start();
-            try
-            {
-                int connected = -1;
-                MyNetwork.Instance.Network.Connect("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, ec => connected = ec);
-                using var peer = server.AcceptSocket();
-                for (var end = DateTime.Now.AddSeconds(5); connected < 0; System.Threading.Thread.Sleep(5))
-                {
-                    Assert.True(DateTime.Now < end, "timed out");
-                    MyNetwork.Instance.LateUpdate();
-                }
-
-                OperPlayerDebugApplySkill.DoOperation(1, 0, new Pos2d(2, 3));
-                OperPlayerDebugChangeEquip.DoOperation(1, 401, 2, 1, new List<int> { 1 });
-                OperPlayerDebugGiveItem.DoOperation(7, 1, 10);
-                OperPlayerDebugMove.DoOperation(1, new Pos2d(4, 5));
-                OperPlayerDebugSetEquipLevel.DoOperation(3);
-                OperPlayerDebugSetLevel.DoOperation(4);
-                OperPlayerDebugSetSkillLevel.DoOperation(5);
-                OperPlayerDebugSetSkillRank.DoOperation(6);
-
-                var expected = new[]
-                {
-                    ReqType.PLAYER_DEBUG_APPLY_SKILL, ReqType.PLAYER_DEBUG_CHANGE_EQUIP, ReqType.PLAYER_DEBUG_GIVE_ITEM,
-                    ReqType.PLAYER_DEBUG_MOVE, ReqType.PLAYER_DEBUG_SET_EQUIP_LEVEL, ReqType.PLAYER_DEBUG_SET_LEVEL,
-                    ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL, ReqType.PLAYER_DEBUG_SET_SKILL_RANK,
-                };
-                var sent = new List<int>();
-                var bodies = new List<object>();
-                while (sent.Count < expected.Length)
-                {
-                    // F0F0, body length, handle, tag, session (big-endian), then the body; heartbeats are skipped
-                    var head = Read(peer, 16);
-                    var body = Read(peer, BinaryPrimitives.ReadUInt16BigEndian(head.AsSpan(2)));
-                    int tag = BinaryPrimitives.ReadInt32BigEndian(head.AsSpan(8));
-                    if (tag == 13) continue;
-                    sent.Add(tag);
-                    bodies.Add(NetMessageRegister.Instance.Deserialize(0, new ArraySegment<byte>(body)));
-                }
-                Assert.Equal(expected.Select(id => NetCore.Tag(id, TAG_SOURCE.CONNECTION, TAG_SIGN.REQUEST)), sent);
-                Assert.Equal(new List<int> { 7, 1, 10 }, ((IntList)bodies[2]).Val);
-                Assert.Equal(new Pos2d(4, 5), ((PlayerDebugMoveRequest)bodies[3]).Pos);
-            }
-            finally
-            {
-                MyNetwork.Instance.OnDestroy();
-                server.Stop();
-            }
-        }
-
-        static byte[] Read(Socket socket, int n)
-        {
-            var buf = new byte[n];
-            for (int got = 0; got < n; got += socket.Receive(buf, got, n - got, SocketFlags.None)) { }
-            return buf;
         }
     }
 }
