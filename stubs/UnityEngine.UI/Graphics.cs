@@ -151,16 +151,12 @@ namespace UnityEngine.UI
 		{
 			return new TextGenerationSettings
 			{
-				font = myFont,
 				fontSize = myFontSize,
 				lineSpacing = myLineSpacing,
 				richText = myRichText,
 				scaleFactor = pixelsPerUnit,
-				textAnchor = myAlignment,
 				horizontalOverflow = myHorizontalOverflow,
-				verticalOverflow = myVerticalOverflow,
-				generationExtents = extents,
-				pivot = rectTransform.pivot
+				generationExtents = extents
 			};
 		}
 	}

@@ -51,21 +51,6 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-	{
-		[SerializeField] private float mySpacing;
-
-		public float spacing
-		{
-			get => mySpacing;
-			set => mySpacing = value;
-		}
-	}
-
-	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
-	public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-
 	[RequireComponent(typeof(RectTransform))]
 	public class ContentSizeFitter : UIBehaviour
 	{

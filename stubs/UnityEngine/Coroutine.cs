@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types: Coroutine, YieldInstruction, WaitForSeconds,
-// WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile,
+// WaitForEndOfFrame, WaitUntil, WaitWhile,
 // CustomYieldInstruction, AsyncOperation.
 using System;
 using System.Collections;
@@ -30,8 +30,6 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Debug and the log part of Application: messages go to the console and
-// to Application.logMessageReceived.
+// Stand-in for UnityEngine.Debug: messages go to the console.
 using System;
 
 namespace UnityEngine
@@ -28,7 +27,6 @@ namespace UnityEngine
 		private static void Write(LogType type, object message)
 		{
 			var text = message?.ToString() ?? "Null";
-			var stack = message is Exception e ? e.StackTrace ?? string.Empty : string.Empty;
 			if (type == LogType.Log)
 			{
 				Console.Out.WriteLine(text);
@@ -37,7 +35,6 @@ namespace UnityEngine
 			{
 				Console.Error.WriteLine(type + ": " + text);
 			}
-			Application.RaiseLog(text, stack, type);
 		}
 	}
 }

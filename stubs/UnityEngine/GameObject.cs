@@ -52,8 +52,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool CompareTag(string value) => tag == value;
-
 		public void SetActive(bool value)
 		{
 			if (myActiveSelf == value || myDestroyed)
@@ -126,14 +124,6 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => myComponents.FirstOrDefault(c => !c.myDestroyed && type.IsInstanceOfType(c));
 
-		public Component GetComponent(string type) => myComponents.FirstOrDefault(c => !c.myDestroyed && c.GetType().Name == type);
-
-		public bool TryGetComponent<T>(out T component)
-		{
-			component = GetComponent<T>();
-			return component != null;
-		}
-
 		public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 
 		public Component[] GetComponents(Type type) => myComponents.Where(c => !c.myDestroyed && type.IsInstanceOfType(c)).ToArray();
@@ -183,21 +173,17 @@ namespace UnityEngine
 
 		public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
 
-		public Component GetComponentInParent(Type type, bool includeInactive = false) => GetComponentsInParent(type, includeInactive).FirstOrDefault();
-
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
+		public Component GetComponentInParent(Type type, bool includeInactive = false)
 		{
-			var result = new List<Component>();
 			for (var t = transform; t != null; t = t.parent)
 			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
+				var component = includeInactive || t.gameObject.activeInHierarchy ? t.gameObject.GetComponent(type) : null;
+				if (component != null)
 				{
-					result.AddRange(t.gameObject.GetComponents(type));
+					return component;
 				}
 			}
-			return result.ToArray();
+			return null;
 		}
 
 		public void SendMessage(string methodName, object value = null)
@@ -214,30 +200,6 @@ namespace UnityEngine
 			{
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 			}
-		}
-
-		/// <summary>Finds an active object by name, or by a path of names from a root.</summary>
-		public static GameObject Find(string name)
-		{
-			var parts = name.Trim('/').Split('/');
-			foreach (var go in ourAll.ToArray())
-			{
-				if (!go.myDestroyed && go.activeInHierarchy && go.name == parts[parts.Length - 1])
-				{
-					var t = go.transform;
-					var match = true;
-					for (var i = parts.Length - 2; i >= 0 && match; i--)
-					{
-						t = t.parent;
-						match = t != null && t.name == parts[i];
-					}
-					if (match && (!name.StartsWith("/") || t.parent == null))
-					{
-						return go;
-					}
-				}
-			}
-			return null;
 		}
 
 		internal override void DestroyNow()
@@ -292,12 +254,8 @@ namespace UnityEngine
 			set => gameObject.tag = value;
 		}
 
-		public bool CompareTag(string value) => gameObject.CompareTag(value);
-
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public Component GetComponent(string type) => gameObject.GetComponent(type);
-		public bool TryGetComponent<T>(out T component) => gameObject.TryGetComponent(out component);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public Component[] GetComponents(Type type) => gameObject.GetComponents(type);
 		public void GetComponents<T>(List<T> results) => gameObject.GetComponents(results);
@@ -309,7 +267,6 @@ namespace UnityEngine
 		public void GetComponentsInChildren<T>(List<T> results) => gameObject.GetComponentsInChildren(results);
 		public T GetComponentInParent<T>(bool includeInactive = false) => gameObject.GetComponentInParent<T>(includeInactive);
 		public Component GetComponentInParent(Type type, bool includeInactive = false) => gameObject.GetComponentInParent(type, includeInactive);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => gameObject.GetComponentsInParent<T>(includeInactive);
 
 		internal override void DestroyNow()
 		{

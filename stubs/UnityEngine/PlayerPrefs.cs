@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.PlayerPrefs: values kept in memory and saved as JSON to a file under
-// the user's home (on Save and when the application quits); FilePath points it elsewhere, e.g. a
-// test's own file, and reloads from there.
+// Stand-in for UnityEngine.PlayerPrefs: values kept in memory, read from a JSON file under the
+// user's home at the start and saved there when the application quits.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,32 +10,18 @@ namespace UnityEngine
 	public static class PlayerPrefs
 	{
 		private static readonly Dictionary<string, object> ourValues = new Dictionary<string, object>();
-		private static string ourFilePath;
+		private static readonly string ourFilePath;
 
 		static PlayerPrefs()
 		{
 			Application.quitting += Save;
-			FilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-client", "PlayerPrefs.json");
-		}
-
-		/// <summary>The file the values are saved in; setting it reloads the values from that file (none when it is missing).</summary>
-		public static string FilePath
-		{
-			get => ourFilePath;
-			set
+			ourFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-client", "PlayerPrefs.json");
+			if (File.Exists(ourFilePath))
 			{
-				lock (ourValues)
+				foreach (var pair in JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(ourFilePath)))
 				{
-					ourFilePath = value;
-					ourValues.Clear();
-					if (value != null && File.Exists(value))
-					{
-						foreach (var pair in JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(value)))
-						{
-							// JSON numbers come back as long/double: keep ints and floats apart as Unity does.
-							ourValues[pair.Key] = pair.Value is long l ? (object)(int)l : pair.Value is double d ? (object)(float)d : pair.Value;
-						}
-					}
+					// JSON numbers come back as long/double: keep ints and floats apart as Unity does.
+					ourValues[pair.Key] = pair.Value is long l ? (object)(int)l : pair.Value is double d ? (object)(float)d : pair.Value;
 				}
 			}
 		}
@@ -62,14 +47,10 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) => Get(key, out _);
 
-		public static void Save()
+		private static void Save()
 		{
 			lock (ourValues)
 			{
-				if (ourFilePath == null)
-				{
-					return;
-				}
 				Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(ourFilePath)));
 				File.WriteAllText(ourFilePath, JsonConvert.SerializeObject(ourValues, Formatting.Indented));
 			}

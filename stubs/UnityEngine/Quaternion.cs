@@ -70,33 +70,12 @@ namespace UnityEngine
 			var r = Vector3.Cross(upwards, f).normalized;
 			if (r.sqrMagnitude < Mathf.Epsilon)
 			{
-				// forward is parallel to up: any right-angle axis will do.
-				return FromToRotation(Vector3.forward, f);
+				// forward is parallel to up: the shortest turn from Vector3.forward to it.
+				var axis = Vector3.Cross(Vector3.forward, f);
+				return AngleAxis((float)Math.Acos(Mathf.Clamp(f.z, -1f, 1f)) * Mathf.Rad2Deg, axis.sqrMagnitude < Mathf.Epsilon ? Vector3.up : axis);
 			}
 			var u = Vector3.Cross(f, r);
 			return FromMatrix(r.x, u.x, f.x, r.y, u.y, f.y, r.z, u.z, f.z);
-		}
-
-		public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection)
-		{
-			var a = fromDirection.normalized;
-			var b = toDirection.normalized;
-			var dot = Vector3.Dot(a, b);
-			if (dot > 0.999999f)
-			{
-				return identity;
-			}
-			if (dot < -0.999999f)
-			{
-				var axis = Vector3.Cross(Vector3.right, a);
-				if (axis.sqrMagnitude < 1e-6f)
-				{
-					axis = Vector3.Cross(Vector3.up, a);
-				}
-				return AngleAxis(180f, axis);
-			}
-			var c = Vector3.Cross(a, b);
-			return new Quaternion(c.x, c.y, c.z, 1f + dot).normalized;
 		}
 
 		public static Quaternion Inverse(Quaternion q)

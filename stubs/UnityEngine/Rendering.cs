@@ -157,7 +157,7 @@ namespace UnityEngine
 		[SerializeField] private float myFieldOfView = 60f;
 
 		/// <summary>The first enabled camera tagged "MainCamera".</summary>
-		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
+		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.tag == "MainCamera");
 
 		public bool orthographic
 		{

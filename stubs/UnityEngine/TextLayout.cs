@@ -43,10 +43,7 @@ namespace UnityEngine
 
 	public struct CharacterInfo
 	{
-		public int index;
-		public int size;
 		public int glyphWidth { get; set; }
-		public float advance { get; set; }
 	}
 
 	public class Font : Object
@@ -60,30 +57,25 @@ namespace UnityEngine
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size = 0)
 		{
 			var width = Mathf.RoundToInt(TextGenerator.GlyphWidth(ch, size));
-			info = new CharacterInfo { index = ch, size = size, glyphWidth = width, advance = width };
+			info = new CharacterInfo { glyphWidth = width };
 			return true;
 		}
 	}
 
 	public struct TextGenerationSettings
 	{
-		public Font font;
 		public int fontSize;
 		public float lineSpacing;
 		public bool richText;
 		public float scaleFactor;
-		public TextAnchor textAnchor;
 		public HorizontalWrapMode horizontalOverflow;
-		public VerticalWrapMode verticalOverflow;
 		public Vector2 generationExtents;
-		public Vector2 pivot;
 	}
 
 	public struct UILineInfo
 	{
 		public int startCharIdx;
 		public int height;
-		public float topY;
 	}
 
 	public struct UICharInfo
@@ -147,7 +139,7 @@ namespace UnityEngine
 			}
 			var x = 0f;
 			var lastSpace = -1;
-			lines.Add(new UILineInfo { startCharIdx = 0, height = lineHeight, topY = 0f });
+			lines.Add(new UILineInfo { startCharIdx = 0, height = lineHeight });
 			for (var i = 0; i < str.Length; i++)
 			{
 				var ch = str[i];
@@ -185,8 +177,7 @@ namespace UnityEngine
 
 		private void NewLine(int start, int lineHeight)
 		{
-			var top = lines[lines.Count - 1].topY - lines[lines.Count - 1].height;
-			lines.Add(new UILineInfo { startCharIdx = start, height = lineHeight, topY = top });
+			lines.Add(new UILineInfo { startCharIdx = start, height = lineHeight });
 		}
 	}
 }

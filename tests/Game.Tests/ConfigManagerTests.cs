@@ -73,11 +73,10 @@ namespace Game.Tests
         {
             var rootPath = Resources.RootPath;
             Resources.RootPath = Path.Combine(AppContext.BaseDirectory, "Data");
-            var errors = new List<string>();
-            Application.LogCallback onLog = (text, stack, type) => {
-                if (type != LogType.Log && type != LogType.Warning) errors.Add(text);
-            };
-            Application.logMessageReceived += onLog;
+            // Debug's errors go to the console's error stream
+            var stderr = Console.Error;
+            var errors = new StringWriter();
+            Console.SetError(errors);
             var go = new GameObject("ConfigManager");
             try
             {
@@ -113,16 +112,16 @@ namespace Game.Tests
                 Assert.Equal("y", manager.GetParser<TRawParser>().Rows[0][1]);
                 Assert.Equal(2.5f, manager.GetParser<TSettingsParser>().Get().Scale);
                 Assert.Equal(new[] { 70, 80 }, manager.GetParser<TPropCatalogParser>().All.ConvertAll(p => p.Value));
-                Assert.Empty(errors);
+                Assert.Empty(errors.ToString());
 
                 // A table with a repeated key fails alone, through Config.Log, and the phase still ends.
                 manager.RegisterType<TBadParser>();
                 manager.Reload<TBadParser>(ParsePhase.Game);
-                Assert.Contains(errors, e => e.Contains("t_bad.csv"));
+                Assert.Contains("t_bad.csv", errors.ToString());
             }
             finally
             {
-                Application.logMessageReceived -= onLog;
+                Console.SetError(stderr);
                 Resources.RootPath = rootPath;
                 UnityEngine.Object.DestroyImmediate(go);
             }

@@ -52,7 +52,7 @@ namespace Game.Tests
             Find(name).GetComponent<Button>().onClick.Invoke();
         }
 
-        static string Text(string path) => GameObject.Find(path).GetComponent<Text>().text;
+        static string Text(string path) => Host.GameHost.Find(path).GetComponent<Text>().text;
 
         [Fact]
         public void ASecretAreaStageStartedFromItsListIsWonAndShownClearedOnBothSides()
@@ -94,7 +94,7 @@ namespace Game.Tests
             Pump(() => Find("Point1") != null);
             Assert.Equal(Formula.GetStageName(PictureStage), Text("Point1/Name"));
             // 10003 not cleared: its name hidden
-            Assert.False(GameObject.Find("Point2").transform.Find("Name").gameObject.activeSelf);
+            Assert.False(Host.GameHost.Find("Point2").transform.Find("Name").gameObject.activeSelf);
 
             Click("Point1");
             Pump(() => Find("MopUpBtn") != null);
@@ -103,7 +103,7 @@ namespace Game.Tests
             Assert.EndsWith(">10</color>", Text("PictureInfoPanel/Cost"));
             Click("MopUpBtn");
             // a row a run and the total, then it may close
-            Pump(() => GameObject.Find("MopUpResultPanel/CloseBtn") != null);
+            Pump(() => Host.GameHost.Find("MopUpResultPanel/CloseBtn") != null);
             var index = LanguageManager.Instance.GetText("MopUpResultItem.index");
             Assert.Equal(new[] { string.Format(index, 1), string.Format(index, 2), LanguageManager.Instance.GetText("MopUpResultItem.total") }, System.Array.ConvertAll(Object.FindObjectsOfType<MopUpResultItem>(), i => i.myIndexText.text));
             Assert.Equal(stamina - 10, MeManager.MainPlayer.GetItemAmount(52));

@@ -34,12 +34,10 @@ namespace Game.Tests
             MyComponentTypeManager.Instance = new MyComponentTypeManager();
             ItemGetManager.Instance = new ItemGetManager();
 
-            var errors = new List<string>();
-            Application.LogCallback onLog = (text, stack, type) =>
-            {
-                if (type != LogType.Log && type != LogType.Warning) lock (errors) errors.Add(type + ": " + text + " " + stack);
-            };
-            Application.logMessageReceived += onLog;
+            // Debug's errors go to the console's error stream
+            var stderr = Console.Error;
+            var errors = new StringWriter();
+            Console.SetError(errors);
             var go = new GameObject("ConfigManager");
             try
             {
@@ -63,7 +61,7 @@ namespace Game.Tests
                 LineNavigationManager.Instance.Init();
                 ItemGetManager.Instance.Init();
                 DataRangersSdk.Instance.Init();
-                Assert.Empty(errors);
+                Assert.Empty(errors.ToString());
 
                 var sword = (EquipInfo)manager.GetParser<ItemInfoParser>().Get(1001).PartInfo;
                 Assert.Equal(EquipPos.Weapon, sword.TypeInfo.EquipPos);
@@ -82,7 +80,7 @@ namespace Game.Tests
             }
             finally
             {
-                Application.logMessageReceived -= onLog;
+                Console.SetError(stderr);
                 // ConfigManager.OnDestroy shuts the parse worker threads down
                 UnityEngine.Object.DestroyImmediate(go);
                 ComponentTypeManager.Instance = componentTypes;
