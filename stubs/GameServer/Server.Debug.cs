@@ -16,8 +16,8 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_GIVE_ITEM] = DebugGiveItem;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_LEVEL] = DebugSetLevel;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_EQUIP_LEVEL] = DebugSetEquipLevel;
-			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL] = DebugSetSkillLevel;
-			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_RANK] = DebugSetSkillRank;
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_LEVEL] = DebugSetSkill(false);
+			myPlayerHandlers[ReqType.PLAYER_DEBUG_SET_SKILL_RANK] = DebugSetSkill(true);
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_START_STAGE] = DebugStartStage;
 			myPlayerHandlers[ReqType.PLAYER_DEBUG_STAGE_MOPUP] = DebugStageMopup;
 			myPlayerHandlers[ReqType.PLAYER_START_DEBUG_GAME] = StartDebugGame;
@@ -97,31 +97,28 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The level of every skill that the player has equipped.
+		/// The level, or the rank, of every skill that the player has equipped.
 		/// </summary>
-		int DebugSetSkillLevel(PlayerState state, object request, out GSerializable reply)
+		static PlayerHandler DebugSetSkill(bool rank)
 		{
-			reply = null;
-			foreach (var item in state.Player.GetSkillItems())
+			return (PlayerState state, object request, out GSerializable reply) =>
 			{
-				item.GetParam<ItemParamSkill>().Level = ((IntData)request).Val;
-			}
-			PushPlayer(state);
-			return ErrCode.EC_Success;
-		}
-
-		/// <summary>
-		/// The rank of every skill that the player has equipped.
-		/// </summary>
-		int DebugSetSkillRank(PlayerState state, object request, out GSerializable reply)
-		{
-			reply = null;
-			foreach (var item in state.Player.GetSkillItems())
-			{
-				item.GetParam<ItemParamSkill>().Rank = ((IntData)request).Val;
-			}
-			PushPlayer(state);
-			return ErrCode.EC_Success;
+				reply = null;
+				foreach (var item in state.Player.GetSkillItems())
+				{
+					var param = item.GetParam<ItemParamSkill>();
+					if (rank)
+					{
+						param.Rank = ((IntData)request).Val;
+					}
+					else
+					{
+						param.Level = ((IntData)request).Val;
+					}
+				}
+				PushPlayer(state);
+				return ErrCode.EC_Success;
+			};
 		}
 
 		/// <summary>

@@ -37,7 +37,6 @@ namespace GameServer
 			myPlayerHandlers[ReqType.PLAYER_EXPLORE] = Explore;
 			myPlayerHandlers[ReqType.PLAYER_EXPLORE_CREATE_CHARACTER] = ExploreCreateCharacter;
 			myPlayerHandlers[ReqType.PLAYER_EXPLORE_MOVE] = ExploreMove;
-			myPlayerHandlers[ReqType.PLAYER_EXPLORE_STOP] = ExploreStop;
 			myPlayerHandlers[ReqType.PLAYER_WORLD_TRANSFER] = WorldTransfer;
 			myPlayerHandlers[ReqType.PLAYER_WORLD_CURE] = WorldCure;
 			myPlayerHandlers[ReqType.PLAYER_GET_WORLD_MAP_PROGRESS_REWARD] = GetWorldMapProgressReward;
@@ -175,9 +174,10 @@ namespace GameServer
 		static long ourLastMapId;
 
 		/// <summary>
-		/// The player's exploration of that map id, and its character (null before it lands).
+		/// The player's exploration of that map id, and its character (null before it lands; with
+		/// landed, an exploration whose character has not landed is refused).
 		/// </summary>
-		int FindMap(PlayerState state, long mapId, out WorldMapState map, out EcEntity character)
+		int FindMap(PlayerState state, long mapId, out WorldMapState map, out EcEntity character, bool landed = false)
 		{
 			character = null;
 			if (!Maps.TryGetValue(state.Player.Id, out map) || map.Container.Id != mapId)
@@ -185,7 +185,7 @@ namespace GameServer
 				return ErrCode.MAP_NOT_EXIST;
 			}
 			character = map.Container.GetEntity(map.CharacterId);
-			return ErrCode.EC_Success;
+			return landed && character == null ? ErrCode.MAP_CHARACTER_NOT_CREATED : ErrCode.EC_Success;
 		}
 
 		/// <summary>
@@ -209,9 +209,7 @@ namespace GameServer
 			reply = null;
 			var req = (PlayerMapCreateCharacterRequest)request;
 			var player = state.Player;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, req.MapId, out map, out character);
+			int ec = FindMap(state, req.MapId, out var map, out var character);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;
@@ -346,25 +344,18 @@ namespace GameServer
 		/// <summary>
 		/// The character walks the path: it starts on the character's cell, goes a cell a step over
 		/// cells that the character can stand on, and is no longer than the shortest path that
-		/// AStarUtils finds. Each step costs MoveActionPower (the steps of a NotCostActionPower
-		/// action are free, as GridPathDrawer draws it); the walk stops where the action power runs
-		/// out (the explore action removed with ACTION_POWER_NOT_ENOUGH), and without power for a
-		/// step the move is refused. The explore action's entity carries the path walked.
+		/// AStarUtils finds. Each step costs MoveActionPower; the walk stops where the action power
+		/// runs out (the explore action removed with ACTION_POWER_NOT_ENOUGH), and without power for
+		/// a step the move is refused. The explore action's entity carries the path walked.
 		/// </summary>
 		int ExploreMove(PlayerState state, object request, out GSerializable reply)
 		{
 			reply = null;
 			var req = (PlayerMapMoveRequest)request;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, req.MapId, out map, out character);
+			int ec = FindMap(state, req.MapId, out var map, out var character, true);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;
-			}
-			if (character == null)
-			{
-				return ErrCode.MAP_CHARACTER_NOT_CREATED;
 			}
 			var path = req.Path;
 			if (path == null || path.Count < 2 || path[0] != character.GridTransform.Pos)
@@ -389,26 +380,11 @@ namespace GameServer
 			{
 				return ErrCode.MAP_MOVE_ACTION_DISCARD;
 			}
-			var mapCharacter = character.GetComponent<MapCharacterComponent>();
-			ActionNotCostActionPowerComponent free = null;
-			int freeId = agent.FindAction(ActionType.NotCostActionPower);
-			if (freeId >= 0)
-			{
-				free = map.Container.GetEntity(freeId).GetComponent<ActionNotCostActionPowerComponent>();
-			}
-			int freeSteps = free != null ? free.AffectTimes : 0;
-			int power = mapCharacter.ActionPower;
+			int power = character.GetComponent<MapCharacterComponent>().ActionPower;
 			int steps = 0;
-			while (steps < path.Count - 1 && (freeSteps > 0 || power >= Const.MoveActionPower))
+			while (steps < path.Count - 1 && power >= Const.MoveActionPower)
 			{
-				if (freeSteps > 0)
-				{
-					freeSteps--;
-				}
-				else
-				{
-					power -= Const.MoveActionPower;
-				}
+				power -= Const.MoveActionPower;
 				steps++;
 			}
 			if (steps == 0)
@@ -418,24 +394,9 @@ namespace GameServer
 			var action = NewEntity(map, Const.ExploreActionId);
 			action.GetComponent<ActionExploreMoveComponent>().Path = path.GetRange(0, steps + 1);
 			RunAction(state, map, character, action, steps < path.Count - 1 ? new RemoveDataErrorCode() { ErrCode = ErrCode.ACTION_POWER_NOT_ENOUGH } : null);
-			if (free != null && free.AffectTimes != freeSteps)
-			{
-				RunModifaction(state, map, new NotCostActionPowerActionModifaction() { EntityId = freeId, AffectTimes = freeSteps });
-			}
 			RunModifaction(state, map, new ActionPowerUpdateModifaction() { EntityId = character.Id, ActionPower = power });
 			See(state, map, character.GridTransform.Pos);
 			return ErrCode.EC_Success;
-		}
-
-		/// <summary>
-		/// A walk is done when its request is (see ExploreMove), so there is nothing to stop.
-		/// </summary>
-		int ExploreStop(PlayerState state, object request, out GSerializable reply)
-		{
-			reply = null;
-			WorldMapState map;
-			EcEntity character;
-			return FindMap(state, ((LongData)request).Val, out map, out character);
 		}
 
 		/// <summary>
@@ -446,16 +407,10 @@ namespace GameServer
 		{
 			reply = null;
 			var req = (PlayerWorldTransferRequest)request;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, req.MapId, out map, out character);
+			int ec = FindMap(state, req.MapId, out var map, out var character, true);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;
-			}
-			if (character == null)
-			{
-				return ErrCode.MAP_CHARACTER_NOT_CREATED;
 			}
 			var target = map.Container.GetEntity(req.EntryId);
 			var entry = target != null ? target.GetComponent<WorldEntryComponent>() : null;
@@ -481,16 +436,10 @@ namespace GameServer
 		int WorldCure(PlayerState state, object request, out GSerializable reply)
 		{
 			reply = null;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, ((LongData)request).Val, out map, out character);
+			int ec = FindMap(state, ((LongData)request).Val, out var map, out var character, true);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;
-			}
-			if (character == null)
-			{
-				return ErrCode.MAP_CHARACTER_NOT_CREATED;
 			}
 			var mapCharacter = character.GetComponent<MapCharacterComponent>();
 			if (mapCharacter.HpPercent >= 1f)
@@ -533,9 +482,7 @@ namespace GameServer
 		int ExploreEnd(PlayerState state, object request, out GSerializable reply)
 		{
 			reply = null;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, ((LongData)request).Val, out map, out character);
+			int ec = FindMap(state, ((LongData)request).Val, out var map, out _);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;
@@ -564,9 +511,7 @@ namespace GameServer
 		int LeaveMap(PlayerState state, object request, out GSerializable reply)
 		{
 			reply = null;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, ((LongData)request).Val, out map, out character);
+			int ec = FindMap(state, ((LongData)request).Val, out var map, out _);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;

@@ -21,9 +21,6 @@ namespace GameServer
 
 	public partial class Server
 	{
-		// the action prefab (EC/22002.json) that lets the character's next moves cost no action power
-		const int NOT_COST_ACTION_POWER_ACTION_ID = 22002;
-
 		// game id: the world stage that started it, for its results when the game is won
 		private Dictionary<long, WorldStageGame> myWorldStageGames = new Dictionary<long, WorldStageGame>();
 
@@ -68,16 +65,10 @@ namespace GameServer
 		int RunStage(PlayerState state, long mapId, int entityId, int index, out GSerializable reply, System.Predicate<EcComponent> kind, int wrongKind)
 		{
 			reply = null;
-			WorldMapState map;
-			EcEntity character;
-			int ec = FindMap(state, mapId, out map, out character);
+			int ec = FindMap(state, mapId, out var map, out var character, true);
 			if (ec != ErrCode.EC_Success)
 			{
 				return ec;
-			}
-			if (character == null)
-			{
-				return ErrCode.MAP_CHARACTER_NOT_CREATED;
 			}
 			var entity = map.Container.GetEntity(entityId);
 			var stage = entity != null ? entity.GetComponent<WorldStageComponent>() : null;
@@ -162,9 +153,7 @@ namespace GameServer
 			{
 				return;
 			}
-			WorldMapState map;
-			EcEntity character;
-			if (FindMap(state, game.MapId, out map, out character) != ErrCode.EC_Success || character == null)
+			if (FindMap(state, game.MapId, out var map, out var character, true) != ErrCode.EC_Success)
 			{
 				return;
 			}
@@ -176,21 +165,17 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Each StageResult* component of the stage, at the behaviour's index: awards (reward rules
-		/// rolled at the stage's level; the dynamic award's item) to the player as the stage's award
-		/// (AsMapEntity), the stage's own new state (or one picked by weight), the entry on the stage
-		/// activated, the character's hp percent (kept within 0 and 1) and action power changed, free
-		/// steps for the character (the NotCostActionPower action), cells' visibility, world maps
-		/// activated, the exploration moved to another world map; then the stage destroyed. State and
-		/// entries are kept in the player's record of the map. StageResultStateUpdate and
-		/// StageResultSpawnSingle carry no config of their own, so nothing follows from them here.
+		/// Each StageResult* component of the stage that the shipped stages use, at the behaviour's
+		/// index: awards (reward rules rolled at the stage's level) to the player as the stage's award
+		/// (AsMapEntity), the stage's own new state (kept in the player's record of the map), the
+		/// character's hp percent (kept within 0 and 1), cells' visibility, world maps activated; then
+		/// the stage destroyed.
 		/// </summary>
 		void ApplyStageResults(PlayerState state, WorldMapState map, EcEntity character, EcEntity entity, int index)
 		{
 			var player = state.Player;
 			var mapCharacter = character.GetComponent<MapCharacterComponent>();
 			bool destroy = false;
-			int changeMap = 0;
 			var awards = new Dictionary<int, int>();
 			foreach (var comp in entity.ComponentList)
 			{
@@ -206,44 +191,14 @@ namespace GameServer
 						}
 					}
 				}
-				else if (comp is StageResultAwardDynComponent dyn && dyn.ItemId > 0)
-				{
-					awards.TryGetValue(dyn.ItemId, out var had);
-					awards[dyn.ItemId] = had + 1;
-				}
 				else if (comp is StageResultSelfStateUpdateComponent self && index < self.Info.StateList.Count)
 				{
 					SetStageState(state, map, entity, self.Info.StateList[index]);
-				}
-				else if (comp is StageResultRandomStateComponent random && index < random.Info.RandomStateInfoList.Count)
-				{
-					var info = random.Info.RandomStateInfoList[index];
-					SetStageState(state, map, entity, new WeightRandomSelector(info.States, info.Weights).SelectByWeight());
-				}
-				else if (comp is StageResultEntryActiveComponent)
-				{
-					var entry = entity.GetComponent<WorldEntryComponent>();
-					RunModifaction(state, map, new EntryActiveModifaction() { EntityId = entity.Id });
-					UpdateMapRecord(state, map, null, new Dictionary<int, bool>() { { entry.Index, true } });
 				}
 				else if (comp is StageResultModifyHpPercentComponent hp && index < hp.Info.HpPercentList.Count)
 				{
 					float percent = System.Math.Min(1f, System.Math.Max(0f, mapCharacter.HpPercent + hp.Info.HpPercentList[index]));
 					RunModifaction(state, map, new ExploreHpUpdateModifaction() { EntityId = character.Id, HpPercent = percent });
-				}
-				else if (comp is StageResultAddActionPowerComponent power && index < power.Info.ActionPowerList.Count)
-				{
-					RunModifaction(state, map, new ActionPowerUpdateModifaction() { EntityId = character.Id, ActionPower = mapCharacter.ActionPower + power.Info.ActionPowerList[index] });
-				}
-				else if (comp is StageResultNotCostActionPowerComponent free && index < free.Info.AffectTimesList.Count)
-				{
-					var action = NewEntity(map, NOT_COST_ACTION_POWER_ACTION_ID);
-					action.GetComponent<ActionComponent>().ApplyId = character.Id;
-					action.GetComponent<ActionNotCostActionPowerComponent>().AffectTimes = free.Info.AffectTimesList[index];
-					var add = new MapEntityAddMsg() { ContainerId = map.Container.Id, Entity = (EcEntity)action.Clone() };
-					map.Container.AddEntity(action);
-					character.GetComponent<ActionAgentComponent>().StartAction(action.GetComponent<ActionComponent>());
-					Push(state, MsgType.MAP_ENTITY_ADD, add);
 				}
 				else if (comp is StageResultPosVisibilityComponent visibility && index < visibility.Info.PosVisibilityInfoList.Count)
 				{
@@ -280,10 +235,6 @@ namespace GameServer
 						Push(state, MsgType.PLAYER_WORLD_MAP_DATA_ADD, player.GetWorldMapData(mapIndex));
 					}
 				}
-				else if (comp is StageResultChangeMapComponent change && index < change.Info.WorldMapIndexList.Count)
-				{
-					changeMap = change.Info.WorldMapIndexList[index];
-				}
 				else if (comp is StageResultDestroyComponent)
 				{
 					destroy = true;
@@ -304,12 +255,8 @@ namespace GameServer
 			if (destroy)
 			{
 				map.Container.RemoveEntityImmediate(entity);
-				UpdateMapRecord(state, map, new Dictionary<int, int>() { { entity.Id, -1 } }, null);
+				UpdateMapRecord(state, map, new Dictionary<int, int>() { { entity.Id, -1 } });
 				Push(state, MsgType.MAP_ENTITY_REMOVE, new MapEntityRemoveMsg() { ContainerId = map.Container.Id, EntityId = entity.Id });
-			}
-			if (changeMap > 0)
-			{
-				ChangeWorldMap(state, map, changeMap);
 			}
 		}
 
@@ -336,40 +283,23 @@ namespace GameServer
 		void SetStageState(PlayerState state, WorldMapState map, EcEntity entity, int stageState)
 		{
 			RunModifaction(state, map, new StageStateUpdateModifaction() { EntityId = entity.Id, State = stageState });
-			UpdateMapRecord(state, map, new Dictionary<int, int>() { { entity.Id, stageState } }, null);
+			UpdateMapRecord(state, map, new Dictionary<int, int>() { { entity.Id, stageState } });
 		}
 
 		/// <summary>
-		/// Stage states (entity id: state, below 0 gone) and entries (entry index: active) into the
-		/// player's record of the map, and to the client (PlayerWorldMapUpdateData).
+		/// Stage states (entity id: state, below 0 gone) into the player's record of the map, and to
+		/// the client (PlayerWorldMapUpdateData).
 		/// </summary>
-		static void UpdateMapRecord(PlayerState state, WorldMapState map, Dictionary<int, int> stageStates, Dictionary<int, bool> entries)
+		static void UpdateMapRecord(PlayerState state, WorldMapState map, Dictionary<int, int> stageStates)
 		{
-			state.Player.UpdateWorldMapData(map.WorldMapIndex, stageStates, entries);
+			state.Player.UpdateWorldMapData(map.WorldMapIndex, stageStates, null);
 			Push(state, MsgType.PLAYER_WORLD_MAP_DATA_UPDATE, new PlayerWorldMapUpdateData()
 			{
 				MapIndex = map.WorldMapIndex,
 				StageStateDict = stageStates,
-				EntryActiveDict = entries,
 				UnlockPosSet = new HashSet<Pos2d>(),
 				LockPosSet = new HashSet<Pos2d>(),
 			});
-		}
-
-		/// <summary>
-		/// The exploration goes on in another world map that the player has active: this map is
-		/// left (MapLeave) and that one built and pushed (MapStartMsg), its character to land again.
-		/// </summary>
-		void ChangeWorldMap(PlayerState state, WorldMapState map, int mapIndex)
-		{
-			var info = ConfigManager.Instance.GetParser<WorldMapInfoParser>().Get(mapIndex);
-			if (info == null || !state.Player.IsWorldMapActive(mapIndex))
-			{
-				return;
-			}
-			Push(state, MsgType.MAP_LEAVE, new LongData() { Val = map.Container.Id });
-			Maps[state.Player.Id] = BuildMap(state.Player, info);
-			PushMap(state);
 		}
 	}
 }
