@@ -60,6 +60,8 @@ public class WorldStageAwardHandler : MonoBehaviour
 
     private void Playable_OnStop(MyPlayable playable)
     {
-        MyPlayableUtility.PlayPlayable(myAttractPlayablePrefab, playable.mySource, MapRoot.Instance.myMeCharacter.gameObject);
+        var attract = MyPlayableUtility.PlayPlayable(myAttractPlayablePrefab, playable.mySource, MapRoot.Instance.myMeCharacter.gameObject);
+        // The item is taken when it reaches the character.
+        attract.OnStop += p => Destroy(p.mySource);
     }
 }

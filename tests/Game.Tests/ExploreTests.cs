@@ -11,7 +11,8 @@ namespace Game.Tests
     // Exploration and the world map (jobs 22, 23, 25, 26) against the in-process server: started
     // from ExploreStartPanel, the map scene (Resources/Scenes/map_) with the container, the character
     // created and moved by taps, transfer, cure, end and leave. The shipped world map 0: 8x6 cells,
-    // a block at (3,4), the entry at (1,2), stages at (3,2) (5,1) (6,4) (2,4) (1,0).
+    // a block at (3,4), the entry at (1,2), stages at (3,2) (5,1) (6,4) (2,4) (1,0), the trap at (0,2),
+    // the way to world map 1 at (0,0).
     public class ExploreTests : PlayerTestBase
     {
         readonly GameObject myRoot = new GameObject("ExploreTestsRoot");
@@ -95,8 +96,8 @@ namespace Game.Tests
             Assert.Equal(ServerMap.Container.Id, map.Container.Id);
             Assert.Same(map.Container, MapRoot.Instance.myContainer.Container);
             Assert.Equal(0, MapRoot.Instance.myMap.GetComponent<MyWorld>().Component.WorldMapIndex);
-            // the root, the entry, five stages and the adventure, each with its prefab
-            Assert.Equal(8, MapRoot.Instance.myContainer.myEntityDict.Count);
+            // the root, the entry, seven stages and the adventure, each with its prefab
+            Assert.Equal(10, MapRoot.Instance.myContainer.myEntityDict.Count);
             Assert.True(MapRoot.Instance.myContainer.GetEntity(2).GetComponent<MyWorldEntry>().Component.Active);
             Assert.Equal(new Pos2d(3, 2), MapRoot.Instance.myContainer.GetEntity(3).myGridTransform.Grid);
             Assert.True(MapRoot.Instance.GetComponentInChildren<ExploreCreateCharacterUI>() != null);
@@ -191,6 +192,78 @@ namespace Game.Tests
             Assert.Equal(chests + 1, MeManager.MainPlayer.GetItemAmount(6001));
             Assert.Equal(chests + 1, ServerPlayer.GetItemAmount(6001));
             Assert.Equal(ErrCode.REQUEST_ERROR, Rpc(PacketId_Player.GetWorldMapProgressReward, new PlayerGetWorldMapProgressRewardRequest { MapIndex = 0, Progress = 3000 }));
+        }
+
+        [Fact]
+        public void TheTrapLowersTheHpTillTheRedPointShowsAndTheCureFillsItOnce()
+        {
+            StartExploration();
+            CreateCharacter();
+            var character = MapRoot.Instance.myMeCharacter;
+            var serverCharacter = ServerMap.Container.GetEntity(character.myEntity.Id).GetComponent<MapCharacterComponent>();
+            var cureBtn = MapRoot.Instance.GetComponentInChildren<CureRedPoint>();
+            Assert.False(cureBtn.myObj.activeSelf);
+            // the trap beside the entry is touched at once: 96% of the hp goes (StageResultModifyHpPercent)
+            Tap(Screen(0, 2));
+            Pump(() => character.Component.HpPercent < 0.05f);
+            Assert.Equal(serverCharacter.HpPercent, character.Component.HpPercent);
+            Assert.True(cureBtn.myObj.activeSelf);
+
+            cureBtn.GetComponent<Button>().onClick.Invoke();
+            var cure = WindowManager.Instance.GetComponentInChildren<WorldCurePanel>();
+            cure.myCureBtn.onClick.Invoke();
+            Pump(() => character.Component.ActionPower == 100 - Const.CureActionPower);
+            Assert.Equal(1f, character.Component.HpPercent);
+            Assert.Equal(100 - Const.CureActionPower, serverCharacter.ActionPower);
+            Assert.Equal(1f, serverCharacter.HpPercent);
+            Assert.False(cureBtn.myObj.activeSelf);
+            // at full hp: no need, shown as the system message; nothing paid
+            var msg = MapRoot.Instance.GetComponentInChildren<SystemMsgPanel>();
+            cure.myCureBtn.onClick.Invoke();
+            Pump(() => msg.myContent.activeSelf);
+            Assert.Equal(LanguageManager.Instance.GetErrText(ErrCode.WORLD_CURE_NO_NEED), msg.myMsgText.text);
+            Assert.Equal(100 - Const.CureActionPower, serverCharacter.ActionPower);
+        }
+
+        [Fact]
+        public void TheWayOnMapZeroUnlocksWorldMapOneInThePickersAndForATravel()
+        {
+            // world map 1 in a window of the scene's (each scene has its windows)
+            MapSelectPanelItem Map1(string window)
+            {
+                var panel = WindowManager.Instance.Popup(window);
+                EngineLoop.Step();
+                return panel.GetComponentsInChildren<MapSelectPanelItem>().Single(i => i.myMapIndex == 1);
+            }
+            // a new player's pickers on the main screen: world map 1 listed, locked
+            var main = LoadScene("Main");
+            foreach (var locked in new[] { Map1(WindowName.EXPLORE_START_PANEL), Map1("TravelPanel") })
+            {
+                Assert.Equal("未解锁", locked.myProgressText.text);
+                Assert.False(locked.GetComponent<Toggle>().interactable);
+            }
+            UnityEngine.Object.DestroyImmediate(main);
+            StartExploration();
+            CreateCharacter();
+
+            // the way at (0,0): walked to, touched on arrival (StageResultActiveWorldMap), the notice shown
+            Tap(Screen(0, 0));
+            Tap(Screen(0, 0));
+            Pump(() => WindowManager.Instance.GetComponentInChildren<UnlockMapNotifyUI>() != null);
+            Assert.Equal("落霞谷 已解锁", WindowManager.Instance.GetComponentInChildren<UnlockMapNotifyUI>().myText.GetComponent<Text>().text);
+            Assert.True(ServerPlayer.IsWorldMapActive(1));
+            Assert.True(MeManager.MainPlayer.IsWorldMapActive(1));
+
+            // then its progress in both pickers, and a travel on it
+            Assert.Equal("探索度:0%", Map1(WindowName.EXPLORE_START_PANEL).myProgressText.text);
+            var item = Map1("TravelPanel");
+            Assert.Equal("探索度:0%", item.myProgressText.text);
+            Assert.Equal("落霞谷", item.myNameText.text);
+            item.GetComponent<Toggle>().isOn = true;
+            WindowManager.Instance.GetComponentInChildren<TravelPanel>().myStartTravelBtn.onClick.Invoke();
+            Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel);
+            Assert.Equal(1, MeManager.MainPlayer.HangUpData.HangUpMapIndex);
+            Assert.Equal(1, ServerPlayer.HangUpData.HangUpMapIndex);
         }
 
         [Fact]

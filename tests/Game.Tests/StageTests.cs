@@ -115,6 +115,32 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheChestsAwardsDropAroundItsCellThenFlyToTheCharacterAndAreGone()
+        {
+            Walk(1, 4);
+            Assert.Equal(ErrCode.EC_Success, Rpc(PacketId_Player.StageTouch, new PlayerStageTouchRequest { MapId = ServerMap.Container.Id, EntityId = Chest }));
+            Pump(() => UnityEngine.Object.FindObjectsOfType<WorldAwardItem>().Length > 0);
+            // WorldStageAwardHandler: an object an item, dropped within myMaxDist of the chest's cell
+            var items = UnityEngine.Object.FindObjectsOfType<WorldAwardItem>();
+            Assert.Equal(ServerMap.AwardDict.Count, items.Length);
+            var cell = MapRoot.Instance.myMap.GetComponent<MyGridGround>().GridToPos(new Pos2d(2, 4));
+            Assert.All(items, i => Assert.True(Vector3.Distance(cell, i.transform.position) <= 5f));
+            // then drawn to the character, where each is taken
+            var last = items.Select(i => i.transform.position).ToArray();
+            Pump(() =>
+            {
+                for (int i = 0; i < items.Length; i++)
+                {
+                    if (items[i] != null) last[i] = items[i].transform.position;
+                }
+                return items.All(i => i == null);
+            });
+            // (last seen a frame before it arrives: at the attract's speed, 10/60 short at most)
+            var character = MapRoot.Instance.myMeCharacter.transform.position;
+            Assert.All(last, p => Assert.True(Vector3.Distance(character, p) <= 10f / 60f));
+        }
+
+        [Fact]
         public void TheGatesStageIsFoughtAsItsGameAndTheWonGameOpensTheGateOnBothSides()
         {
             Walk(2, 2);
