@@ -44,8 +44,8 @@ namespace Game.Tests
             EngineLoop.Step();
         }
 
-        [Fact]
-        public void AGmStartsTheDebugGameAndMovesAndCastsThroughItsDebugUI()
+        /// <summary>Logs in as a GM and starts the debug game from the main screen's DebugGameBtn.</summary>
+        void StartDebugGame()
         {
             myServer.Accounts.GmAccounts.Add("gm-debug-game-test");
             LoginProc.Instance.LoginFast("gm-debug-game-test", ec => { });
@@ -55,6 +55,12 @@ namespace Game.Tests
             Click("Debug/DebugGameBtn");
             Pump(() => GameRoot.Instance != null && GameRoot.Instance.MyGameInited && MyGameDebugCenter.Instance != null
                 && MyGameDebugCenter.Instance.myControlEntity != null && GameHost.Find("DebugSkillList/Slot").transform.childCount > 0);
+        }
+
+        [Fact]
+        public void AGmStartsTheDebugGameAndMovesAndCastsThroughItsDebugUI()
+        {
+            StartDebugGame();
             Assert.Equal(Const.DebugGameClassId, MeManager.MainGame.Container.ClassId);
             var game = myServer.myGames[MeManager.Instance.PlayerId].Container;
             var me = MyGameDebugCenter.Instance.myControlEntity;
@@ -92,6 +98,26 @@ namespace Game.Tests
             // a skill aimed at a cell where no enemy stands
             Assert.Equal(ErrCode.GAME_ENTITY_NOT_EXIST, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugApplySkill,
                 new PlayerDebugApplySkillRequest() { EntityId = me.Id, SkillIndex = 0, TargetPos = new Pos2d(0, 0) }, (data, ec) => cb(ec))));
+        }
+
+        [Fact]
+        public void TheHudsLeaveButtonLeavesTheRunningDebugGameAndALaterLoginStaysOnTheMainScreen()
+        {
+            // the login stays across scene loads, as the host's root objects do
+            Object.DontDestroyOnLoad(LoginProc.Instance.gameObject);
+            StartDebugGame();
+            Assert.False(MeManager.MainGame.GameDestroyed);
+            Click("Hud/LeaveBtn");
+            Pump(() => EngineLoop.ActiveScene == "Main");
+            Assert.Null(MeManager.MainGame);
+            Assert.False(myServer.myGames.ContainsKey(MeManager.Instance.PlayerId));
+
+            // a new login is not taken back into the game
+            LoginProc.Instance.LoginFast("gm-debug-game-test", ec => { });
+            Pump(() => !MeManager.Instance.IsConnecting && EngineLoop.ActiveScene == "splash");
+            Pump(() => EngineLoop.ActiveScene != "splash");
+            Assert.Null(MeManager.MainGame);
+            Assert.Equal("Main", EngineLoop.ActiveScene);
         }
     }
 }
