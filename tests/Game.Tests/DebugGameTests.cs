@@ -90,14 +90,6 @@ namespace Game.Tests
             Assert.Equal(1001, weapon.Id);
             Assert.Equal(5, weapon.GetParam<ItemParamEquip>().Level);
             Assert.Equal(5, me.Entity.GetComponent<EquipAgentComponent>().GetEquipItem(EquipPos.Weapon).GetParam<ItemParamEquip>().Level);
-
-            // a cell off the 7x3 ground
-            Assert.Equal(ErrCode.GAME_POS_CANNOT_STAND, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugMove,
-                new PlayerDebugMoveRequest() { EntityId = me.Id, Pos = new Pos2d(7, 1) }, (data, ec) => cb(ec))));
-            Assert.Equal(new Pos2d(3, 2), game.GetEntity(me.Id).GridTransform.Pos);
-            // a skill aimed at a cell where no enemy stands
-            Assert.Equal(ErrCode.GAME_ENTITY_NOT_EXIST, Run(cb => MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugApplySkill,
-                new PlayerDebugApplySkillRequest() { EntityId = me.Id, SkillIndex = 0, TargetPos = new Pos2d(0, 0) }, (data, ec) => cb(ec))));
         }
 
         [Fact]

@@ -52,6 +52,18 @@ namespace Game.Tests
             Assert.Equal(10, ServerPlayer.Level);
             Assert.Equal("Lv.10", GameHost.Find("PlayerInfo/Level").GetComponent<Text>().text);
 
+            // past Lianqi2 and level 30: the level-up dialog's battle props (103, 104) and the props (101, 102)
+            ServerPlayer.Jingjie = MeManager.MainPlayer.Jingjie = Jingjie.Lianqi3;
+            Type("SetLevel/Input", "35");
+            Click("SetLevel/SetBtn");
+            Pump(() => MeManager.MainPlayer.Level == 35);
+            var dialog = Object.FindObjectOfType<LevelUpConfirmDialog>();
+            Assert.Equal(("10", "35"), (dialog.myFromLevelText.text, dialog.myToLevelText.text));
+            var attack = dialog.myPropSlot.GetComponentsInChildren<PlayerPropItem>()[0];
+            Assert.Equal(("130", "255"), (attack.myPropValueFromText.text, attack.myPropValueToText.text));
+            Assert.Equal(300 + 30 * 35, BattleFormula.GetRawProp(MeManager.MainPlayer.CalcProps(), PropType.HangUpExpAddSpeed));
+            Assert.Equal(600 * 4, BattleFormula.GetRawProp(ServerPlayer.CalcProps(), PropType.HangUpJingliAddSpeed));
+
             // a stage that the player may not start by itself (FirstUserStart false)
             Type("StartStage/Input", "10001");
             Click("StartStage/StartBtn");

@@ -264,6 +264,8 @@ namespace Game.Tests
             Pump(() => MeManager.MainPlayer.PlayerStatus == PlayerStatus.Travel);
             Assert.Equal(1, MeManager.MainPlayer.HangUpData.HangUpMapIndex);
             Assert.Equal(1, ServerPlayer.HangUpData.HangUpMapIndex);
+            // the panel, redrawn by the status, marks the travel's map
+            Assert.True(item.GetComponent<Toggle>().isOn);
         }
 
         [Fact]

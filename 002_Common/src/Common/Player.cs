@@ -814,13 +814,15 @@ namespace Common
             // Travel turns item 54's auto-increase into a drain at the per-hour cost. GetItemById
             // returns null if the player has no such item.
             GetItemById(54).UpdateAutoIncreaseSpeed(-Formula.PlayerTravelCostJingliPerHour);
+            // The map is set before the status, whose event shows the travel's map; the home
+            // settle does not read it.
+            HangUpData.HangUpMapIndex = mapIndex;
             PlayerStatus = PlayerStatus.Travel;
-            // The status switches first, and the current hang-up is then settled under its old
+            // The status switches next, and the current hang-up is then settled under its old
             // type before the type is overwritten. Swapping these steps would credit the elapsed
             // time to the wrong mode.
             SettleHangUpData();
             HangUpData.HangUpType = HangUpType.Travel;
-            HangUpData.HangUpMapIndex = mapIndex;
             HangUpData.HangUpStartTime = TimeManager.Instance.GetTime();
         }
         public void EndTravel()
