@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using Config.Parser;
 
@@ -378,8 +379,8 @@ namespace Config.Helper {
                 return (t, s) => Int32.Parse(s);
             }
             else if (type == typeof(float)) {
-                // float.Parse uses the current culture's decimal separator.
-                return (t, s) => float.Parse(s);
+                // float.Parse uses the invariant culture's decimal separator.
+                return (t, s) => float.Parse(s, CultureInfo.InvariantCulture);
             }
             else if (type == typeof(bool)) {
                 return (t, s) => bool.Parse(s);
