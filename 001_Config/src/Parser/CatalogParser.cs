@@ -324,6 +324,12 @@ namespace Config.Parser
             PreParse(cache);
 
 			var loadAsync = request.Job.LoadAsync;
+            if (files.Length == 0)
+            {
+                EndParsing(cache);
+                return;
+            }
+
             for (var i = 0; i < files.Length; i++)
             {
                 ProcessChildFile(cache, files[i], i, loadAsync);
