@@ -63,37 +63,37 @@ namespace Common
             var instance = new AchievementInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.Id = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.GroupId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 instance.Desc = cell;
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[3]])) 
+            if(indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]])) 
             {
                 instance.AchievementType = (AchievementType)Enum.Parse(typeof(AchievementType), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[4]])) 
+            if(indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]])) 
             {
                 instance.TaskClassId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[5]])) 
+            if(indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]])) 
             {
                 instance.CompleteTimes = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[6]])) 
+            if(indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]])) 
             {
                 // CSV export doubles the quotes inside a quoted cell, so the cell must be
                 // un-doubled before it is valid JSON. For example, {""1"":5} becomes {"1":5},
