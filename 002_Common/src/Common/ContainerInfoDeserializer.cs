@@ -38,17 +38,17 @@ namespace Common
             var instance = new ContainerInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] >= 0 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.ClassId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] >= 0 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.RootEntityClassId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] >= 0 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 // Entitys expects a JSON int array such as [101,102]. The doubled CSV quotes are
                 // collapsed first so that any quoted content parses.
