@@ -215,6 +215,7 @@ namespace Common
         public void AddComponent(EcComponent component)
         {
             ComponentList.Add(component);
+            TypedComponentDict = null;
             component.Entity = this;
             //创建已经展开
             if (Awaked)
