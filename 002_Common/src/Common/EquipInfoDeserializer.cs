@@ -78,58 +78,58 @@ namespace Common
             var instance = new EquipInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.ClassId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 // ViewParts holds a JSON list of PlayerViewPart values. The quotes doubled by CSV
                 // export must be collapsed first or the JSON will not parse.
                 instance.ViewParts = JsonHelper.FromJson<List<PlayerViewPart>>(cell.Replace("\"\"", "\""));
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 // The main and secondary prop types share the PropType enum. An empty cell leaves
                 // the field at PropType's default value.
                 instance.MainPropType = (PropType)Enum.Parse(typeof(PropType), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[3]])) 
+            if(indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]])) 
             {
                 instance.MainPropId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[4]])) 
+            if(indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]])) 
             {
                 instance.MainUpgradePropId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[5]])) 
+            if(indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]])) 
             {
                 instance.SecPropType = (PropType)Enum.Parse(typeof(PropType), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[6]])) 
+            if(indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]])) 
             {
                 instance.SecPropId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[7]])) 
+            if(indices[7] != -1 && !string.IsNullOrEmpty(cell = columns[indices[7]])) 
             {
                 instance.SecUpgradePropId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[8]])) 
+            if(indices[8] != -1 && !string.IsNullOrEmpty(cell = columns[indices[8]])) 
             {
                 // A PropType list in JSON: the exact forms it accepts (member names or numbers)
                 // depend on how JsonHelper is configured.
                 instance.RefinePropTypes = JsonHelper.FromJson<List<PropType>>(cell.Replace("\"\"", "\""));
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[9]])) 
+            if(indices[9] != -1 && !string.IsNullOrEmpty(cell = columns[indices[9]])) 
             {
                 instance.RefinePropId = int.Parse(cell);
             }
