@@ -57,36 +57,36 @@ namespace Common
             var instance = new FurnitureInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.ClassId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 // RepairCost is a JSON object with int keys and int values, such as {"5":20} once
                 // the doubled quotes are collapsed.
                 instance.RepairCost = JsonHelper.FromJson<Dictionary<int, int>>(cell.Replace("\"\"", "\""));
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 // Only "True" or "False", in any letter case, is accepted here. Any other text
                 // throws and stops the row.
                 instance.CanLevelUp = bool.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[3]])) 
+            if(indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]])) 
             {
                 instance.MaxLevel = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[4]])) 
+            if(indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]])) 
             {
                 instance.PropId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[5]])) 
+            if(indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]])) 
             {
                 // PropType accepts an enum member name or a numeric string. An undefined number is
                 // stored as it is.
