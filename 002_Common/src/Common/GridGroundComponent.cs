@@ -151,7 +151,10 @@ namespace Common
             {
                 var pos = transform.LocalToWorldPos(range);
                 // Assumes every occupied tile has data, which EnterPos ensures.
-                GetPosData(pos).Entitys.Remove(transform.Entity);
+                var data = GetPosData(pos);
+                data.Entitys.Remove(transform.Entity);
+                if (data.Entitys.Count == 0 && data.Info == Info.DefPosInfo)
+                    PosDataDict.Remove(pos);
                 UpdateGroundMask(pos);
             }
         }
