@@ -18,14 +18,14 @@ namespace Common
 	public class ItemInfoDeserializer : KeyCsvDeserializer<ItemInfo, int>
 	{
 	    /// <summary>
-	    /// Slot i holds the position of the i-th field's column in a row, or -1 when the header
-	    /// lacks it. Initialize fills it and Process reads it, so Initialize must run first.
+	    /// Slot i holds the position of the i-th field's column in a row, or the header's width
+	    /// when the header lacks it. Initialize fills it and Process reads it, so Initialize must run first.
 	    /// </summary>
 	    private int[] indices;
 		
 		/// <summary>
 		/// Finds each field's column by exact, case-sensitive header name. A missing column only
-		/// logs a warning and records -1. The slot numbers here must match the ones Process reads,
+		/// logs a warning and records the header's width, one past its last column. The slot numbers here must match the ones Process reads,
 		/// so add or reorder fields in both methods together.
 		/// </summary>
 		public override void Initialize(string[] columnNames)
@@ -166,6 +166,13 @@ namespace Common
             {
                 Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(ItemInfo), "Score");
             }
+            for (int i = 0; i < indices.Length; i++)
+            {
+                if (indices[i] == -1)
+                {
+                    indices[i] = columnNames.Length;
+                }
+            }
 		}
 		
 		/// <summary>
@@ -177,6 +184,10 @@ namespace Common
 		{
 		    ItemInfo instance = new ItemInfo();
 		    string item;
+            if (Array.IndexOf(indices, columns.Length) != -1)
+            {
+                Array.Resize(ref columns, columns.Length + 1);
+            }
             // An empty ClassId cell leaves ClassId at 0, and the row is still stored under that
             // key.
             if (!string.IsNullOrEmpty(item = columns[indices[0]]))
