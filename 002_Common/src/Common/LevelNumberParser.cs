@@ -29,7 +29,7 @@ namespace Common
                         continue;
                     }
                     int id = int.Parse(columnNames[i]);
-                    float num = float.Parse(line[i]);
+                    float num = float.Parse(line[i], System.Globalization.CultureInfo.InvariantCulture);
                     if (!NumDict.TryGetValue(id, out List<float> list))
                     {
                         list = new List<float>();
