@@ -80,8 +80,7 @@ namespace Common
         return path;
       }
 
-      // Nodes are marked only when seeded, not when expanded, so other nodes can be queued more
-      // than once through different lines.
+      // Nodes are marked when seeded or expanded, so each node is expanded at most once.
       var mapHas = new HashSet<int>();
       var list = new LinkedList<StepInfo>();
       foreach (var nodeIndex in mesh.LineList[sourceLNPos.LineIndex].NodeIndexs)
@@ -102,6 +101,7 @@ namespace Common
         var curStep = list.First.Value;
         lastStep = curStep;
         list.RemoveFirst();
+        if (curStep.PreStep != null && !mapHas.Add(curStep.NodeIndex)) continue;
         bool over = false;
         foreach (var lineIndex in mesh.NodeList[curStep.NodeIndex].LineIndexs)
         {
