@@ -62,7 +62,7 @@ namespace Common
         public static void Warn(object obj)
         {
             // Throws when obj is null.
-            Warn(obj.ToString());
+            Warn("{0}", obj.ToString());
         }
 
         public static void Warn(string message, params object[] args)
@@ -79,7 +79,7 @@ namespace Common
 
         public static void Error(object obj)
         {
-            Error(obj.ToString());
+            Error("{0}", obj.ToString());
         }
 
         public static void Error(string message, params object[] args)
