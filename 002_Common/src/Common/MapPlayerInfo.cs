@@ -53,6 +53,10 @@ namespace Common
             // equipped item also matched as a skill item below.
             foreach (var equip in Equips)
             {
+                if (equip.Value <= 0)
+                {
+                    continue;
+                }
                 Items.Add(equip.Value, Player.GetItem(equip.Value));
             }
 
