@@ -105,16 +105,17 @@ namespace Common
       t1 = System.Math.Min(System.Math.Max(t1, 0), 1f);
       t2 = System.Math.Min(System.Math.Max(t2, 0), 1 - t1);
 
-      // Normalises the peak speed so that the result at percent 1 is 1. When t1 is 0, startMax
-      // divides by zero.
-      float max = 1 / (t2 - t1 * t2 / 2 - t2 * t2 / 2);
-      float startMax = max * t2 / t1;
+      // Normalises the peak speed so that the result at percent 1 is 1. A zero ease-in or ease-out
+      // length leaves its acceleration at 0, since that phase is never entered.
+      float speed = 1 / (1 - t1 / 2 - t2 / 2);
+      float max = t2 > 0 ? speed / t2 : 0;
+      float startMax = t1 > 0 ? speed / t1 : 0;
       if (percent <= t1)
       {
         return startMax * percent * percent / 2;
       }
 
-      float middle = startMax * t1;
+      float middle = speed;
       float startAdjust = middle * t1 / 2;
       if (percent <= 1 - t2)
       {
@@ -123,7 +124,7 @@ namespace Common
 
       float endMax = middle * (1 - t1 - t2);
       float endRange = percent - (1 - t2);
-      return startAdjust + endMax + (middle - max * endRange) * endRange / 2;
+      return startAdjust + endMax + (2 * middle - max * endRange) * endRange / 2;
     }
 
     public static bool IsValid(Vector3 v)
@@ -160,12 +161,12 @@ namespace Common
       // Builds a quadratic a*t^2 + b*t + c = 0 for where p1 + t(p2-p1) is at distance r from p0. A
       // t from 0 to 1 means the point lies on the segment.
       float n = p2.x - p1.x, d = p1.x - p0.x;
-      float a = n * n, b = -2 * n * d, c = d * d;
+      float a = n * n, b = 2 * n * d, c = d * d;
 
       n = p2.y - p1.y;
       d = p1.y - p0.y;
       a += n * n;
-      b += -2 * n * d;
+      b += 2 * n * d;
       c += d * d;
       c -= r * r;
 
@@ -210,8 +211,8 @@ namespace Common
       float f = p3.y - p1.y;
 
       //求时间t1时，把t2代入第一条线段公式，求交点
-      t1 = ((-c) * e / d + f) / (b - e * a / d);
-      t2 = (a * t1 - c) / d;
+      t1 = (d * f - c * e) / (d * b - a * e);
+      t2 = (a * f - b * c) / (d * b - a * e);
     }
 
     /// <summary>
