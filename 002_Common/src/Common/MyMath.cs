@@ -29,8 +29,12 @@ namespace Common
 
       if (includingCenter)
       {
-        // The result for the center is ignored; the search never stops at the center.
-        callback(center, 0);
+        // The search stops at the center if the callback accepts it.
+        if (callback(center, 0))
+        {
+          resPos = center;
+          return true;
+        }
       }
 
       var hs = new HashSet<Pos2d>() { center };
