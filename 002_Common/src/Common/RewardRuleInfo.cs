@@ -72,7 +72,7 @@ namespace Common
                     LogUtils.Error("{0}:id_list与count_list的个数不一致", info.Id);
                 }
 
-                if (info.IndexMininum.Count != 0 && info.IdList.Count != info.IndexMininum.Count)
+                if (info.IndexMininum != null && info.IndexMininum.Count != 0 && info.IdList.Count != info.IndexMininum.Count)
                 {
                     LogUtils.Error("{0}:id_list与index_mininum的个数不一致", info.Id);
                 }
@@ -117,12 +117,17 @@ namespace Common
                                 // product is truncated when stored.
                                 count *= ConfigManager.Instance.GetParser<LevelNumberParser>().GetNumber(ruleInfo.LevelCountId[0], level < 0 ? 0 : level);
                             }
-                            // Add throws when two rules in the list give the same item id.
-                            rewards.Add(id, (int)count);
+                            // Counts for an item id given by several rules are summed.
+                            int old;
+                            rewards.TryGetValue(id, out old);
+                            rewards[id] = old + (int)count;
                         }
                         else
                         {
-                            rewards.Add(id, 0);
+                            if (!rewards.ContainsKey(id))
+                            {
+                                rewards.Add(id, 0);
+                            }
                         }
                     }
                 }
