@@ -208,6 +208,8 @@ namespace Common
 
             var arrayId = fliterList[RandomUtils.Range(0, fliterList.Count)];
             var condition = GetCondition(monsterType2ListDict, arrayId);
+            if (condition == null)
+                return list;
             var arrayInfoList = InfoDict[arrayId];
 
             var dict = new Dictionary<int, int>();
@@ -261,7 +263,7 @@ namespace Common
 
         /// <summary>
         /// Picks at random among condition rows that fill exactly as many type slots as the layout
-        /// has groups, all of them types present in the monsters. If none fits, fit is empty; a
+        /// has groups, all of them types present in the monsters. If none fits, null is returned; a
         /// layout of more than three groups never fits.
         /// </summary>
         private StageMonsterArrayConditionInfo GetCondition(Dictionary<MonsterArrayType, List<int>> monsterType2ListDict, int arrayId)
@@ -303,6 +305,8 @@ namespace Common
                 }
             }
 
+            if (fit.Count == 0)
+                return null;
             return ConditionParser.Get(fit[RandomUtils.Range(0, fit.Count)]);
         }
     }
