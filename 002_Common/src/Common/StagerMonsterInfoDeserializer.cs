@@ -61,41 +61,41 @@ namespace Common
             var instance = new StagerMonsterInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.StageId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.MonsterId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 instance.PosX = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[3]])) 
+            if(indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]])) 
             {
                 instance.PosY = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[4]])) 
+            if(indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]])) 
             {
                 // The Rot cell must name a Direction member or hold a number. Any other text
                 // throws, which aborts the row.
                 instance.Rot = (Direction)Enum.Parse(typeof(Direction), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[5]])) 
+            if(indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]])) 
             {
                 // float.Parse follows the current culture. On a machine that uses a decimal comma,
                 // a value such as "1.5" can be misread or rejected.
                 instance.LevelAdd = float.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[6]])) 
+            if(indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]])) 
             {
                 instance.Faction = int.Parse(cell);
             }
