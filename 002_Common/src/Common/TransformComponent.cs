@@ -139,7 +139,7 @@ namespace Common
                     }
                     PosAction = actionComponent as IPosAction;
                     action.Entity.OnEntityEnd +=Entity_OnEntityEnd_Pos;
-                    return;
+                    continue;
                 }else if (actionComponent is IRotAction)
                 {
                     if (RotAction != null)
