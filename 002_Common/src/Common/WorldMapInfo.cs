@@ -25,8 +25,11 @@ namespace Common
             Dictionary<int, float> dict = null;
             var parser = ConfigManager.Instance.GetParser<WorldMapHangUpInfoParser>();
             int hightProgress = -1;
-            // GetByIndex returns null for a map with no rows, and the loop then throws.
-            foreach (var kv in parser.GetByIndex(Index))
+            // GetByIndex returns null for a map with no rows.
+            var rows = parser.GetByIndex(Index);
+            if (rows == null)
+                return dict;
+            foreach (var kv in rows)
             {
                 if (kv.Value.Progress > hightProgress && kv.Value.Progress <= progress)
                 {
