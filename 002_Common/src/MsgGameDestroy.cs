@@ -10,7 +10,7 @@ public class MsgGameDestroy
         LogUtils.Info("MsgGameDestroy");
         var msg = (LongData)data.data;
         // Ignores destroy messages for any container other than the current game's.
-        if (MeManager.MainGame.Container == null || msg.Val != MeManager.MainGame.Container.Id)
+        if (MeManager.MainGame == null || MeManager.MainGame.Container == null || msg.Val != MeManager.MainGame.Container.Id)
         {
             return;
         }
