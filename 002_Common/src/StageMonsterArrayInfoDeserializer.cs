@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Config;
 using Common;
 using Config.Parser;
@@ -62,36 +63,36 @@ public class StageMonsterArrayInfoDeserializer : CsvDeserializer<StageMonsterArr
     {
        StageMonsterArrayInfo instance = new StageMonsterArrayInfo();
        string cell;
-       if (!string.IsNullOrEmpty(cell = columns[indices[0]]))
+       if (indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]]))
        {
             instance.Catalog = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[1]]))
+       if (indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]]))
        {
             instance.ArrayId = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
+       if (indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
             instance.GroupId = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
+       if (indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]]))
        {
             instance.PosX = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[4]]))
+       if (indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]]))
        {
             instance.PosY = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[5]]))
+       if (indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]]))
        {
             instance.Rot = (Direction)Enum.Parse(typeof(Direction), cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[6]]))
+       if (indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]]))
        {
-            // LevelAdd is a float, parsed with the current culture's decimal separator.
-            instance.LevelAdd = float.Parse(cell);
+            // LevelAdd is a float, parsed with the invariant culture's decimal separator.
+            instance.LevelAdd = float.Parse(cell, CultureInfo.InvariantCulture);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[7]]))
+       if (indices[7] != -1 && !string.IsNullOrEmpty(cell = columns[indices[7]]))
        {
             instance.Faction = int.Parse(cell);
        }
