@@ -41,6 +41,14 @@ public class AnimationAgent : MonoBehaviour
         
     }
 
+    void OnDestroy()
+    {
+        if (myGraph.IsValid())
+        {
+            myGraph.Destroy();
+        }
+    }
+
     AnimationClipPlayable GetPlayable(int index)
     {
         AnimationClipPlayable playable;
