@@ -111,6 +111,8 @@ public class AttractEffect : MonoBehaviour
     public void Play(List<GameObject> objList, Vector3 sourcePos, GameObject targetObj)
     {
         StopAllCoroutines();
+        myPlay = true;
+        myRemainCount = objList.Count;
         gameObject.SetActive(true);
         mySourcePos = transform.InverseTransformPoint(sourcePos);
         myTargetObj = targetObj;
