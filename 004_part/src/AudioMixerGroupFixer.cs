@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.Audio;
 
@@ -14,8 +15,16 @@ public class AudioMixerGroupFixer : MonoBehaviour
         var source = GetComponent<AudioSource>();
         if (source != null && source.outputAudioMixerGroup == null)
         {
-            // This runs in Awake, while the manager fills its dictionary in Start, so lookups here
-            // may return null.
+            // The manager fills its dictionary in Start, so the lookup waits one frame.
+            StartCoroutine(AssignGroupWhenReady(source));
+        }
+    }
+
+    private IEnumerator AssignGroupWhenReady(AudioSource source)
+    {
+        yield return null;
+        if (source != null && source.outputAudioMixerGroup == null)
+        {
             source.outputAudioMixerGroup = AudioMixerManager.Instance.LoadMixerGroup(myAudioMixerName);
         }
     }
