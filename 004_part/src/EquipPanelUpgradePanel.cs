@@ -50,7 +50,7 @@ public class EquipPanelUpgradePanel : MonoBehaviour
 
 		myNameText.text = Formula.GetItemName(equipItem.Info.ClassId);
 		myUpgradeLevelText.Format(EquipParam.Level, curUpgradeInfo.LevelLimit);
-		myUpgradeUnlockLevelText.Format(upgradeInfo.LevelLimit);
+		myUpgradeUnlockLevelText.Format((upgradeInfo ?? curUpgradeInfo).LevelLimit);
 		UIUtils.DestroyActivedChildren(myUpgradeSlot);
 		// Tier n draws n-1 filled marks, then one preview mark while a further tier stays below
 		// 53.
@@ -67,6 +67,7 @@ public class EquipPanelUpgradePanel : MonoBehaviour
 		}
 
 		UIUtils.DestroyActivedChildren(myMergeItemSlot);
+		if (EquipUpgradeMatInfo != null)
 		foreach (var kv in EquipUpgradeMatInfo.Items)
 		{
 			var itemId = kv.Key;
