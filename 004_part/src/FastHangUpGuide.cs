@@ -69,6 +69,7 @@ public class FastHangUpGuide : GuideEventBase
             }
         };
         WindowManager.Instance.OnWindowChanged += onWindowChanged;
+        onWindowChanged();
 
         yield return new WaitUntil(() => myFastHangUpPanel != null);
         WindowManager.Instance.OnWindowChanged -= onWindowChanged;
