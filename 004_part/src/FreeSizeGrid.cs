@@ -46,9 +46,9 @@ public class FreeSizeGrid : FreeSizeBase
 			else
 			{
 				// Cells that fit along the fixed height. Example: height 100, padding 0, cell 30,
-				// spacing 5 gives (100+5)/35 = 3. If this comes out 0, the division below has no
-				// meaningful result.
-				int count = (int)((rectTransform.rect.height - myGrid.padding.top - myGrid.padding.bottom + myGrid.spacing.y) / (myGrid.cellSize.y + myGrid.spacing.y));
+				// spacing 5 gives (100+5)/35 = 3. At least one cell is counted, as the grid always
+				// places one per line.
+				int count = Mathf.Max(1, (int)((rectTransform.rect.height - myGrid.padding.top - myGrid.padding.bottom + myGrid.spacing.y) / (myGrid.cellSize.y + myGrid.spacing.y)));
 				// Columns needed. Example: 7 items over 3 rows gives 3 columns.
 				count = Mathf.CeilToInt((float) itemCount/count);
 				
@@ -73,7 +73,7 @@ public class FreeSizeGrid : FreeSizeBase
 			else
 			{
 				// Cells that fit along the fixed width, counted the same way as the vertical case.
-				int count = (int)((rectTransform.rect.width - myGrid.padding.left - myGrid.padding.right + myGrid.spacing.x) / (myGrid.cellSize.x + myGrid.spacing.x));
+				int count = Mathf.Max(1, (int)((rectTransform.rect.width - myGrid.padding.left - myGrid.padding.right + myGrid.spacing.x) / (myGrid.cellSize.x + myGrid.spacing.x)));
 				count = Mathf.CeilToInt((float) itemCount/count);
 				
 				float height = count * (myGrid.cellSize.y + myGrid.spacing.y) - myGrid.spacing.y + myGrid.padding.top + myGrid.padding.bottom;
