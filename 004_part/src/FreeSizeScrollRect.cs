@@ -516,8 +516,16 @@ public class FreeSizeScrollRect : UnityEngine.UI.ScrollRect
 						
 						float posx = CalcPosX(freeSize);
 						
-						RectTransform last = myUsedItems[myUsedItems.Count - 1].transform as RectTransform;
-						float posy = last.localPosition.y - last.sizeDelta.y/2 - mySpacing - freeSize.y/2;
+						float posy;
+						if (myUsedItems.Count == 0)
+						{
+							posy = go.transform.localPosition.y + size.y/2 - freeSize.y/2;
+						}
+						else
+						{
+							RectTransform last = myUsedItems[myUsedItems.Count - 1].transform as RectTransform;
+							posy = last.localPosition.y - last.sizeDelta.y/2 - mySpacing - freeSize.y/2;
+						}
 						freeItem.transform.localPosition = new Vector3(posx, posy);
 						myUsedItems.Add(freeItem);
 					}
