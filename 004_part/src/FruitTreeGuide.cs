@@ -40,16 +40,23 @@ public class FruitTreeGuide : GuideEventBase
         // play.
         myBlock.SetActive(true);
         bool gotFixedReward = false;
-        // The guide claims the reward itself. Only error code 0 ends the wait.
+        bool fixedRewardReplied = false;
+        // The guide claims the reward itself. Any reply ends the wait; only error code 0 continues the guide.
         OperPlayerGetFixedReward.DoOperation(Const.FruitTreeGuideFixedRewardId, (ec) =>
         {
             if(ec == 0)
             {
                 gotFixedReward = true;
             }
-            
+            fixedRewardReplied = true;
         });
-        yield return new WaitUntil(() => gotFixedReward);
+        yield return new WaitUntil(() => fixedRewardReplied);
+        if (!gotFixedReward)
+        {
+            myBlock.SetActive(false);
+            NotifyGuideFinish();
+            yield break;
+        }
 
         int fruitCount;
         // If the reward has no fruit entry, fruitCount stays 0 and the delay is 0.3 s. With 5
