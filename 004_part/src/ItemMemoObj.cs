@@ -151,8 +151,8 @@ public class ItemMemoObj : MemoObj
             var pixelRect = canvas.pixelRect;
             // Turns the canvas-local point into 0..1 of the canvas, with the centre at 0.5, which
             // assumes the canvas pivot is centred.
-            var pixelPos = Vector3.Scale(localPos, new Vector3(pixelRect.width / canvas.scaleFactor,
-                               pixelRect.height / canvas.scaleFactor)) + new Vector3(0.5f, 0.5f);
+            var pixelPos = Vector3.Scale(localPos, new Vector3(canvas.scaleFactor / pixelRect.width,
+                               canvas.scaleFactor / pixelRect.height)) + new Vector3(0.5f, 0.5f);
             if (pixelPos.x >= 0 && pixelPos.x <= 1 && pixelPos.y >= 0 && pixelPos.y <= 1)
             {
                 return posType;
