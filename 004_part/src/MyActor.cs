@@ -38,6 +38,14 @@ public class MyActor : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        if (myGraph.IsValid())
+        {
+            myGraph.Destroy();
+        }
+    }
+
     /// <summary>
     /// Cross-fades from the current default clip to the new one in the other mixer slot. The old
     /// clip's playable is destroyed once the fade finishes.
@@ -48,6 +56,13 @@ public class MyActor : MonoBehaviour
         var mixer = myAnimMixer;
         // Alternates slots: 0 becomes 1, and 1 becomes 0.
         int targetIndex = myDefAnimIndex == 0 ? 1 : 0;
+        StopAllCoroutines();
+        var previous = mixer.GetInput(targetIndex);
+        if (previous.IsValid())
+        {
+            myGraph.Disconnect(mixer, targetIndex);
+            myGraph.DestroyPlayable(previous);
+        }
         myGraph.Connect(playable, 0, mixer, targetIndex);
         StartCoroutine(FadeAnim(mixer, myDefAnimIndex, targetIndex));
         myDefAnimIndex = targetIndex;

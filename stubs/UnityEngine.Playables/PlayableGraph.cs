@@ -225,6 +225,8 @@ namespace UnityEngine.Playables
 			return new Playable(playable.GetHandle().myNode.myInputs[inputPort]);
 		}
 
+		public static bool IsValid<U>(this U playable) where U : struct, IPlayable => playable.GetHandle().IsValid();
+
 		public static int GetInputCount<U>(this U playable) where U : struct, IPlayable => playable.GetHandle().myNode.myInputs.Count;
 
 		public static void SetInputCount<U>(this U playable, int value) where U : struct, IPlayable => playable.GetHandle().myNode.SetInputCount(value);
