@@ -238,6 +238,7 @@ public class MyPlayable : MonoBehaviour
         myShouldEnd = false;
         myShouldFadeout = false;
         myFadeOutTime = 0;
+        myTriggerIndex = 0;
         MyPlayableCenter.Instance.RemovePlayable(this,myApplyComponent);
         StopImpl();
         // Status is set before OnStop, so handlers see the playable as stopped.
