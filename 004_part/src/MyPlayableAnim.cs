@@ -21,6 +21,7 @@ public class MyPlayableAnim : MyPlayable
     public float myDuration = -1;
     AnimationController myAnimationController;
     int myIndex;
+    int myMainIndex;
     float myPreWeight;
     /// <summary>
     /// The apply component is expected to be an AnimationController, as the attribute declares.
@@ -33,6 +34,7 @@ public class MyPlayableAnim : MyPlayable
     {
         myPreWeight = 0;
         myIndex = myAnimationController.PlayClip(myClip, mySpeed);
+        myMainIndex = myIndex;
     }
 
     /// <summary>
@@ -85,6 +87,10 @@ public class MyPlayableAnim : MyPlayable
     protected override void StopImpl()
     {
         myAnimationController.StopClip(myIndex);
+        if (myMainIndex != myIndex)
+        {
+            myAnimationController.StopClip(myMainIndex);
+        }
     }
 
     /// <summary>
