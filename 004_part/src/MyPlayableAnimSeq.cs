@@ -25,7 +25,6 @@ public class MyPlayableAnimSeq : MyPlayable
         myAnimationController = myApplyComponent as AnimationController;
         // With myDuration below 0, the total is the sum of the clip lengths. Any looping clip
         // stops the sum early, and myDuration stays negative, so the sequence is open-ended.
-        if(myDuration<0)
         {
             float duration = 0;
             myListStartTimes.Add(0);
@@ -43,7 +42,10 @@ public class MyPlayableAnimSeq : MyPlayable
                     myListStartTimes.Add(duration);
                 }
             }
-            myDuration = duration;
+            if (myDuration < 0)
+            {
+                myDuration = duration;
+            }
         }
         
     }
