@@ -37,6 +37,7 @@ public class MyPlayableAnimator : MyPlayable
     /// </summary>
     protected override void PlayImpl()
     {
+        myResumed = false;
         if(!string.IsNullOrEmpty(myBoolParam))
         {
             if(myEndResumeParam)
