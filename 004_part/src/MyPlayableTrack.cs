@@ -300,7 +300,7 @@ public class MyPlayableTrack : MyPlayable
     /// </summary>
     public override float GetDuration()
     {
-        if(myDuration < 0)
+        if(myDuration < 0 || myTrackEndStopTime < 0)
         {
             return -1f;
         }
