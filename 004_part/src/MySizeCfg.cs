@@ -46,7 +46,7 @@ public class MySizeCfg : MonoBehaviour
             return transform.position + Vector3.up * myHeight * anchor.y;
         }
         // eulerAngles.y is in degrees, but Mathf.Cos and Mathf.Sin take radians.
-        float angle = Camera.main.transform.rotation.eulerAngles.y;
+        float angle = Camera.main.transform.rotation.eulerAngles.y * Mathf.Deg2Rad;
         float radius = myRadius * anchor.x * 2;
         return transform.position + new Vector3(Mathf.Cos(angle) * radius, myHeight * anchor.y, Mathf.Sin(angle) * radius);
     }
