@@ -156,7 +156,9 @@ public class PicturePanel : PlayerUIBase, IWindowHandler
         StagePanelSwitchData switchData = data as StagePanelSwitchData;
 
         StagePartInfoPicture stagePartInfoPicture = ConfigManager.Instance.GetParser<StageInfoParser>().Get(switchData.StageId).GetPartInfo<StagePartInfoPicture>();
+        RefreshChapter();
         myCurrentIndex = stagePartInfoPicture.WorldMapIndex;
+        myIsDirty = true;
         WindowManager.Instance.Popup(WindowName.PICTURE_INFO_PANEL).GetComponent<PictureInfoPanel>().Init(stagePartInfoPicture);
     }
 
