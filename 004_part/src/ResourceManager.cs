@@ -143,8 +143,7 @@ public class ResourceManager : MonoBehaviour
         return LoadAtlas(atlasName).GetSprite(spriteName);
     }
     /// <summary>
-    /// Only an atlas is loaded here. The callback reads SpriteDict, which atlas sprites never fill,
-    /// so it gets a sprite only if an image load cached one earlier.
+    /// Atlas sprites are taken from the atlas once it is loaded; other names load as a single image.
     /// </summary>
     public void LoadSpriteAsync(string spriteName, Action<Sprite> callback)
     {
@@ -160,10 +159,14 @@ public class ResourceManager : MonoBehaviour
             return;
         }
         string atlasName = arr[0];
+        if (!ConfigSingleton<SpriteAtlasListConfig, SpriteAtlasListPath>.Instance.SpriteAtlasList.Contains(atlasName))
+        {
+            LoadSpriteFromImageAsync(spriteName, callback);
+            return;
+        }
         StartCoroutine(LoadAtlasAsync(atlasName, () =>
         {
-            SpriteDict.TryGetValue(spriteName, out sprite);
-            callback(sprite);
+            callback(LoadSpriteFromAtlas(atlasName, arr[1]));
         }
         ));
     }
@@ -191,9 +194,12 @@ public class ResourceManager : MonoBehaviour
         var request = Resources.LoadAsync<Sprite>(IMAGE_PATH + spriteName);
         yield return request;
         sprite = request.asset as Sprite;
-        // Add throws if another load of the same name finished while this one was waiting; the
-        // texture and atlas loaders check for this case first.
-        SpriteDict.Add(spriteName, sprite);
+        // Another load of the same name may have finished while this one was waiting; the entry
+        // that is already cached is kept, as in the texture and atlas loaders.
+        if (!(SpriteDict.ContainsKey(spriteName)))
+        {
+            SpriteDict.Add(spriteName, sprite);
+        }
         callback(sprite);
     }
 
