@@ -57,13 +57,13 @@ public class RichTextGenerator : UIBehaviour
 
     protected override void Awake()
     {
-        Refresh();
         // For a non-wrapping Text, int.MaxValue turns off the manual wrap and the line break
         // inserted before an element that would overflow.
         if (myText.horizontalOverflow != HorizontalWrapMode.Wrap)
         {
             myMaxLineWidth = int.MaxValue;
         }
+        Refresh();
     }
 
     private void Update()
@@ -249,6 +249,7 @@ public class RichTextGenerator : UIBehaviour
         // The parser index plus everything inserted so far gives the position in myProcessContent.
         int elementStart = element.myStartX + mySpaceOffset;
         TryAppendWrapLine(elementStart);
+        elementStart = element.myStartX + mySpaceOffset;
 
         //计算最近一行的长度
         var lastLineLength = UGUIText.CalculatePrintedSize(GetLastLineText(elementStart), myText.fontSize + myText.lineSpacing, 1, myText.font, myText.fontSize);
@@ -295,7 +296,7 @@ public class RichTextGenerator : UIBehaviour
         mySpaceWidth = generator.GetPreferredWidth(" s", myText.GetGenerationSettings(Vector3.zero)) - generator.GetPreferredWidth("s", myText.GetGenerationSettings(Vector3.zero));
         // Dividing by the scale factor turns generator pixels into the units of sizeDelta.
         mySpaceWidth /= myScaleFactor;
-        myLineHeight = myText.fontSize / myScaleFactor;
+        myLineHeight = myText.fontSize;
     }
 
     Vector3 GetTextPos(int charIndex, TextGenerator textGen)
