@@ -61,7 +61,7 @@ public class SceneEffectObj : MonoBehaviour
         {
             if(myPlayable != null)
             {
-                Destroy(myPlayable);
+                Destroy(myPlayable.gameObject);
             }
             // Stops any pending start or end timers so they cannot fire under the wrong weather.
             StopAllCoroutines();
