@@ -87,9 +87,9 @@ public class SceneLightCenter : MonoBehaviour
         {
             if(myWehterFadeTime > 0)
             {
-                // The fade advances every frame by myUpdateInterval divided by the fade time, not
-                // by real elapsed time, so the fade speed follows the frame rate.
-                myWetherT += myUpdateInterval / myWehterFadeTime;
+                // The fade advances every frame by the real elapsed time divided by the fade time,
+                // so the fade speed does not depend on the frame rate.
+                myWetherT += Time.unscaledDeltaTime / myWehterFadeTime;
             }
             else
             {
@@ -129,7 +129,7 @@ public class SceneLightCenter : MonoBehaviour
         // finished.
         myWetherFrom = CurWether;
         myWetherTo = wether;
-        myWehterFadeTime = fadeTime;
+        myWehterFadeTime = fadeTime < 0 ? myDefWehterFadeTime : fadeTime;
         myWetherT = 0;
         CurWether = wether;
         if(OnWetherUpdate != null)
