@@ -24,9 +24,21 @@ public class SimpleAnimationEffect : MonoBehaviour
 
     public void Play()
     {
-        // Each call builds a new graph and overwrites myGraph, so Stop and IsPlaying only see the
+        // Each call destroys the previous graph and builds a new one, so Stop and IsPlaying only see the
         // graph from the latest Play.
+        if (myGraph.IsValid())
+        {
+            myGraph.Destroy();
+        }
         AnimationPlayableUtilities.PlayClip(myAnimator, myClip, out myGraph);
+    }
+
+    void OnDestroy()
+    {
+        if (myGraph.IsValid())
+        {
+            myGraph.Destroy();
+        }
     }
 
     public float Length
