@@ -41,6 +41,7 @@ public class SkillListUI : MonoBehaviour
         }
         mySkillAgent.OnSkillApply += MySkillAgent_OnSkillApply;
         mySkillAgent.OnSkillEnd += MySkillAgent_OnSkillEnd;
+        mySkillAgent.Component.OnSkillUpdated += Component_OnSkillUpdated;
     }
 
     void AddIcon(MyEntity entity, int index)
@@ -63,6 +64,7 @@ public class SkillListUI : MonoBehaviour
         {
             mySkillAgent.OnSkillApply -= MySkillAgent_OnSkillApply;
             mySkillAgent.OnSkillEnd -= MySkillAgent_OnSkillEnd;
+            mySkillAgent.Component.OnSkillUpdated -= Component_OnSkillUpdated;
         }
     }
 
