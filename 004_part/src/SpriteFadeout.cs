@@ -16,7 +16,7 @@ public class SpriteFadeout : MonoBehaviour
 
     /// <summary>
     /// Alpha is each sprite's starting alpha times the curve value. The loop runs until time passes
-    /// the curve's key count, read as seconds.
+    /// the curve's last key time, in seconds.
     /// </summary>
     IEnumerator<int> DoFaceOut()
     {
@@ -40,7 +40,7 @@ public class SpriteFadeout : MonoBehaviour
 
             // The last frame is applied before the break, so the final curve value is always
             // written.
-            if (t >= myCurve.length)
+            if (myCurve.length == 0 || t >= myCurve[myCurve.length - 1].time)
             { break; }
 
             yield return 0;
