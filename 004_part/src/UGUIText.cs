@@ -99,7 +99,7 @@ public class UGUIText
         // does. Otherwise the lookup fails and the width is 0.
         if (font.GetCharacterInfo((char) ch, out info, fontSize))
         {
-            return Mathf.Round(info.glyphWidth);
+            return Mathf.Round(info.advance);
         }
 
         return 0;
@@ -107,10 +107,10 @@ public class UGUIText
 
     public static Vector2 CalculatePrintedSize(Text text)
     {
-        // Line height is fontSize plus lineSpacing: 24 and 1 give 25. Each glyph gets 1 extra unit
+        // Line height is fontSize times lineSpacing: 24 and 1 give 24. Each glyph gets 1 extra unit
         // of spacing.
         return CalculatePrintedSize(text.text,
-            text.fontSize + text.lineSpacing, 1, text.font, text.fontSize);
+            text.fontSize * text.lineSpacing, 1, text.font, text.fontSize);
     }
 
     public static Vector2 CalculatePrintedSize(string text, float finalLineHeight, int finalSpacingX, Font font,

@@ -43,7 +43,7 @@ namespace UnityEngine
 
 	public struct CharacterInfo
 	{
-		public int glyphWidth { get; set; }
+		public int advance { get; set; }
 	}
 
 	public class Font : Object
@@ -57,7 +57,7 @@ namespace UnityEngine
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size = 0)
 		{
 			var width = Mathf.RoundToInt(TextGenerator.GlyphWidth(ch, size));
-			info = new CharacterInfo { glyphWidth = width };
+			info = new CharacterInfo { advance = width };
 			return true;
 		}
 	}
