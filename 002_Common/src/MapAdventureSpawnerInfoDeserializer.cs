@@ -67,9 +67,8 @@ public class MapAdventureSpawnerInfoDeserializer : CsvDeserializer<MapAdventureS
        }
        if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
-            // float.Parse follows the current culture, so the decimal separator in the table must
-            // match it.
-            instance.Percent = float.Parse(cell);
+            // float.Parse uses the invariant culture's decimal separator.
+            instance.Percent = float.Parse(cell, System.Globalization.CultureInfo.InvariantCulture);
        }
        if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
        {

@@ -73,8 +73,8 @@ public class MapAreaSpawnerInfoDeserializer : CsvDeserializer<MapAreaSpawnerInfo
        }
        if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
-            // Percent is parsed with the current culture's decimal separator.
-            instance.Percent = float.Parse(cell);
+            // Percent is parsed with the invariant culture's decimal separator.
+            instance.Percent = float.Parse(cell, System.Globalization.CultureInfo.InvariantCulture);
        }
        if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
        {

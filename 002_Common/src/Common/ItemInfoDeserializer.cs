@@ -278,9 +278,8 @@ namespace Common
             }
             if (!string.IsNullOrEmpty(item = columns[indices[20]]))
             {
-                // float.Parse uses the current thread culture. Where that culture's decimal
-                // separator is a comma, "1.5" is read differently or rejected.
-                instance.ExpireTime = float.Parse(item);
+                // float.Parse uses the invariant culture's decimal separator.
+                instance.ExpireTime = float.Parse(item, System.Globalization.CultureInfo.InvariantCulture);
             }
             if (!string.IsNullOrEmpty(item = columns[indices[21]]))
             {
@@ -294,7 +293,7 @@ namespace Common
             }
             if (!string.IsNullOrEmpty(item = columns[indices[23]]))
             {
-                instance.AutoIncreaseSpd = float.Parse(item);
+                instance.AutoIncreaseSpd = float.Parse(item, System.Globalization.CultureInfo.InvariantCulture);
             }
             if (!string.IsNullOrEmpty(item = columns[indices[24]]))
             {

@@ -81,7 +81,7 @@ namespace Common
             if (!String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
             if (!String.IsNullOrEmpty(str = columns[indices[1]]))
-                info.Percent = float.Parse(str);
+                info.Percent = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
             if (!String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.IdList = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
             if (!String.IsNullOrEmpty(str = columns[indices[3]]))

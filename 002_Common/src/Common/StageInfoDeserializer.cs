@@ -173,7 +173,7 @@ namespace Common
             if (!String.IsNullOrEmpty(str = columns[indices[4]]))
                 info.GameId = int.Parse(str);
             if (!String.IsNullOrEmpty(str = columns[indices[5]]))
-                info.Level = float.Parse(str);
+                info.Level = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
             if (!String.IsNullOrEmpty(str = columns[indices[6]]))
                 info.Repeat = int.Parse(str);
             if (!String.IsNullOrEmpty(str = columns[indices[7]]))

@@ -52,7 +52,7 @@ namespace Common
             if (!String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.MonsterArrayType = (MonsterArrayType)Enum.Parse(typeof(MonsterArrayType), str);
             if (!String.IsNullOrEmpty(str = columns[indices[2]]))
-                info.UnlockLevel = float.Parse(str);
+                info.UnlockLevel = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
             if (!String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.RewardRules = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
 

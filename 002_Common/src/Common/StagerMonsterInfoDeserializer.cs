@@ -90,9 +90,8 @@ namespace Common
             
             if(indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]])) 
             {
-                // float.Parse follows the current culture. On a machine that uses a decimal comma,
-                // a value such as "1.5" can be misread or rejected.
-                instance.LevelAdd = float.Parse(cell);
+                // float.Parse uses the invariant culture's decimal separator.
+                instance.LevelAdd = float.Parse(cell, System.Globalization.CultureInfo.InvariantCulture);
             }
             
             if(indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]])) 

@@ -87,9 +87,8 @@ namespace Common
             if(!string.IsNullOrEmpty(columnText = columns[indices[3]]))
                 {
                 // Counts are parsed as Single, so fractional amounts such as 0.5 are allowed.
-                // Parsing follows the current culture, so the decimal separator depends on locale,
-                // and 0.5 can fail where a comma is expected.
-                item.RewardCount1 = Single.Parse(columnText);
+                // Parsing uses the invariant culture's decimal separator.
+                item.RewardCount1 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[4]]))
                 {
@@ -97,7 +96,7 @@ namespace Common
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[5]]))
                 {
-                item.RewardCount2 = Single.Parse(columnText);
+                item.RewardCount2 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[6]]))
                 {
@@ -105,7 +104,7 @@ namespace Common
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[7]]))
                 {
-                item.RewardCount3 = Single.Parse(columnText);
+                item.RewardCount3 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[8]]))
                 {
@@ -113,7 +112,7 @@ namespace Common
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[9]]))
                 {
-                item.RewardCount4 = Single.Parse(columnText);
+                item.RewardCount4 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[10]]))
                 {
@@ -121,7 +120,7 @@ namespace Common
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[11]]))
                 {
-                item.RewardCount5 = Single.Parse(columnText);
+                item.RewardCount5 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[12]]))
                 {
@@ -129,7 +128,7 @@ namespace Common
                 }
             if(!string.IsNullOrEmpty(columnText = columns[indices[13]]))
                 {
-                item.RewardCount6 = Single.Parse(columnText);
+                item.RewardCount6 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
             Dictionary<Int32, WorldMapHangUpInfo> group;
             // The inner map is created on the first row for an Index.
