@@ -11,7 +11,7 @@ public class FunctionLimitInfoDeserializer : CsvDeserializer<FunctionLimitInfo>
    /// </summary>
    int[] indices;
    /// <summary>
-   /// Missing columns only warn and store -1; Process will then throw on its first row.
+   /// Missing columns only warn and store -1; Process then leaves those fields at their defaults.
    /// </summary>
    public override void Initialize(string[] columnNames)
    {
@@ -48,23 +48,23 @@ public class FunctionLimitInfoDeserializer : CsvDeserializer<FunctionLimitInfo>
        string cell;
        // Empty cells leave the field at its default; enum cells must match a FunctionType name or
        // number exactly.
-       if (!string.IsNullOrEmpty(cell = columns[indices[0]]))
+       if (indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]]))
        {
             instance.Type = (FunctionType)Enum.Parse(typeof(FunctionType), cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[1]]))
+       if (indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]]))
        {
             instance.Key0 = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
+       if (indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
             instance.Key1 = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
+       if (indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]]))
        {
             instance.Condition = (LimitCondition)Enum.Parse(typeof(LimitCondition), cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[4]]))
+       if (indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]]))
        {
             instance.Val = int.Parse(cell);
        }

@@ -35,15 +35,15 @@ public class ItemGetInfoDeserializer : CsvDeserializer<ItemGetInfo>
        ItemGetInfo instance = new ItemGetInfo();
        string cell;
        // Empty cells keep defaults; a non-numeric Id or an unknown ItemGetType name throws.
-       if (!string.IsNullOrEmpty(cell = columns[indices[0]]))
+       if (indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]]))
        {
             instance.Id = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[1]]))
+       if (indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]]))
        {
             instance.ItemGetType = (ItemGetType)Enum.Parse(typeof(ItemGetType), cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
+       if (indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
             // Param is stored as raw text, with no parsing here.
             instance.Param = cell;

@@ -57,36 +57,36 @@ public class MapAdventureSpawnerInfoDeserializer : CsvDeserializer<MapAdventureS
     {
        MapAdventureSpawnerInfo instance = new MapAdventureSpawnerInfo();
        string cell;
-       if (!string.IsNullOrEmpty(cell = columns[indices[0]]))
+       if (indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]]))
        {
             instance.MapId = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[1]]))
+       if (indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]]))
        {
             instance.Area = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
+       if (indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
             // float.Parse uses the invariant culture's decimal separator.
             instance.Percent = float.Parse(cell, System.Globalization.CultureInfo.InvariantCulture);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
+       if (indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]]))
        {
             // CSV escapes quotes by doubling them, so they are unescaped before the cell is read
             // as a JSON int list, for example [1,2,3].
             instance.Entitys = Config.Helper.JsonHelper.FromJson<List<int>>(cell.Replace("\"\"", "\""));
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[4]]))
+       if (indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]]))
        {
             // Weights are read separately from Entitys; nothing here checks that the two lists are
             // the same length.
             instance.Weights = Config.Helper.JsonHelper.FromJson<List<int>>(cell.Replace("\"\"", "\""));
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[5]]))
+       if (indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]]))
        {
             instance.LevelMin = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[6]]))
+       if (indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]]))
        {
             instance.LevelMax = int.Parse(cell);
        }

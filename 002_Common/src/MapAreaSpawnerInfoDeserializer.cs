@@ -63,38 +63,38 @@ public class MapAreaSpawnerInfoDeserializer : CsvDeserializer<MapAreaSpawnerInfo
     {
        MapAreaSpawnerInfo instance = new MapAreaSpawnerInfo();
        string cell;
-       if (!string.IsNullOrEmpty(cell = columns[indices[0]]))
+       if (indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]]))
        {
             instance.MapId = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[1]]))
+       if (indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]]))
        {
             instance.Area = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
+       if (indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
             // Percent is parsed with the invariant culture's decimal separator.
             instance.Percent = float.Parse(cell, System.Globalization.CultureInfo.InvariantCulture);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
+       if (indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]]))
        {
             // Doubled CSV quotes are turned back into single quotes before the JSON list is
             // parsed.
             instance.Entitys = Config.Helper.JsonHelper.FromJson<List<int>>(cell.Replace("\"\"", "\""));
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[4]]))
+       if (indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]]))
        {
             instance.Weights = Config.Helper.JsonHelper.FromJson<List<int>>(cell.Replace("\"\"", "\""));
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[5]]))
+       if (indices[5] != -1 && !string.IsNullOrEmpty(cell = columns[indices[5]]))
        {
             instance.LevelMin = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[6]]))
+       if (indices[6] != -1 && !string.IsNullOrEmpty(cell = columns[indices[6]]))
        {
             instance.LevelMax = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[7]]))
+       if (indices[7] != -1 && !string.IsNullOrEmpty(cell = columns[indices[7]]))
        {
             // bool.Parse accepts only "True" or "False" in any letter case; 1 or 0 throws.
             instance.SpawnOnUnlock = bool.Parse(cell);

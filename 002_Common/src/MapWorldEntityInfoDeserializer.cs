@@ -46,23 +46,23 @@ public class MapWorldEntityInfoDeserializer : CsvDeserializer<MapWorldEntityInfo
     {
        MapWorldEntityInfo instance = new MapWorldEntityInfo();
        string cell;
-       if (!string.IsNullOrEmpty(cell = columns[indices[0]]))
+       if (indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]]))
        {
             instance.Index = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[1]]))
+       if (indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]]))
        {
             instance.EntityId = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[2]]))
+       if (indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]]))
        {
             instance.EntityType = (WorldEntityType)Enum.Parse(typeof(WorldEntityType), cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[3]]))
+       if (indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]]))
        {
             instance.Progress = int.Parse(cell);
        }
-       if (!string.IsNullOrEmpty(cell = columns[indices[4]]))
+       if (indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]]))
        {
             instance.CompleteState = int.Parse(cell);
        }

@@ -48,31 +48,31 @@ namespace Common
             var instance = new ChestInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.ClassId = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 // bool.Parse accepts only "True" or "False", in any letter case and with
                 // surrounding whitespace. Values such as "1" or "yes" throw.
                 instance.AutoOpen = bool.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 // Undoes the CSV quote doubling before parsing. For example, [1,2] passes through
                 // unchanged, while quoted strings inside the cell need the fix.
                 instance.RewardRules = JsonHelper.FromJson<List<int>>(cell.Replace("\"\"", "\""));
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[3]])) 
+            if(indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]])) 
             {
                 instance.Rewards = JsonHelper.FromJson<Dictionary<int, int>>(cell.Replace("\"\"", "\""));
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[4]])) 
+            if(indices[4] != -1 && !string.IsNullOrEmpty(cell = columns[indices[4]])) 
             {
                 instance.OpenCounts = JsonHelper.FromJson<List<int>>(cell.Replace("\"\"", "\""));
             }

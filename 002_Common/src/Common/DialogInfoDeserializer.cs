@@ -34,15 +34,15 @@ namespace Common
             DialogInfo item = new DialogInfo();
             String columnText;
             // Blank numeric cells stay 0, so such rows land under Id 0 or Order 0.
-            if(!string.IsNullOrEmpty(columnText = columns[indices[0]]))
+            if(indices[0] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[0]]))
                 {
                 item.Id = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[1]]))
+            if(indices[1] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[1]]))
                 {
                 item.Order = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[2]]))
+            if(indices[2] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[2]]))
                 {
                 item.Text = columnText;
                 }

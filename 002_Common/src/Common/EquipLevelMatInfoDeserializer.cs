@@ -35,12 +35,12 @@ namespace Common
             var instance = new EquipLevelMatInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.Id = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.Exp = int.Parse(cell);
             }

@@ -32,12 +32,12 @@ namespace Common
             var instance = new EquipRefineInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.Level = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.Money = int.Parse(cell);
             }

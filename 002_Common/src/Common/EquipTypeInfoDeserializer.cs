@@ -38,19 +38,19 @@ namespace Common
             var instance = new EquipTypeInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 // ItemType must name an enum member or hold a number, since the record is stored
                 // under this value. An empty cell falls back to the enum's default value.
                 instance.ItemType = (ItemType)Enum.Parse(typeof(ItemType), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.EquipPos = (EquipPos)Enum.Parse(typeof(EquipPos), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 // Professions is a JSON list of Profession values. Doubled CSV quotes are
                 // collapsed before parsing.

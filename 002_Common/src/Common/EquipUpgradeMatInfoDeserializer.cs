@@ -34,15 +34,15 @@ namespace Common
         {
             EquipUpgradeMatInfo item = new EquipUpgradeMatInfo();
             String columnText;
-            if(!string.IsNullOrEmpty(columnText = columns[indices[0]]))
+            if(indices[0] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[0]]))
                 {
                 item.EquipId = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[1]]))
+            if(indices[1] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[1]]))
                 {
                 item.UpgradeLevel = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[2]]))
+            if(indices[2] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[2]]))
                 {
                 // Doubled CSV quotes are collapsed before the JSON is parsed into an id-to-count
                 // dictionary.

@@ -38,19 +38,19 @@ namespace Common
             var instance = new FixedRewardInfo();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.Id = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 // Collapses the doubled quotes that CSV export adds. For example, {""3"":10}
                 // becomes {"3":10}, which maps key 3 to 10.
                 instance.Reward = JsonHelper.FromJson<Dictionary<int, int>>(cell.Replace("\"\"", "\""));
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 instance.CanGetTimes = int.Parse(cell);
             }

@@ -84,39 +84,39 @@ namespace Common
 		{
 		    ItemSplitInfo instance = new ItemSplitInfo();
 		    string item;
-            if (!string.IsNullOrEmpty(item = columns[indices[0]]))
+            if (indices[0] != -1 && !string.IsNullOrEmpty(item = columns[indices[0]]))
             {
                 instance.ClassId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[1]]))
+            if (indices[1] != -1 && !string.IsNullOrEmpty(item = columns[indices[1]]))
             {
                 instance.Material1 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[2]]))
+            if (indices[2] != -1 && !string.IsNullOrEmpty(item = columns[indices[2]]))
             {
                 instance.Count1 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[3]]))
+            if (indices[3] != -1 && !string.IsNullOrEmpty(item = columns[indices[3]]))
             {
                 instance.Material2 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[4]]))
+            if (indices[4] != -1 && !string.IsNullOrEmpty(item = columns[indices[4]]))
             {
                 instance.Count2 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[5]]))
+            if (indices[5] != -1 && !string.IsNullOrEmpty(item = columns[indices[5]]))
             {
                 instance.Material3 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[6]]))
+            if (indices[6] != -1 && !string.IsNullOrEmpty(item = columns[indices[6]]))
             {
                 instance.Count3 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[7]]))
+            if (indices[7] != -1 && !string.IsNullOrEmpty(item = columns[indices[7]]))
             {
                 instance.Material4 = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[8]]))
+            if (indices[8] != -1 && !string.IsNullOrEmpty(item = columns[indices[8]]))
             {
                 instance.Count4 = int.Parse(item );
             }

@@ -59,23 +59,23 @@ namespace Common
 		{
 		    MapInfo instance = new MapInfo();
 		    string item;
-            if (!string.IsNullOrEmpty(item = columns[indices[0]]))
+            if (indices[0] != -1 && !string.IsNullOrEmpty(item = columns[indices[0]]))
             {
                 instance.ClassId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[1]]))
+            if (indices[1] != -1 && !string.IsNullOrEmpty(item = columns[indices[1]]))
             {
                 instance.Name = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[2]]))
+            if (indices[2] != -1 && !string.IsNullOrEmpty(item = columns[indices[2]]))
             {
                 instance.Icon = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[3]]))
+            if (indices[3] != -1 && !string.IsNullOrEmpty(item = columns[indices[3]]))
             {
                 instance.Desc = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[4]]))
+            if (indices[4] != -1 && !string.IsNullOrEmpty(item = columns[indices[4]]))
             {
                 // MapType accepts a member name with matching case, or a number, which is taken
                 // even if no member has that value.

@@ -56,23 +56,23 @@ namespace Common
 		{
 		    PlayerJingjieInfo instance = new PlayerJingjieInfo();
 		    string item;
-            if (!string.IsNullOrEmpty(item = columns[indices[0]]))
+            if (indices[0] != -1 && !string.IsNullOrEmpty(item = columns[indices[0]]))
             {
                 // The enum key accepts a name or a numeric string. An empty cell leaves the key at
                 // the enum's zero value.
                 instance.Jingjie = (Jingjie)   Enum.Parse(typeof(Jingjie), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[1]]))
+            if (indices[1] != -1 && !string.IsNullOrEmpty(item = columns[indices[1]]))
             {
                 instance.LevelLimit = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[2]]))
+            if (indices[2] != -1 && !string.IsNullOrEmpty(item = columns[indices[2]]))
             {
                 // Doubled quotes from cell escaping are collapsed before the JSON is read. For
                 // example, {""5"":2} becomes a map of 5 to 2.
                 instance.Items = Config.Helper.JsonHelper.FromJson<Dictionary<int, int>>(item.Replace("\"\"", "\""));
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[3]]))
+            if (indices[3] != -1 && !string.IsNullOrEmpty(item = columns[indices[3]]))
             {
                 instance.SkillLevelLimit = int.Parse(item );
             }

@@ -71,33 +71,33 @@ namespace Common
 		{
 		    ProfessionInfo instance = new ProfessionInfo();
 		    string item;
-            if (!string.IsNullOrEmpty(item = columns[indices[0]]))
+            if (indices[0] != -1 && !string.IsNullOrEmpty(item = columns[indices[0]]))
             {
                 // Enum.Parse with a numeric string succeeds even when no member has that value, so
                 // unknown numbers pass through.
                 instance.Profession = (Profession)   Enum.Parse(typeof(Profession), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[1]]))
+            if (indices[1] != -1 && !string.IsNullOrEmpty(item = columns[indices[1]]))
             {
                 instance.LevelExpId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[2]]))
+            if (indices[2] != -1 && !string.IsNullOrEmpty(item = columns[indices[2]]))
             {
                 instance.LevelPropId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[3]]))
+            if (indices[3] != -1 && !string.IsNullOrEmpty(item = columns[indices[3]]))
             {
                 instance.LevelBattlePropId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[4]]))
+            if (indices[4] != -1 && !string.IsNullOrEmpty(item = columns[indices[4]]))
             {
                 instance.JingjiePropId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[5]]))
+            if (indices[5] != -1 && !string.IsNullOrEmpty(item = columns[indices[5]]))
             {
                 instance.JingjieBattlePropId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[6]]))
+            if (indices[6] != -1 && !string.IsNullOrEmpty(item = columns[indices[6]]))
             {
                 instance.JingjieMapPropId = int.Parse(item );
             }

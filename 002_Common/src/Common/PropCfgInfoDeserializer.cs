@@ -65,29 +65,29 @@ namespace Common
 		{
 		    PropCfgInfo instance = new PropCfgInfo();
 		    string item;
-            if (!string.IsNullOrEmpty(item = columns[indices[0]]))
+            if (indices[0] != -1 && !string.IsNullOrEmpty(item = columns[indices[0]]))
             {
                 instance.PropType = (PropType)   Enum.Parse(typeof(PropType), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[1]]))
+            if (indices[1] != -1 && !string.IsNullOrEmpty(item = columns[indices[1]]))
             {
                 instance.Name = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[2]]))
+            if (indices[2] != -1 && !string.IsNullOrEmpty(item = columns[indices[2]]))
             {
                 instance.Catalog = (PropCatalog)   Enum.Parse(typeof(PropCatalog), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[3]]))
+            if (indices[3] != -1 && !string.IsNullOrEmpty(item = columns[indices[3]]))
             {
                 // Float and Percent need "true" or "false" in any case. Numeric flags such as "1"
                 // throw.
                 instance.Float = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[4]]))
+            if (indices[4] != -1 && !string.IsNullOrEmpty(item = columns[indices[4]]))
             {
                 instance.Percent = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[5]]))
+            if (indices[5] != -1 && !string.IsNullOrEmpty(item = columns[indices[5]]))
             {
                 // DefValue is an int, so a decimal such as "0.5" fails to parse.
                 instance.DefValue = int.Parse(item );

@@ -20,8 +20,8 @@ namespace Common
             // the array and keeping both methods in step.
             indices = new int[7];
 			indices[0] = Array.IndexOf(columnNames, "Id");
-			// A missing column only warns and leaves -1 stored. Process would then read
-			// columns[-1], which throws IndexOutOfRangeException on the first row.
+			// A missing column only warns and leaves -1 stored. Process then leaves its field at
+			// the default.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(RandomRewardInfo), "Id");
@@ -71,19 +71,19 @@ namespace Common
             string str;
             // Empty cells are skipped, so the field keeps its default. An empty Id stays 0 and is
             // keyed under 0.
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.ItemTypes = JsonHelper.FromJson<List<ItemType> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.Rank = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.IdList = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[4]]))
+            if (indices[4] != -1 && !String.IsNullOrEmpty(str = columns[indices[4]]))
                 info.MinCount = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[5]]))
+            if (indices[5] != -1 && !String.IsNullOrEmpty(str = columns[indices[5]]))
                 info.MaxCount = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[6]]))
+            if (indices[6] != -1 && !String.IsNullOrEmpty(str = columns[indices[6]]))
                 info.LevelCountId = int.Parse(str);
 
             // Dictionary.Add throws ArgumentException on a duplicate Id, so two rows sharing an Id

@@ -17,7 +17,7 @@ namespace Common
         {
             indices = new int[2];
 			indices[0] = Array.IndexOf(columnNames, "Id");
-			// Left as -1 when missing; Process would then index columns[-1] and throw.
+			// Left as -1 when missing; Process then leaves the field at its default.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(RewardConfigInfo), "Id");
@@ -35,9 +35,9 @@ namespace Common
         {
             RewardConfigInfo info = new RewardConfigInfo();
             string str;
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.Reward = JsonHelper.FromJson<Dictionary<int, int> >(str.Replace("\"\"", "\""));
 
             // A duplicate Id makes Add throw.

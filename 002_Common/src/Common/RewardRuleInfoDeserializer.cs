@@ -18,7 +18,7 @@ namespace Common
         {
             indices = new int[9];
 			indices[0] = Array.IndexOf(columnNames, "Id");
-			// Every missing column leaves -1, and Process then fails on columns[-1] for any row.
+			// Every missing column leaves -1, and Process then leaves its field at the default.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(RewardRuleInfo), "Id");
@@ -78,23 +78,23 @@ namespace Common
         {
             RewardRuleInfo info = new RewardRuleInfo();
             string str;
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.Percent = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.IdList = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.WeightList = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[4]]))
+            if (indices[4] != -1 && !String.IsNullOrEmpty(str = columns[indices[4]]))
                 info.CountList = JsonHelper.FromJson<List<float> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[5]]))
+            if (indices[5] != -1 && !String.IsNullOrEmpty(str = columns[indices[5]]))
                 info.LevelCountId = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[6]]))
+            if (indices[6] != -1 && !String.IsNullOrEmpty(str = columns[indices[6]]))
                 info.IndexMininum = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[7]]))
+            if (indices[7] != -1 && !String.IsNullOrEmpty(str = columns[indices[7]]))
                 info.QualityMininum = JsonHelper.FromJson<Dictionary<Quality, int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[8]]))
+            if (indices[8] != -1 && !String.IsNullOrEmpty(str = columns[indices[8]]))
                 info.PercentMininum = int.Parse(str);
 
             // A duplicate Id throws in Add.

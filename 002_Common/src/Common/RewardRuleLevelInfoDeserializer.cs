@@ -35,15 +35,15 @@ namespace Common
             String columnText;
             // A blank cell keeps 0, so such rows fall under Id 0 or Level 0, or get RewardRuleId
             // 0.
-            if(!string.IsNullOrEmpty(columnText = columns[indices[0]]))
+            if(indices[0] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[0]]))
                 {
                 item.Id = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[1]]))
+            if(indices[1] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[1]]))
                 {
                 item.Level = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[2]]))
+            if(indices[2] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[2]]))
                 {
                 item.RewardRuleId = Int32.Parse(columnText);
                 }

@@ -17,8 +17,7 @@ namespace Common
         {
             indices = new int[7];
 			indices[0] = Array.IndexOf(columnNames, "ClassId");
-			// A missing ClassId leaves every row keyed 0 after the -1 read fails. In fact the read
-			// itself throws first, since columns[-1] is out of range.
+			// A missing ClassId leaves every row keyed 0.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(SkillInfo), "ClassId");
@@ -68,19 +67,19 @@ namespace Common
             string str;
             // Left empty, ClassId stays 0. A second row with an empty ClassId then collides on
             // Add.
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.ClassId = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.EcEntityId = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.PassivePropId = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.PassivePropFactors = JsonHelper.FromJson<Dictionary<PropType, int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[4]]))
+            if (indices[4] != -1 && !String.IsNullOrEmpty(str = columns[indices[4]]))
                 info.PassiveStatusIdList = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[5]]))
+            if (indices[5] != -1 && !String.IsNullOrEmpty(str = columns[indices[5]]))
                 info.ViewPropEntities = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[6]]))
+            if (indices[6] != -1 && !String.IsNullOrEmpty(str = columns[indices[6]]))
                 info.ViewPropBlackList = JsonHelper.FromJson<List<string> >(str.Replace("\"\"", "\""));
 
             // The key is ClassId, so duplicates of it throw.

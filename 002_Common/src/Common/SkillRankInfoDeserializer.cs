@@ -16,7 +16,7 @@ namespace Common
         {
             indices = new int[2];
 			indices[0] = Array.IndexOf(columnNames, "Rank");
-			// A missing column leaves -1, which makes Process throw on columns[-1].
+			// A missing column leaves -1, and Process then leaves its field at the default.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(SkillRankInfo), "Rank");
@@ -34,9 +34,9 @@ namespace Common
         {
             SkillRankInfo info = new SkillRankInfo();
             string str;
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Rank = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.Piece = int.Parse(str);
 
             // Add throws on a duplicate Rank.

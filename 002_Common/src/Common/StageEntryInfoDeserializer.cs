@@ -16,7 +16,7 @@ namespace Common
         {
             indices = new int[5];
 			indices[0] = Array.IndexOf(columnNames, "StageId");
-			// A missing column stays -1, and Process then throws on columns[-1].
+			// A missing column stays -1, and Process then leaves its field at the default.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(StageEntryInfo), "StageId");
@@ -52,16 +52,16 @@ namespace Common
         {
             StageEntryInfo info = new StageEntryInfo();
             string str;
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.StageId = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.Faction = int.Parse(str);
             // PosX and PosY go through int.Parse, so a decimal such as 1.5 throws FormatException.
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.PosX = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.PosY = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[4]]))
+            if (indices[4] != -1 && !String.IsNullOrEmpty(str = columns[indices[4]]))
                 info.Rot = (Direction)Enum.Parse(typeof(Direction), str);
 
             // A second entry for the same StageId makes Add throw.

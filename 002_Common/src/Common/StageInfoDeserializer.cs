@@ -18,7 +18,7 @@ namespace Common
         {
             indices = new int[23];
 			indices[0] = Array.IndexOf(columnNames, "Id");
-			// Each missing column stays -1, so any row then throws when Process reads columns[-1].
+			// Each missing column stays -1, and Process then leaves its field at the default.
 			if (indices[0] == -1)
 			{
 				Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(StageInfo), "Id");
@@ -162,51 +162,51 @@ namespace Common
         {
             StageInfo info = new StageInfo();
             string str;
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.Type = (StageType)Enum.Parse(typeof(StageType), str);
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.Icon = str;
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.PreStage = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[4]]))
+            if (indices[4] != -1 && !String.IsNullOrEmpty(str = columns[indices[4]]))
                 info.GameId = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[5]]))
+            if (indices[5] != -1 && !String.IsNullOrEmpty(str = columns[indices[5]]))
                 info.Level = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
-            if (!String.IsNullOrEmpty(str = columns[indices[6]]))
+            if (indices[6] != -1 && !String.IsNullOrEmpty(str = columns[indices[6]]))
                 info.Repeat = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[7]]))
+            if (indices[7] != -1 && !String.IsNullOrEmpty(str = columns[indices[7]]))
                 info.Reset = (StageResetType)Enum.Parse(typeof(StageResetType), str);
-            if (!String.IsNullOrEmpty(str = columns[indices[8]]))
+            if (indices[8] != -1 && !String.IsNullOrEmpty(str = columns[indices[8]]))
                 info.FirstUserStart = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[9]]))
+            if (indices[9] != -1 && !String.IsNullOrEmpty(str = columns[indices[9]]))
                 info.FirstCost = JsonHelper.FromJson<Dictionary<int, int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[10]]))
+            if (indices[10] != -1 && !String.IsNullOrEmpty(str = columns[indices[10]]))
                 info.FirstAwards = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[11]]))
+            if (indices[11] != -1 && !String.IsNullOrEmpty(str = columns[indices[11]]))
                 info.FirstCanFastforward = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[12]]))
+            if (indices[12] != -1 && !String.IsNullOrEmpty(str = columns[indices[12]]))
                 info.RepeatUserStart = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[13]]))
+            if (indices[13] != -1 && !String.IsNullOrEmpty(str = columns[indices[13]]))
                 info.RepeatCost = JsonHelper.FromJson<Dictionary<int, int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[14]]))
+            if (indices[14] != -1 && !String.IsNullOrEmpty(str = columns[indices[14]]))
                 info.RepeatAwards = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[15]]))
+            if (indices[15] != -1 && !String.IsNullOrEmpty(str = columns[indices[15]]))
                 info.RepeatMopUp = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[16]]))
+            if (indices[16] != -1 && !String.IsNullOrEmpty(str = columns[indices[16]]))
                 info.MonsterAward = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[17]]))
+            if (indices[17] != -1 && !String.IsNullOrEmpty(str = columns[indices[17]]))
                 info.RepeatCanFastforward = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[18]]))
+            if (indices[18] != -1 && !String.IsNullOrEmpty(str = columns[indices[18]]))
                 info.FaildReward = JsonHelper.FromJson<Dictionary<int, int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[19]]))
+            if (indices[19] != -1 && !String.IsNullOrEmpty(str = columns[indices[19]]))
                 info.ArrayId = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[20]]))
+            if (indices[20] != -1 && !String.IsNullOrEmpty(str = columns[indices[20]]))
                 info.MonsterIds = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
-            if (!String.IsNullOrEmpty(str = columns[indices[21]]))
+            if (indices[21] != -1 && !String.IsNullOrEmpty(str = columns[indices[21]]))
                 info.ShowEndUI = bool.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[22]]))
+            if (indices[22] != -1 && !String.IsNullOrEmpty(str = columns[indices[22]]))
                 info.DefMonsterViewRange = int.Parse(str);
 
             // Stages are keyed by Id, and a duplicate throws.

@@ -15,7 +15,7 @@ namespace Common
         public override void Initialize(string[] columnNames)
         {
             indices = new int[4];
-			// A missing column leaves -1 here, and Process would then throw on columns[-1].
+			// A missing column leaves -1 here, and Process then leaves its field at the default.
 			indices[0] = Array.IndexOf(columnNames, "Id");
 			if (indices[0] == -1)
 			{
@@ -47,13 +47,13 @@ namespace Common
             StageMonsterArrayConditionInfo info = new StageMonsterArrayConditionInfo();
             string str;
             // An empty Id stays 0, so only one such row can load.
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.Type1 = (MonsterArrayType)Enum.Parse(typeof(MonsterArrayType), str);
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.Type2 = (MonsterArrayType)Enum.Parse(typeof(MonsterArrayType), str);
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.Type3 = (MonsterArrayType)Enum.Parse(typeof(MonsterArrayType), str);
 
             // Add throws on a duplicate Id.

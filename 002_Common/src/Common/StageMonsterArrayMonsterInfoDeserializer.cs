@@ -16,7 +16,7 @@ namespace Common
         public override void Initialize(string[] columnNames)
         {
             indices = new int[4];
-			// A missing column stays -1, and Process then throws on columns[-1].
+			// A missing column stays -1, and Process then leaves its field at the default.
 			indices[0] = Array.IndexOf(columnNames, "Id");
 			if (indices[0] == -1)
 			{
@@ -47,13 +47,13 @@ namespace Common
         {
             StageMonsterArrayMonsterInfo info = new StageMonsterArrayMonsterInfo();
             string str;
-            if (!String.IsNullOrEmpty(str = columns[indices[0]]))
+            if (indices[0] != -1 && !String.IsNullOrEmpty(str = columns[indices[0]]))
                 info.Id = int.Parse(str);
-            if (!String.IsNullOrEmpty(str = columns[indices[1]]))
+            if (indices[1] != -1 && !String.IsNullOrEmpty(str = columns[indices[1]]))
                 info.MonsterArrayType = (MonsterArrayType)Enum.Parse(typeof(MonsterArrayType), str);
-            if (!String.IsNullOrEmpty(str = columns[indices[2]]))
+            if (indices[2] != -1 && !String.IsNullOrEmpty(str = columns[indices[2]]))
                 info.UnlockLevel = float.Parse(str, System.Globalization.CultureInfo.InvariantCulture);
-            if (!String.IsNullOrEmpty(str = columns[indices[3]]))
+            if (indices[3] != -1 && !String.IsNullOrEmpty(str = columns[indices[3]]))
                 info.RewardRules = JsonHelper.FromJson<List<int> >(str.Replace("\"\"", "\""));
 
             // A duplicate Id throws in Add.

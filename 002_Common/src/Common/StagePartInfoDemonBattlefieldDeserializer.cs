@@ -19,8 +19,8 @@ namespace Common
             // Slot order fixes which column feeds which field in Process: 0 is Layer, 1 is Id.
             indices = new Int32[2];
             indices[0] = Array.IndexOf(columnNames, "Layer");
-            // A missing column only warns here, leaving -1 in the slot, so Process fails for every
-            // row when it indexes columns with -1.
+            // A missing column only warns here, leaving -1 in the slot, so Process leaves its field
+            // at the default.
             if (indices[0] == -1)
                 Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof (StagePartInfoDemonBattlefield), "Layer");
             indices[1] = Array.IndexOf(columnNames, "Id");
@@ -34,11 +34,11 @@ namespace Common
             String columnText;
             // An empty cell leaves the field at its default, so a row with a blank Layer is stored
             // under key 0.
-            if(!string.IsNullOrEmpty(columnText = columns[indices[0]]))
+            if(indices[0] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[0]]))
                 {
                 item.Layer = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[1]]))
+            if(indices[1] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[1]]))
                 {
                 item.Id = Int32.Parse(columnText);
                 }

@@ -39,12 +39,12 @@ namespace Common
             
             // Empty cells leave the field at its default value. int.Parse throws on any
             // non-numeric text.
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.WorldMapIndex = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 instance.Id = int.Parse(cell);
             }

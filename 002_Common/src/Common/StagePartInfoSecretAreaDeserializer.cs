@@ -47,12 +47,12 @@ namespace Common
             var instance = new StagePartInfoSecretArea();
             string cell;
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[0]])) 
+            if(indices[0] != -1 && !string.IsNullOrEmpty(cell = columns[indices[0]])) 
             {
                 instance.StageLevel = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[1]])) 
+            if(indices[1] != -1 && !string.IsNullOrEmpty(cell = columns[indices[1]])) 
             {
                 // Enum.Parse takes an enum member name or a numeric string, and is case-sensitive.
                 // Unknown text throws. A number that is not defined in ElementType is still
@@ -60,12 +60,12 @@ namespace Common
                 instance.ElementType = (ElementType)Enum.Parse(typeof(ElementType), cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[2]])) 
+            if(indices[2] != -1 && !string.IsNullOrEmpty(cell = columns[indices[2]])) 
             {
                 instance.RecommendLevel = int.Parse(cell);
             }
             
-            if(!string.IsNullOrEmpty(cell = columns[indices[3]])) 
+            if(indices[3] != -1 && !string.IsNullOrEmpty(cell = columns[indices[3]])) 
             {
                 instance.Id = int.Parse(cell);
             }

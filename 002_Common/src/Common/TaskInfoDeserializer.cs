@@ -53,44 +53,44 @@ namespace Common
             String columnText;
             // Every field is optional per row: a blank cell keeps the default, and a blank Id puts
             // the task under key 0.
-            if(!string.IsNullOrEmpty(columnText = columns[indices[0]]))
+            if(indices[0] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[0]]))
                 {
                 item.Id = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[1]]))
+            if(indices[1] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[1]]))
                 {
                 item.Name = columnText;
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[2]]))
+            if(indices[2] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[2]]))
                 {
                 item.Desc = columnText;
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[3]]))
+            if(indices[3] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[3]]))
                 {
                 item.CompleteTimes = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[4]]))
+            if(indices[4] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[4]]))
                 {
                 // Enum.Parse needs the exact member name or its number; any other text throws and
                 // stops the load.
                 item.TaskType = (TaskType)Enum.Parse(typeof(TaskType), columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[5]]))
+            if(indices[5] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[5]]))
                 {
                 // CSV escapes each quote inside a cell as two quotes, so "" is turned back into "
                 // before the JSON is parsed; for example {""1"":5} becomes {"1":5}.
                 item.Reward = JsonHelper.FromJson<Dictionary<Int32, Int32>>(columnText.Replace("\"\"", "\""));
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[6]]))
+            if(indices[6] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[6]]))
                 {
                 item.ContentType = columnText;
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[7]]))
+            if(indices[7] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[7]]))
                 {
                 // Boolean.Parse accepts only True or False in any letter case; 1 or yes throws.
                 item.KeepTrack = Boolean.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[8]]))
+            if(indices[8] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[8]]))
                 {
                 item.EventParams = columnText;
                 }

@@ -70,63 +70,63 @@ namespace Common
             WorldMapHangUpInfo item = new WorldMapHangUpInfo();
             String columnText;
             // A blank Index or Progress stays 0, so such rows group under key 0.
-            if(!string.IsNullOrEmpty(columnText = columns[indices[0]]))
+            if(indices[0] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[0]]))
                 {
                 item.Index = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[1]]))
+            if(indices[1] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[1]]))
                 {
                 item.Progress = Int32.Parse(columnText);
                 }
             // Unused reward pairs can be left blank, which leaves RewardIdN at 0 and RewardCountN
             // at 0.
-            if(!string.IsNullOrEmpty(columnText = columns[indices[2]]))
+            if(indices[2] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[2]]))
                 {
                 item.RewardId1 = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[3]]))
+            if(indices[3] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[3]]))
                 {
                 // Counts are parsed as Single, so fractional amounts such as 0.5 are allowed.
                 // Parsing uses the invariant culture's decimal separator.
                 item.RewardCount1 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[4]]))
+            if(indices[4] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[4]]))
                 {
                 item.RewardId2 = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[5]]))
+            if(indices[5] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[5]]))
                 {
                 item.RewardCount2 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[6]]))
+            if(indices[6] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[6]]))
                 {
                 item.RewardId3 = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[7]]))
+            if(indices[7] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[7]]))
                 {
                 item.RewardCount3 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[8]]))
+            if(indices[8] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[8]]))
                 {
                 item.RewardId4 = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[9]]))
+            if(indices[9] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[9]]))
                 {
                 item.RewardCount4 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[10]]))
+            if(indices[10] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[10]]))
                 {
                 item.RewardId5 = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[11]]))
+            if(indices[11] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[11]]))
                 {
                 item.RewardCount5 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[12]]))
+            if(indices[12] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[12]]))
                 {
                 item.RewardId6 = Int32.Parse(columnText);
                 }
-            if(!string.IsNullOrEmpty(columnText = columns[indices[13]]))
+            if(indices[13] != -1 && !string.IsNullOrEmpty(columnText = columns[indices[13]]))
                 {
                 item.RewardCount6 = Single.Parse(columnText, System.Globalization.CultureInfo.InvariantCulture);
                 }
