@@ -9,7 +9,7 @@ public class MsgGamePack
     {
         LogUtils.Info("MsgGamePack");
         GamePackMsg msg = (GamePackMsg)data.data;
-        // Assumes a game is active; there is no null check here.
-        MeManager.MainGame.HandlePackMsg(msg);
+        // Ignored when no game is active, as MsgGameDestroy does.
+        MeManager.MainGame?.HandlePackMsg(msg);
     }
 }

@@ -9,7 +9,7 @@ public class MsgGameRound
     {
         LogUtils.Info("MsgGameRound");
         GameRoundMsg msg = (GameRoundMsg)data.data;
-        // Assumes a game is active; there is no null check here.
-        MeManager.MainGame.HandleRoundMsg(msg);
+        // Ignored when no game is active, as MsgGameDestroy does.
+        MeManager.MainGame?.HandleRoundMsg(msg);
     }
 }
