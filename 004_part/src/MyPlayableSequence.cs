@@ -37,6 +37,7 @@ public class MyPlayableSequence : MyPlayable
 
     protected override void PlayImpl()
     {
+        myStopped = false;
         foreach(var cfg in myPlayables)
         {
             // Zero-delay children start here, since ProcessFrameImpl skips zero times.

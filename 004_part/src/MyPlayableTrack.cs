@@ -293,6 +293,7 @@ public class MyPlayableTrack : MyPlayable
                 myTrackTriggerIndex++;
             }
         }
+        myTrackTriggerIndex = 0;
     }
 
     /// <summary>
