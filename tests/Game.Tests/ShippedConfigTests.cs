@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Common;
@@ -13,9 +14,19 @@ namespace Game.Tests
     // error logged.
     public class ShippedConfigTests
     {
-        [Fact]
-        public void ShippedTablesParseAndTheManagersInitWithoutAnError()
+        // also on a machine whose decimal separator is a comma: the tables' decimals keep their value
+        [Theory]
+        [InlineData(".")]
+        [InlineData(",")]
+        public void ShippedTablesParseAndTheManagersInitWithoutAnError(string decimalSeparator)
         {
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = decimalSeparator;
+            culture.NumberFormat.NumberGroupSeparator = decimalSeparator == "," ? "." : ",";
+            var threadCulture = CultureInfo.CurrentCulture;
+            var defaultCulture = CultureInfo.DefaultThreadCurrentCulture;
+            // the parse workers are threads of their own
+            CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = culture;
             Resources.RootPath = Path.Combine(PlayerTestBase.RepoRoot, "Resources");
             // what ConsoleInitProc sets up (the serializer only once per process)
             TestSerializer.Ensure();
@@ -77,9 +88,13 @@ namespace Game.Tests
                 Assert.NotNull(LineNavigationManager.Instance.GetMesh(1));
                 Assert.Contains((ItemGetType.ItemMerge, (object)null), ItemGetManager.Instance.Get(1102));
                 Assert.Equal(typeof(MyWorldStage), MyComponentTypeManager.Instance.GetMyComponentType(typeof(WorldStageComponent)));
+                Assert.Equal(0.5f, manager.GetParser<RewardRuleInfoParser>().Get(10003).Percent);
+                Assert.Equal(1.1f, manager.GetParser<LevelNumberParser>().GetNumber(1, 1));
             }
             finally
             {
+                CultureInfo.CurrentCulture = threadCulture;
+                CultureInfo.DefaultThreadCurrentCulture = defaultCulture;
                 Console.SetError(stderr);
                 // ConfigManager.OnDestroy shuts the parse worker threads down
                 UnityEngine.Object.DestroyImmediate(go);
