@@ -61,7 +61,7 @@ namespace Game.Tests
         [Fact]
         public void EachWindowButtonOfTheMainScreenOpensItsWindow()
         {
-            // a window whose view is not there yet (PicturePanel, issue 21) only logs the missing asset
+            // a window whose view is not there yet (PicturePanel) only logs the missing asset
             foreach (var button in myMainUI.GetComponentsInChildren<PopupWindowBtn>())
             {
                 button.myButton.onClick.Invoke();
