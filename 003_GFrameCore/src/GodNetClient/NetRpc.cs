@@ -17,7 +17,7 @@ namespace GodNetClient {
 		private static int QueryTemp() {
 			sTempType++;
 			// 24-bit types with the top bit set
-			return (sTempType & 0x00ffffff) | 0x00800000;
+			return (sTempType & TYPE_MASK) | 0x00800000;
 		}
 
 		private static int sTempType = 1;
@@ -34,7 +34,7 @@ namespace GodNetClient {
 			foreach (var opItem in myRpcCBs) {
 				NetCallBack cb = opItem.Value.callBack;
 				if (cb != null) {
-					cb(null, 12);
+					cb(null, ErrCode.EC_Disconnected);
 				}
 			}
 		}

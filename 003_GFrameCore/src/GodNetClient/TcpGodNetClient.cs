@@ -116,7 +116,7 @@ namespace GodNetClient {
 					var seg = new ArraySegment<byte>(readBuffer, readOffset, bodyLen);
 					// Only the low 24 bits pick the type for the serializer; the full tag stays in
 					// msgTagType.
-					msgData = NetMessageRegister.Instance.Deserialize(msgTagType & 0x00ffffff, seg);
+					msgData = NetMessageRegister.Instance.Deserialize(msgTagType & TYPE_MASK, seg);
 				}catch(Exception e) {
 					LogError(e, "deserialize error, msgtype: {0}", msgTagType);
 					return -1;
@@ -139,7 +139,7 @@ namespace GodNetClient {
 				}
 
 				// reset the heart beat
-				if (msg.isReply || msgTagType == 13) {
+				if (msg.isReply || msgTagType == HeartBeat.HEART_BEAT_TYPE) {
 					myHeartBeat.OnReceiveMessage();
 				}
             } // end read
@@ -172,7 +172,7 @@ namespace GodNetClient {
             int headerOffset = 16;
             // The body is written first at offset 16 because the length field needs serLen. A null
             // payload gives 0, so the send is header only.
-            int serLen = NetMessageRegister.Instance.Serialize(ref data, headerOffset, msgTagType & 0x00ffffff, msgData);
+            int serLen = NetMessageRegister.Instance.Serialize(ref data, headerOffset, msgTagType & TYPE_MASK, msgData);
 
             BufferUtil.WriteUInt16(data, 0, myHeadInt);
             BufferUtil.WriteUInt16(data, 2, (ushort)(serLen));
