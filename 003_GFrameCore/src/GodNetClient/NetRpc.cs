@@ -43,23 +43,23 @@ namespace GodNetClient {
 		// handle client msg
 
 		public void RPC(int handle, int msgType, object dataObj, NetCallBack cb) {
-			RpcCall ore = new RpcCall();
-			ore.msgType = QueryTemp();
-			ore.callBack = cb;
+			RpcCall call = new RpcCall();
+			call.msgType = QueryTemp();
+			call.callBack = cb;
 			// The indexer overwrites, so a repeated id replaces a still-pending call. The entry is
 			// registered before sending so it exists when the reply is processed.
-			myRpcCBs[ore.msgType] = ore;
+			myRpcCBs[call.msgType] = call;
 
 			int tagType = Tag(msgType, TAG_SOURCE.CONNECTION, TAG_SIGN.REQUEST);
 			// The temporary id travels in the session field, and the caller's msgType goes into
 			// the tag.
-			myNetClient.Send(handle, tagType, ore.msgType, dataObj);
+			myNetClient.Send(handle, tagType, call.msgType, dataObj);
 		}
 
 		public void ProcessMsg(NetMessage msg) {
-			RpcCall ore;
-			if (myRpcCBs.TryGetValue(msg.type, out ore)) {
-				NetCallBack cb = ore.callBack;
+			RpcCall call;
+			if (myRpcCBs.TryGetValue(msg.type, out call)) {
+				NetCallBack cb = call.callBack;
 				// The entry is removed before invoking, so a callback that throws or starts a new
 				// RPC leaves no stale entry.
 				myRpcCBs.Remove(msg.type);
