@@ -36,16 +36,16 @@ namespace Config.Helper {
             }
             var result = DeserializeInternal<T>(csv);
             var map = new Dictionary<K, T>();
-            foreach(var cell in result) {
+            foreach(var row in result) {
                 // The cast to K unboxes, so for a value-type member K must be exactly the member's
                 // type. An int member read with K = long throws InvalidCastException.
-                object key = keyProperty != null ? keyProperty.GetValue(cell) : keyField.GetValue(cell);
+                object key = keyProperty != null ? keyProperty.GetValue(row) : keyField.GetValue(row);
                 if (key == null) {
                     throw new Exception(string.Format("键值列{0}不能为空", keyName));
                 }
                 // Dictionary.Add throws on a repeated key, so two rows with the same key fail the
                 // whole table.
-                map.Add((K)key, cell);
+                map.Add((K)key, row);
             }
             return map;
         }
@@ -75,13 +75,13 @@ namespace Config.Helper {
 
             var result = DeserializeInternal<T>(csv);
             var map = new Dictionary<K0, Dictionary<K1, T>>();
-            foreach (var cell in result) {
-                object key = keyProperty != null ? keyProperty.GetValue(cell) : keyField.GetValue(cell);
+            foreach (var row in result) {
+                object key = keyProperty != null ? keyProperty.GetValue(row) : keyField.GetValue(row);
                 if (key == null) {
                     throw new Exception(string.Format("键值列{0}不能为空", key0Name));
                 }
 
-                object key1 = key1Property != null ? key1Property.GetValue(cell) : key1Field.GetValue(cell);
+                object key1 = key1Property != null ? key1Property.GetValue(row) : key1Field.GetValue(row);
                 if (key1 == null) {
                     throw new Exception(string.Format("键值列{0}不能为空", key1Name));
                 }
@@ -92,7 +92,7 @@ namespace Config.Helper {
                     map.Add((K0)key, map1);
                 }
 
-                map1.Add((K1)key1, cell);
+                map1.Add((K1)key1, row);
             }
             return map;
         }
@@ -278,7 +278,7 @@ namespace Config.Helper {
                     else if (GetNextLineAndSplit(csv, ref currentIndex, values)) {
                         // Needs a parameterless constructor. For a struct T the instance is boxed,
                         // so SetValue changes the box that is added below.
-                        var cell = Activator.CreateInstance(typeof(T));
+                        var row = Activator.CreateInstance(typeof(T));
                         for (int i = 0; i < titles.Length; i++) {
                             PropertyInfo propertyInfo = propertyInfos[i];
                             FieldInfo fieldInfo;
@@ -287,7 +287,7 @@ namespace Config.Helper {
                                 // instead of failing to parse.
                                 object value = string.IsNullOrEmpty(values[i]) ? null : parsers[i](valueTypes[i], values[i]);
                                 if (value != null) {
-                                    propertyInfo.SetValue(cell, value);
+                                    propertyInfo.SetValue(row, value);
                                 }
                             }
                             else {
@@ -295,12 +295,12 @@ namespace Config.Helper {
                                 if(fieldInfo != null) {
                                     object value = string.IsNullOrEmpty(values[i]) ? null : parsers[i](valueTypes[i], values[i]);
                                     if (value != null) {
-                                        fieldInfo.SetValue(cell, value);
+                                        fieldInfo.SetValue(row, value);
                                     }
                                 }
                             }
                         }
-                        rows.Add((T)cell);
+                        rows.Add((T)row);
                     }
                 }
 
