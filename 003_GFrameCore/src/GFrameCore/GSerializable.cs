@@ -57,7 +57,7 @@ namespace GFrameCore
     {
         public int Serialize(ref byte[] bytes, int offset, T value, IFormatterResolver formatterResolver)
         {
-            return MPSerializer.Root.Serialize(ref bytes, offset, value as GSerializable, formatterResolver);
+            return MPSerializer.Root.Serialize(ref bytes, offset, value, formatterResolver);
         }
 
         T IMessagePackFormatter<T>.Deserialize(byte[] bytes, int offset, IFormatterResolver formatterResolver, out int readSize)

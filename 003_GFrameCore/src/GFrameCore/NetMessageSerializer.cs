@@ -29,8 +29,7 @@ namespace GFrameCore
 
         public int Serialize(ref byte[] buffer, int offset, int msgType, object obj)
         {
-            GSerializable msg = obj as GSerializable;
-            return MPSerializer.Serialize(ref buffer, offset, msg);
+            return MPSerializer.Serialize(ref buffer, offset, obj as GSerializable);
         }
 
         public object Deserialize(int msgType, ArraySegment<byte> seg)

@@ -25,7 +25,7 @@ namespace GodNetClient {
             myRecBuffer = rb.buffer;
             // MESSAGE offsets are read against rb.buffer, so rb.bufPtr must address that same
             // memory.
-            myClient = new AsioTcpClient(rb.bufPtr, (int)(rb.Len), MyDataListener);
+            myClient = new AsioTcpClient(rb.bufPtr, rb.Len, MyDataListener);
         }
 
         private int MyDataListener(int eEventType, int offset, int msgLen) {
