@@ -139,17 +139,17 @@ namespace Config.Parser {
         /// CsvHelper using keyName.
         /// </summary>
         private void ParseFile(ConfigRequestBase request, object data) {
-            Dictionary<K, T> configs;
+            Dictionary<K, T> result;
             if (typeof(D) != typeof(DummyKeyCsvDeserializer<T, K>)) {
                 D deserializer = new D();
                 deserializer.Deserialize(data);
-                configs = deserializer.Result;
+                result = deserializer.Result;
             }
             else {
-                configs = CsvHelper.Deserialize<T, K>((string) data, keyName);
+                result = CsvHelper.Deserialize<T, K>((string) data, keyName);
             }
 
-            request.EndParsing(configs);
+            request.EndParsing(result);
         }
     }
     
