@@ -2,7 +2,7 @@ using Config;
 using Config.Parser;
 
 // 客户端配置，从json文件读取
-[Config("Config/client_config.json", typeof(JsonParser<>), (ParsePhase)2)]
+[Config("Config/client_config.json", typeof(JsonParser<>), ParsePhase.Launch)]
 public class ClientConfigData : IConfig
 {
     /// <summary>

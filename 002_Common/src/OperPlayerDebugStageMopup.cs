@@ -11,10 +11,10 @@ public class OperPlayerDebugStageMopup
   public static void DoOperation(int count, OperPlayerDebugStageMopup.Callback callback = null)
   {
     // Request only carries the count; the reply arrives as PlayerMopUpStageResponse.
-    MyNetwork.Instance.PlayerRPC(2907 /*0x0B5B*/, (object) new PlayerDebugStageMopupRequest()
+    MyNetwork.Instance.PlayerRPC(ReqType.PLAYER_DEBUG_STAGE_MOPUP, new PlayerDebugStageMopupRequest()
     {
       Count = count
-    }, (NetCallBack) ((data, ec) =>
+    }, (data, ec) =>
     {
       PlayerMopUpStageResponse mopUpStageResponse = data as PlayerMopUpStageResponse;
       if (mopUpStageResponse != null)
@@ -27,12 +27,11 @@ public class OperPlayerDebugStageMopup
         foreach (PlayerAwardMsg award in mopUpStageResponse.AwardList)
           MeManager.MainPlayer.Award(award.DataList, award.SourceData);
       }
-      Callback callback2 = callback;
-      if (callback2 == null)
+      if (callback == null)
         return;
       // Callback runs even when the response is missing or of another type, then with a null award
       // list; callers must check errCode and null.
-      callback2(ec, mopUpStageResponse == null ? (List<PlayerAwardMsg>) null : mopUpStageResponse.AwardList);
-    }));
+      callback(ec, mopUpStageResponse == null ? null : mopUpStageResponse.AwardList);
+    });
   }
 }
