@@ -14,7 +14,7 @@ public class OperPlayerChangeIcon
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.ChangeIcon, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.Icon = icon;
             }

@@ -14,7 +14,7 @@ public class OperPlayerChangeName
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.ChangeName, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.Name = name;
             }

@@ -7,7 +7,7 @@ public class OperPlayerEndTravel
     {
         MyNetwork.Instance.PlayerRPC(PacketId_Player.EndTravel, null, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.EndTravel();
             }

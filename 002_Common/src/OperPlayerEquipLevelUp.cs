@@ -17,7 +17,7 @@ public class OperPlayerEquipLevelUp
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.EquipLevelUp, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerEquipLevelUpResponse;
                 // Materials are removed first so that listeners of the level-up event see the

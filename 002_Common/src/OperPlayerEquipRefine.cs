@@ -16,7 +16,7 @@ public class OperPlayerEquipRefine
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.EquipRefine, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerEquipRefineResponse;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.RemoveItems.Items, rep.RemoveItems.SourceData);

@@ -16,7 +16,7 @@ public class OperPlayerEquipSkill
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.EquipSkill, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.EquipSkill(skillKind, slot, index);
             }

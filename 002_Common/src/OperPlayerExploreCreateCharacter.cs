@@ -18,7 +18,7 @@ public class OperPlayerExploreCreateCharacter
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.ExploreCreateCharacter, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsResponse;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

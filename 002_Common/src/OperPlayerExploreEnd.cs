@@ -7,7 +7,7 @@ public class OperPlayerExploreEnd
     {
         MyNetwork.Instance.PlayerRPC(PacketId_Player.ExploreEnd, new LongData() { Val = mapId }, (data, ec) =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 // Failures are logged with localized text and still passed on to the callback.
                 LogUtils.Error("OperPlayerExploreEnd error:" + LanguageManager.Instance.GetErrText(ec));

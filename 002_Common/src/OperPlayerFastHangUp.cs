@@ -11,7 +11,7 @@ public class OperPlayerFastHangUp
     {
         MyNetwork.Instance.PlayerRPC(PacketId_Player.FastHangUp, null, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 Player player = MeManager.MainPlayer;
                 // A null reply means nothing was consumed.

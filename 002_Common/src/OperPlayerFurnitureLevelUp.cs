@@ -16,7 +16,7 @@ public class OperPlayerFurnitureLevelUp
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.FurnitureLevelUp, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsMsg;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

@@ -14,7 +14,7 @@ public class OperPlayerGetAchievementReward
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.GetAchievementReward, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.RecordAchievementReward(achievementId);
             }

@@ -14,7 +14,7 @@ public class OperPlayerGetFixedReward
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.GetFixedReward, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.AddFixedRewardTime(id);
                 MyEventManager.FireOnGetFixedReward(id);

@@ -7,7 +7,7 @@ public class OperPlayerGetFruitTreeReward
     {
         MyNetwork.Instance.PlayerRPC(PacketId_Player.GetFruitTreeReward, null, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 // Removing items applies the server's change list; the claim count rises by one
                 // per successful claim.

@@ -14,7 +14,7 @@ public class OperPlayerGetHomeRandomReward
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.GetHomeRandomReward, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.RemoveHomeRandomReward(slot);
             }

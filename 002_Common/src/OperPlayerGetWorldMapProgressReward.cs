@@ -16,7 +16,7 @@ public class OperPlayerGetWorldMapProgressReward
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.GetWorldMapProgressReward, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.SetMapWorldProgressRewardGot(index, progress);
                 MyEventManager.FireOnGetWorldMapProgressReward(index, progress);

@@ -16,7 +16,7 @@ public class OperPlayerItemMerge
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.ItemMerge, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsResponse;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

@@ -16,7 +16,7 @@ public class OperPlayerItemSplit
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.ItemSplit, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 // Local removal is tagged with split as its source, since the reply carries no
                 // source data.

@@ -17,7 +17,7 @@ public class OperPlayerOpenChest
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.OpenChest, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsResponse;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

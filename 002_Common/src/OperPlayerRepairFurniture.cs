@@ -14,7 +14,7 @@ public class OperPlayerRepairFurniture
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.RepairFurniture, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsMsg;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

@@ -14,7 +14,7 @@ public class OperPlayerSkillLevelUp
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.SkillLevelUp, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerSkillLevelUpResponse;
                 // A null removal list means the level-up consumed nothing.

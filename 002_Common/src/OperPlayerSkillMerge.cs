@@ -14,7 +14,7 @@ public class OperPlayerSkillMerge
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.SkillMerge, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsResponse;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

@@ -12,7 +12,7 @@ public class OperPlayerSkillRankUp
         // Callback runs on every reply, but local rank and items change only on success.
         MyNetwork.Instance.PlayerRPC(PacketId_Player.SkillRankUp, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 var rep = data as PlayerRemoveItemsResponse;
                 MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);

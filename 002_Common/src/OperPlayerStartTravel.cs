@@ -15,7 +15,7 @@ public class OperPlayerStartTravel
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.StartTravel, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.StartTravel(mapIndex);
             }

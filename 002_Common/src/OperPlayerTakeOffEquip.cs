@@ -14,7 +14,7 @@ public class OperPlayerTakeOffEquip
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.TakeOffEquip, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.TakeoffEquip(pos);
             }

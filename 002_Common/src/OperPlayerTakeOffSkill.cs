@@ -15,7 +15,7 @@ public class OperPlayerTakeOffSkill
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.TakeOffSkill, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.TakeOffSkill(skillKind, slot);
             }

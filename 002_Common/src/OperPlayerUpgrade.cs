@@ -8,7 +8,7 @@ public class OperPlayerUpgrade
         // On success the rank rises by one and the costs in the reply are removed.
         MyNetwork.Instance.PlayerRPC(PacketId_Player.Upgrade, null, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.Jingjie++;
 

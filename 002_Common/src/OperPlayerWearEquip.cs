@@ -16,7 +16,7 @@ public class OperPlayerWearEquip
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.WearEquip, req, (data, ec) =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 MeManager.MainPlayer.WearEquip(pos, index);
             }

@@ -17,7 +17,7 @@ public class OperPlayerWorldTransfer
         };
         MyNetwork.Instance.PlayerRPC(PacketId_Player.WorldTransfer, req, (data, ec) =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 LogUtils.Error(string.Format("OperPlayerWorldTransfer err:{0}", ec));
             }

@@ -154,7 +154,7 @@ public class CharacterUpgradePanel : PlayerUIBase
         // The panel and dialog update only on success; other error codes are ignored here.
         OperPlayerUpgrade.DoOperation(ec =>
         {
-            if (ec == (int)ErrCode.EC_Success)
+            if (ec == ErrCode.EC_Success)
             {
                 RefreshDetailPanel();
                 var go = WindowManager.Instance.Popup(WindowName.UPGRADE_CONFIRM_DIALOG);

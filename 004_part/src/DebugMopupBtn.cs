@@ -21,7 +21,7 @@ public class DebugMopupBtn : MonoBehaviour
         OperPlayerDebugStageMopup.DoOperation(int.Parse(myCountInputField.text), (ec, awardList) =>
         {
             // Any non-zero code shows an error dialog and skips the result panel.
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(ec);
                 return;

@@ -56,7 +56,7 @@ public class ExploreStartPanel : MonoBehaviour
         // Only errors are handled here; success needs no local change.
         OperPlayerExplore.DoOperation(myMapSelectPanel.SelectedMapIndex, (ec) =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(LanguageManager.Instance.GetErrText(ec));
                 return;

@@ -75,7 +75,7 @@ public class ExploreStartPanelAwardItem : MonoBehaviour
         }
         OperPlayerGetWorldMapProgressReward.DoOperation(MapIndex, myProgress, (ec) =>
         {
-            if(ec != (int)ErrCode.EC_Success)
+            if(ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(LanguageManager.Instance.GetErrText(ec));
                 return;

@@ -125,10 +125,10 @@ public class FurnitureDialog : PlayerUIBase
         myPropItem.StopEffect();
         OperPlayerFurnitureLevelUp.DoOperation(FurnitureId, ec =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 // Level-max is shown as a short broadcast; other errors use a popup.
-                if (ec == (int)ErrCode.PLAYER_FURNITURE_LEVEL_LIMIT)
+                if (ec == ErrCode.PLAYER_FURNITURE_LEVEL_LIMIT)
                 {
                     BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText(ec));
                     return;

@@ -55,7 +55,7 @@ public class FurnitureRepaireDialog : PlayerUIBase
         }
         OperPlayerRepairFurniture.DoOperation(FurnitureId, ec =>
         {
-            if(ec != (int)ErrCode.EC_Success)
+            if(ec != ErrCode.EC_Success)
             {
                 // Errors leave the dialog open with no message; success closes it.
                 return;

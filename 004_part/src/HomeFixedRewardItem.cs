@@ -13,7 +13,7 @@ public class HomeFixedRewardItem : MonoBehaviour, ITouchable
     {
         OperPlayerGetFixedReward.DoOperation(myId, ec =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(LanguageManager.Instance.GetErrText(ec));
                 return;

@@ -160,7 +160,7 @@ public class HomeFruitTree : MonoBehaviour, ITouchable
 
         OperPlayerGetFruitTreeReward.DoOperation(ec =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(LanguageManager.Instance.GetErrText(ec));
                 return;

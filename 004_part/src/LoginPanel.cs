@@ -89,7 +89,7 @@ public class LoginPanel : MonoBehaviour
     {
         // On failure the blocking dialog opened by ShowLoginDialog is closed before the error
         // shows; on success it stays open.
-        if (errCode != (int)ErrCode.EC_Success)
+        if (errCode != ErrCode.EC_Success)
         {
             MessageDialog.CloseBlock();
             MessageDialog.Popup(errCode);

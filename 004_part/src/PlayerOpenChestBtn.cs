@@ -63,7 +63,7 @@ public class PlayerOpenChestBtn : PlayerUIBase
         //进入开箱流程
         OperPlayerOpenChest.DoOperation(myChestId, myOpenCount, myCostItemId, (int ec) =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 MessageDialog.Popup(LanguageManager.Instance.GetErrText(ec));
                 return;

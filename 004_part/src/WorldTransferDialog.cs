@@ -43,7 +43,7 @@ public class WorldTransferDialog : MonoBehaviour
     {
         OperPlayerWorldTransfer.DoOperation(MapRoot.Instance.myContainer.Id, myEntry.myEntity.Id, (ec) =>
         {
-            if (ec != (int)ErrCode.EC_Success)
+            if (ec != ErrCode.EC_Success)
             {
                 BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText(ec));
                 return;

@@ -102,7 +102,7 @@ public class WorldUIRoot : MapMeCharacterUIBase
         }
         else
         {
-            BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText((int)ErrCode.WORLD_CURE_NO_NEED));
+            BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText(ErrCode.WORLD_CURE_NO_NEED));
         }
     }
 }
