@@ -6,11 +6,11 @@ namespace Common
     /// <summary>
     /// Fixed opcode 104, which must match GetOpCode.
     /// </summary>
-    [ExplicitOpcode((ushort)104)]
+    [ExplicitOpcode(104)]
     [MessagePackObject(false)]
     public class AddRoundDataModifaction : EcModifaction
     {
-        [Key((int)1)]
+        [Key(1)]
         public RoundRuntimeData Data;
 
         /// <summary>

@@ -8,16 +8,16 @@ namespace Common
     [MessagePackObject(false)]
     public class DebugChangeEquipModifaction : EcModifaction
     {
-        [Key((int)1)]
+        [Key(1)]
         public int EquipId;
 
-        [Key((int)2)]
+        [Key(2)]
         public int Level;
 
-        [Key((int)3)]
+        [Key(3)]
         public int UpgradeLevel;
 
-        [Key((int)4)]
+        [Key(4)]
         public List<int> RefineLevels;
 
         /// <summary>

@@ -7,16 +7,16 @@ namespace Common
     [MessagePackObject(false)]
     public class DebugChangeSkillModifaction : EcModifaction
     {
-        [Key((int)1)]
+        [Key(1)]
         public int SkillIndex;
 
-        [Key((int)2)]
+        [Key(2)]
         public int SkillId;
 
-        [Key((int)3)]
+        [Key(3)]
         public int Level;
 
-        [Key((int)4)]
+        [Key(4)]
         public int Rank;
 
         /// <summary>

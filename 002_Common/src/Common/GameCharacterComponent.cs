@@ -13,7 +13,7 @@ namespace Common
         /// </summary>
         public event System.Action<bool> OnDie;
 		private bool _Die;
-        [Key((int)0)]
+        [Key(0)]
         public bool Die
         {
             get => _Die;

@@ -14,13 +14,13 @@ namespace Common
     [MessagePackObject(false)]
     public class FactionInfo : MySerializable
     {
-        [Key((int)0)]
+        [Key(0)]
         public int Faction;
 
-        [Key((int)1)]
+        [Key(1)]
         public List<Pos2d> EntryPosList = new List<Pos2d>();
 
-        [Key((int)2)]
+        [Key(2)]
         public List<Direction> EntryDirList = new List<Direction>();
 
         public override ushort GetOpCode()
@@ -68,7 +68,7 @@ namespace Common
         /// <summary>
         /// Serialized under key 0, so the key must not change.
         /// </summary>
-        [Key((int)0)]
+        [Key(0)]
         public int StageId;
         #endregion
 

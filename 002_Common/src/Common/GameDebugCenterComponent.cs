@@ -9,7 +9,7 @@ namespace Common
     [MessagePackObject(false)]
     public class GameDebugSetting
     {
-        [Key((int)0)]
+        [Key(0)]
         public bool AiOn;
     }
 
@@ -20,7 +20,7 @@ namespace Common
     [ServerOnly]
     public class GameDebugCenterComponent : GameLogicComponent
     {
-        [Key((int)0)]
+        [Key(0)]
         public GameDebugSetting Settings = new GameDebugSetting();
 
         public override ushort GetOpCode()

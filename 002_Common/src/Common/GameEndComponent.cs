@@ -13,13 +13,13 @@ namespace Common
         public delegate void GameEndDel(long gameId, int winFaction);
         public event GameEndDel OnGameEnd;
 
-        [Key((int)0)]
+        [Key(0)]
         public bool IsGameEnd;
 
         /// <summary>
         /// -1 until DoEnd sets a winner.
         /// </summary>
-        [Key((int)1)]
+        [Key(1)]
         public int WinFaction = -1;
 
         /// <summary>

@@ -9,25 +9,25 @@ namespace Common
     [MessagePackObject(false)]
     public class GameMonsterInfo : MySerializable
     {
-        [Key((int)0)]
+        [Key(0)]
         public int Id;
 
-        [Key((int)1)]
+        [Key(1)]
         public Pos2d Pos;
 
         /// <summary>
         /// Defaults to facing left.
         /// </summary>
-        [Key((int)2)]
+        [Key(2)]
         public Direction Rot = Direction.Left;
 
-        [Key((int)3)]
+        [Key(3)]
         public float LevelAdd;
 
         /// <summary>
         /// Faction defaults to 127 when not set.
         /// </summary>
-        [Key((int)4)]
+        [Key(4)]
         public int Faction = 127;
 
         public override ushort GetOpCode()
@@ -43,7 +43,7 @@ namespace Common
     [MessagePackObject(false)]
     public class GameMonsterInfoList : MySerializable
     {
-        [Key((int)0)]
+        [Key(0)]
         public List<GameMonsterInfo> List;
 
         /// <summary>

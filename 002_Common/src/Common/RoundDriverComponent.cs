@@ -14,13 +14,13 @@ namespace Common
     [JsonObject()]
     public class RoundRuntimeData : MySerializable
     {
-        [Key((int)0)]
+        [Key(0)]
         public int EntityId;
 
-        [Key((int)1)]
+        [Key(1)]
         public float PreTime;
 
-        [Key((int)2)]
+        [Key(2)]
         public float NextTime;
 
         [IgnoreMember]
@@ -43,11 +43,11 @@ namespace Common
         /// <summary>
         /// Kept sorted by NextTime ascending; the first entry is the one whose turn comes next.
         /// </summary>
-        [Key((int)0)]
+        [Key(0)]
         public LinkedList<RoundRuntimeData> DataList = new LinkedList<RoundRuntimeData>();
 
         private int _Round;
-        [Key((int)1)]
+        [Key(1)]
         public int Round
         {
             get => _Round;
