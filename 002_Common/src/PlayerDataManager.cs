@@ -74,19 +74,19 @@ public class PlayerDataManager
         // Only float, int, string and bool are stored; other types are logged and dropped.
         if (value is float)
         {
-            SetFloat((string)key, (float)value);
+            SetFloat(key, (float)value);
         }
         else if (value is int)
         {
-            SetInt((string)key, (int)value);
+            SetInt(key, (int)value);
         }
         else if (value is string)
         {
-            SetString((string)key, (string)value);
+            SetString(key, (string)value);
         }
         else if (value is bool)
         {
-            SetBool((string)key, (bool)value);
+            SetBool(key, (bool)value);
         }
         else
         {
@@ -113,21 +113,21 @@ public class PlayerDataManager
 
         if (typeof(T) == typeof(float))
         {
-            value = GetFloat((string)key);
+            value = GetFloat(key);
         }
         else if (typeof(T) == typeof(int))
         {
-            value = GetInt((string)key);
+            value = GetInt(key);
         }
         else if (typeof(T) == typeof(string))
         {
-            value = GetString((string)key);
+            value = GetString(key);
         }
         else if (typeof(T) == typeof(bool))
         {
             // Bools are read back through the int getter and are true only when the stored int is
             // 1.
-            value = GetInt((string)key) == 1;
+            value = GetInt(key) == 1;
         }
         else
         {

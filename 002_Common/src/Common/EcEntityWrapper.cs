@@ -37,7 +37,7 @@ namespace Common
             job.Add(parser, file);
             yield return job;
             
-            var result = (EcEntityWrapper)((List<object>)job.IntermediateResults)[0];
+            var result = (EcEntityWrapper)job.IntermediateResults[0];
             job.SetResult(result);
         }
 

@@ -28,7 +28,7 @@ namespace Common
             yield return job;
 
             // Only the first intermediate result is read, because one file is added per job.
-            var result = (Dictionary<int, Dictionary<int, LevelPropInfo>>)((List<object>)job.IntermediateResults)[0];
+            var result = (Dictionary<int, Dictionary<int, LevelPropInfo>>)job.IntermediateResults[0];
             job.SetResult(result);
             yield break;
         }
