@@ -47,7 +47,7 @@ public class ConsoleDataManager
 
         // 等级和经验初始化为现状
         myData[ConsoleDataKey.LevelUpDialogHandledLevel] = player.Level;
-        myData[ConsoleDataKey.HandledExp] = player.GetItemAmount(50);
+        myData[ConsoleDataKey.HandledExp] = player.GetItemAmount(Common.Const.PlayerExpItemId);
     }
 
 

@@ -29,9 +29,9 @@ public class OperPlayerFurnitureLevelUp
 
                 if (ConfigManager.Instance.GetParser<FurnitureInfoParser>().Get(classId).PropType == PropType.HangUpJingliAddSpeed)
                 {
-                    ItemData data3 = MeManager.MainPlayer.GetItemById(54);
+                    ItemData jingliItem = MeManager.MainPlayer.GetItemById(Const.JingliId);
                     int prop = (int)BattleFormula.GetProp(MeManager.MainPlayer.CalcProps(), PropType.HangUpJingliAddSpeed);
-                    data3.UpdateAutoIncreaseSpeed(prop); // 更新速度
+                    jingliItem.UpdateAutoIncreaseSpeed(prop); // 更新速度
                 }
             }
 

@@ -28,7 +28,7 @@ namespace Common
         /// Faction defaults to 127 when not set.
         /// </summary>
         [Key(4)]
-        public int Faction = 127;
+        public int Faction = Const.MonsterFaction;
 
         public override ushort GetOpCode()
         {

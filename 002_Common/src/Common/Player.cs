@@ -813,7 +813,7 @@ namespace Common
             }
             // Travel turns item 54's auto-increase into a drain at the per-hour cost. GetItemById
             // returns null if the player has no such item.
-            GetItemById(54).UpdateAutoIncreaseSpeed(-Formula.PlayerTravelCostJingliPerHour);
+            GetItemById(Const.JingliId).UpdateAutoIncreaseSpeed(-Formula.PlayerTravelCostJingliPerHour);
             // The map is set before the status, whose event shows the travel's map; the home
             // settle does not read it.
             HangUpData.HangUpMapIndex = mapIndex;
@@ -836,7 +836,7 @@ namespace Common
             // then set back from the HangUpJingliAddSpeed prop.
             SettleTravelHangUpData();
             HangUpData.HangUpType = HangUpType.Home;
-            var item = GetItemById(54);
+            var item = GetItemById(Const.JingliId);
             var speed = (int)BattleFormula.GetProp(CalcProps(), PropType.HangUpJingliAddSpeed);
             item.UpdateAutoIncreaseSpeed(speed);
         }
@@ -1004,7 +1004,7 @@ namespace Common
         }
         private void Player_OnItemCountUpdate(int index, int id, int preCount, int count, AwardSourceData sourceData)
         {
-            if (id != 50)
+            if (id != Const.PlayerExpItemId)
             {
                 return;
             }
@@ -1018,7 +1018,7 @@ namespace Common
         /// </summary>
         private void RefreshLevel()
         {
-            var exp = GetItemAmount(50);
+            var exp = GetItemAmount(Const.PlayerExpItemId);
             var level = ConfigManager.Instance.GetParser<LevelExpParser>().CalcLevelByExp(1, exp);
             var jie = ConfigManager.Instance.GetParser<PlayerJingjieInfoParser>().Get(Jingjie);
             level = Math.Min(level, jie.LevelLimit);
