@@ -15,12 +15,12 @@ public class OperPlayerDebugStartStage
         MyNetwork.Instance.PlayerRPC(PacketId_Player.DebugStartStage, req, (data, ec) =>
         {
             LogUtils.Info(string.Format("OperPlayerStartStage response, {0}", ec));
-            var playerRemoveSkillBookItemsRep = data as PlayerRemoveItemsResponse;
+            var rep = data as PlayerRemoveItemsResponse;
 
-            if (playerRemoveSkillBookItemsRep != null)
+            if (rep != null)
             {
                 // Runs whenever the reply is that type, whatever the error code.
-                MeManager.MainPlayer.RemoveItemByIndex(playerRemoveSkillBookItemsRep.Items, playerRemoveSkillBookItemsRep.SourceData);
+                MeManager.MainPlayer.RemoveItemByIndex(rep.Items, rep.SourceData);
             }
             if (callback != null)
             {

@@ -123,11 +123,11 @@ namespace Common
 
         public static float EffectRate(Dictionary<PropType, int> sourceProps, Dictionary<PropType, int> targetProps, float baseRate)
         {
-            var speedEffectRate = GetProp(sourceProps, PropType.BaseEffectRate) + GetProp(sourceProps, PropType.EffectRate);
-            var speedEffectShun = GetProp(targetProps, PropType.BaseEffectDodge) + GetProp(targetProps, PropType.EffectDodge);
+            var sourceEffectRate = GetProp(sourceProps, PropType.BaseEffectRate) + GetProp(sourceProps, PropType.EffectRate);
+            var targetEffectDodge = GetProp(targetProps, PropType.BaseEffectDodge) + GetProp(targetProps, PropType.EffectDodge);
             // Equals baseRate when the attacker's effect rate matches the target's dodge; e.g. 300
             // against 100 adds 2 * 300 / 400 - 1 = 0.5.
-            var effectRate = baseRate + 2 * speedEffectRate / (speedEffectRate + speedEffectShun) - 1;
+            var effectRate = baseRate + 2 * sourceEffectRate / (sourceEffectRate + targetEffectDodge) - 1;
             return effectRate;
         }
 

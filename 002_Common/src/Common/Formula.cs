@@ -254,17 +254,17 @@ namespace Common
             foreach (var classId in info.ViewPropEntities)
             {
                 var entity = EntityManager.Instance.GetPrefab(classId);
-                var skillEntity = entity.GetComponent<SkillComponent>();
-                if (skillEntity != null)
+                var skillComp = entity.GetComponent<SkillComponent>();
+                if (skillComp != null)
                 {
-                    propDict = BattleFormula.CalcSkillProps(skillEntity.Info.PropCfg, level, rank);
+                    propDict = BattleFormula.CalcSkillProps(skillComp.Info.PropCfg, level, rank);
                     FillViewProp(classId, propDict, viewPropList);
                     continue;
                 }
-                var statusPropEntity = entity.GetComponent<StatusPropComponent>();
-                if (statusPropEntity != null)
+                var statusPropComp = entity.GetComponent<StatusPropComponent>();
+                if (statusPropComp != null)
                 {
-                    propDict = BattleFormula.CalcSkillProps(statusPropEntity.Info.PropCfg, level, rank);
+                    propDict = BattleFormula.CalcSkillProps(statusPropComp.Info.PropCfg, level, rank);
                     FillViewProp(classId, propDict, viewPropList);
                     continue;
                 }
