@@ -36,7 +36,7 @@ public class AnimQueuePlayable : PlayableBehaviour
         if (mixer.GetInputCount() == 0)
             return;
 
-        m_TimeToNextClip -= (float) info.deltaTime;
+        m_TimeToNextClip -= info.deltaTime;
         // Switches when the current clip's length has elapsed, wrapping back to clip 0 after the
         // last one.
         if (m_TimeToNextClip <= 0f)

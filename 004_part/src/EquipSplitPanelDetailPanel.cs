@@ -153,17 +153,17 @@ public class EquipSplitPanelDetailPanel : PlayerUIBase
         }
 
         // 按品阶刷选择状态
-        var rank2SelectedCountList = new Dictionary<int, int>();
+        var rank2SelectedCountDict = new Dictionary<int, int>();
         foreach (var id in mySplitPanel.mySelectedItemList)
         {
             var itemData = MeManager.MainPlayer.GetItem(id);
-            if (!rank2SelectedCountList.ContainsKey(itemData.Info.Rank))
+            if (!rank2SelectedCountDict.ContainsKey(itemData.Info.Rank))
             {
-                rank2SelectedCountList.Add(itemData.Info.Rank, 1);
+                rank2SelectedCountDict.Add(itemData.Info.Rank, 1);
             }
             else
             {
-                rank2SelectedCountList[itemData.Info.Rank]++;
+                rank2SelectedCountDict[itemData.Info.Rank]++;
             }
         }
         
@@ -173,7 +173,7 @@ public class EquipSplitPanelDetailPanel : PlayerUIBase
         {
             if (mySplitPanel.myRank2IndexListDict.ContainsKey(i))
             {
-                if (!rank2SelectedCountList.TryGetValue(i, out int selectCount) || selectCount == 0)
+                if (!rank2SelectedCountDict.TryGetValue(i, out int selectCount) || selectCount == 0)
                 {
                     myQuickSelectedItems[i].Init(EquipSplitPanelDetailPanelQuickSelectItem.SelectedType.None);
                 }

@@ -75,8 +75,8 @@ public class FurnitureDialog : PlayerUIBase
         string propName = typeof(PropType).Name + "." + cfg.PropType.ToString();
         myPropItem.Init(propName, string.Format("{0}每小时", (int)propValue), "", instant);
         UIUtils.DestroyChildren(myImageSlot);
-        var text = ResourceManager.Instance.LoadPrefab(string.Format("Furniture/{0}_repaired", FurnitureId));
-        var go = UIUtils.Instantiate(text, myImageSlot, false);
+        var prefab = ResourceManager.Instance.LoadPrefab(string.Format("Furniture/{0}_repaired", FurnitureId));
+        var go = UIUtils.Instantiate(prefab, myImageSlot, false);
         FurnitureInfo = ConfigManager.Instance.GetParser<FurnitureInfoParser>().Get(FurnitureId);
         // Level equal to MaxLevel counts as max.
         bool isMax = Param.Level == FurnitureInfo.MaxLevel;
@@ -100,9 +100,9 @@ public class FurnitureDialog : PlayerUIBase
             var levelUpInfo = ConfigManager.Instance.GetParser<HomeFurnitureLevelUpInfoParser>().Get(FurnitureId, Param.Level + 1);
             foreach (var kv in levelUpInfo.LevelUpCost)
             {
-                int myNum = MeManager.MainPlayer.GetItemAmount(kv.Key);
+                int ownedCount = MeManager.MainPlayer.GetItemAmount(kv.Key);
                 ItemIconManager.Instance.Instantiate(kv.Key, myCostSlot)
-                    .SetBottomRequireCount(myNum, kv.Value)
+                    .SetBottomRequireCount(ownedCount, kv.Value)
                     .SetClickPopupInfoDialog();
             }
         }

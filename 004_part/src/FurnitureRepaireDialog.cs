@@ -33,15 +33,15 @@ public class FurnitureRepaireDialog : PlayerUIBase
         myDesc.text = Formula.GetUnrepairFurnitureDesc(furnitureId);
         Info = ConfigManager.Instance.GetParser<FurnitureInfoParser>().Get(furnitureId);
         UIUtils.DestroyChildren(myImageSlot);
-        var text = ResourceManager.Instance.LoadPrefab(string.Format("Furniture/{0}_unrepair", furnitureId));
-        var go = UIUtils.Instantiate(text, myImageSlot, false);
+        var prefab = ResourceManager.Instance.LoadPrefab(string.Format("Furniture/{0}_unrepair", furnitureId));
+        var go = UIUtils.Instantiate(prefab, myImageSlot, false);
         UIUtils.DestroyChildren(myCostSlot);
         
         foreach (var kv in Info.RepairCost)
         {
-            int myNum = MeManager.MainPlayer.GetItemAmount(kv.Key);
+            int ownedCount = MeManager.MainPlayer.GetItemAmount(kv.Key);
             ItemIconManager.Instance.Instantiate(kv.Key, myCostSlot)
-                .SetBottomRequireCount(myNum, kv.Value)
+                .SetBottomRequireCount(ownedCount, kv.Value)
                 .SetClickPopupInfoDialog();
         }
     }

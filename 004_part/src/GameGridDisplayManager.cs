@@ -37,9 +37,9 @@ public class GameGridDisplayManager : GameUIBase
 
         var hit = entity.GetComponent<MyHit>();
         if (hit != null) {
-            var _myObjs = new List<GameObject>();
+            var scopeObjs = new List<GameObject>();
             // Dictionary.Add throws if the same entity is added twice.
-            myObjs.Add(entity,_myObjs);
+            myObjs.Add(entity,scopeObjs);
             entity.OnRemoveEvent+=Entity_OnRemoveEvent;
             foreach (var scopeCfg in hit.Info.Scope) {
                 // Scope positions are relative to the hit's grid transform: first turned into
@@ -49,7 +49,7 @@ public class GameGridDisplayManager : GameUIBase
                 var scopeObj = GameObject.Instantiate(myScopePrefab,transform);
                 scopeObj.transform.position = pos;
                 scopeObj.SetActive(true);
-                _myObjs.Add(scopeObj);
+                scopeObjs.Add(scopeObj);
             }
         }
     }
@@ -59,8 +59,8 @@ public class GameGridDisplayManager : GameUIBase
     /// tracked.
     /// </summary>
     private void Entity_OnRemoveEvent(MyEntity entity) {
-        myObjs.TryGetValue(entity, out var _myObjs);
-        foreach (var obj in _myObjs) {
+        myObjs.TryGetValue(entity, out var scopeObjs);
+        foreach (var obj in scopeObjs) {
             obj.GetComponent<SpriteFadeout>().FadeOut();
         }
         myObjs.Remove(entity);

@@ -110,7 +110,7 @@ public class GamePlayManager : MonoBehaviour
         foreach (var stepMsg in roundMsg.StepList) {
             // Step Time is an offset from round start, and only the remaining gap is waited.
             // Example: Time 2 with 0.5s gone waits 1.5s; an overdue step runs at once.
-            var time = Mathf.Max(0, (float)stepMsg.Time - (Time.time - roundStartTime));
+            var time = Mathf.Max(0, stepMsg.Time - (Time.time - roundStartTime));
             if (time > 0) {
                 yield return new WaitForSeconds(time);
             }

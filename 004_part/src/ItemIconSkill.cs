@@ -56,15 +56,15 @@ public class ItemIconSkill : ItemIcon
 
         // Looks up the player's own instance of this skill by class id to get the index used in
         // the slot maps.
-        int temp = player.GetItemById(mySkillInfo.ClassId).ItemIndex;
+        int itemIndex = player.GetItemById(mySkillInfo.ClassId).ItemIndex;
         int slotIndex = -1;
         // EquipedSkills maps an item type to a slot-to-item-index map; the slot holding this item
         // gives slotIndex, and -1 means not equipped.
-        if (player.EquipedSkills.TryGetValue(((ItemPartInfo)mySkillInfo).ItemInfo.ItemType, out var skillSlot))
+        if (player.EquipedSkills.TryGetValue(mySkillInfo.ItemInfo.ItemType, out var skillSlot))
         {
             foreach (var kv in skillSlot)
             {
-                if(kv.Value == temp)
+                if(kv.Value == itemIndex)
                 {
                     slotIndex = kv.Key;
                 }
@@ -78,7 +78,7 @@ public class ItemIconSkill : ItemIcon
             {
                 // Mystic skills show a slot number counted from 1, so slot 0 shows "1"; other
                 // types show a plain image.
-                if (((ItemPartInfo)mySkillInfo).ItemInfo.ItemType == ItemType.ActiveSkill)
+                if (mySkillInfo.ItemInfo.ItemType == ItemType.ActiveSkill)
                 {
                     myEquipedImage.SetActive(false);
                     myEquipedText.gameObject.SetActive(true);

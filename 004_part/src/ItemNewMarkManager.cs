@@ -128,7 +128,7 @@ public class ItemNewMarkManager : MonoBehaviour
         foreach (var index in NewItems) {
             var itemData = MeManager.MainPlayer.GetItem(index);
             var itemInfo = ConfigManager.Instance.GetParser<ItemInfoParser>().Get(itemData.Id);
-            if (itemInfo != null && condition((ItemInfo)itemInfo)) {
+            if (itemInfo != null && condition(itemInfo)) {
                 removeItems.Add(index);
             }
         }
@@ -157,7 +157,7 @@ public class ItemNewMarkManager : MonoBehaviour
         foreach (var index in NewItems) {
             var itemData = MeManager.MainPlayer.GetItem(index);
             var itemInfo = ConfigManager.Instance.GetParser<ItemInfoParser>().Get(itemData.Id);
-            if (itemInfo != null && ((ItemInfo)itemInfo).ItemType == type) {
+            if (itemInfo != null && itemInfo.ItemType == type) {
                 list.Add(index);
             }
         }
@@ -171,7 +171,7 @@ public class ItemNewMarkManager : MonoBehaviour
         {
             var itemData = MeManager.MainPlayer.GetItem(index);
             var itemInfo = ConfigManager.Instance.GetParser<ItemInfoParser>().Get(itemData.Id);
-            if (itemInfo != null && types.Contains(((ItemInfo)itemInfo).ItemType))
+            if (itemInfo != null && types.Contains(itemInfo.ItemType))
             {
                 list.Add(index);
             }

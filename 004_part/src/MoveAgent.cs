@@ -335,9 +335,9 @@ public class MoveAgent : MonoBehaviour
 				if (dist > 2f)
 				{
 					Vector3 dirNorm = dir.normalized;
-					int num = (int) (dist / mySplitMoveDist);
+					int stepCount = (int) (dist / mySplitMoveDist);
 					float remain = dist % mySplitMoveDist;
-					for (int i = 0; i < num; i++)
+					for (int i = 0; i < stepCount; i++)
 					{
 						DoMove(dirNorm * mySplitMoveDist, onGround, false);
 					}
@@ -519,9 +519,9 @@ public class MoveAgent : MonoBehaviour
 		myPreRotation = myTransform.Rotation;
 		myTargetRotation = rot;
 		// The sign of the cross product's y picks the shorter way round about the vertical axis.
-		Vector3 val = Vector3.Cross(myTargetRotation * Vector3.forward, myPreRotation * Vector3.forward);
-		float y = val.y;
-		if (val.y > -1E-05f && val.y < 1E-05f)
+		Vector3 cross = Vector3.Cross(myTargetRotation * Vector3.forward, myPreRotation * Vector3.forward);
+		float y = cross.y;
+		if (cross.y > -1E-05f && cross.y < 1E-05f)
 		{
 			y = 0f;
 		}
@@ -544,15 +544,15 @@ public class MoveAgent : MonoBehaviour
 		do
 		{
 			time += Time.deltaTime;
-			float tmp = time * turnSpeed;
-			if (tmp >= angle)
+			float turned = time * turnSpeed;
+			if (turned >= angle)
 			{
-				tmp = angle;
+				turned = angle;
 			}
 			// Rotation is built from the starting rotation plus a yaw offset, so only a turn about
 			// y is applied.
-			myTransform.Rotation = myPreRotation * Quaternion.Euler(0, sign * tmp, 0);
-			if (tmp >= angle)
+			myTransform.Rotation = myPreRotation * Quaternion.Euler(0, sign * turned, 0);
+			if (turned >= angle)
 			{
 				break;
 			}

@@ -73,9 +73,9 @@ public class MyHit : MyComponent<HitComponent,HitComponentInfo>
     /// </summary>
     public override void OnRemove(MySerializable userData)
     {
-        foreach(var var in myScopeTmpObjs)
+        foreach(var scopeObj in myScopeTmpObjs)
         {
-            GameObject.Destroy(var);
+            GameObject.Destroy(scopeObj);
         }
     }
 }

@@ -58,17 +58,17 @@ public class MyPlayableManager : MonoBehaviour
     public MyPlayable Play(GameObject prefab, GameObject source, GameObject target, float speed = 1, MySkill parentSkill = null, Dictionary<string, object> param = null) {
         // A new instance is made on every call and activated before Init and Play; the prefab must
         // carry a MyPlayable component.
-        var skl = GameObject.Instantiate(prefab);
-        skl.SetActive(true);
-        var playable = skl.GetComponent<MyPlayable>();
+        var instance = GameObject.Instantiate(prefab);
+        instance.SetActive(true);
+        var playable = instance.GetComponent<MyPlayable>();
         playable.Init(source, target, speed,parentSkill, param);
         playable.Play();
         return playable;
     }
     public MyPlayable Play(GameObject prefab, GameObject source, Vector3 targetPos, float speed = 1, MySkill parentSkill = null, Dictionary<string, object> param = null) {
-        var skl = GameObject.Instantiate(prefab);
-        skl.SetActive(true);
-        var playable = skl.GetComponent<MyPlayable>();
+        var instance = GameObject.Instantiate(prefab);
+        instance.SetActive(true);
+        var playable = instance.GetComponent<MyPlayable>();
         playable.Init(source, targetPos, speed, parentSkill, param);
         playable.Play();
         return playable;

@@ -114,9 +114,8 @@ public class PicturePanel : PlayerUIBase, IWindowHandler
             myCurrentIndex = myUnlockChapters.Count - 1;
             foreach (var toggle in myToggles)
             {
-                Component component = toggle;
-                var toggleIndex = component.GetComponent<IntParam>().Param;
-                component.gameObject.SetActive(myUnlockChapters.Contains(toggleIndex));
+                var toggleIndex = toggle.GetComponent<IntParam>().Param;
+                toggle.gameObject.SetActive(myUnlockChapters.Contains(toggleIndex));
             }
         }
     }

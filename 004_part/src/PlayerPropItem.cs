@@ -46,16 +46,16 @@ public class PlayerPropItem : MonoBehaviour
     public void Init(PropType propType, int value, int nextValue = -1, bool instant = true)
     {
         // The label key is the enum type name joined to the member name.
-        var lrType = typeof(PropType).Name + "." + propType.ToString();
-        var _lParser = Config.ConfigManager.Instance.GetParser<PropCfgInfoParser>();
-        var _lText = _lParser.GetText(propType, value);
-        var _lNextText = "";
+        var propName = typeof(PropType).Name + "." + propType.ToString();
+        var parser = Config.ConfigManager.Instance.GetParser<PropCfgInfoParser>();
+        var valueText = parser.GetText(propType, value);
+        var nextValueText = "";
         if (nextValue != -1 && (nextValue != value))
         {
-            _lNextText = _lParser.GetText(propType, nextValue);
+            nextValueText = parser.GetText(propType, nextValue);
         }
 
-        Init(lrType, _lText, _lNextText, instant);
+        Init(propName, valueText, nextValueText, instant);
     }
 
     /// <summary>

@@ -576,7 +576,7 @@ public class WindowManager : MonoBehaviour
             // The clone inherits the inactive state, so it stays hidden until it is shown.
             recipe.SetActive(false);
             // Created under myLayerTop; LateUpdate moves it to its proper layer.
-            GameObject go = GameObject.Instantiate(recipe, myLayerTop) as GameObject;
+            GameObject go = GameObject.Instantiate(recipe, myLayerTop);
             go.name = windowName;
 
             ret = go.GetComponent<PopupWindow>();
