@@ -10,7 +10,7 @@ public class AwardListPanel : MonoBehaviour
     /// Awards whose Id is in this list get no icon at all; callers may replace or extend the list
     /// before calling Init.
     /// </summary>
-    [System.NonSerialized] public List<int> IgnoreItemId = new List<int>() { 56 };
+    [System.NonSerialized] public List<int> IgnoreItemId = new List<int>() { Const.FruitId };
 
     protected CSLeaker __leaker;
 

@@ -46,7 +46,7 @@ public class CharacterPanelPropPanel : PlayerUIBase
         // this level and 500 to the next gives 300/500.
         int levelUpExp = expParser.GetLevelUpExp(1, player.Level);
         // Item id 50 holds the player's total exp.
-        int exp = player.GetItemAmount(50);//玩家经验
+        int exp = player.GetItemAmount(Const.PlayerExpItemId);//玩家经验
         exp -= expParser.GetExp(1, player.Level);
         myExpText.text = string.Format("{0}/{1}", exp, levelUpExp);
 

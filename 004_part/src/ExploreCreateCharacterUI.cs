@@ -99,7 +99,7 @@ public class ExploreCreateCharacterUI : MapUIBase
         // checked here before the request.
         if (MeManager.MainPlayer.GetItemAmount(Const.FoodId) < Const.ExploreFoodCost)
         {
-            BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText(1153));
+            BroadcastManager.Instance.SystemMsg(LanguageManager.Instance.GetErrText(ErrCode.PLAYER_FOOD_NOT_ENOUGH));
             return;
         }
 

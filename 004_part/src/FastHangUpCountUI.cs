@@ -16,7 +16,7 @@ public class FastHangUpCountUI : PlayerUIBase
 
     private void MyEventManager_OnFastHangUp()
     {
-        int count = MeManager.MainPlayer.GetItemAmount(100);
+        int count = MeManager.MainPlayer.GetItemAmount(Const.FastHangUpItemId);
         UpdateContent(count);
     }
 
@@ -24,7 +24,7 @@ public class FastHangUpCountUI : PlayerUIBase
     {
         base.HandlePlayerUpdate();
         MeManager.MainPlayer.OnItemCountUpdate += MainPlayer_OnItemCountUpdate;
-        int count = MeManager.MainPlayer.GetItemAmount(100);
+        int count = MeManager.MainPlayer.GetItemAmount(Const.FastHangUpItemId);
         UpdateContent(count);
     }
 
@@ -41,7 +41,7 @@ public class FastHangUpCountUI : PlayerUIBase
     private void MainPlayer_OnItemCountUpdate(int index, int id, int preCount, int count, AwardSourceData sourceData)
     {
         // Only changes of item 100 affect the count.
-        if (id != 100)
+        if (id != Const.FastHangUpItemId)
         {
             return;
         }

@@ -42,7 +42,7 @@ public class FastHangUpPanel : PlayerUIBase, IWindowHandler
             myFreeText.Format(Common.Formula.DayFreeFastHangUpTimes - MeManager.MainPlayer.FastHangUpData.TodayFastHangUpCount);
             CanFastHangUp = true;
         }
-        else if(MeManager.MainPlayer.HasItem(100, 1))
+        else if(MeManager.MainPlayer.HasItem(Common.Const.FastHangUpItemId, 1))
         {
             myFreeObj.SetActive(false);
             myCostObj.SetActive(true);

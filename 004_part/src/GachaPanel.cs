@@ -35,8 +35,8 @@ public class GachaPanel : PlayerUIBase, IWindowHandler
     {
         base.Init();
         // Both buttons open chest 6000 with currency item 2, for 1 and 10 pulls.
-        myOneBtn.Init(CHEST_ID, 1, 2);
-        myTenBtn.Init(CHEST_ID, 10, 2);
+        myOneBtn.Init(CHEST_ID, 1, Const.DiamonId);
+        myTenBtn.Init(CHEST_ID, 10, Const.DiamonId);
     }
 
     bool HandleAward(PlayerAwardMsg msg)

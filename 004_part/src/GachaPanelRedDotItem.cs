@@ -25,7 +25,7 @@ public class GachaPanelRedDotItem : RedDotItemBase
     private void MainPlayer_OnItemCountUpdate(int index, int id, int preCount, int count, AwardSourceData sourceData)
     {
         // Only changes of item 2, the price currency, can change the dot.
-        if(id == 2)
+        if(id == Const.DiamonId)
         {
             Refresh();
         }
@@ -33,10 +33,10 @@ public class GachaPanelRedDotItem : RedDotItemBase
 
     public override bool ShowRedDot()
     {
-        if(ConfigManager.Instance.GetParser<ChestInfoParser>().Get(Const.GachaId).ItemInfo.TryGetPrice(2, out var price))
+        if(ConfigManager.Instance.GetParser<ChestInfoParser>().Get(Const.GachaId).ItemInfo.TryGetPrice(Const.DiamonId, out var price))
         {
             // Price times ten is needed, e.g. price 100 requires 1000 of item 2.
-            if(MeManager.MainPlayer.HasItem(2, price * 10))
+            if(MeManager.MainPlayer.HasItem(Const.DiamonId, price * 10))
             {
                 return true;
             }

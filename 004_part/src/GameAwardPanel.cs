@@ -83,21 +83,21 @@ public class GameAwardPanel : GameUIBase
     {
         Sequence = DOTween.Sequence();
 
-        var expAward = msg.DataList.Find(data => data.Id == 50);
-        if (expAward != null)
+        var award = msg.DataList.Find(data => data.Id == Const.PlayerExpItemId);
+        if (award != null)
         {
-            int exp = expAward.Amount;
+            int exp = award.Amount;
             myExpText.gameObject.SetActive(true);
             myExpText.text = string.Format("+{0}", exp);
             // The sequence waits for the exp tween, so the later rewards only show once the bar
             // has finished.
-            Sequence.Append(PlayExp(expAward.Amount));
+            Sequence.Append(PlayExp(award.Amount));
         }
 
-        expAward = msg.DataList.Find(data => data.Id == 2);
-        if (expAward != null)
+        award = msg.DataList.Find(data => data.Id == Const.DiamonId);
+        if (award != null)
         {
-            int count = expAward.Amount;
+            int count = award.Amount;
             Sequence.AppendCallback(() =>
             {
                 myDiamonObj.SetActive(true);
@@ -105,10 +105,10 @@ public class GameAwardPanel : GameUIBase
             }).AppendInterval(0.1f);
         }
 
-        expAward = msg.DataList.Find(data => data.Id == 1);
-        if (expAward != null)
+        award = msg.DataList.Find(data => data.Id == Const.MoneyId);
+        if (award != null)
         {
-            int count = expAward.Amount;
+            int count = award.Amount;
             Sequence.AppendCallback(() =>
             {
                 myMoneyObj.SetActive(true);
@@ -116,10 +116,10 @@ public class GameAwardPanel : GameUIBase
             }).AppendInterval(0.1f);
         }
 
-        expAward = msg.DataList.Find(data => data.Id == 53);
-        if (expAward != null)
+        award = msg.DataList.Find(data => data.Id == Const.GanwuId);
+        if (award != null)
         {
-            int count = expAward.Amount;
+            int count = award.Amount;
             Sequence.AppendCallback(() =>
             {
                 myGanwuObj.SetActive(true);
@@ -131,7 +131,7 @@ public class GameAwardPanel : GameUIBase
         // showing them twice.
         foreach (var awardData in msg.DataList)
         {
-            if (awardData.Id == 50 || awardData.Id == 53 || awardData.Id == 1 || awardData.Id == 2)
+            if (awardData.Id == Const.PlayerExpItemId || awardData.Id == Const.GanwuId || awardData.Id == Const.MoneyId || awardData.Id == Const.DiamonId)
             {
                 continue;
             }

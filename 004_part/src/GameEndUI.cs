@@ -18,7 +18,7 @@ public class GameEndUI : MonoBehaviour
     private void Start()
     {
         myLevel = MeManager.MainPlayer.Level;
-        myExp = MeManager.MainPlayer.GetItemAmount(50);
+        myExp = MeManager.MainPlayer.GetItemAmount(Const.PlayerExpItemId);
         
         // Game end and the game result can arrive in either order; each is handled at once if
         // already there, or else on its event.

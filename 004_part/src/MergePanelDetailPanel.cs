@@ -166,9 +166,9 @@ public class MergePanelDetailPanel : PlayerUIBase
         {
             // Item id 1 is shown as the money cost text, red when the player holds less, and gets
             // no icon.
-            if (pair.Key == 1)
+            if (pair.Key == Const.MoneyId)
             {
-                int amount = MeManager.MainPlayer.GetItemAmount(1);
+                int amount = MeManager.MainPlayer.GetItemAmount(Const.MoneyId);
                 if (amount >= pair.Value)
                 {
                     myCostMoneyText.text = GlobalColors.WrapColor(pair.Value.ToString(), GlobalColors.Instance.White);

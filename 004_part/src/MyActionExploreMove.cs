@@ -45,7 +45,7 @@ public class MyActionExploreMove : MyActionBase<ActionExploreMoveComponent>
         { 
             // Only this one error code triggers the lack-of-action-power notice; every other code
             // is ignored.
-            if(dataErr.ErrCode == 4114)
+            if(dataErr.ErrCode == ErrCode.ACTION_POWER_NOT_ENOUGH)
             {
                 WorldControlManager.Instance.NotifyLackActionPower();
             }

@@ -70,9 +70,9 @@ public class PlayerBagPanel : MonoBehaviour, IWindowHandler
     private void OnSkillMergeBtnClick()
     {
         // The skill id is the shard id minus 2000, so shard 2105 merges into skill 105.
-        int num = myItemData.Id - 2000;
+        int skillId = myItemData.Id - SkillInfoParser.SKILL_PIECE_OFFSET;
         // The merge button hides only after the dialog reports a confirmed merge.
-        WindowManager.Instance.Popup(WindowName.SKILL_MERGE_CONFIRM_DIALOG, null).GetComponent<SkillMergeConfirmDialog>().Init(num, () => { mySkillMergeBtn.gameObject.SetActive(false); });
+        WindowManager.Instance.Popup(WindowName.SKILL_MERGE_CONFIRM_DIALOG, null).GetComponent<SkillMergeConfirmDialog>().Init(skillId, () => { mySkillMergeBtn.gameObject.SetActive(false); });
     }
 
     private void MyToggle_onToggleChanged(GameObject obj)
@@ -115,7 +115,7 @@ public class PlayerBagPanel : MonoBehaviour, IWindowHandler
             if (Common.Const.SkillPieceTypes.Contains(itemData.Info.ItemType))
             {
                 //减去常量获得技能Id
-                mySkillMergeBtn.gameObject.SetActive(!MeManager.MainPlayer.HasItem(itemData.Id - 2000, 1));
+                mySkillMergeBtn.gameObject.SetActive(!MeManager.MainPlayer.HasItem(itemData.Id - SkillInfoParser.SKILL_PIECE_OFFSET, 1));
                 mySkillMergeBtn.GetComponent<SkillCanMergeRedDotItem>().Init(itemData.Id);
             }
             else
@@ -159,7 +159,7 @@ public class PlayerBagPanel : MonoBehaviour, IWindowHandler
             // Items that are not both equipment go by category order in the toggle's type list,
             // then by higher quality, then by higher class id.
             return (types.IndexOf(l.Info.ItemType) - types.IndexOf(r.Info.ItemType)) * 100000
-                + (int)(r.Info.Quality - l.Info.Quality) * 1000
+                + (r.Info.Quality - l.Info.Quality) * 1000
                 + r.Info.ClassId - l.Info.ClassId;
         });
         return itemList;

@@ -33,7 +33,7 @@ public class PlayerExpSlider : PlayerUIBase
         // Experience last seen by the UI; a gap from it means experience was gained while no bar
         // was shown.
         int lastExp = ConsoleDataManager.Instance.Get<int>(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP);
-        int curExp = MeManager.MainPlayer.GetItemAmount(50);
+        int curExp = MeManager.MainPlayer.GetItemAmount(Const.PlayerExpItemId);
         // With no saved value yet or no change, the bar is set directly with no animation.
         if(ConsoleDataManager.Instance.Inited == false || lastExp == curExp)
         {
@@ -56,7 +56,7 @@ public class PlayerExpSlider : PlayerUIBase
 
     private void MainPlayer_OnItemCountUpdate(int index, int id, int preCount, int count, Common.AwardSourceData sourceData)
     {
-        if(id != 50) return;
+        if(id != Const.PlayerExpItemId) return;
 
         PlayExp(preCount, count);
     }

@@ -50,7 +50,7 @@ public class ReconnectProc : MonoBehaviour
         {
             // Only these error codes count as link errors worth retrying; any other nonzero code
             // fails at once.
-            if (errCode == 1103 || errCode == 11 || errCode == 7)
+            if (errCode == ErrCode.PLAYER_LINK_ERROR || errCode == ErrCode.EC_NotConnected || errCode == ErrCode.EC_ConnectFailed)
             {
                 LogUtils.Info("ReconnectProc link error, retry...");
                 if (myReconnectTimes >= myMaxReconnectTimes)

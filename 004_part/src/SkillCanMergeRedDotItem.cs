@@ -70,7 +70,7 @@ public class SkillCanMergeRedDotItem : RedDotItemBase
         }
         foreach (var kv in myItems)
         {
-            var skillId = kv.Key - 2000;
+            var skillId = kv.Key - SkillInfoParser.SKILL_PIECE_OFFSET;
             //无技能则检查碎片数量是否足够
             if (!MeManager.MainPlayer.HasItem(skillId, 1))
             {

@@ -38,8 +38,8 @@ public class SkillMergeConfirmDialog : MonoBehaviour
         NeedPiece = skillUpgradeInfo.Piece;
         // += adds one more callback on every Init call.
         OnMergeSuccess += onMergeSuccess;
-        var currentCount = MeManager.MainPlayer.GetItemAmount(skillId + 2000);
-        SkillPiece.Init(skillId + 2000, false).SetBottomRequireCount(currentCount, NeedPiece);
+        var currentCount = MeManager.MainPlayer.GetItemAmount(skillId + SkillInfoParser.SKILL_PIECE_OFFSET);
+        SkillPiece.Init(skillId + SkillInfoParser.SKILL_PIECE_OFFSET, false).SetBottomRequireCount(currentCount, NeedPiece);
         SkillIcon.Init(skillId, true);
         SkillIcon.SetBottomLevel(1);
     }
@@ -55,7 +55,7 @@ public class SkillMergeConfirmDialog : MonoBehaviour
     private void OnMergeBtnClick()
     {
         // Checked locally before the request is sent.
-        if (MeManager.MainPlayer.GetItemAmount(SkillId + 2000) < NeedPiece)
+        if (MeManager.MainPlayer.GetItemAmount(SkillId + SkillInfoParser.SKILL_PIECE_OFFSET) < NeedPiece)
         {
             BroadcastManager.Instance.SystemMsg("材料不足");
             return;

@@ -37,7 +37,7 @@ public class SkillPanelCanLevelUpRedDotItem : RedDotItemBase
     void MainPlayer_OnItemCountUpdate(int index, int id, int preCount, int count, AwardSourceData sourceData)
     {
         // Only a change in item 53 can change the result, so other item changes are ignored.
-        if (id == 53)
+        if (id == Const.GanwuId)
         {
             Refresh();
         }
@@ -103,7 +103,7 @@ public class SkillPanelCanLevelUpRedDotItem : RedDotItemBase
                 var currentLevel = MeManager.MainPlayer.GetItem(skillIndex).GetParam<ItemParamSkill>().Level;
                 if (currentLevel < playerJingjieInfo.SkillLevelLimit)
                 {
-                    var ganwuAmount = MeManager.MainPlayer.GetItemAmount(53);
+                    var ganwuAmount = MeManager.MainPlayer.GetItemAmount(Const.GanwuId);
                     var needExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_SKILL_LEVEL_UP_ID, currentLevel);
                     if(ganwuAmount >= needExp)
                         return true;

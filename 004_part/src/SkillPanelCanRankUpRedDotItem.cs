@@ -105,7 +105,7 @@ public class SkillPanelCanRankUpRedDotItem : RedDotItemBase
                     var itemData = MeManager.MainPlayer.GetItem(index);
                     // The fragment id is built from itemData.Id here, while the rank-up panel
                     // builds it from Info.ClassId.
-                    if (MeManager.MainPlayer.GetItemAmount(itemData.Id + 2000) >= needItemCount)
+                    if (MeManager.MainPlayer.GetItemAmount(itemData.Id + SkillInfoParser.SKILL_PIECE_OFFSET) >= needItemCount)
                         return true;
                 }
             }

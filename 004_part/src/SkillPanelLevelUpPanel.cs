@@ -54,7 +54,7 @@ public class SkillPanelLevelUpPanel : MonoBehaviour
         // toward it.
         var currentExp = 0;
         var needExp = ConfigManager.Instance.GetParser<LevelExpParser>().GetLevelUpExp(LevelExpParser.PLAYER_SKILL_LEVEL_UP_ID, SkillParam.Level);
-        var ganwuAmount = MeManager.MainPlayer.GetItemAmount(53);
+        var ganwuAmount = MeManager.MainPlayer.GetItemAmount(Const.GanwuId);
         mySkillExpText.text = $"{currentExp}/{needExp}";
         // A needExp of 0 gives 0 divided by 0, which is NaN, on the slider.
         mySkillExpSlider.value = currentExp * 1f / needExp;

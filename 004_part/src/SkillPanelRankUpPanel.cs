@@ -58,9 +58,9 @@ public class SkillPanelRankUpPanel : MonoBehaviour
 
             var needItemCount = ConfigManager.Instance.GetParser<SkillRankInfoParser>().GetRankUpPiece(SkillParam.Rank);
             // The fragment item id is ClassId plus 2000. For example, ClassId 1005 uses item 2005.
-            var haveItemCount = MeManager.MainPlayer.GetItemAmount(SkillItem.Info.ClassId + 2000);
-            mySkillPiece.Init(SkillItem.Info.ClassId + 2000, true).SetBottomRequireCount(haveItemCount, needItemCount).SetClickPopupInfoDialog();
-            CanRankUp = MeManager.MainPlayer.GetItemAmount(SkillItem.Info.ClassId + 2000) >= needItemCount;
+            var haveItemCount = MeManager.MainPlayer.GetItemAmount(SkillItem.Info.ClassId + SkillInfoParser.SKILL_PIECE_OFFSET);
+            mySkillPiece.Init(SkillItem.Info.ClassId + SkillInfoParser.SKILL_PIECE_OFFSET, true).SetBottomRequireCount(haveItemCount, needItemCount).SetClickPopupInfoDialog();
+            CanRankUp = MeManager.MainPlayer.GetItemAmount(SkillItem.Info.ClassId + SkillInfoParser.SKILL_PIECE_OFFSET) >= needItemCount;
             myRankUpBtn.interactable = true;
 
             myPropPanel.Init(SkillItem.Id, SkillParam.Level, SkillParam.Rank, SkillParam.Level, NextRank);
