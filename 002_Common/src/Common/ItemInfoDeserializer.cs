@@ -18,14 +18,14 @@ namespace Common
 	public class ItemInfoDeserializer : KeyCsvDeserializer<ItemInfo, int>
 	{
 	    /// <summary>
-	    /// Slot i holds the position of the i-th field's column in a row, or the header's width
-	    /// when the header lacks it. Initialize fills it and Process reads it, so Initialize must run first.
+	    /// Slot i holds the position of the i-th field's column in a row, or -1 when the header
+	    /// lacks it. Initialize fills it and Process reads it, so Initialize must run first.
 	    /// </summary>
 	    private int[] indices;
 		
 		/// <summary>
 		/// Finds each field's column by exact, case-sensitive header name. A missing column only
-		/// logs a warning and records the header's width, one past its last column. The slot numbers here must match the ones Process reads,
+		/// logs a warning and records -1. The slot numbers here must match the ones Process reads,
 		/// so add or reorder fields in both methods together.
 		/// </summary>
 		public override void Initialize(string[] columnNames)
@@ -166,13 +166,6 @@ namespace Common
             {
                 Log.Warn("类{0}的成员{1}在配置表中没有对应的列", typeof(ItemInfo), "Score");
             }
-            for (int i = 0; i < indices.Length; i++)
-            {
-                if (indices[i] == -1)
-                {
-                    indices[i] = columnNames.Length;
-                }
-            }
 		}
 		
 		/// <summary>
@@ -184,126 +177,122 @@ namespace Common
 		{
 		    ItemInfo instance = new ItemInfo();
 		    string item;
-            if (Array.IndexOf(indices, columns.Length) != -1)
-            {
-                Array.Resize(ref columns, columns.Length + 1);
-            }
             // An empty ClassId cell leaves ClassId at 0, and the row is still stored under that
             // key.
-            if (!string.IsNullOrEmpty(item = columns[indices[0]]))
+            if (indices[0] != -1 && !string.IsNullOrEmpty(item = columns[indices[0]]))
             {
                 instance.ClassId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[1]]))
+            if (indices[1] != -1 && !string.IsNullOrEmpty(item = columns[indices[1]]))
             {
                 instance.Name = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[2]]))
+            if (indices[2] != -1 && !string.IsNullOrEmpty(item = columns[indices[2]]))
             {
                 instance.Icon = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[3]]))
+            if (indices[3] != -1 && !string.IsNullOrEmpty(item = columns[indices[3]]))
             {
                 instance.IconEffect = item;
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[4]]))
+            if (indices[4] != -1 && !string.IsNullOrEmpty(item = columns[indices[4]]))
             {
                 // Enum.Parse is case-sensitive here. It accepts a member name or a numeric string,
                 // and a number is accepted even when no member has that value.
                 instance.ItemType = (ItemType)   Enum.Parse(typeof(ItemType), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[5]]))
+            if (indices[5] != -1 && !string.IsNullOrEmpty(item = columns[indices[5]]))
             {
                 instance.Rank = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[6]]))
+            if (indices[6] != -1 && !string.IsNullOrEmpty(item = columns[indices[6]]))
             {
                 instance.ElementType = (ElementType)   Enum.Parse(typeof(ElementType), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[7]]))
+            if (indices[7] != -1 && !string.IsNullOrEmpty(item = columns[indices[7]]))
             {
                 // Cells escape quotes by doubling them, so they are undoubled before JSON parsing:
                 // {""1"":100} becomes {"1":100}, a map of 1 to 100.
                 instance.Price = Config.Helper.JsonHelper.FromJson<Dictionary<int, int>>(item.Replace("\"\"", "\""));
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[8]]))
+            if (indices[8] != -1 && !string.IsNullOrEmpty(item = columns[indices[8]]))
             {
                 // bool.Parse accepts only "true" or "false" in any letter case, with surrounding
                 // spaces allowed. A cell such as "1" or "yes" throws.
                 instance.CanRepeat = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[9]]))
+            if (indices[9] != -1 && !string.IsNullOrEmpty(item = columns[indices[9]]))
             {
                 instance.AgioItemId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[10]]))
+            if (indices[10] != -1 && !string.IsNullOrEmpty(item = columns[indices[10]]))
             {
                 instance.AgioAmount = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[11]]))
+            if (indices[11] != -1 && !string.IsNullOrEmpty(item = columns[indices[11]]))
             {
                 instance.CanSell = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[12]]))
+            if (indices[12] != -1 && !string.IsNullOrEmpty(item = columns[indices[12]]))
             {
                 instance.SellPrice = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[13]]))
+            if (indices[13] != -1 && !string.IsNullOrEmpty(item = columns[indices[13]]))
             {
                 instance.SellItemId = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[14]]))
+            if (indices[14] != -1 && !string.IsNullOrEmpty(item = columns[indices[14]]))
             {
                 instance.CanDrop = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[15]]))
+            if (indices[15] != -1 && !string.IsNullOrEmpty(item = columns[indices[15]]))
             {
                 instance.DropLevel = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[16]]))
+            if (indices[16] != -1 && !string.IsNullOrEmpty(item = columns[indices[16]]))
             {
                 instance.DropWeight = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[17]]))
+            if (indices[17] != -1 && !string.IsNullOrEmpty(item = columns[indices[17]]))
             {
                 instance.DropWeightGroup = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[18]]))
+            if (indices[18] != -1 && !string.IsNullOrEmpty(item = columns[indices[18]]))
             {
                 instance.ShowInBag = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[19]]))
+            if (indices[19] != -1 && !string.IsNullOrEmpty(item = columns[indices[19]]))
             {
                 instance.CanOverlap = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[20]]))
+            if (indices[20] != -1 && !string.IsNullOrEmpty(item = columns[indices[20]]))
             {
                 // float.Parse uses the invariant culture's decimal separator.
                 instance.ExpireTime = float.Parse(item, System.Globalization.CultureInfo.InvariantCulture);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[21]]))
+            if (indices[21] != -1 && !string.IsNullOrEmpty(item = columns[indices[21]]))
             {
                 // DateTime.Parse also follows the current culture, so an ambiguous date such as
                 // 03/04 depends on the machine that reads it.
                 instance.ExpireDayTime = DateTime.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[22]]))
+            if (indices[22] != -1 && !string.IsNullOrEmpty(item = columns[indices[22]]))
             {
                 instance.AutoIncrease = bool.Parse(item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[23]]))
+            if (indices[23] != -1 && !string.IsNullOrEmpty(item = columns[indices[23]]))
             {
                 instance.AutoIncreaseSpd = float.Parse(item, System.Globalization.CultureInfo.InvariantCulture);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[24]]))
+            if (indices[24] != -1 && !string.IsNullOrEmpty(item = columns[indices[24]]))
             {
                 instance.AutoIncreaseMaxCount = int.Parse(item );
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[25]]))
+            if (indices[25] != -1 && !string.IsNullOrEmpty(item = columns[indices[25]]))
             {
                 instance.Quality = (Quality)   Enum.Parse(typeof(Quality), item);
             }
-            if (!string.IsNullOrEmpty(item = columns[indices[26]]))
+            if (indices[26] != -1 && !string.IsNullOrEmpty(item = columns[indices[26]]))
             {
                 instance.Score = int.Parse(item );
             }
