@@ -37,6 +37,9 @@ namespace Game.Tests
             LoginProc.Instance.LoginFast(GetType().Name + Guid.NewGuid().ToString("N"), ec => result = ec);
             Pump(() => result != null);
             Assert.Equal(ErrCode.EC_Success, result);
+            // the console data outlives a player: the level that the UI has seen is this player's, as
+            // on a fresh start, not one that another test's player reached (LevelUpConfirmDialog.TryPopup)
+            LevelUpConfirmDialog.ResetLevel();
         }
 
         /// <summary>The folder of Game.sln, above the tests' build.</summary>
