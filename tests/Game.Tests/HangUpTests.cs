@@ -45,7 +45,6 @@ namespace Game.Tests
             int exp = Amount(ServerPlayer, Const.PlayerExpItemId);
             long start = ServerPlayer.HangUpData.HangUpStartTime;
             MoveClock(600);
-            LevelUpConfirmDialog.ResetLevel();
             var panel = Open<HangUpRewardPanel>("HangUpRewardBtn");
             Pump(() => panel.myAwardSlot.Cast<Transform>().Any(t => t.gameObject.activeSelf));
             Assert.Equal(exp + 55, Amount(ServerPlayer, Const.PlayerExpItemId));

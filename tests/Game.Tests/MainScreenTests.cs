@@ -14,15 +14,13 @@ namespace Game.Tests
         readonly GameObject myRoot = new GameObject("MainScreenTestsRoot");
         readonly Transform myMainUI;
         // the console data outlives a player: the other tests' players keep what they had seen
-        readonly int mySeenLevel, mySeenExp;
+        readonly int mySeenExp;
 
         public MainScreenTests()
         {
             myRoot.AddComponent<ResourceManager>();
-            mySeenLevel = ConsoleDataManager.Instance.Get<int>(ConsoleDataManager.ConsoleDataKey.LastLevel);
             mySeenExp = ConsoleDataManager.Instance.Get<int>(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP);
-            // the level and exp that this player's UI has seen
-            LevelUpConfirmDialog.ResetLevel();
+            // the exp that this player's UI has seen (PlayerTestBase sets the level)
             ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP, MeManager.MainPlayer.GetItemAmount(50));
             myMainUI = LoadScene().transform.Find("Canvas/MainUI");
         }
@@ -30,7 +28,6 @@ namespace Game.Tests
         public override void Dispose()
         {
             Object.DestroyImmediate(myRoot);
-            ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.LastLevel, mySeenLevel);
             ConsoleDataManager.Instance.Set(ConsoleDataManager.ConsoleDataKey.PLAYER_EXP, mySeenExp);
             base.Dispose();
             EngineLoop.Reset();
