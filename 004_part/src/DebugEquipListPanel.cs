@@ -42,8 +42,8 @@ public class DebugEquipListPanel : MonoBehaviour
         EquipTypeInfoParser typeParser = ConfigManager.Instance.GetParser<EquipTypeInfoParser>();
         foreach (EquipInfo info in ConfigManager.Instance.GetParser<EquipInfoParser>().GetAll())
         {
-            // Icons are created only when CanEquip returns an error.
-            if (typeParser.CanEquip(profession, info.ItemInfo.ItemType, equipPos) != ErrCode.EC_Success)
+            // Icons are created only for equipment that the profession may wear in this slot.
+            if (typeParser.CanEquip(profession, info.ItemInfo.ItemType, equipPos) == ErrCode.EC_Success)
             {
                 int classId = info.ClassId;
                 // An owned copy shows its own data; otherwise the configured item is shown.

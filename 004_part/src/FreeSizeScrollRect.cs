@@ -627,7 +627,7 @@ public class FreeSizeScrollRect : UnityEngine.UI.ScrollRect
 			contentMid -= 100;
 		}
 		// When the whole list is shorter than the view, the content is set to the view height.
-		// During Init with myAlignBottom the items are moved so they sit at the bottom.
+		// During Init with myAlignBottom the items, built up from the bottom, are moved to the top.
 		if (myStartIndex == 0 && myEndIndex == myCount && height < myVisibleLength)
 		{
 			if (init)

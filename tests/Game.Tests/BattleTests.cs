@@ -155,5 +155,30 @@ namespace Game.Tests
             // each ends after its duration
             Pump(() => attack == null && hurt == null);
         }
+
+        [Fact]
+        public void ADeathStatusWhoseSourceIsGoneStillMarksTheDeadAndBroadcastsTheDeath()
+        {
+            // the status (as a poison) outlives its caster, whose entity is no longer in the container
+            var container = new EcContainer();
+            var root = new EcEntity { Id = 1 };
+            root.AddComponent(new GameComponent());
+            var target = new EcEntity { Id = 2 };
+            var character = new GameCharacterComponent();
+            target.AddComponent(character);
+            target.AddComponent(new BattleComponent { Faction = 2 });
+            var status = new EcEntity { Id = 5 };
+            status.AddComponent(new ActionComponent { ApplyId = 2 });
+            status.AddComponent(new StatusComponent { SourceInfo = new SourceInfo { Id = 4, Faction = 1 } });
+            var die = new StatusDieComponent();
+            status.AddComponent(die);
+            foreach (var entity in new[] { root, target, status }) container.AddEntity(entity);
+            int[] died = null;
+            root.GetComponent<GameComponent>().OnDie += (sourceId, sourceFaction, targetId, targetFaction) => died = new[] { sourceId, sourceFaction, targetId, targetFaction };
+            status.Awake();
+            die.Run();
+            Assert.True(character.Die);
+            Assert.Equal(new[] { 4, 1, 2, 2 }, died);
+        }
     }
 }

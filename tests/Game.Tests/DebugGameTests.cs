@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Common;
 using Host;
 using UnityEngine;
@@ -90,6 +92,15 @@ namespace Game.Tests
             Assert.Equal(1001, weapon.Id);
             Assert.Equal(5, weapon.GetParam<ItemParamEquip>().Level);
             Assert.Equal(5, me.Entity.GetComponent<EquipAgentComponent>().GetEquipItem(EquipPos.Weapon).GetParam<ItemParamEquip>().Level);
+
+            // DebugEquipPanel's list for the weapon's slot: the swords that the character may wear, the worn one selected
+            me.Entity.AddComponent(new ItemAgentComponent { Items = new Dictionary<int, ItemData>() });
+            var list = new GameObject("EquipList").AddComponent<DebugEquipListPanel>();
+            list.myIconSlot = new GameObject("Slot").transform;
+            list.mySelectedObj = new GameObject("Selected");
+            list.Init(me.Entity, me.Entity.GetComponent<EquipAgentComponent>().GetEquipItem(EquipPos.Weapon));
+            Assert.Equal(new[] { 1001, 1011 }, Enumerable.Range(0, list.myIconSlot.childCount).Select(i => list.myIconSlot.GetChild(i).GetComponent<ItemIcon>().myInfo.ClassId));
+            Assert.Equal(1001, list.mySelectedIcon.myInfo.ClassId);
         }
 
         [Fact]

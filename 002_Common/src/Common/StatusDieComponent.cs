@@ -15,7 +15,7 @@ namespace Common
             GameCharacter = Status.ApplyEntity.GetComponent<GameCharacterComponent>();
             GameCharacter.Die = true;
             GameCharacter.Battle.FireDie(Entity.Id, Status.SourceInfo.Id);
-            Container.GetEntity(Status.SourceInfo.Id).GetComponent<BattleComponent>().FireKill(Entity.Id, GameCharacter.Entity.Id);
+            Container.GetEntity(Status.SourceInfo.Id)?.GetComponent<BattleComponent>().FireKill(Entity.Id, GameCharacter.Entity.Id);
 
             //逻辑结束后进行广播
             Container.RootEntity.GetComponent<GameComponent>().FireDie(
